@@ -1,0 +1,9 @@
+namespace Telvimex.LC120.InstrumentManagerModule.Interface.Constants
+{
+  /// <summary>
+  /// Mediator command names 
+  /// </summary>
+  public class CommandNames : Telvimex.LC120.Infrastructure.Interface.Constants.CommandNames
+  {
+  }
+}

@@ -1,0 +1,28 @@
+namespace Telvimex.LC120.Analysis.AbsQuant.DataModel.Schemas.AbsQuantGeneral {
+    using System.Xml.Serialization;
+
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.1")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.telvimex.ch/LC96AbsQuantGeneralDataModel")]
+    public enum dataSourceBaseTypeDashStyle {
+        
+        /// <remarks/>
+        Solid,
+        
+        /// <remarks/>
+        Dash,
+        
+        /// <remarks/>
+        Dot,
+        
+        /// <remarks/>
+        DashDot,
+        
+        /// <remarks/>
+        DashDotDot,
+        
+        /// <remarks/>
+        Custom,
+    }
+}

@@ -1,0 +1,24 @@
+namespace Telvimex.LC120.Analysis.AbsQuant.DataModel.SchemasV1
+{
+    using System;
+    using System.CodeDom.Compiler;
+    using System.Xml.Serialization;
+
+    /// <remarks/>
+    [GeneratedCodeAttribute("xsd", "4.0.30319.1")]
+    [SerializableAttribute()]
+    public enum CallValues
+    {
+
+        /// <remarks/>
+        Positive,
+
+        /// <remarks/>
+        Negative,
+
+        /// <remarks/>
+        Invalid,
+
+        NotAvailable,
+    }
+}

@@ -1,0 +1,7 @@
+using Telvimex.LC120.Analysis.Hrm.UI;
+using Microsoft.Practices.CompositeUI.SmartParts;
+using DevExpress.XtraEditors;
+
+namespace Telvimex.LC120.Analysis.Hrm.Constants
+{
+}

@@ -1,0 +1,28 @@
+namespace Telvimex.LC120.Analysis.RelQuant.DataModel.Schemas.RelQuantCalculated
+{
+    using System.Xml.Serialization;
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.1")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.telvimex.ch/LC96RelQuantCalculatedDataModel")]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(relQuantSettingsCalculatedType))]
+    public class analysisSettingsCalculatedType
+    {
+        private relQuantGeneSettingsCalculatedType[] geneSettingsField;
+
+        [System.Xml.Serialization.XmlArrayItemAttribute("relQuantGeneSettings", IsNullable=false)]
+        public relQuantGeneSettingsCalculatedType[] geneSettings
+        {
+            get
+            {
+                return this.geneSettingsField;
+            }
+            set
+            {
+                this.geneSettingsField = value;
+            }
+        }
+    }
+}

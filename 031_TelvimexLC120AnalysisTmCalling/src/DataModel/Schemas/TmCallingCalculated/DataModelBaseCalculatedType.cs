@@ -1,0 +1,32 @@
+using System;
+using System.CodeDom.Compiler;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Xml.Serialization;
+
+namespace Telvimex.LC120.Analysis.TmCalling.DataModel.Schemas.TmCallingCalculated
+{
+    /// <remarks/>
+    [GeneratedCode("xsd", "4.0.30319.1")]
+    [Serializable]
+    [DebuggerStepThrough]
+    [DesignerCategory("code")]
+    [XmlType(Namespace="http://www.vendor.example/LC96TmCalculatedDataModel")]
+    [XmlInclude(typeof(analysisDataModelCalculatedType))]
+    [XmlInclude(typeof(tmDataModelCalculatedType))]
+    public class dataModelBaseCalculatedType {
+        
+        private tmDataSourceCalculatedType[] dataSourceField;
+        
+        /// <remarks/>
+        [XmlArrayItem("tmCallingDataSource", IsNullable=false)]
+        public tmDataSourceCalculatedType[] dataSource {
+            get {
+                return this.dataSourceField;
+            }
+            set {
+                this.dataSourceField = value;
+            }
+        }
+    }
+}

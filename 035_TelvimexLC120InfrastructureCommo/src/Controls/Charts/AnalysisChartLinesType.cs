@@ -1,0 +1,23 @@
+namespace Telvimex.LC120.Infrastructure.Common.Controls.Charts
+{
+    /// <summary>
+    /// Types of analysis chart lines.
+    /// </summary>
+    public enum AnalysisChartLinesType
+    {
+        /// <summary>
+        /// Amplification lines.
+        /// </summary>
+        Amplification = 0,
+
+        /// <summary>
+        /// Melting lines.
+        /// </summary>
+        Melting = 1,
+
+        /// <summary>
+        /// Melting peaks lines.
+        /// </summary>
+        MeltingPeaks = 2
+    }
+}

@@ -1,0 +1,65 @@
+using System;
+using System.ComponentModel;
+namespace Telvimex.LC120.Infrastructure.Common.Controls.HeatMap
+{
+    /// <summary>
+    /// Heat map data provider types.
+    /// </summary>
+    [Flags]
+    public enum HeatMapType
+    {
+        /// <summary>
+        /// Data provider for Cq type.
+        /// </summary>
+        [Description("Cq")]
+        Cq = 1,
+
+        /// <summary>
+        /// Data provider for Call type.
+        /// </summary>
+        [Description("Call")]
+        Call = 2,
+
+        /// <summary>
+        /// Data provider for concentration type.
+        /// </summary>
+        [Description("Concentration")]
+        Concentration = 4,
+
+        /// <summary>
+        /// Data provider for EPF type.
+        /// </summary>
+        [Description("Epf")]
+        Epf = 8,
+
+        /// <summary>
+        /// Data provider for Group type.
+        /// </summary>
+        [Description("Group")]
+        Group = 16,
+
+        /// <summary>
+        /// Data provider for TmCount type.
+        /// </summary>
+        [Description("Tm Count")]
+        TmCount = 32,
+
+        /// <summary>
+        /// Data provider for Failure type.
+        /// </summary>
+        [Description("Failure")]
+        Failure = 64,
+
+        /// <summary>
+        /// Data provider for combined call type.
+        /// </summary>
+        [Description("Combined Call")]
+        CombinedCall = 128,
+
+        /// <summary>
+        /// Data provider for Custom type.
+        /// </summary>
+        [Description("Custom")]
+        Custom = 256
+    }
+}

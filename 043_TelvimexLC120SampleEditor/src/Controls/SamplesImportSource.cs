@@ -1,0 +1,12 @@
+namespace Telvimex.LC120.SampleEditor.Controls
+{
+    /// <summary>
+    /// Where imported sample text comes from.
+    /// </summary>
+    public enum SamplesImportSource
+    {
+        Clipboard,
+        FromTabDelimitedTextField,
+        FromCommaDelimitedTextField
+    }
+}

@@ -1,0 +1,21 @@
+using Microsoft.Practices.Unity;
+
+namespace Telvimex.LabCore.Filter.Configuration
+{
+    /// <summary>
+    /// Configures a <see cref="IFilterStore"/> instance for a <see cref="FilterSection"/>.
+    /// </summary>
+    public class FilterStoreElement : Telvimex.LabCore.Configuration.ComponentElement<IFilterStore>
+    {
+        /// <summary>
+        /// Configures the specified container.
+        /// </summary>
+        /// <param name="container">The container.</param>
+        public override void Configure(IUnityContainer container)
+        {
+            // Registration is left to the base element. This element only fixes the component type
+            // to IFilterStore.
+            RegisterType(container);
+        }
+    }
+}

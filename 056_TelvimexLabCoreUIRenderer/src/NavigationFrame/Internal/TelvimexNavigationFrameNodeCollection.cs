@@ -1,0 +1,11 @@
+using System.Collections.ObjectModel;
+
+namespace Telvimex.LabCore.UI.Renderer.NavigationFrame.Internal
+{
+    /// <summary>
+    /// Represents an <see cref="TelvimexNavigationFrameNode"/> collection.
+    /// </summary>
+    public class TelvimexNavigationFrameNodeCollection : Collection<TelvimexNavigationFrameNode>
+    { 
+    }
+}

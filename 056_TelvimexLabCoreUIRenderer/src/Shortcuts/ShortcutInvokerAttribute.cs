@@ -1,0 +1,17 @@
+using System;
+using System.ComponentModel.Composition;
+
+
+namespace Telvimex.LabCore.UI.Renderer.Shortcuts
+{
+    /// <summary>
+    /// MEF exposes ShortcutName through IShortcutInvokerMetadata, and ShortcutRegistrationFactory
+    /// uses it to pick the shortcut for an exported invoker.
+    /// </summary>
+    [MetadataAttribute]
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
+    public sealed class ShortcutInvokerAttribute : ExportAttribute, IShortcutInvokerMetadata
+    {
+        public string ShortcutName { get; private set; }
+    }
+}
