@@ -1,7 +1,6 @@
 // Stand-in for Microsoft.Practices.CompositeUI.SmartParts (Composite UI Application Block),
 // written for this project: the smart part attribute, workspace contract and smart part info.
 using System;
-using System.Collections.ObjectModel;
 using System.ComponentModel;
 
 namespace Microsoft.Practices.CompositeUI.SmartParts
@@ -40,29 +39,17 @@ namespace Microsoft.Practices.CompositeUI.SmartParts
         public string Description { get; set; }
     }
 
-    /// <summary>A smart part that supplies its own info.</summary>
-    public interface ISmartPartInfoProvider
-    {
-        ISmartPartInfo GetSmartPartInfo(Type smartPartInfoType);
-    }
-
     public interface IWorkspace
     {
         event EventHandler<WorkspaceCancelEventArgs> SmartPartClosing;
 
         event EventHandler<WorkspaceEventArgs> SmartPartActivated;
 
-        ReadOnlyCollection<object> SmartParts { get; }
-
         object ActiveSmartPart { get; }
 
         void Activate(object smartPart);
 
-        void ApplySmartPartInfo(object smartPart, ISmartPartInfo smartPartInfo);
-
         void Close(object smartPart);
-
-        void Hide(object smartPart);
 
         void Show(object smartPart);
 
@@ -93,18 +80,12 @@ namespace Microsoft.Practices.CompositeUI.SmartParts
     internal static class SmartPartInfoLookup
     {
         /// <summary>
-        /// The info registered for the smart part with WorkItem.RegisterSmartPartInfo, else the one
-        /// it provides itself, else a new TInfo.
+        /// The info registered for the smart part with WorkItem.RegisterSmartPartInfo, else a new
+        /// TInfo.
         /// </summary>
         internal static TInfo Find<TInfo>(object smartPart) where TInfo : ISmartPartInfo, new()
         {
-            ISmartPartInfo info = WorkItem.GetRegisteredSmartPartInfo(smartPart);
-            ISmartPartInfoProvider provider = smartPart as ISmartPartInfoProvider;
-            if (info == null && provider != null)
-            {
-                info = provider.GetSmartPartInfo(typeof(TInfo));
-            }
-            return Convert<TInfo>(info);
+            return Convert<TInfo>(WorkItem.GetRegisteredSmartPartInfo(smartPart));
         }
 
         /// <summary>The info as TInfo; an info of another type gives its title and description.</summary>
