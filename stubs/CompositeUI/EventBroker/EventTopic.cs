@@ -98,6 +98,14 @@ namespace Microsoft.Practices.CompositeUI.EventBroker
             List<Exception> errors = new List<Exception>();
             foreach (Subscription subscription in targets)
             {
+                lock (subscriptions)
+                {
+                    if (!subscriptions.Contains(subscription))
+                    {
+                        // Removed by an earlier subscriber of this firing (e.g. its work item ended).
+                        continue;
+                    }
+                }
                 try
                 {
                     Call(subscription, sender, e);
