@@ -2,6 +2,7 @@
 // written for this project: a workspace that shows each smart part on its own tab page.
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
@@ -36,6 +37,12 @@ namespace CABDevExpress.Workspaces
         public object ActiveSmartPart
         {
             get { return activeSmartPart; }
+        }
+
+        [Browsable(false)]
+        public ReadOnlyCollection<object> SmartParts
+        {
+            get { return pages.Keys.Cast<object>().ToList().AsReadOnly(); }
         }
 
         /// <summary>The smart parts shown, each with its tab page.</summary>

@@ -1,6 +1,7 @@
 // Stand-in for Microsoft.Practices.CompositeUI.SmartParts (Composite UI Application Block),
 // written for this project: the smart part attribute, workspace contract and smart part info.
 using System;
+using System.Collections.ObjectModel;
 using System.ComponentModel;
 
 namespace Microsoft.Practices.CompositeUI.SmartParts
@@ -44,6 +45,9 @@ namespace Microsoft.Practices.CompositeUI.SmartParts
         event EventHandler<WorkspaceCancelEventArgs> SmartPartClosing;
 
         event EventHandler<WorkspaceEventArgs> SmartPartActivated;
+
+        /// <summary>The smart parts the workspace shows.</summary>
+        ReadOnlyCollection<object> SmartParts { get; }
 
         object ActiveSmartPart { get; }
 
