@@ -2,7 +2,6 @@
 // written for this project: a workspace that shows each smart part on its own tab page.
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
@@ -40,7 +39,7 @@ namespace CABDevExpress.Workspaces
         }
 
         [Browsable(false)]
-        public ReadOnlyCollection<object> SmartParts
+        public System.Collections.ObjectModel.ReadOnlyCollection<object> SmartParts
         {
             get { return pages.Keys.Cast<object>().ToList().AsReadOnly(); }
         }
