@@ -71,12 +71,11 @@ namespace Microsoft.Practices.CompositeUI
 
         private static object Resolve(WorkItem workItem, Type memberType, ICustomAttributeProvider member)
         {
-            if (member.IsDefined(typeof(CreateNewAttribute), true))
+            if (GetAttribute<CreateNewAttribute>(member) != null)
             {
                 return workItem.Items.AddNew(memberType);
             }
-            ServiceDependencyAttribute dependency = member.GetCustomAttributes(typeof(ServiceDependencyAttribute), true)
-                .OfType<ServiceDependencyAttribute>().FirstOrDefault() ?? new ServiceDependencyAttribute();
+            ServiceDependencyAttribute dependency = GetAttribute<ServiceDependencyAttribute>(member) ?? new ServiceDependencyAttribute();
             return workItem.Services.Get(dependency.Type ?? memberType, dependency.Required);
         }
 
@@ -98,7 +97,7 @@ namespace Microsoft.Practices.CompositeUI
             foreach (PropertyInfo property in type.GetProperties(BindingFlags.Public | BindingFlags.Instance))
             {
                 if (property.CanWrite && property.GetIndexParameters().Length == 0 &&
-                    (property.IsDefined(typeof(ServiceDependencyAttribute), true) || property.IsDefined(typeof(CreateNewAttribute), true)))
+                    (GetAttribute<ServiceDependencyAttribute>(property) != null || GetAttribute<CreateNewAttribute>(property) != null))
                 {
                     object value = Resolve(workItem, property.PropertyType, property);
                     SetProperty(property, item, value);
@@ -125,7 +124,7 @@ namespace Microsoft.Practices.CompositeUI
 
             foreach (EventInfo eventInfo in type.GetEvents(BindingFlags.Public | BindingFlags.Instance))
             {
-                foreach (EventPublicationAttribute publication in eventInfo.GetCustomAttributes(typeof(EventPublicationAttribute), true))
+                foreach (EventPublicationAttribute publication in Attribute.GetCustomAttributes(eventInfo, typeof(EventPublicationAttribute), true))
                 {
                     EventTopic topic = workItem.EventTopics[publication.Topic];
                     topic.AddPublication(item, eventInfo.Name, workItem, publication.Scope);
@@ -145,6 +144,22 @@ namespace Microsoft.Practices.CompositeUI
             {
                 aware.OnBuiltUp(id);
             }
+        }
+
+        /// <summary>The attribute on the member, also when it is declared on an overridden base member.</summary>
+        private static TAttribute GetAttribute<TAttribute>(ICustomAttributeProvider member) where TAttribute : Attribute
+        {
+            PropertyInfo property = member as PropertyInfo;
+            if (property != null)
+            {
+                return (TAttribute)Attribute.GetCustomAttribute(property, typeof(TAttribute), true);
+            }
+            ParameterInfo parameter = member as ParameterInfo;
+            if (parameter != null)
+            {
+                return (TAttribute)Attribute.GetCustomAttribute(parameter, typeof(TAttribute), true);
+            }
+            return member.GetCustomAttributes(typeof(TAttribute), true).OfType<TAttribute>().FirstOrDefault();
         }
 
         private static void SetProperty(PropertyInfo property, object item, object value)
