@@ -4,7 +4,7 @@ using Microsoft.Practices.CompositeUI.SmartParts;
 
 namespace CABDevExpress.SmartPartInfos
 {
-    /// <summary>Title becomes the tab page's caption, Description its tooltip.</summary>
+    /// <summary>Title becomes the tab page's caption.</summary>
     public class XtraTabSmartPartInfo : SmartPartInfo
     {
     }

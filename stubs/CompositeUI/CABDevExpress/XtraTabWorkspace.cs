@@ -28,8 +28,6 @@ namespace CABDevExpress.Workspaces
             TabPages.CollectionChanged += OnTabPagesCollectionChanged;
         }
 
-        public event EventHandler<WorkspaceCancelEventArgs> SmartPartClosing;
-
         public event EventHandler<WorkspaceEventArgs> SmartPartActivated;
 
         [Browsable(false)]
@@ -97,23 +95,10 @@ namespace CABDevExpress.Workspaces
             }
         }
 
-        /// <summary>Removes the smart part's page, unless a SmartPartClosing handler cancels.</summary>
+        /// <summary>Removes the smart part's page (the smart part is not disposed).</summary>
         public void Close(object smartPart)
         {
-            Control control = AsControl(smartPart);
-            if (!pages.ContainsKey(control))
-            {
-                return;
-            }
-            WorkspaceCancelEventArgs e = new WorkspaceCancelEventArgs(control);
-            if (SmartPartClosing != null)
-            {
-                SmartPartClosing(this, e);
-            }
-            if (!e.Cancel)
-            {
-                RemoveSmartPart(control);
-            }
+            RemoveSmartPart(AsControl(smartPart));
         }
 
         private void OnSmartPartDisposed(object sender, EventArgs e)
@@ -188,7 +173,6 @@ namespace CABDevExpress.Workspaces
         private static void ApplyInfo(XtraTabPage page, XtraTabSmartPartInfo info)
         {
             page.Text = info.Title ?? String.Empty;
-            page.Tooltip = info.Description;
         }
 
         private static Control AsControl(object smartPart)

@@ -3,7 +3,6 @@
 // raises its event, and whose status enables, disables or hides the invokers.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace Microsoft.Practices.CompositeUI.Commands
 {
@@ -37,10 +36,7 @@ namespace Microsoft.Practices.CompositeUI.Commands
     {
         public CommandSetNamespaceAttribute(string commandNamespace)
         {
-            Namespace = commandNamespace;
         }
-
-        public string Namespace { get; private set; }
     }
 
     public class Command
@@ -100,30 +96,11 @@ namespace Microsoft.Practices.CompositeUI.Commands
             AddCommandAdapter(adapter);
         }
 
-        public void RemoveInvoker(object invoker, string eventName)
-        {
-            foreach (CommandAdapter adapter in adapters.Where(a => a.ContainsInvoker(invoker)).ToList())
-            {
-                adapter.RemoveInvoker(invoker, eventName);
-                if (adapter.InvokerCount == 0)
-                {
-                    RemoveCommandAdapter(adapter);
-                }
-            }
-        }
-
         public void AddCommandAdapter(CommandAdapter adapter)
         {
             adapters.Add(adapter);
             adapter.ExecuteCommand += OnAdapterExecuteCommand;
             adapter.BindCommand(this);
-        }
-
-        public void RemoveCommandAdapter(CommandAdapter adapter)
-        {
-            adapters.Remove(adapter);
-            adapter.ExecuteCommand -= OnAdapterExecuteCommand;
-            adapter.UnbindCommand(this);
         }
 
         private void OnAdapterExecuteCommand(object sender, EventArgs e)

@@ -16,13 +16,7 @@ namespace Microsoft.Practices.CompositeUI.Commands
 
         protected Command Command { get; private set; }
 
-        public abstract int InvokerCount { get; }
-
         public abstract void AddInvoker(object invoker, string eventName);
-
-        public abstract void RemoveInvoker(object invoker, string eventName);
-
-        public abstract bool ContainsInvoker(object invoker);
 
         /// <summary>Follows the command's status from now on, starting with the current one.</summary>
         public virtual void BindCommand(Command command)
@@ -30,12 +24,6 @@ namespace Microsoft.Practices.CompositeUI.Commands
             Command = command;
             command.Changed += OnCommandChangedHandler;
             OnCommandChanged(command);
-        }
-
-        public virtual void UnbindCommand(Command command)
-        {
-            command.Changed -= OnCommandChangedHandler;
-            Command = null;
         }
 
         private void OnCommandChangedHandler(object sender, EventArgs e)
@@ -68,26 +56,6 @@ namespace Microsoft.Practices.CompositeUI.Commands
 
         private readonly Dictionary<TInvoker, Dictionary<string, Delegate>> invokers = new Dictionary<TInvoker, Dictionary<string, Delegate>>();
 
-        public EventCommandAdapter()
-        {
-        }
-
-        public EventCommandAdapter(TInvoker invoker, string eventName)
-        {
-            AddInvoker(invoker, eventName);
-        }
-
-        /// <summary>The invokers with the names of their hooked events.</summary>
-        public IDictionary<TInvoker, List<string>> Invokers
-        {
-            get { return invokers.ToDictionary(i => i.Key, i => i.Value.Keys.ToList()); }
-        }
-
-        public override int InvokerCount
-        {
-            get { return invokers.Count; }
-        }
-
         public override void AddInvoker(object invoker, string eventName)
         {
             TInvoker typedInvoker = (TInvoker)invoker;
@@ -113,28 +81,6 @@ namespace Microsoft.Practices.CompositeUI.Commands
             {
                 OnCommandChanged(Command);
             }
-        }
-
-        public override void RemoveInvoker(object invoker, string eventName)
-        {
-            TInvoker typedInvoker = invoker as TInvoker;
-            Dictionary<string, Delegate> events;
-            Delegate handler;
-            if (typedInvoker != null && invokers.TryGetValue(typedInvoker, out events) && events.TryGetValue(eventName, out handler))
-            {
-                invoker.GetType().GetEvent(eventName).RemoveEventHandler(invoker, handler);
-                events.Remove(eventName);
-                if (events.Count == 0)
-                {
-                    invokers.Remove(typedInvoker);
-                }
-            }
-        }
-
-        public override bool ContainsInvoker(object invoker)
-        {
-            TInvoker typedInvoker = invoker as TInvoker;
-            return typedInvoker != null && invokers.ContainsKey(typedInvoker);
         }
 
         protected IEnumerable<TInvoker> InvokerObjects

@@ -10,8 +10,6 @@ namespace Microsoft.Practices.CompositeUI.Commands
     {
         void Register(Type invokerType, Type adapterType);
 
-        void UnRegister(Type invokerType);
-
         CommandAdapter CreateAdapter(Type invokerType);
     }
 
@@ -30,11 +28,6 @@ namespace Microsoft.Practices.CompositeUI.Commands
                 throw new ArgumentException("The adapter type must derive from CommandAdapter.", "adapterType");
             }
             map[invokerType] = adapterType;
-        }
-
-        public void UnRegister(Type invokerType)
-        {
-            map.Remove(invokerType);
         }
 
         public CommandAdapter CreateAdapter(Type invokerType)

@@ -2,12 +2,11 @@
 // Block), written for this project: services by type, looked up in the work item and then in its
 // parents; each work item is itself its own "WorkItem" service.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace Microsoft.Practices.CompositeUI
 {
-    public class ServiceCollection : IEnumerable<KeyValuePair<Type, object>>
+    public class ServiceCollection
     {
         private readonly WorkItem owner;
         private readonly Dictionary<Type, object> services = new Dictionary<Type, object>();
@@ -103,11 +102,7 @@ namespace Microsoft.Practices.CompositeUI
             return null;
         }
 
-        public bool Contains<TService>()
-        {
-            return Get(typeof(TService), false) != null;
-        }
-
+        /// <summary>Unregisters a service of this work item (e.g. to replace a required one).</summary>
         public void Remove<TService>()
         {
             Remove(typeof(TService));
@@ -133,16 +128,6 @@ namespace Microsoft.Practices.CompositeUI
             {
                 throw new ArgumentException("A service of type " + serviceType.FullName + " already exists in this work item.", "serviceType");
             }
-        }
-
-        public IEnumerator<KeyValuePair<Type, object>> GetEnumerator()
-        {
-            return services.GetEnumerator();
-        }
-
-        IEnumerator IEnumerable.GetEnumerator()
-        {
-            return GetEnumerator();
         }
     }
 

@@ -18,15 +18,5 @@ namespace Microsoft.Practices.CompositeUI
             }
             set { values[key] = value; }
         }
-
-        public bool Contains(string key)
-        {
-            return values.ContainsKey(key);
-        }
-
-        public void Remove(string key)
-        {
-            values.Remove(key);
-        }
     }
 }

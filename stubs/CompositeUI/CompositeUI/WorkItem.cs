@@ -150,7 +150,7 @@ namespace Microsoft.Practices.CompositeUI
             }
         }
 
-        public void Deactivate()
+        internal void Deactivate()
         {
             if (!active)
             {

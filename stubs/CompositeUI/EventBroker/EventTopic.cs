@@ -51,24 +51,9 @@ namespace Microsoft.Practices.CompositeUI.EventBroker
         public EventTopic(string name)
         {
             Name = name;
-            Enabled = true;
         }
 
         public string Name { get; private set; }
-
-        /// <summary>A disabled topic passes nothing on.</summary>
-        public bool Enabled { get; set; }
-
-        public int SubscriptionCount
-        {
-            get
-            {
-                lock (subscriptions)
-                {
-                    return subscriptions.Count;
-                }
-            }
-        }
 
         /// <summary>Remembers the calling (user interface) thread for ThreadOption.UserInterface.</summary>
         internal static void CaptureUserInterfaceThread()
@@ -86,10 +71,6 @@ namespace Microsoft.Practices.CompositeUI.EventBroker
         /// </summary>
         public void Fire(object sender, EventArgs e, WorkItem workItem, PublicationScope scope)
         {
-            if (!Enabled)
-            {
-                return;
-            }
             Subscription[] targets;
             lock (subscriptions)
             {
@@ -273,17 +254,7 @@ namespace Microsoft.Practices.CompositeUI.EventBroker
         public EventTopicException(EventTopic topic, ReadOnlyCollection<Exception> exceptions)
             : base("One or more exceptions were thrown by the subscribers of the topic \"" + topic.Name + "\".", exceptions.Count > 0 ? exceptions[0] : null)
         {
-            Topic = topic;
             Exceptions = exceptions;
-        }
-
-        [NonSerialized]
-        private EventTopic topic;
-
-        public EventTopic Topic
-        {
-            get { return topic; }
-            private set { topic = value; }
         }
 
         public ReadOnlyCollection<Exception> Exceptions { get; private set; }

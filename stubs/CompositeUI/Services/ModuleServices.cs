@@ -27,8 +27,6 @@ namespace Microsoft.Practices.CompositeUI.Services
         /// <summary>Raised for each module after its ModuleInit classes have loaded.</summary>
         event EventHandler<DataEventArgs<LoadedModuleInfo>> ModuleLoaded;
 
-        IList<LoadedModuleInfo> LoadedModules { get; }
-
         void Load(WorkItem workItem, params IModuleInfo[] modules);
 
         void Load(WorkItem workItem, params Assembly[] assemblies);
@@ -89,11 +87,6 @@ namespace Microsoft.Practices.CompositeUI.Services
         private readonly List<LoadedModuleInfo> loadedModules = new List<LoadedModuleInfo>();
 
         public event EventHandler<DataEventArgs<LoadedModuleInfo>> ModuleLoaded;
-
-        public IList<LoadedModuleInfo> LoadedModules
-        {
-            get { return loadedModules.AsReadOnly(); }
-        }
 
         public void Load(WorkItem workItem, params IModuleInfo[] modules)
         {

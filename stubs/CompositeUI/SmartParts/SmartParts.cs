@@ -19,39 +19,21 @@ namespace Microsoft.Practices.CompositeUI.SmartParts
     public interface ISmartPartInfo
     {
         string Title { get; set; }
-
-        string Description { get; set; }
     }
 
     public class SmartPartInfo : Component, ISmartPartInfo
     {
-        public SmartPartInfo()
-        {
-        }
-
-        public SmartPartInfo(string title, string description)
-        {
-            Title = title;
-            Description = description;
-        }
-
         public string Title { get; set; }
-
-        public string Description { get; set; }
     }
 
     public interface IWorkspace
     {
-        event EventHandler<WorkspaceCancelEventArgs> SmartPartClosing;
-
         event EventHandler<WorkspaceEventArgs> SmartPartActivated;
 
         /// <summary>The smart parts the workspace shows.</summary>
         ReadOnlyCollection<object> SmartParts { get; }
 
         object ActiveSmartPart { get; }
-
-        void Activate(object smartPart);
 
         void Close(object smartPart);
 
@@ -63,16 +45,6 @@ namespace Microsoft.Practices.CompositeUI.SmartParts
     public class WorkspaceEventArgs : EventArgs
     {
         public WorkspaceEventArgs(object smartPart)
-        {
-            SmartPart = smartPart;
-        }
-
-        public object SmartPart { get; private set; }
-    }
-
-    public class WorkspaceCancelEventArgs : CancelEventArgs
-    {
-        public WorkspaceCancelEventArgs(object smartPart)
         {
             SmartPart = smartPart;
         }
@@ -92,7 +64,7 @@ namespace Microsoft.Practices.CompositeUI.SmartParts
             return Convert<TInfo>(WorkItem.GetRegisteredSmartPartInfo(smartPart));
         }
 
-        /// <summary>The info as TInfo; an info of another type gives its title and description.</summary>
+        /// <summary>The info as TInfo; an info of another type gives its title.</summary>
         internal static TInfo Convert<TInfo>(ISmartPartInfo info) where TInfo : ISmartPartInfo, new()
         {
             if (info is TInfo)
@@ -103,7 +75,6 @@ namespace Microsoft.Practices.CompositeUI.SmartParts
             if (info != null)
             {
                 converted.Title = info.Title;
-                converted.Description = info.Description;
             }
             return converted;
         }

@@ -3,7 +3,6 @@
 // their factories.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace Microsoft.Practices.CompositeUI.UIElements
 {
@@ -24,25 +23,12 @@ namespace Microsoft.Practices.CompositeUI.UIElements
 
     public interface IUIElementAdapterFactoryCatalog
     {
-        /// <summary>The last registered factory that supports the element.</summary>
-        IUIElementAdapterFactory GetFactory(object element);
-
         void RegisterFactory(IUIElementAdapterFactory factory);
     }
 
     public class UIElementAdapterFactoryCatalog : IUIElementAdapterFactoryCatalog
     {
         private readonly List<IUIElementAdapterFactory> factories = new List<IUIElementAdapterFactory>();
-
-        public IUIElementAdapterFactory GetFactory(object element)
-        {
-            IUIElementAdapterFactory factory = factories.LastOrDefault(f => f.Supports(element));
-            if (factory == null)
-            {
-                throw new ArgumentException("No UI element adapter factory supports " + element.GetType().FullName + ".", "element");
-            }
-            return factory;
-        }
 
         public void RegisterFactory(IUIElementAdapterFactory factory)
         {
