@@ -45,7 +45,7 @@ namespace DevExpress.XtraBars
         public LinkPersistInfo(BarItem item) : this(item, false) { }
         public LinkPersistInfo(BarItem item, bool beginGroup) { Item = item; BeginGroup = beginGroup; }
         public BarItem Item { get; private set; }
-        public bool BeginGroup { get; private set; }
+        public bool BeginGroup { get; set; }
     }
 
     /// <summary>The designer's list of links; adding to it adds links to the owner.</summary>

@@ -83,6 +83,14 @@ namespace DevExpress.XtraEditors
         public UserLookAndFeel LookAndFeel { get { return lookAndFeel; } }
         public bool FireScrollEventOnMouseWheel { get; set; }
 
+        /// <summary>When false, focusing a child does not scroll it into view.</summary>
+        public bool AlwaysScrollActiveControlIntoView { get; set; } = true;
+
+        protected override Point ScrollToControl(Control activeControl)
+        {
+            return AlwaysScrollActiveControlIntoView ? base.ScrollToControl(activeControl) : DisplayRectangle.Location;
+        }
+
         protected override void OnMouseWheel(MouseEventArgs e)
         {
             base.OnMouseWheel(e);
@@ -480,6 +488,7 @@ namespace DevExpress.XtraEditors
         }
 
         public SplitFixedPanel CollapsePanel { get; set; }
+        public Rectangle SplitterBounds { get { return SplitterRectangle; } }
         public bool ShowCaption { get; set; }
     }
 
@@ -498,6 +507,7 @@ namespace DevExpress.XtraEditors
         public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon) { return MessageBox.Show(owner, text, caption, buttons, icon); }
         public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton) { return MessageBox.Show(owner, text, caption, buttons, icon, defaultButton); }
         public static DialogResult Show(UserLookAndFeel lookAndFeel, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon) { return MessageBox.Show(text, caption, buttons, icon); }
+        public static DialogResult Show(UserLookAndFeel lookAndFeel, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton) { return MessageBox.Show(text, caption, buttons, icon, defaultButton); }
         public static DialogResult Show(UserLookAndFeel lookAndFeel, IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon) { return MessageBox.Show(owner, text, caption, buttons, icon); }
     }
 }

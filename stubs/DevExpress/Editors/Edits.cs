@@ -51,6 +51,12 @@ namespace DevExpress.XtraEditors
         public BorderStyles BorderStyle { get { return properties.BorderStyle; } set { properties.BorderStyle = value; } }
         public SuperToolTip SuperTip { get; set; }
         public string ToolTip { get; set; }
+        public bool ShowToolTips { get; set; } = true;
+        public event CustomDisplayTextEventHandler CustomDisplayText
+        {
+            add { properties.CustomDisplayText += value; }
+            remove { properties.CustomDisplayText -= value; }
+        }
         public DevExpress.Utils.ToolTipController ToolTipController
         {
             get { return toolTipController; }
@@ -1263,6 +1269,7 @@ namespace DevExpress.XtraEditors
             if (ItemCheck != null) ItemCheck(this, new DevExpress.XtraEditors.Controls.ItemCheckEventArgs(index, state));
         }
 
+        public object GetItem(int index) { return Items[index]; }
         public void SetItemChecked(int index, bool value, bool raise) { SetItemChecked(index, value); }
         public void CheckAll() { for (int i = 0; i < Items.Count; i++) SetItemChecked(i, true); }
         public void UnCheckAll() { for (int i = 0; i < Items.Count; i++) SetItemChecked(i, false); }

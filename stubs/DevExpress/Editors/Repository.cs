@@ -364,6 +364,7 @@ namespace DevExpress.XtraEditors.Repository
         public ComboBoxItemCollection Items { get { return items; } }
         public int DropDownRows { get; set; } = 7;
         public int DropDownItemHeight { get; set; }
+        public AppearanceObject AppearanceDropDown { get; } = new AppearanceObject();
         public new bool AutoComplete { get; set; } = true;
         public bool CaseSensitiveSearch { get; set; }
         public bool Sorted { get; set; }
@@ -418,6 +419,20 @@ namespace DevExpress.XtraEditors.Repository
         public decimal Increment { get { return increment; } set { increment = value; } }
         public bool IsFloatValue { get; set; } = true;
         public Orientation SpinStyle { get; set; }
+
+        /// <summary>The numeric format of the value (e.g. "n2"); shown when no DisplayFormat is set.</summary>
+        public string EditMask
+        {
+            get { return Mask.EditMask; }
+            set { Mask.EditMask = value; Mask.MaskType = DevExpress.XtraEditors.Mask.MaskType.Numeric; OnPropertiesChanged(); }
+        }
+
+        public override string GetDisplayText(FormatInfo format, object editValue)
+        {
+            if ((format == null || format.IsEmpty) && !string.IsNullOrEmpty(Mask.EditMask) && editValue is IFormattable)
+                return RaiseCustomDisplayText(editValue, ((IFormattable)editValue).ToString(Mask.EditMask, Mask.Culture ?? CultureInfo.CurrentCulture));
+            return base.GetDisplayText(format, editValue);
+        }
 
         /// <summary>The value kept within MinValue..MaxValue (no limit when both are 0).</summary>
         public decimal Clamp(decimal value)
@@ -736,7 +751,7 @@ namespace DevExpress.XtraEditors.Repository
         public TickStyle TickStyle { get; set; } = TickStyle.BottomRight;
         public Orientation Orientation { get; set; }
         public bool HighlightSelectedRange { get; set; }
-        public DefaultBoolean ShowValueToolTip { get; set; }
+        public bool ShowValueToolTip { get; set; }
     }
 
     /// <summary>The repository items of a component (bar manager, grid, vertical grid).</summary>

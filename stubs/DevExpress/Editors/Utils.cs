@@ -267,6 +267,7 @@ namespace DevExpress.Utils
         public string Text { get; set; }
         public Image Image { get; set; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
+        public Font Font { get { return Appearance.Options.UseFont ? Appearance.Font : Control.DefaultFont; } }
         public bool AllowHtmlText { get; set; }
         public override string ToString() { return Text; }
     }
@@ -299,13 +300,16 @@ namespace DevExpress.Utils
 
     public enum ToolTipType { Default, Standard, SuperTip }
     public enum ToolTipIconType { None, Application, Asterisk, Error, Exclamation, Hand, Information, Question, Warning, WindLogo }
-    public enum ToolTipLocation { Default, BottomLeft, BottomCenter, BottomRight, TopLeft, TopCenter, TopRight, LeftTop, RightTop }
+    public enum ToolTipLocation { Default, Fixed, BottomLeft, BottomCenter, BottomRight, TopLeft, TopCenter, TopRight, LeftTop, RightTop }
 
     public class ToolTipControlInfo
     {
         public ToolTipControlInfo() { }
         public ToolTipControlInfo(object obj, string text) { Object = obj; Text = text; }
         public ToolTipControlInfo(object obj, string text, string title) : this(obj, text) { Title = title; }
+        public ToolTipControlInfo(object obj, string text, string title, bool immediateToolTip, ToolTipIconType iconType) : this(obj, text, title) { ImmediateToolTip = immediateToolTip; IconType = iconType; }
+        public ToolTipControlInfo(object obj, string text, bool immediateToolTip, ToolTipIconType iconType) : this(obj, text) { ImmediateToolTip = immediateToolTip; IconType = iconType; }
+        public DefaultBoolean AllowHtmlText { get; set; }
         public object Object { get; set; }
         public string Text { get; set; }
         public string Title { get; set; }
@@ -428,6 +432,8 @@ namespace DevExpress.Utils
             if (f == null || string.IsNullOrEmpty(text)) return;
             ShowText(f, text, f.PointToClient(screenPoint));
         }
+
+        public void ShowHint(string text) { ShowHint(text, Cursor.Position + new Size(12, 18)); }
 
         public void ShowHint(ToolTipControllerShowEventArgs args, Point screenPoint)
         {
