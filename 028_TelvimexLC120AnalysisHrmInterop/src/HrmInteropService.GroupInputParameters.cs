@@ -6,13 +6,13 @@ namespace Telvimex.LC120.Analysis.Hrm.Interop
     /// </summary>
     public enum GroupInputParameterEnum
     {
-        LowerTemp1stInterval = 1000,
-        HigherTemp1stInterval = 1001,
-        LowerTemp2ndInterval = 1002,
-        HigherTemp2ndInterval = 1003,
-        SensitivityTM = 1005,
+        PreMeltRegionStart = 1000,
+        ActiveMeltRegionStart = 1001,
+        ActiveMeltRegionEnd = 1002,
+        PostMeltRegionEnd = 1003,
+        SensitivityTm = 1005,
         SensitivityMorph = 1006,
-        DefaultX2X3Distance = 1008,
-        DefaultIntervalWidth = 1009
+        DistanceFactor = 1008,
+        CurveJumpWidth = 1009
     }
 }

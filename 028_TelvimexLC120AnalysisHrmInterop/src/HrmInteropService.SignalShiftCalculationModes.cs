@@ -1,11 +1,12 @@
 namespace Telvimex.LC120.Analysis.Hrm.Interop
 {
     /// <summary>
-    /// Passed as signalShiftCalculationMode; the values are fixed by the native side.
+    /// Passed as signalShiftCalculationMode; the values are fixed by the native side. Input shifts
+    /// at the given signal threshold, DeltaDerivative at the peaks of the first derivatives.
     /// </summary>
     public enum SignalShiftCalculationModeEnum
     {
         Input = 0,
-        Automatic = 1
+        DeltaDerivative = 1
     }
 }
