@@ -28,7 +28,7 @@ namespace Telvimex.LC120.Core
         /// contain serialized object of type <typeparamref name="T"/>.</returns>
         [SuppressMessage("Microsoft.Usage", "CA2202:Do not dispose objects multiple times",
             Justification = "Suppressed to preserve readability. Trying to dispose StringReader for the second time is not a problem.")]
-        public static T Deserialize<T>(XmlElement[] data, Type[] supportedTypes) where T : class
+        public static T Deserialize<T>(XmlElement[] data, Type[] supportedTypes = null) where T : class
         {
             T result = null;
 
@@ -156,7 +156,7 @@ namespace Telvimex.LC120.Core
             MessageId = "System.Xml.XmlNode", Justification = "Method is required to return the XmlDocument.")]
         [SuppressMessage("Microsoft.Usage", "CA2202:Do not dispose objects multiple times",
             Justification = "Suppressed to preserve readability. Trying to dispose XmlWriter for the second time is not a problem.")]
-        public static XmlDocument Serialize<T>(T data, Type[] supportedTypes)
+        public static XmlDocument Serialize<T>(T data, Type[] supportedTypes = null)
         {
             StringBuilder stringBuilder = new StringBuilder();
 
