@@ -109,7 +109,8 @@ namespace Telvimex.LC120.Infrastructure.Interface
             {
                 Array enumValues = Enum.GetValues(type);
 
-                foreach (Enum value in enumValues)
+                // Members that share a value (other names for one member) are listed once.
+                foreach (Enum value in enumValues.Cast<Enum>().Distinct())
                 {
                     // Each entry pairs a value with its description, e.g. CallValues.NotAvailable
                     // with "N/A".

@@ -3,7 +3,6 @@ namespace Telvimex.LC120.Infrastructure.Interface.BusinessEntities
     using System;
     using System.Collections.Generic;
 
-    using CompositeUIExtension;
 
     /// <summary>
     /// Contains the interfaces for analytic view controller base .

@@ -12,5 +12,9 @@ namespace Telvimex.LC120.Infrastructure.Interface.Constants
         /// </summary>
         [Description("SampleData")]
         SampleData = 0,
+        [Description("ThermalProfileChanged")]
+        ThermalProfileChanged = 1,
+        [Description("Any")]
+        Any = 2,
     }
 }

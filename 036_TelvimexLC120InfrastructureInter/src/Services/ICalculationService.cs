@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Practices.CompositeUI;
-using Telvimex.LC120.Core.ControlKit;
+using Telvimex.LC120.ControlKit;
 using Telvimex.LC120.Infrastructure.Interface.DomainModel;
 using Telvimex.LC120.Infrastructure.Interface.Constants;
 

@@ -1,4 +1,4 @@
-using Telvimex.LC120.Core.ControlKit;
+using Telvimex.LC120.ControlKit;
 
 namespace Telvimex.LC120.Infrastructure.Interface.Services
 {

@@ -9,15 +9,29 @@ namespace Telvimex.LC120.RunEditor.Interface.ExperimentDefinition
         /// Indicates a standard temperature step.
         /// </summary>
         Standard = 0,
+        /// <summary>
+        /// The name the run editor uses for a standard step.
+        /// </summary>
+        Normal = Standard,
 
         /// <summary>
         /// Indicates a gradient step.
         /// </summary>
         Gradient = 1,
+        /// <summary>
+        /// A gradient across the plate's columns, i.e. a gradient step.
+        /// </summary>
+        PlateGradient = Gradient,
 
         /// <summary>
         /// Indiciate a Touchdown step.
         /// </summary>
-        TouchDown = 2
+        TouchDown = 2,
+        Touchdown = TouchDown,
+        /// <summary>
+        /// A temperature gradient over time: no step of the run editor has it, and the timing
+        /// calculation gives it no target temperature.
+        /// </summary>
+        TemperatureGradient = 3
     }
 }
