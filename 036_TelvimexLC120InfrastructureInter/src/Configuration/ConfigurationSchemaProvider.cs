@@ -15,9 +15,8 @@ namespace Telvimex.LC120.Infrastructure.Interface.Configuration
         /// </summary>
         static ConfigurationSchemaProvider()
         {
-            // Reads the resource from the assembly that calls into this constructor, so the name
-            // must match a resource embedded in that assembly.
-            ConfigurationSchemaStream = Assembly.GetCallingAssembly().GetManifestResourceStream(
+            // The schema is embedded in this assembly.
+            ConfigurationSchemaStream = Assembly.GetExecutingAssembly().GetManifestResourceStream(
                 "Telvimex.LC120.Infrastructure.Interface.Configuration.ConstraintsConfiguration.xsd");
         }
 
