@@ -1294,8 +1294,8 @@ namespace Telvimex.LC120.ControlKit
 
                         // deactivate other annotations modes (except for Hide unselected)
                         Annotations.Commands[(int)CustomCommandCodes.AreaMarking].Checked = false;
-                        Annotations.Commands[(int)CustomCommandCodes.ZoomAssist].Checked = false;
-                        Annotations.Commands[(int)CustomCommandCodes.LineGroupAssignment].Checked = false;
+                        Annotations.Commands[(int)CustomCommandCodes.Zoom].Checked = false;
+                        Annotations.Commands[(int)CustomCommandCodes.AssignGroupByLineSegment].Checked = false;
 
                         this.state = ChartActionState.RangeSelection;
 
@@ -1318,8 +1318,8 @@ namespace Telvimex.LC120.ControlKit
 
                         // deactivate other annotation modes (except for hide unselected)
                         Annotations.Commands[(int)CustomCommandCodes.RangeSelection].Checked = false;
-                        Annotations.Commands[(int)CustomCommandCodes.ZoomAssist].Checked = false;
-                        Annotations.Commands[(int)CustomCommandCodes.LineGroupAssignment].Checked = false;
+                        Annotations.Commands[(int)CustomCommandCodes.Zoom].Checked = false;
+                        Annotations.Commands[(int)CustomCommandCodes.AssignGroupByLineSegment].Checked = false;
 
                         this.state = ChartActionState.AreaSelection;
 
@@ -1335,15 +1335,15 @@ namespace Telvimex.LC120.ControlKit
 
                     break;
 
-                case (int)CustomCommandCodes.ZoomAssist:
-                    if (Annotations.Commands[(int)CustomCommandCodes.ZoomAssist].Checked)
+                case (int)CustomCommandCodes.Zoom:
+                    if (Annotations.Commands[(int)CustomCommandCodes.Zoom].Checked)
                     {
                         this.customTooltipsActive = false;
 
                         // deactivate other annotation modes (except for hide unselected)
                         Annotations.Commands[(int)CustomCommandCodes.RangeSelection].Checked = false;
                         Annotations.Commands[(int)CustomCommandCodes.AreaMarking].Checked = false;
-                        Annotations.Commands[(int)CustomCommandCodes.LineGroupAssignment].Checked = false;
+                        Annotations.Commands[(int)CustomCommandCodes.AssignGroupByLineSegment].Checked = false;
 
                         this.state = ChartActionState.Zoom;
 
@@ -1359,7 +1359,7 @@ namespace Telvimex.LC120.ControlKit
 
                     break;
 
-                case (int)CustomCommandCodes.ResetZoom:
+                case (int)CustomCommandCodes.CancelZoom:
                     this.ResetZoom();
                     break;
 
@@ -1371,15 +1371,15 @@ namespace Telvimex.LC120.ControlKit
                     this.HideSelected = !this.HideSelected;
                     break;
 
-                case (int)CustomCommandCodes.LineGroupAssignment:
-                    if (Annotations.Commands[(int)CustomCommandCodes.LineGroupAssignment].Checked)
+                case (int)CustomCommandCodes.AssignGroupByLineSegment:
+                    if (Annotations.Commands[(int)CustomCommandCodes.AssignGroupByLineSegment].Checked)
                     {
                         this.customTooltipsActive = false;
 
                         // deactivate other annotation modes
                         Annotations.Commands[(int)CustomCommandCodes.RangeSelection].Checked = false;
                         Annotations.Commands[(int)CustomCommandCodes.AreaMarking].Checked = false;
-                        Annotations.Commands[(int)CustomCommandCodes.ZoomAssist].Checked = false;
+                        Annotations.Commands[(int)CustomCommandCodes.Zoom].Checked = false;
 
                         this.state = ChartActionState.LineGroupAssignment;
 
@@ -1395,7 +1395,7 @@ namespace Telvimex.LC120.ControlKit
 
                     break;
 
-                case (int)CustomCommandCodes.ScaleChart:
+                case (int)CustomCommandCodes.ShowAxisScalingSettings:
                     this.ShowAxisScalingSettingsForm();
                     break;
             }
@@ -1515,8 +1515,8 @@ namespace Telvimex.LC120.ControlKit
             // active annotation command state
             Annotations.Commands[(int)CustomCommandCodes.RangeSelection].Checked = false;
             Annotations.Commands[(int)CustomCommandCodes.AreaMarking].Checked = false;
-            Annotations.Commands[(int)CustomCommandCodes.ZoomAssist].Checked = false;
-            Annotations.Commands[(int)CustomCommandCodes.LineGroupAssignment].Checked = false;
+            Annotations.Commands[(int)CustomCommandCodes.Zoom].Checked = false;
+            Annotations.Commands[(int)CustomCommandCodes.AssignGroupByLineSegment].Checked = false;
         }
 
         /// <summary>
@@ -1652,15 +1652,15 @@ namespace Telvimex.LC120.ControlKit
         {
             switch (e.CommandId)
             {
-                case (int)CustomCommandCodes.AsPicture:
+                case (int)CustomCommandCodes.ExportAsImage:
                     this.ExportAsImage();
                     break;
 
-                case (int)CustomCommandCodes.CopyToClipBoard:
+                case (int)CustomCommandCodes.CopyToClipboard:
                     this.ExportToClipBoard();
                     break;
 
-                case (int)CustomCommandCodes.ExportTransposed:
+                case (int)CustomCommandCodes.ExportToTxtAsRows:
                     using (var saveDialog = new SaveFileDialog())
                     {
                         saveDialog.Filter = "Text files (*.txt)|*.txt";
@@ -1674,7 +1674,7 @@ namespace Telvimex.LC120.ControlKit
 
                     break;
 
-                case (int)CustomCommandCodes.ExportNotTransposed:
+                case (int)CustomCommandCodes.ExportToTxtAsColumns:
                     using (var saveDialog = new SaveFileDialog())
                     {
                         saveDialog.Filter = "Text files (*.txt)|*.txt";
@@ -1853,12 +1853,12 @@ namespace Telvimex.LC120.ControlKit
             areaMarkingCommand.Style = ChartFX.WinForms.CommandStyles.AutoCheck | ChartFX.WinForms.CommandStyles.Toolbar;
             areaMarkingCommand.ImageIndex = Annotations.Commands.AppendImage(new Bitmap(Properties.Resources.Icon_AreaMarker, 16, 16));
 
-            var zoomComman = new ChartFX.WinForms.Command((int)CustomCommandCodes.ZoomAssist);
+            var zoomComman = new ChartFX.WinForms.Command((int)CustomCommandCodes.Zoom);
             zoomComman.Text = "Zoom";
             zoomComman.Style = ChartFX.WinForms.CommandStyles.AutoCheck | ChartFX.WinForms.CommandStyles.Toolbar;
             zoomComman.ImageIndex = Annotations.Commands.AppendImage(new Bitmap(Properties.Resources.Icon_Zoom, 16, 16));
 
-            var cancelZoomCommand = new ChartFX.WinForms.Command((int)CustomCommandCodes.ResetZoom);
+            var cancelZoomCommand = new ChartFX.WinForms.Command((int)CustomCommandCodes.CancelZoom);
             cancelZoomCommand.Text = "Cancel Zoom";
             cancelZoomCommand.Style = ChartFX.WinForms.CommandStyles.Toolbar;
             cancelZoomCommand.ImageIndex = Annotations.Commands.AppendImage(new Bitmap(Properties.Resources.Icon_Zoom_cancel, 16, 16));
@@ -1873,13 +1873,13 @@ namespace Telvimex.LC120.ControlKit
             hideUnselectionCommand.Style = ChartFX.WinForms.CommandStyles.AutoCheck | ChartFX.WinForms.CommandStyles.Toolbar;
             hideUnselectionCommand.ImageIndex = Annotations.Commands.AppendImage(new Bitmap(Properties.Resources.Icon_Hide_selected, 16, 16));
 
-            var scaleCommand = new ChartFX.WinForms.Command((int)CustomCommandCodes.ScaleChart);
+            var scaleCommand = new ChartFX.WinForms.Command((int)CustomCommandCodes.ShowAxisScalingSettings);
             scaleCommand.Text = "Y Axis Scaling";
             scaleCommand.Style = ChartFX.WinForms.CommandStyles.OwnerDrawn;
             scaleCommand.ImageIndex = Annotations.Commands.AppendImage(new Bitmap(Properties.Resources.AxisSettings, 16, 16));
             scaleCommand.Enabled = false;
 
-            var lineSegmentGroupAssignmentCommand = new ChartFX.WinForms.Command((int)CustomCommandCodes.LineGroupAssignment);
+            var lineSegmentGroupAssignmentCommand = new ChartFX.WinForms.Command((int)CustomCommandCodes.AssignGroupByLineSegment);
             lineSegmentGroupAssignmentCommand.Text = "Assign Group by Line Segment";
             lineSegmentGroupAssignmentCommand.Style = ChartFX.WinForms.CommandStyles.AutoCheck | ChartFX.WinForms.CommandStyles.Toolbar;
             lineSegmentGroupAssignmentCommand.ImageIndex = Annotations.Commands.AppendImage(new Bitmap(Properties.Resources.AssignGroupByLine, 16, 16));
@@ -1889,27 +1889,27 @@ namespace Telvimex.LC120.ControlKit
             exportCommand.Style = ChartFX.WinForms.CommandStyles.Radio;
             exportCommand.ImageIndex = 1;
 
-            var exportImageCommand = new ChartFX.WinForms.Command((int)CustomCommandCodes.AsPicture);
+            var exportImageCommand = new ChartFX.WinForms.Command((int)CustomCommandCodes.ExportAsImage);
             exportImageCommand.Text = "As Image";
             exportImageCommand.Style = ChartFX.WinForms.CommandStyles.Radio;
             exportImageCommand.ImageIndex = 1;
 
-            var exportCsvCommand = new ChartFX.WinForms.Command((int)CustomCommandCodes.ExportToFile);
+            var exportCsvCommand = new ChartFX.WinForms.Command((int)CustomCommandCodes.ExportToTxt);
             exportCsvCommand.Text = "As Text File";
             exportCsvCommand.Style = ChartFX.WinForms.CommandStyles.Radio;
             exportCsvCommand.ImageIndex = 1;
 
-            var exportTransposedCommand = new ChartFX.WinForms.Command((int)CustomCommandCodes.ExportTransposed);
+            var exportTransposedCommand = new ChartFX.WinForms.Command((int)CustomCommandCodes.ExportToTxtAsRows);
             exportTransposedCommand.Text = "Samples as Rows";
             exportTransposedCommand.Style = ChartFX.WinForms.CommandStyles.Radio;
             exportTransposedCommand.ImageIndex = 1;
 
-            var exportNotTransposedCommand = new ChartFX.WinForms.Command((int)CustomCommandCodes.ExportNotTransposed);
+            var exportNotTransposedCommand = new ChartFX.WinForms.Command((int)CustomCommandCodes.ExportToTxtAsColumns);
             exportNotTransposedCommand.Text = "Samples as Columns";
             exportNotTransposedCommand.Style = ChartFX.WinForms.CommandStyles.Radio;
             exportNotTransposedCommand.ImageIndex = 1;
 
-            var copyToClipboardCommand = new ChartFX.WinForms.Command((int)CustomCommandCodes.CopyToClipBoard);
+            var copyToClipboardCommand = new ChartFX.WinForms.Command((int)CustomCommandCodes.CopyToClipboard);
             copyToClipboardCommand.Text = "Copy";
             copyToClipboardCommand.Style = ChartFX.WinForms.CommandStyles.Radio;
             copyToClipboardCommand.ImageIndex = 1;
@@ -2367,9 +2367,9 @@ namespace Telvimex.LC120.ControlKit
 
             if (this.EnableZooming)
             {
-                Annotations.ToolBar.Insert(currentToolBarItems, new ToolBarItem((int)CustomCommandCodes.ZoomAssist));
+                Annotations.ToolBar.Insert(currentToolBarItems, new ToolBarItem((int)CustomCommandCodes.Zoom));
                 currentToolBarItems += 1;
-                Annotations.ToolBar.Insert(currentToolBarItems, new ToolBarItem((int)CustomCommandCodes.ResetZoom));
+                Annotations.ToolBar.Insert(currentToolBarItems, new ToolBarItem((int)CustomCommandCodes.CancelZoom));
                 currentToolBarItems += 1;
                 Annotations.ToolBar.Insert(currentToolBarItems, new ToolBarItem(-1));
                 currentToolBarItems += 1;
@@ -2377,7 +2377,7 @@ namespace Telvimex.LC120.ControlKit
 
             if (this.EnableAxisScaling)
             {
-                Annotations.ToolBar.Insert(currentToolBarItems, new ToolBarItem((int)CustomCommandCodes.ScaleChart));
+                Annotations.ToolBar.Insert(currentToolBarItems, new ToolBarItem((int)CustomCommandCodes.ShowAxisScalingSettings));
                 currentToolBarItems += 1;
                 Annotations.ToolBar.Insert(currentToolBarItems, new ToolBarItem(-1));
                 currentToolBarItems += 1;
@@ -2385,7 +2385,7 @@ namespace Telvimex.LC120.ControlKit
 
             if (this.EnableGroupAssignment)
             {
-                Annotations.ToolBar.Insert(currentToolBarItems, new ToolBarItem((int)CustomCommandCodes.LineGroupAssignment));
+                Annotations.ToolBar.Insert(currentToolBarItems, new ToolBarItem((int)CustomCommandCodes.AssignGroupByLineSegment));
                 currentToolBarItems += 1;
             }
 
@@ -2419,16 +2419,16 @@ namespace Telvimex.LC120.ControlKit
             // Copy to Clipboard Command
             if (this.EnableCopyToClipboard)
             {
-                if (!this.chart.Commands[29474].SubCommands.Contains((int)CustomCommandCodes.CopyToClipBoard))
+                if (!this.chart.Commands[29474].SubCommands.Contains((int)CustomCommandCodes.CopyToClipboard))
                 {
-                    this.chart.Commands[29474].SubCommands.Add((int)CustomCommandCodes.CopyToClipBoard);
+                    this.chart.Commands[29474].SubCommands.Add((int)CustomCommandCodes.CopyToClipboard);
                 }
             }
             else
             {
-                if (this.chart.Commands[29474].SubCommands.Contains((int)CustomCommandCodes.CopyToClipBoard))
+                if (this.chart.Commands[29474].SubCommands.Contains((int)CustomCommandCodes.CopyToClipboard))
                 {
-                    this.chart.Commands[29474].SubCommands.RemoveAt(this.chart.Commands[29474].SubCommands.IndexOf((int)CustomCommandCodes.CopyToClipBoard));
+                    this.chart.Commands[29474].SubCommands.RemoveAt(this.chart.Commands[29474].SubCommands.IndexOf((int)CustomCommandCodes.CopyToClipboard));
                 }
             }
 
@@ -2552,13 +2552,13 @@ namespace Telvimex.LC120.ControlKit
 
             if (this.enableAxisScaling)
             {
-                this.Annotations.Commands[(int)CustomCommandCodes.ScaleChart].Enabled = anySeriesVisible;
+                this.Annotations.Commands[(int)CustomCommandCodes.ShowAxisScalingSettings].Enabled = anySeriesVisible;
             }
 
             if (this.EnableZooming)
             {
-                this.Annotations.Commands[(int)CustomCommandCodes.ZoomAssist].Enabled = anySeriesVisible;
-                this.Annotations.Commands[(int)CustomCommandCodes.ResetZoom].Enabled = anySeriesVisible;
+                this.Annotations.Commands[(int)CustomCommandCodes.Zoom].Enabled = anySeriesVisible;
+                this.Annotations.Commands[(int)CustomCommandCodes.CancelZoom].Enabled = anySeriesVisible;
             }
 
             if (this.EnableRangeSelection)
@@ -2568,7 +2568,7 @@ namespace Telvimex.LC120.ControlKit
 
             if (this.EnableGroupAssignment)
             {
-                this.Annotations.Commands[(int)CustomCommandCodes.LineGroupAssignment].Enabled = anySeriesVisible;
+                this.Annotations.Commands[(int)CustomCommandCodes.AssignGroupByLineSegment].Enabled = anySeriesVisible;
             }
 
             if (this.EnableExport)
@@ -2583,7 +2583,7 @@ namespace Telvimex.LC120.ControlKit
 
             if (this.EnableCopyToClipboard)
             {
-                this.chart.Commands[(int)CustomCommandCodes.CopyToClipBoard].Enabled = anySeriesVisible;
+                this.chart.Commands[(int)CustomCommandCodes.CopyToClipboard].Enabled = anySeriesVisible;
             }
         }
 

@@ -40,6 +40,9 @@ namespace Telvimex.LC120.ControlKit.Charts
 
 		private IContainer components = null;
 		protected Chart chart;
+
+		/// <summary>Toolbar item id that draws a separator.</summary>
+		protected const int ToggleSeparatorID = -1;
 		
 		#endregion fields
 
@@ -311,7 +314,7 @@ namespace Telvimex.LC120.ControlKit.Charts
 				ImageIndex = annotations.Commands.AppendImage(new Bitmap(Resources.Icon_Zoom_cancel, 16, 16))
 			};
 
-			var axisScalingSettingCommand = new Command(2)
+			var axisScalingSettingCommand = new Command(3)
 			{
 				Text = "Axis Scaling Settings",
 				Style = CommandStyles.CheckBox,

@@ -7,7 +7,6 @@ using System.Linq;
 using System.Windows.Forms;
 using ChartFX.WinForms;
 using ChartFX.WinForms.Annotation;
-using Telvimex.DMCore.Print;
 using Telvimex.LC120.ControlKit.Properties;
 
 namespace Telvimex.LC120.ControlKit.Charts

@@ -29,6 +29,7 @@ namespace ChartFX.WinForms
         private Point dragLast;
         private Rectangle dragOriginal;
         private Annotations dragLayer;
+        private bool exporting;
         private AnnotationObject dragObject;
 
         public Chart()
@@ -147,7 +148,7 @@ namespace ChartFX.WinForms
             get
             {
                 var r = new Rectangle(0, 0, Math.Max(1, Width), Math.Max(1, Height));
-                int top = Strips().Sum(s => s.Height);
+                int top = exporting ? 0 : Strips().Sum(s => s.Height);
                 return new Rectangle(r.X, r.Y + top, r.Width, Math.Max(1, r.Height - top));
             }
         }
@@ -487,6 +488,7 @@ namespace ChartFX.WinForms
             return hit;
         }
 
+        /// <summary>The chart without its toolbars, at the control's size.</summary>
         private Bitmap RenderToBitmap()
         {
             var bitmap = new Bitmap(Math.Max(1, Width), Math.Max(1, Height));
@@ -494,28 +496,16 @@ namespace ChartFX.WinForms
             using (var g = Graphics.FromImage(bitmap))
             {
                 g.Clear(BackColor);
-                int top = 0;
+                exporting = true;
 
-                // Toolbars are drawn as a plain strip with their button images.
-                foreach (var strip in Strips())
+                try
                 {
-                    g.FillRectangle(SystemBrushes.Control, 0, top, bitmap.Width, strip.Height);
-                    int x = 4;
-
-                    foreach (ToolStripItem item in strip.Items)
-                    {
-                        if (item.Image != null)
-                        {
-                            g.DrawImage(item.Image, x, top + (strip.Height - 16) / 2, 16, 16);
-                        }
-
-                        x += item is ToolStripSeparator ? 8 : 24;
-                    }
-
-                    top += strip.Height;
+                    Render(g, new Rectangle(0, 0, bitmap.Width, bitmap.Height));
                 }
-
-                Render(g, ContentRectangle);
+                finally
+                {
+                    exporting = false;
+                }
             }
 
             return bitmap;

@@ -211,12 +211,12 @@ namespace ChartFX.WinForms
                 }
 
                 var image = commands.ImageOf(command);
-                var button = new ToolStripButton(image == null ? command.Text : null, image)
+                var button = new ToolStripButton(command.Text, image)
                 {
                     ToolTipText = command.Text,
                     Enabled = command.Enabled,
                     Checked = command.Checked,
-                    DisplayStyle = image == null ? ToolStripItemDisplayStyle.Text : ToolStripItemDisplayStyle.Image,
+                    DisplayStyle = image == null ? ToolStripItemDisplayStyle.Text : ToolStripItemDisplayStyle.ImageAndText,
                 };
                 int id = command.ID;
                 button.Click += (s, e) => execute(id);
