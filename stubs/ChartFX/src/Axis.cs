@@ -287,6 +287,13 @@ namespace ChartFX.WinForms
         {
             double a, b, step;
             GetScale(out a, out b);
+
+            if (ForceZero || (Style & AxisStyles.ZeroBased) != 0)
+            {
+                a = Math.Min(0, a);
+                b = Math.Max(0, b);
+            }
+
             NiceScale(a, b, out a, out b, out step);
             min = a;
             max = b;

@@ -1,0 +1,155 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using ChartFX.WinForms;
+using DevExpress.XtraEditors;
+using Telvimex.LC120.ControlKit;
+using Telvimex.LC120.ControlKit.Charts;
+using Telvimex.LC120.Core;
+using Xunit;
+
+namespace Telvimex.LC120.ControlKit.Tests
+{
+    public class LcChartTests
+    {
+        [Fact]
+        public void ExportToTextWritesTheVisibleSeriesInBothOrientations()
+        {
+            using (var chart = new TestChart())
+            {
+                chart.AxisX.Title.Text = "Cycle";
+                chart.AxisY.Title.Text = "Fluorescence";
+                chart.AddSerie(new Serie("A1 FAM", "FAM", new[] { P(1, 10), P(2, 20), P(3, 30) }));
+                chart.AddSerie(new Serie("B1 FAM", "FAM", new[] { P(2, 5), P(4, 7.5) }));
+                chart.AddSerie(new Serie("C1 FAM", "FAM", new[] { P(1, 99) }) { Excluded = true });
+
+                string file = Path.GetTempFileName();
+
+                try
+                {
+                    chart.Export(file, true);
+                    Assert.Equal(
+                        new[] { "Fluorescence\\Cycle\t1\t2\t3\t4", "A1 FAM\t10\t20\t30\t", "B1 FAM\t\t5\t\t7.5" },
+                        File.ReadAllLines(file, Encoding.Unicode));
+
+                    chart.Export(file, false);
+                    Assert.Equal(
+                        new[] { "Cycle\\Fluorescence\tA1 FAM\tB1 FAM", "1\t10\t", "2\t20\t5", "3\t30\t", "4\t\t7.5" },
+                        File.ReadAllLines(file, Encoding.Unicode));
+                }
+                finally
+                {
+                    File.Delete(file);
+                }
+            }
+        }
+
+        [Fact]
+        public void AxisScalingKeepsTheRangeTheUserSet()
+        {
+            using (var form = new Form { Size = new Size(700, 500) })
+            using (var chart = new TestChart { Dock = DockStyle.Fill, EnableAxisScaling = true })
+            {
+                form.Controls.Add(chart);
+                form.Show();
+                chart.AddSerie(new Serie("A1 FAM", "FAM", new[] { P(1, 10), P(2, 80), P(3, 30) }));
+
+                // The user opens the dialog from the toolbar, chooses manual scaling and 5..50.
+                var timer = new Timer { Interval = 50 };
+                timer.Tick += (s, e) =>
+                {
+                    var dialog = Application.OpenForms.OfType<AxisScalingSettingsForm>().FirstOrDefault();
+
+                    if (dialog != null)
+                    {
+                        timer.Stop();
+                        Find<RadioGroup>(dialog, "rdGrpScalingMode").EditValue = (int)ScalingMode.Manual;
+                        Find<SpinEdit>(dialog, "spinEditMax").EditValue = 50m;
+                        Find<SpinEdit>(dialog, "spinEditMin").EditValue = 5m;
+                        Find<SimpleButton>(dialog, "btnOk").PerformClick();
+                    }
+                };
+                timer.Start();
+                chart.ToolBarButton("Y Axis Scaling").PerformClick();
+                timer.Dispose();
+
+                Assert.Equal(5, chart.AxisY.Min);
+                Assert.Equal(50, chart.AxisY.Max);
+
+                // A view adapts the scale after marking areas; a manual range stays as set.
+                chart.MarkArea(new MarkArea(1, 2, 0, 200, 0), true);
+                chart.AdaptChartScale();
+                Assert.Equal(5, chart.AxisY.Min);
+                Assert.Equal(50, chart.AxisY.Max);
+            }
+        }
+
+        private static DoublePoint P(double x, double y)
+        {
+            return new DoublePoint { X = x, Y = y };
+        }
+
+        private static T Find<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true).Single();
+        }
+
+        private sealed class TestChart : LcChart
+        {
+            public void Export(string file, bool seriesAsRows)
+            {
+                ExportToCsv(file, seriesAsRows ? CsvDataOrganization.Horizontal : CsvDataOrganization.Vertical);
+            }
+
+            public ToolStripItem ToolBarButton(string text)
+            {
+                return chart.Controls.OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>()).Single(i => i.Text == text);
+            }
+        }
+
+        /// <summary>A series as an analysis view hands it to the chart.</summary>
+        private sealed class Serie : ISerieData
+        {
+            private readonly DoublePoint[] points;
+
+            public Serie(string description, string dye, DoublePoint[] points)
+            {
+                Description = description;
+                DyeName = dye;
+                this.points = points;
+                Id = Guid.NewGuid();
+                Color = Color.Blue;
+                GalleryType = Gallery.Lines;
+            }
+
+            public Color Color { get; set; }
+
+            public string Description { get; set; }
+
+            public string DyeName { get; private set; }
+
+            public bool Excluded { get; set; }
+
+            public Gallery GalleryType { get; set; }
+
+            public Guid Id { get; private set; }
+
+            public MarkerShape MarkerShape { get; set; }
+
+            public short MarkerSize { get; set; }
+
+            public string Name { get; set; }
+
+            public object Tag { get; set; }
+
+            public string Tooltip { get; set; }
+
+            public DoublePoint[] GetDataPoints() { return points; }
+
+            public DoublePoint[] GetRawDataPoints() { return points; }
+        }
+    }
+}
