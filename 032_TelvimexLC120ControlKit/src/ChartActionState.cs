@@ -6,9 +6,9 @@ namespace Telvimex.LC120.ControlKit
     public enum ChartActionState
     {
         /// <summary>
-        /// NoAction is first and so is the default value.
+        /// None is first and so is the default value.
         /// </summary>
-        NoAction,
+        None,
         PointSelection,
         RangeSelection,
         AreaSelection,
