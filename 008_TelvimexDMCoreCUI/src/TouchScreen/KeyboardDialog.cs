@@ -23,7 +23,7 @@ namespace Telvimex.DMCore.CUI.TouchScreen
         {
             this.onScreenKeyboard = new Telvimex.DMCore.CUI.TouchScreen.OnScreenKeyboard();
             this.btnOk = new DevExpress.XtraEditors.SimpleButton();
-            this.cuiButtonProvider = new Telvimex.DMCore.CUI.TouchScreen.CUIButtonProvider();
+            this.cuiButtonProvider = new Telvimex.DMCore.CUI.CUIButtonProvider();
             this.btnCancel = new DevExpress.XtraEditors.SimpleButton();
             this.SuspendLayout();
             // 

@@ -112,7 +112,7 @@ namespace Telvimex.DMCore.CUI.TouchScreen
 			CUIColorScheme cuiColorScheme3 = new CUIColorScheme();
 			this.lblFieldName = new DevExpress.XtraEditors.LabelControl();
 			this.txtInput = new DevExpress.XtraEditors.MemoEdit();
-			this.cuiStyleProvider = new Telvimex.DMCore.CUI.TouchScreen.CUIStyleProvider();
+			this.cuiStyleProvider = new Telvimex.DMCore.CUI.CUIStyleProvider();
 			((System.ComponentModel.ISupportInitialize)(this.txtInput.Properties)).BeginInit();
 			this.SuspendLayout();
 			// 

@@ -540,3 +540,14 @@ namespace DevExpress.XtraEditors.ViewInfo
         public override ObjectState State { get { return Pressed || OwnerControl.IsDown ? ObjectState.Pressed : ObjectState.Normal; } }
     }
 }
+
+namespace DevExpress.XtraEditors
+{
+    public enum NavigatorButtonType { Custom, First, PrevPage, Prev, Next, NextPage, Last, Append, Remove, Edit, EndEdit, CancelEdit }
+
+    /// <summary>A control whose records a navigator moves through (the grid implements it).</summary>
+    public interface INavigatableControl
+    {
+        void DoAction(NavigatorButtonType type);
+    }
+}

@@ -408,7 +408,6 @@ namespace DevExpress.XtraEditors
             Box.WordWrap = p.WordWrap;
             Box.AcceptsTab = p.AcceptsTab;
             Box.AcceptsReturn = p.AcceptsReturn;
-            if (p.LinesCount > 0) Height = p.LinesCount * Font.Height + 8;
         }
 
         public string[] Lines { get { return Box.Lines; } set { EditValue = string.Join(Environment.NewLine, value); } }
