@@ -385,7 +385,6 @@ namespace ChartFX.WinForms.Annotation
             Commands[ObjectMenuCommand].Text = "Object";
             Commands[ObjectMenuCommand].SubCommands.Add(DeleteCommand);
             ToolBar = new ToolBar(Commands, ExecuteCommand);
-            EnableUI = true;
             DefaultFillColor = Color.FromArgb(50, Color.LightBlue);
         }
 
@@ -418,6 +417,7 @@ namespace ChartFX.WinForms.Annotation
         /// <summary>Type of the object the next mouse drag draws (null: none).</summary>
         public Type NewObjectType { get; set; }
 
+        /// <summary>Lets the user draw, select, move, resize and delete objects with the mouse (off by default).</summary>
         public bool EnableUI { get; set; }
 
         public Color DefaultFillColor { get; set; }
