@@ -2,7 +2,6 @@ using System;
 using System.Configuration;
 using System.Drawing;
 using System.IO;
-using System.Reflection;
 using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
@@ -15,7 +14,7 @@ namespace Telvimex.LC120.Infrastructure.Library.Services
     /// <summary>
     /// The program-wide configuration: the plate (size and number of samples from the settings)
     /// and the run and sample editor constraints, read once from the constraints configuration
-    /// file (ConstraintsConfigurationFile, relative to this assembly's folder) and checked
+    /// file (ConstraintsConfigurationFile, relative to the program's folder) and checked
     /// against its schema.
     /// </summary>
     public class GlobalConfigurationService : IGlobalConfigurationService
@@ -50,7 +49,7 @@ namespace Telvimex.LC120.Infrastructure.Library.Services
                 string file = Settings.Default.ConstraintsConfigurationFile;
                 return Path.IsPathRooted(file)
                     ? file
-                    : Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), file);
+                    : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file);
             }
         }
 

@@ -12,11 +12,11 @@ namespace Telvimex.LC120.Infrastructure.Library.Services
     /// </summary>
     public class GradientCalculator : IGradientCalculator
     {
-        private readonly int columns;
+        private readonly IGlobalConfigurationService globalConfigurationService;
 
         public GradientCalculator([ServiceDependency] IGlobalConfigurationService globalConfigurationService)
         {
-            this.columns = globalConfigurationService.GetGlobalConfiguration().PlateSize.Width;
+            this.globalConfigurationService = globalConfigurationService;
         }
 
         /// <summary>One point (column number, temperature) per column, from tMax down to tMin.</summary>
@@ -25,7 +25,7 @@ namespace Telvimex.LC120.Infrastructure.Library.Services
             double tMean = (tMin + tMax) / 2.0;
             double tGrad = tMax - tMin;
             List<DoublePoint> points = new List<DoublePoint>();
-            for (int column = 1; column <= this.columns; column++)
+            for (int column = 1; column <= this.Columns; column++)
             {
                 points.Add(new DoublePoint { X = column, Y = this.CalculateGradientColumn(column, tMean, tGrad) });
             }
@@ -35,11 +35,17 @@ namespace Telvimex.LC120.Infrastructure.Library.Services
         /// <summary>NaN for a column outside the plate.</summary>
         public double CalculateGradientColumn(int column, double tMean, double tGrad)
         {
-            if (column < 1 || column > this.columns || this.columns < 2)
+            int columns = this.Columns;
+            if (column < 1 || column > columns || columns < 2)
             {
                 return double.NaN;
             }
-            return tMean + tGrad / 2.0 - (column - 1) * tGrad / (this.columns - 1);
+            return tMean + tGrad / 2.0 - (column - 1) * tGrad / (columns - 1);
+        }
+
+        private int Columns
+        {
+            get { return this.globalConfigurationService.GetGlobalConfiguration().PlateSize.Width; }
         }
     }
 }
