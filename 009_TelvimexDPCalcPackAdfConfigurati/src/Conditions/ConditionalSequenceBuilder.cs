@@ -37,7 +37,7 @@ namespace Telvimex.DP.CalcPack.AdfConfiguration.Conditions
                 {
                     var runType = document.Root.Attribute("parameterType").Value;
                     var runValue = document.Root.Attribute("parameterValue").Value;
-                    var actionCondition = new Condition(-1, sequence.Name.LocalName, runType,Operation.Equals, runValue);
+                    var actionCondition = new Condition(-1, sequence.Name.LocalName, runType,Operation.Equal, runValue);
                     conditionalSeq.ConditionalGroup = new ConditionGroup(-1);
                     ((IList<ICondition>)conditionalSeq.ConditionalGroup.Conditions).Add(actionCondition);
                     actionCondition.ConditionGroup =ParseConditionGroup(conGroupEl, templates);

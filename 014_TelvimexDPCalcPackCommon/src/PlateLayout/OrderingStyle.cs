@@ -12,6 +12,13 @@ namespace Telvimex.DP.CalcPack.Common.PlateLayout
         Column,
         Selection,
         SingleCurve,
-        SingleWell
+        SingleWell,
+
+        /// <summary>
+        /// The names InformationCarrier uses: a "position:filter" pair and the two range styles.
+        /// </summary>
+        G192 = SingleCurve,
+        H12 = Row,
+        XYCoordinate = Column
     }
 }
