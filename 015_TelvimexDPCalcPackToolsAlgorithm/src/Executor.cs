@@ -137,7 +137,7 @@ namespace Telvimex.DP.CalcPack.Tools.Algorithm.Control
                             AlgorithmInstance = set.AlgorithmInstance
                         };
                         set.InputSet.GetAllParameters.ForEach(((ICollection<KeyValuePair<string, object>>)gp.Parameters).Add);
-                        inputSet[0].Original.ParentInputSet.GlobalAlgorithmParameters.Add(gp);
+                        ((ICollection<GlobalParameters>)inputSet[0].Original.ParentInputSet.GlobalAlgorithmParameters).Add(gp);
 
                         gp = new GlobalParameters
                         {
@@ -147,7 +147,7 @@ namespace Telvimex.DP.CalcPack.Tools.Algorithm.Control
                             AlgorithmInstance = set.AlgorithmInstance
                         };
                         set.InputSet.GetAllParameters.ForEach(((ICollection<KeyValuePair<string, object>>)gp.Parameters).Add);
-                        outputSet.GlobalAlgorithmParameters.Add(gp);
+                        ((ICollection<GlobalParameters>)outputSet.GlobalAlgorithmParameters).Add(gp);
                     }
                     #endregion
                     
