@@ -3,6 +3,7 @@ using System;
 using Telvimex.DP.CalcPack.Algorithms.Kinetic.Interface;
 using Telvimex.DP.CalcPack.Algorithms.Adapters.Common;
 using Telvimex.DP.CalcPack.Algorithms.Kinetic.Adapters.ATF.Parameters.Output;
+using OutputSet = Telvimex.DP.CalcPack.Algorithms.Kinetic.Interface.OutputSet;
 
 namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Adapters.ATF
 {

@@ -3,8 +3,6 @@
 
 // ReSharper disable RedundantNameQualifier
 using Telvimex.DP.CalcPack.Algorithms.Kinetic.Interface;
-using Telvimex.DP.CalcPack.Algorithms.Kinetic.Interface.Data;
-using Telvimex.DP.CalcPack.Algorithms.Kinetic.Interface.Adjustment;
 
 #endregion
 

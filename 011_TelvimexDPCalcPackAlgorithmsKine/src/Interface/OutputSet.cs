@@ -1,6 +1,5 @@
 using System;
 using Telvimex.DP.CalcPack.Algorithms.Kinetic.ErrorHandling;
-using Telvimex.DP.CalcPack.Algorithms.Kinetic.Utilities;
 
 namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Interface
 {

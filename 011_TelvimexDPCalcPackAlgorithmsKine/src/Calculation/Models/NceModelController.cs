@@ -1,7 +1,5 @@
 using System;
 using Telvimex.DP.CalcPack.Algorithms.Kinetic.Interface;
-using Telvimex.DP.CalcPack.Algorithms.Kinetic.Interface.Adjustment;
-using Telvimex.DP.CalcPack.Algorithms.Kinetic.Interface.Data;
 
 namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
 {
