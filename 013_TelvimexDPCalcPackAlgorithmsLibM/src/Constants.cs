@@ -12,5 +12,11 @@ namespace Telvimex.DP.CalcPack.Algorithms.LibMath
 		{
 			public const double Precision = 1.0e-12;
 		}
+
+		/// <summary>
+		/// The square roots of 2 and of pi.
+		/// </summary>
+		public const double SqRT2 = 1.4142135623730951;
+		public const double SqRTPI = 1.7724538509055159;
 	}
 }

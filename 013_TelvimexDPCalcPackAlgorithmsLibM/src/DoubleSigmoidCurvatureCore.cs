@@ -336,7 +336,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.LibMath
 
                     DoubleSigmoidFunction ds = new DoubleSigmoidFunction();
                     success = LevenbergMarquardt.NonlinearRegress(new LevenbergMarquardt.FunctionalDelegate(ds.DoubleSigmoidWithX),
-                        median, (object)xyData, _maxIterations, _tolerance, out x, out fitResidual);
+                        median, (object)new VectorPair(xyData.X, xyData.Y), _maxIterations, _tolerance, out x, out fitResidual);
                 }
                 else if (_weightingMethod == 1)
                 {

@@ -6,6 +6,23 @@ namespace Telvimex.DP.CalcPack.Algorithms.LibMath
 
 		private readonly double[] nodes;
 
+		/// <summary>
+		/// Builds the interpolating polynomial through (nodes[i], values[i]); the coefficients are
+		/// the divided differences f[x0], f[x0,x1], ...
+		/// </summary>
+		public NewtonInterpolation(double[] nodes, double[] values)
+		{
+			this.nodes = (double[])nodes.Clone();
+			coefficients = (double[])values.Clone();
+			for (int level = 1; level < nodes.Length; level++)
+			{
+				for (int i = nodes.Length - 1; i >= level; i--)
+				{
+					coefficients[i] = (coefficients[i] - coefficients[i - 1]) / (nodes[i] - nodes[i - level]);
+				}
+			}
+		}
+
 		public double[] getCoefficients()
 		{
 			return coefficients;

@@ -10,6 +10,20 @@ namespace Telvimex.DP.CalcPack.Algorithms.LibMath
 
 		private int order;
 
+		/// <summary>
+		/// A fit of the given order to numberOfPoints samples, taken at the nodes 1, 2, ... until
+		/// Optimize(domain, range) sets others.
+		/// </summary>
+		public PolynomialFit(int order, int numberOfPoints)
+		{
+			this.order = order;
+			nodes = new double[numberOfPoints];
+			for (int i = 0; i < numberOfPoints; i++)
+			{
+				nodes[i] = i + 1;
+			}
+		}
+
 		public double[] Coefficients
 		{
 			get

@@ -10,6 +10,15 @@ namespace Telvimex.DP.CalcPack.Algorithms.LibMath {
 		private int _secondWeightSetting;
 
 		/// <summary>
+		/// The two settings are handed to LevenbergMarquardt.CalculateWeights: the weighting
+		/// method and the number of leading baseline points.
+		/// </summary>
+		public WeightedDoubleSigmoidFunction(int firstWeightSetting, int secondWeightSetting) {
+			_firstWeightSetting = firstWeightSetting;
+			_secondWeightSetting = secondWeightSetting;
+		}
+
+		/// <summary>
 		/// This evaluates the model c + s*x + a/((1+exp(-t(x-u)))(1+exp(-b(x-v)))) at x = 1..n and
 		/// returns model minus data for each point. miscData must be a double[] of measurements.
 		/// When the Jacobian is not null, it must have n rows of at least 7 columns.
