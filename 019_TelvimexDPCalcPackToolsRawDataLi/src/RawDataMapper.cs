@@ -197,12 +197,12 @@ namespace Telvimex.DP.CalcPack.Tools.RawDataLib
 
                     foreach (var well in wells)
                     {
-                        // Key: Excitation Filter Id + Emission filter id
-                        Dictionary<int,
+                        // Key: pair of excitation filter id and emission filter id
+                        Dictionary<Tuple<int, int>,
                             Dictionary<PcrMeasurementType, CurveInfo>>
                             channels =
                                 new Dictionary
-                                    <int,
+                                    <Tuple<int, int>,
                                     Dictionary<PcrMeasurementType, CurveInfo>>
                                     ();
 
@@ -213,14 +213,9 @@ namespace Telvimex.DP.CalcPack.Tools.RawDataLib
                                 channel => channel.MeasurementTypes.ForEach(
                                     measurement =>
                                         {
-                                            // The key is the sum of the two ids, so different
-                                            // pairs can share a channel. For example, excitation 1
-                                            // with emission 3 and excitation 2 with emission 2
-                                            // both give 4, and their measurements end up merged
-                                            // into one curve.
-                                            int excitationEmissionIndex
-                                                = channel.ExcitationFilterId +
-                                                channel.EmissionFilterId;
+                                            var excitationEmissionIndex
+                                                = Tuple.Create(channel.ExcitationFilterId,
+                                                channel.EmissionFilterId);
                                             if (!channels.ContainsKey(
                                                 excitationEmissionIndex))
                                             {

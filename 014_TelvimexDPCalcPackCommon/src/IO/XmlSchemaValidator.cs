@@ -62,6 +62,7 @@ namespace Telvimex.DP.CalcPack.Common.IO
                 var errors = new StringBuilder();
                 var settings = new XmlReaderSettings
                     {
+                        ConformanceLevel = ConformanceLevel.Auto,
                         ValidationType = ValidationType.Schema,
                         Schemas = schemaSet,
                         ValidationFlags = XmlSchemaValidationFlags.ReportValidationWarnings
