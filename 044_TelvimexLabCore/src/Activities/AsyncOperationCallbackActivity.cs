@@ -1,5 +1,4 @@
 using System;
-using Telvimex.LabCore.Async;
 
 namespace Telvimex.LabCore.Activities
 {

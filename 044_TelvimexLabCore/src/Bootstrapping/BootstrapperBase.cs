@@ -5,7 +5,6 @@ namespace Telvimex.LabCore.Bootstrapping
     using System.Threading;
     using Microsoft.Practices.Unity;
     using Microsoft.Practices.Unity.Configuration;
-    using Telvimex.LabCore.Async;
     using Telvimex.LabCore.Configuration;
     using Telvimex.LabCore.Configuration.Sources;
     using Telvimex.LabCore.Configuration.Unity;

@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using System.Linq.Expressions;
-using Telvimex.LabCore.Filter.Expressions.Builders;
 
 namespace Telvimex.LabCore.Filter
 {

@@ -1,5 +1,4 @@
 using System;
-using Telvimex.LabCore.Filter.Expressions.Builders;
 
 namespace Telvimex.LabCore.Filter
 {

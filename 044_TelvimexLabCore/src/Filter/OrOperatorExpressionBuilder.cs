@@ -1,5 +1,4 @@
 using System.Linq.Expressions;
-using Telvimex.LabCore.Filter.Expressions.Builders;
 
 namespace Telvimex.LabCore.Filter
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
 using System.Linq.Expressions;
-using Telvimex.LabCore.Filter.Extensions;
-using Telvimex.LabCore.Filter.Expressions.Builders;
 
 namespace Telvimex.LabCore.Filter
 {

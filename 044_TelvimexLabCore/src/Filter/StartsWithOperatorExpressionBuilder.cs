@@ -1,7 +1,6 @@
 using System.Linq.Expressions;
 using System.Reflection;
 using Telvimex.LabCore.Expressions;
-using Telvimex.LabCore.Filter.Expressions.Builders;
 
 namespace Telvimex.LabCore.Filter
 {

@@ -1,7 +1,6 @@
 namespace Telvimex.LabCore.Localization {
     using System.Globalization;
 
-    using Telvimex.LabCore.Async;
 
     /// <summary>
     /// Lets a service take part in a UI culture switch, once before the change and once after it.

@@ -1,7 +1,6 @@
 namespace Telvimex.LabCore.Security {
     using System.Globalization;
 
-    using Telvimex.LabCore.Async;
 
     /// <summary>
     /// This service encapsulates load/save functionality for user personal settings.

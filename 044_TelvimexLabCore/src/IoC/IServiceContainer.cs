@@ -1,0 +1,10 @@
+namespace Telvimex.LabCore.IoC
+{
+
+    /// <summary>
+    /// A container to register components with and resolve them from.
+    /// </summary>
+    public interface IServiceContainer : IServiceRegistry, IServiceLocator
+    {
+    }
+}
