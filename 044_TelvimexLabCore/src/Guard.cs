@@ -73,6 +73,12 @@ namespace Telvimex.LabCore
             ArgumentTypeIsAssignable(assignmentTargetType, assignmentValue.GetType(), argumentName);
         }
 
+        public static void ArgumentIsAssignable<T>(Type assignmentTargetType, T assignmentValue, string argumentName)
+        {
+            ArgumentIsNotNull(assignmentValue, argumentName);
+            ArgumentTypeIsAssignable(assignmentTargetType, assignmentValue.GetType(), argumentName);
+        }
+
         public static void ArgumentIsInRange(bool condition, string argumentName)
         {
             if (!condition)

@@ -38,21 +38,13 @@ namespace Telvimex.LabCore.Filter
         /// Initializes a new instance of the <see cref="BinaryOperation" /> class that compares
         /// the field with the value, the value taking the type of the field.
         /// </summary>
+        /// <remarks>A value that is an operand already is taken as the right operand.</remarks>
         public BinaryOperation(FieldMetadata fieldMetadata, object value, BinaryOperator binaryOperator)
-            : this(fieldMetadata, new ValueOperand(value, fieldMetadata == null ? null : fieldMetadata.FieldTypeQualifiedName), binaryOperator)
-        {
-        }
-
-        /// <summary>
-        /// Initializes a new instance of the <see cref="BinaryOperation" /> class.
-        /// </summary>
-        public BinaryOperation(Operand leftOperand, Operand rightOperand, BinaryOperator binaryOperator)
             : base(binaryOperator)
         {
-            Guard.ArgumentIsNotNull(leftOperand, "leftOperand");
-            Guard.ArgumentIsNotNull(rightOperand, "rightOperand");
-            LeftOperand = leftOperand;
-            RightOperand = rightOperand;
+            Guard.ArgumentIsNotNull(fieldMetadata, "fieldMetadata");
+            LeftOperand = fieldMetadata;
+            RightOperand = value as Operand ?? new ValueOperand(value, fieldMetadata.FieldTypeQualifiedName);
         }
 
         /// <summary>

@@ -191,7 +191,7 @@ namespace Telvimex.LabCore.Activities
 
       // Returns right away; completion is raised later from OnSubActivitiesCompleted once the
       // runner has finished all sub activities.
-      ActivityRunner.Execute(activities, OnSubActivitiesCompleted, dispatcher ?? context.Dispatcher);
+      ActivityRunner.Execute<TResult>(activities, OnSubActivitiesCompleted, dispatcher ?? context.Dispatcher);
     }
 
     /// <summary>

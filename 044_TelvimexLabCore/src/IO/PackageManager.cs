@@ -10,6 +10,7 @@ using Telvimex.LabCore.Security;
 using Telvimex.LabCore.Security.Signing;
 using Telvimex.LabCore.Tracing;
 using Path = System.IO.Path;
+using VerifyResult = Telvimex.LabCore.Security.VerifyResult;
 
 namespace Telvimex.LabCore.IO
 {
