@@ -112,6 +112,16 @@ namespace Telvimex.LabCore.Events
         /// Event subcriber will be executed on the calling thread
         /// of your UI dispatcher. This is done asynchronously.
         /// </summary>
-        DispatcherAsynchronous
+        DispatcherAsynchronous,
+
+        /// <summary>
+        /// Same as <see cref="Publisher"/>.
+        /// </summary>
+        PublisherThread = Publisher,
+
+        /// <summary>
+        /// Same as <see cref="DispatcherAsynchronous"/>.
+        /// </summary>
+        UIThread = DispatcherAsynchronous
     }
 }

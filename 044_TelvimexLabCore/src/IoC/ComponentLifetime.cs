@@ -13,6 +13,11 @@ namespace Telvimex.LabCore.IoC
         /// <summary>
         /// Every resolve call yields a new instance of the component.
         /// </summary>
-        PerResolveInstance
+        PerResolveInstance,
+
+        /// <summary>
+        /// Same as <see cref="PerResolveInstance"/>.
+        /// </summary>
+        PerResolve = PerResolveInstance
     }
 }

@@ -35,6 +35,16 @@ namespace Telvimex.LabCore.Modularity
 		/// The client is completely ready to use
 		/// </summary>
 		[EnumMember(Value = "4")]
-		ClientStartupCompleted
+		ClientStartupCompleted,
+
+		/// <summary>
+		/// Same as <see cref="StartupFailed"/>.
+		/// </summary>
+		Failed = StartupFailed,
+
+		/// <summary>
+		/// Same as <see cref="ServiceStartupCompleted"/>: the start-up has finished.
+		/// </summary>
+		Completed = ServiceStartupCompleted
 	}
 }

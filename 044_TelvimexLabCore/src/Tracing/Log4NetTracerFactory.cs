@@ -35,9 +35,9 @@ namespace Telvimex.LabCore.Tracing
             {
                 // Watching works only when the log4net section came from a physical file; an
                 // in-memory configuration falls through to the one-time Configure below.
-                if (tracingSection != null && tracingSection.TracerFactory.Watch && log4NetConfig.CurrentConfiguration.HasFile)
+                if (tracingSection != null && tracingSection.TracerFactory.Watch && HasFile(log4NetConfig))
                 {
-                    XmlConfigurator.ConfigureAndWatch(new FileInfo(log4NetConfig.CurrentConfiguration.FilePath));
+                    XmlConfigurator.ConfigureAndWatch(new FileInfo(FilePath(log4NetConfig)));
                 }
                 else
                 {
@@ -54,6 +54,20 @@ namespace Telvimex.LabCore.Tracing
                     }
                 }
             }
+        }
+
+        // CurrentConfiguration is read in methods of their own: Mono's System.Configuration lacks
+        // it, and the constructor must still compile there when no file is watched.
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static bool HasFile(ConfigurationSection section)
+        {
+            return section.CurrentConfiguration.HasFile;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static string FilePath(ConfigurationSection section)
+        {
+            return section.CurrentConfiguration.FilePath;
         }
 
         /// <summary>
