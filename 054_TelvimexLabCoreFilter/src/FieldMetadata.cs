@@ -23,9 +23,45 @@ namespace Telvimex.LabCore.Filter
             FieldTypeQualifiedName = fieldDescription.FieldType.AssemblyQualifiedName;
             FieldName = fieldDescription.FieldName;
             DisplayText = fieldDescription.DisplayText;
+            NestedFieldPropertyMetadata = CreatePropertyPath(fieldDescription.EntityType, fieldDescription.FieldName);
             Filter = true;
             Sort = true;
             Group = true;
+        }
+
+        /// <summary>
+        /// The properties to follow from the entity to the field (the field name may be a dotted
+        /// path), or null where the entity type has no such properties (the field is then known
+        /// by its name only, as a column is).
+        /// </summary>
+        private static FieldPropertyMetadata CreatePropertyPath(Type entityType, string fieldName)
+        {
+            FieldPropertyMetadata first = null;
+            FieldPropertyMetadata last = null;
+            Type type = entityType;
+            foreach (string propertyName in fieldName.Split('.'))
+            {
+                var property = type.GetProperty(propertyName);
+                if (property == null)
+                {
+                    return null;
+                }
+
+                var step = new FieldPropertyMetadata { FieldName = propertyName, FieldTypeQualifiedName = property.PropertyType.AssemblyQualifiedName };
+                if (first == null)
+                {
+                    first = step;
+                }
+                else
+                {
+                    last.NestedFieldPropertyMetadata = step;
+                }
+
+                last = step;
+                type = property.PropertyType;
+            }
+
+            return first;
         }
 
         /// <summary>
@@ -59,7 +95,7 @@ namespace Telvimex.LabCore.Filter
         public bool IsDateOnly { get; set; }
 
         /// <summary>
-        /// Gets or sets the path to a field of a nested entity (null for a field of the entity itself).
+        /// Gets or sets the path of properties from the entity to the field.
         /// </summary>
         [DataMember(Name = "NestedFieldPropertyMetadata")]
         public FieldPropertyMetadata NestedFieldPropertyMetadata { get; set; }
