@@ -1,0 +1,18 @@
+namespace Telvimex.LabCore.Utils
+{
+    /// <summary>
+    /// Two values kept together.
+    /// </summary>
+    public class Pair<TFirst, TSecond>
+    {
+        public Pair(TFirst first, TSecond second)
+        {
+            First = first;
+            Second = second;
+        }
+
+        public TFirst First { get; private set; }
+
+        public TSecond Second { get; private set; }
+    }
+}
