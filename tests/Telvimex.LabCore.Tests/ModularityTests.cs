@@ -108,7 +108,12 @@ namespace Telvimex.LabCore.Tests
                 {
                     catalog.Add(new ModuleCatalogItem(module));
                 }
+
+                NotifyStartupProgress.StartupProgressUpdated += (sender, e) =>
+                    Progress.Add(e.Status + ": " + e.ProgressMessage.GetMessage(System.Globalization.CultureInfo.InvariantCulture));
             }
+
+            public List<string> Progress { get; } = new List<string>();
 
             public bool HasRun { get; private set; }
 
@@ -150,6 +155,7 @@ namespace Telvimex.LabCore.Tests
                 bootstrapper.Shutdown();
 
                 Assert.True(bootstrapper.HasRun);
+                Assert.Equal(StartupStatus.Completed + ": StartupActiveModule Finished ", bootstrapper.Progress[bootstrapper.Progress.Count - 1]);
                 Assert.Equal(
                     new[] { "configure storage", "configure viewer", "start storage", "start viewer", "stop viewer", "stop storage" },
                     Log);
