@@ -231,8 +231,7 @@ namespace DevExpress.XtraBars
             si.Text = caption;
             si.Image = glyph;
             si.Enabled = enabled;
-            si.Visible = visibility != BarItemVisibility.Never && visibility != BarItemVisibility.OnlyInCustomizing;
-            si.Available = si.Visible;
+            si.Available = visibility != BarItemVisibility.Never && visibility != BarItemVisibility.OnlyInCustomizing;
             si.ToolTipText = ToolTipText ?? (glyph != null ? caption : null);
             if (!inMenu && !(si is ToolStripMenuItem))
                 si.DisplayStyle = glyph != null && (PaintStyle == BarItemPaintStyle.Standard || PaintStyle == BarItemPaintStyle.CaptionInMenu) ? ToolStripItemDisplayStyle.Image
@@ -425,7 +424,7 @@ namespace DevExpress.XtraBars
         internal override void UpdateStripItem(ToolStripItem si)
         {
             si.Enabled = Enabled;
-            si.Visible = Visibility != BarItemVisibility.Never;
+            si.Available = Visibility != BarItemVisibility.Never;
             ToolStripControlHost h = si as ToolStripControlHost;
             if (h != null)
                 foreach (Control c in h.Control.Controls) if (c is Label) c.Text = Caption;
@@ -611,7 +610,9 @@ namespace DevExpress.XtraBars
         {
             int extent = 0;
             foreach (Control c in Controls)
-                if (c.Visible) extent += DockStyle == BarDockStyle.Left || DockStyle == BarDockStyle.Right ? c.Width : c.Height;
+            {
+                extent += DockStyle == BarDockStyle.Left || DockStyle == BarDockStyle.Right ? c.Width : c.Height;
+            }
             if (DockStyle == BarDockStyle.Left || DockStyle == BarDockStyle.Right) Width = extent; else Height = extent;
         }
     }
@@ -739,7 +740,7 @@ namespace DevExpress.XtraBars
                 bar.Rebuild();
                 if (strip.Parent != dock) dock.Controls.Add(strip);
                 strip.Dock = dock.DockStyle == BarDockStyle.Left ? DockStyle.Left : dock.DockStyle == BarDockStyle.Right ? DockStyle.Right : DockStyle.Top;
-                strip.SendToBack();
+                strip.BringToFront();
                 Form f = form as Form;
                 if (bar == mainMenu && f != null && strip is MenuStrip) f.MainMenuStrip = (MenuStrip)strip;
                 strip.SizeChanged -= StripSizeChanged;

@@ -31,7 +31,7 @@ namespace DevExpress.XtraEditors
             properties = CreateRepositoryItem();
             properties.OwnerEdit = this;
             properties.PropertiesChanged += (s, e) => OnPropertiesChanged();
-            StyleBinder.Bind(this, properties.Appearance, properties.LookAndFeel, "Window", "WindowText");
+            properties.LookAndFeel.StyleChanged += (s, e) => UpdateStateAppearance();
             SetStyle(ControlStyles.SupportsTransparentBackColor, true);
         }
 
@@ -127,13 +127,27 @@ namespace DevExpress.XtraEditors
             UpdateDisplay();
         }
 
-        /// <summary>The colours for the state: read-only, disabled, focused or normal.</summary>
+        /// <summary>
+        /// Colours and font for the state (disabled, read-only, focused or normal): the state's
+        /// appearance, then Appearance, then the skin; each property is set once.
+        /// </summary>
         protected void UpdateStateAppearance()
         {
-            AppearanceObject a = !Enabled ? properties.AppearanceDisabled : properties.ReadOnly ? properties.AppearanceReadOnly : ContainsFocus ? properties.AppearanceFocused : null;
-            LookAndFeelColors.Apply(this, properties.LookAndFeel, properties.Appearance, "Window", "WindowText");
-            if (a != null) a.ApplyTo(this);
-            foreach (Control c in Controls) if (!(c is Button)) { c.BackColor = BackColor; c.ForeColor = ForeColor; c.Font = Font; }
+            AppearanceObject state = !Enabled ? properties.AppearanceDisabled : properties.ReadOnly ? properties.AppearanceReadOnly : ContainsFocus ? properties.AppearanceFocused : null;
+            AppearanceObject normal = properties.Appearance;
+            Color back = state != null && state.Options.UseBackColor ? state.BackColor : normal.Options.UseBackColor ? normal.BackColor : properties.LookAndFeel.GetSkinColor("Window");
+            Color fore = state != null && state.Options.UseForeColor ? state.ForeColor : normal.Options.UseForeColor ? normal.ForeColor : properties.LookAndFeel.GetSkinColor("WindowText");
+            Font font = state != null && state.Options.UseFont ? state.Font : normal.Options.UseFont ? normal.Font : null;
+            if (!back.IsEmpty && back != BackColor) { try { BackColor = back; } catch (ArgumentException) { BackColor = Color.FromArgb(255, back); } }
+            if (!fore.IsEmpty && fore.A == 255 && fore != ForeColor) ForeColor = fore;
+            if (font != null && !font.Equals(Font)) Font = font;
+            foreach (Control c in Controls)
+            {
+                if (c is ButtonBase || c is Panel) continue;
+                if (BackColor.A == 255 && c.BackColor != BackColor) c.BackColor = BackColor;
+                if (c.ForeColor != ForeColor) c.ForeColor = ForeColor;
+                if (!c.Font.Equals(Font)) c.Font = Font;
+            }
         }
 
         public override string Text
