@@ -17,7 +17,7 @@ namespace DevExpress.XtraPrinting
 {
     public enum TextExportMode { Value, Text }
 
-    public enum ExportMode { SingleFile, SingleFilePageByPage, DifferentFiles }
+    public enum HtmlExportMode { SingleFile, SingleFilePageByPage, DifferentFiles }
 
     public class ExportOptionsBase
     {
@@ -58,7 +58,7 @@ namespace DevExpress.XtraPrinting
         public string Title { get; set; }
         public string CharacterSet { get; set; }
         public bool EmbedImagesInHTML { get; set; }
-        public ExportMode ExportMode { get; set; }
+        public HtmlExportMode ExportMode { get; set; }
     }
 
     public class PdfExportOptions : ExportOptionsBase
