@@ -17,7 +17,11 @@ namespace DevExpress.XtraEditors
         {
             EventHandler apply = (s, e) => LookAndFeelColors.Apply(control, lookAndFeel, appearance, backName, foreName);
             if (appearance != null) appearance.Changed += apply;
-            if (lookAndFeel != null) lookAndFeel.StyleChanged += apply;
+            if (lookAndFeel != null)
+            {
+                lookAndFeel.StyleChanged += apply;
+                control.Disposed += (s, e) => lookAndFeel.Dispose();
+            }
             apply(null, EventArgs.Empty);
         }
     }

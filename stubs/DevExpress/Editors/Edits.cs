@@ -32,6 +32,7 @@ namespace DevExpress.XtraEditors
             properties.OwnerEdit = this;
             properties.PropertiesChanged += (s, e) => OnPropertiesChanged();
             properties.LookAndFeel.StyleChanged += (s, e) => UpdateStateAppearance();
+            Disposed += (s, e) => properties.LookAndFeel.Dispose();
             SetStyle(ControlStyles.SupportsTransparentBackColor, true);
         }
 

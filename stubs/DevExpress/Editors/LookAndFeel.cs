@@ -26,7 +26,7 @@ namespace DevExpress.LookAndFeel
         public UserLookAndFeel(object owner)
         {
             Owner = owner;
-            if (defaultLookAndFeel != null && owner != null) ParentLookAndFeel = defaultLookAndFeel;
+            if (owner != null) ParentLookAndFeel = Default;
         }
 
         public static UserLookAndFeel Default
