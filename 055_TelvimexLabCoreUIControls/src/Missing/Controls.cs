@@ -1,0 +1,7 @@
+namespace Telvimex.LabCore.UI.Controls
+{
+    public interface ICalloutService
+    {
+    }
+
+}

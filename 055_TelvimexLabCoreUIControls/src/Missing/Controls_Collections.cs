@@ -1,0 +1,7 @@
+namespace Telvimex.LabCore.UI.Controls.Collections
+{
+    public interface ISecondaryNavigationSource
+    {
+    }
+
+}

@@ -1,0 +1,7 @@
+namespace Telvimex.LabCore.UI.Controls.Configuration
+{
+    public interface ITelvimexTableEditableColumn
+    {
+    }
+
+}

@@ -1,0 +1,7 @@
+namespace Telvimex.LabCore.UI.Controls.Controls.UtilityFilm
+{
+    public class MediaNodeType
+    {
+    }
+
+}

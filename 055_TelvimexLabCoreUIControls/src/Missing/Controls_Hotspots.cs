@@ -1,0 +1,5 @@
+namespace Telvimex.LabCore.UI.Controls.Hotspots
+{
+    public delegate void HotspotRegisteredEventHandler(object sender, System.EventArgs e);
+
+}

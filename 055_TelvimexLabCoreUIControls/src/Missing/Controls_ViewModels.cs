@@ -1,0 +1,21 @@
+namespace Telvimex.LabCore.UI.Controls.ViewModels
+{
+    public interface IWizardInteractionViewModel
+    {
+    }
+
+    public class TelvimexWizardItem : System.Windows.Controls.ContentControl
+    {
+    }
+
+    public class ViewModelAttribute : System.Attribute
+    {
+    }
+
+    public enum WizardReturnResult
+    {
+        Aborted,
+        Finished
+    }
+
+}

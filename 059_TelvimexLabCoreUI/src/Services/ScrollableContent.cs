@@ -1,0 +1,7 @@
+namespace Telvimex.LabCore.UI.Services.VirtualKeyboard
+{
+    public interface ITelvimexScrollableContent
+    {
+    }
+
+}
