@@ -24,10 +24,6 @@ namespace Telvimex.LabCore.UI.Controls.CalloutService
     {
     }
 
-    public interface IBoundingRectProvider
-    {
-    }
-
     public interface ICalloutRegistration
     {
     }
@@ -66,10 +62,6 @@ namespace Telvimex.LabCore.UI.Controls.CalloutService
         Ok,
         Rollback,
         Save
-    }
-
-    public class ViewAttribute : System.Attribute
-    {
     }
 
 }

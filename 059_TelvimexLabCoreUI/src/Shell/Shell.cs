@@ -169,3 +169,30 @@ namespace Telvimex.LabCore.UI
         }
     }
 }
+
+namespace Telvimex.LabCore.UI
+{
+    /// <summary>Names a view so that it can be looked up by that name.</summary>
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = false)]
+    public sealed class ViewAttribute : Attribute
+    {
+        public ViewAttribute(string name)
+        {
+            Name = name;
+        }
+
+        public string Name { get; private set; }
+    }
+
+    /// <summary>Names a view model so that it can be looked up by that name.</summary>
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = false)]
+    public sealed class ViewModelAttribute : Attribute
+    {
+        public ViewModelAttribute(string name)
+        {
+            Name = name;
+        }
+
+        public string Name { get; private set; }
+    }
+}

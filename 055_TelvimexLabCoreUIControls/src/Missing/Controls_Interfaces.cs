@@ -1,0 +1,10 @@
+namespace Telvimex.LabCore.UI.Controls.Interfaces
+{
+    public interface IBoundingRectProvider
+    {
+    }
+
+    public interface IWizardInteractionViewModel
+    {
+    }
+}
