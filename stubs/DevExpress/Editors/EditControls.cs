@@ -494,23 +494,33 @@ namespace DevExpress.XtraEditors.Drawing
 
 namespace DevExpress.XtraEditors.Popup
 {
-    /// <summary>The drop-down window of a popup editor.</summary>
-    public class PopupBaseForm : ToolStripDropDown
+    /// <summary>The drop-down window of a popup editor: a borderless window that closes when it loses focus.</summary>
+    public class PopupBaseForm : Form
     {
-        private readonly ToolStripControlHost host;
+        private readonly Control content;
         public PopupBaseForm(Control content)
         {
-            AutoSize = false;
-            Padding = Padding.Empty;
-            host = new ToolStripControlHost(content) { AutoSize = false, Margin = Padding.Empty, Padding = Padding.Empty };
-            Items.Add(host);
+            this.content = content;
+            FormBorderStyle = FormBorderStyle.None;
+            ShowInTaskbar = false;
+            StartPosition = FormStartPosition.Manual;
+            Padding = new Padding(1);
+            BackColor = SystemColors.ControlDark;
+            content.Dock = DockStyle.Fill;
+            content.BackColor = SystemColors.Window;
+            Controls.Add(content);
+            Deactivate += (s, e) => { if (Visible) Close(); };
         }
-        public Control Content { get { return host.Control; } }
+        public Control Content { get { return content; } }
         public void ShowBelow(Control owner, Size size)
         {
-            host.Size = size;
+            Point p = owner.PointToScreen(new Point(0, owner.Height));
+            Rectangle screen = Screen.FromControl(owner).WorkingArea;
             Size = new Size(size.Width + 2, size.Height + 2);
-            Show(owner, new Point(0, owner.Height));
+            if (p.Y + Height > screen.Bottom) p.Y = owner.PointToScreen(Point.Empty).Y - Height;
+            Location = new Point(Math.Max(screen.Left, Math.Min(p.X, screen.Right - Width)), p.Y);
+            Show(owner.FindForm());
+            content.Focus();
         }
     }
 }

@@ -38,6 +38,15 @@ namespace DevExpress.XtraEditors
 
         public virtual string EditorTypeName { get { return "BaseEdit"; } }
 
+        /// <summary>True for editors with a text box (window colours); others show their parent's background.</summary>
+        protected virtual bool UsesWindowColors { get { return false; } }
+
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            UpdateStateAppearance();
+        }
+
         protected virtual RepositoryItem CreateRepositoryItem()
         {
             EditorClassInfo info = EditorRegistrationInfo.Default.Editors[EditorTypeName];
@@ -136,7 +145,8 @@ namespace DevExpress.XtraEditors
         {
             AppearanceObject state = !Enabled ? properties.AppearanceDisabled : properties.ReadOnly ? properties.AppearanceReadOnly : ContainsFocus ? properties.AppearanceFocused : null;
             AppearanceObject normal = properties.Appearance;
-            Color back = state != null && state.Options.UseBackColor ? state.BackColor : normal.Options.UseBackColor ? normal.BackColor : properties.LookAndFeel.GetSkinColor("Window");
+            Color back = state != null && state.Options.UseBackColor ? state.BackColor : normal.Options.UseBackColor ? normal.BackColor
+                : UsesWindowColors ? properties.LookAndFeel.GetSkinColor("Window") : Color.Transparent;
             Color fore = state != null && state.Options.UseForeColor ? state.ForeColor : normal.Options.UseForeColor ? normal.ForeColor : properties.LookAndFeel.GetSkinColor("WindowText");
             Font font = state != null && state.Options.UseFont ? state.Font : normal.Options.UseFont ? normal.Font : null;
             if (!back.IsEmpty && back != BackColor) { try { BackColor = back; } catch (ArgumentException) { BackColor = Color.FromArgb(255, back); } }
@@ -144,8 +154,8 @@ namespace DevExpress.XtraEditors
             if (font != null && !font.Equals(Font)) Font = font;
             foreach (Control c in Controls)
             {
-                if (c is ButtonBase || c is Panel) continue;
-                if (BackColor.A == 255 && c.BackColor != BackColor) c.BackColor = BackColor;
+                if (c is Button || c is Panel || c is ProgressBar || c is TrackBar) continue;
+                if (c.BackColor != BackColor) { try { c.BackColor = BackColor; } catch (ArgumentException) { } }
                 if (c.ForeColor != ForeColor) c.ForeColor = ForeColor;
                 if (!c.Font.Equals(Font)) c.Font = Font;
             }
@@ -260,6 +270,7 @@ namespace DevExpress.XtraEditors
         }
 
         public override string EditorTypeName { get { return "TextEdit"; } }
+        protected override bool UsesWindowColors { get { return true; } }
         public new RepositoryItemTextEdit Properties { get { return (RepositoryItemTextEdit)base.Properties; } }
 
         /// <summary>The hosted text box.</summary>
@@ -473,6 +484,8 @@ namespace DevExpress.XtraEditors
                     Image = eb.Image,
                     Enabled = eb.Enabled && Enabled,
                     FlatStyle = FlatStyle.Flat,
+                    BackColor = SystemColors.Control,
+                    ForeColor = SystemColors.ControlText,
                     TabStop = false,
                     Dock = fill && count == 1 ? DockStyle.Fill : DockStyle.Right,
                     Font = new Font(Font.FontFamily, Math.Max(6f, Font.Size - 1f)),
@@ -481,7 +494,8 @@ namespace DevExpress.XtraEditors
                     Tag = eb,
                     UseVisualStyleBackColor = false,
                 };
-                b.FlatAppearance.BorderSize = 0;
+                b.FlatAppearance.BorderSize = 1;
+                b.FlatAppearance.BorderColor = SystemColors.ControlDark;
                 b.Width = eb.Width > 0 ? eb.Width : Math.Max(18, TextRenderer.MeasureText(b.Text ?? string.Empty, b.Font).Width + 6);
                 if (eb.Image != null && eb.Width <= 0) b.Width = Math.Max(b.Width, eb.Image.Width + 6);
                 if (!string.IsNullOrEmpty(eb.ToolTip)) new ToolTip().SetToolTip(b, eb.ToolTip);
@@ -568,11 +582,15 @@ namespace DevExpress.XtraEditors
             if (content == null) { OnPopupWithoutWindow(); return; }
             ClosePopup();
             popupForm = new DevExpress.XtraEditors.Popup.PopupBaseForm(content);
-            popupForm.Closed += (s, e) => { if (Closed != null) Closed(this, EventArgs.Empty); Properties.RaiseClosed(this); };
+            popupForm.FormClosed += (s, e) =>
+            {
+                if (popupForm == s) popupForm = null;
+                if (Closed != null) Closed(this, EventArgs.Empty);
+                Properties.RaiseClosed(this);
+            };
             if (Popup != null) Popup(this, EventArgs.Empty);
             Properties.RaisePopup(this);
             popupForm.ShowBelow(this, GetPopupSize(content));
-            content.Focus();
         }
 
         /// <summary>What the editor does when it has no drop-down window (e.g. a dialog).</summary>
@@ -584,7 +602,7 @@ namespace DevExpress.XtraEditors
             CloseUpEventArgs e = new CloseUpEventArgs(accept) { Value = value };
             if (CloseUp != null) CloseUp(this, e);
             Properties.RaiseCloseUp(this, e);
-            if (popupForm != null) { DevExpress.XtraEditors.Popup.PopupBaseForm f = popupForm; popupForm = null; f.Close(); f.Dispose(); }
+            if (popupForm != null) { DevExpress.XtraEditors.Popup.PopupBaseForm f = popupForm; popupForm = null; f.Close(); }
             if (e.AcceptValue) SetEditValue(e.Value, true);
             Box.Focus();
         }
