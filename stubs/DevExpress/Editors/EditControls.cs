@@ -104,7 +104,16 @@ namespace DevExpress.XtraEditors.Controls
     {
         public event CollectionChangeEventHandler CollectionChanged;
         public EditorButton this[int index] { get { return (EditorButton)List[index]; } }
-        public int Add(EditorButton button) { return List.Add(button); }
+
+        /// <summary>True while the collection holds only the buttons the editor made itself; buttons added then replace them.</summary>
+        internal bool HoldsDefaults { get; set; }
+
+        public int Add(EditorButton button)
+        {
+            if (HoldsDefaults) { HoldsDefaults = false; Clear(); }
+            return List.Add(button);
+        }
+
         public void AddRange(EditorButton[] buttons) { foreach (EditorButton b in buttons) Add(b); }
         public void Insert(int index, EditorButton button) { List.Insert(index, button); }
         public void Remove(EditorButton button) { List.Remove(button); }
@@ -114,6 +123,7 @@ namespace DevExpress.XtraEditors.Controls
 
         public void Assign(EditorButtonCollection source)
         {
+            HoldsDefaults = false;
             Clear();
             foreach (EditorButton b in source) { EditorButton c = new EditorButton(); c.Assign(b); Add(c); }
         }

@@ -478,34 +478,43 @@ namespace DevExpress.XtraEditors
             {
                 EditorButton eb = p.Buttons[i];
                 if (!eb.Visible) continue;
-                Button b = new Button
+                foreach (Button b in CreateButtons(eb, i, fill && count == 1))
                 {
-                    Text = eb.Image != null ? eb.Caption : eb.DisplayText,
-                    Image = eb.Image,
-                    Enabled = eb.Enabled && Enabled,
-                    FlatStyle = FlatStyle.Flat,
-                    BackColor = SystemColors.Control,
-                    ForeColor = SystemColors.ControlText,
-                    TabStop = false,
-                    Dock = fill && count == 1 ? DockStyle.Fill : DockStyle.Right,
-                    Font = new Font(Font.FontFamily, Math.Max(6f, Font.Size - 1f)),
-                    Margin = Padding.Empty,
-                    Padding = Padding.Empty,
-                    Tag = eb,
-                    UseVisualStyleBackColor = false,
-                };
-                b.FlatAppearance.BorderSize = 1;
-                b.FlatAppearance.BorderColor = SystemColors.ControlDark;
-                b.Width = eb.Width > 0 ? eb.Width : Math.Max(18, TextRenderer.MeasureText(b.Text ?? string.Empty, b.Font).Width + 6);
-                if (eb.Image != null && eb.Width <= 0) b.Width = Math.Max(b.Width, eb.Image.Width + 6);
-                if (!string.IsNullOrEmpty(eb.ToolTip)) new ToolTip().SetToolTip(b, eb.ToolTip);
-                b.Click += (s, e) => PerformButtonClick((EditorButton)((Button)s).Tag);
-                width += b.Width;
-                ButtonPanel.Controls.Add(b);
+                    width += b.Width;
+                    ButtonPanel.Controls.Add(b);
+                }
             }
             ButtonPanel.Width = fill ? Math.Max(width, Width) : width;
             ButtonPanel.Dock = fill ? DockStyle.Fill : DockStyle.Right;
             ButtonPanel.ResumeLayout();
+        }
+
+        /// <summary>The Windows Forms buttons that show an editor button (right to left).</summary>
+        protected virtual Button[] CreateButtons(EditorButton eb, int index, bool fill)
+        {
+            Button b = new Button
+            {
+                Text = eb.Image != null ? eb.Caption : eb.DisplayText,
+                Image = eb.Image,
+                Enabled = eb.Enabled && Enabled,
+                FlatStyle = FlatStyle.Flat,
+                BackColor = SystemColors.Control,
+                ForeColor = SystemColors.ControlText,
+                TabStop = false,
+                Dock = fill ? DockStyle.Fill : DockStyle.Right,
+                Font = new Font(Font.FontFamily, Math.Max(6f, Font.Size - 1f)),
+                Margin = Padding.Empty,
+                Padding = Padding.Empty,
+                Tag = eb,
+                UseVisualStyleBackColor = false,
+            };
+            b.FlatAppearance.BorderSize = 1;
+            b.FlatAppearance.BorderColor = SystemColors.ControlDark;
+            b.Width = eb.Width > 0 ? eb.Width : Math.Max(18, TextRenderer.MeasureText(b.Text ?? string.Empty, b.Font).Width + 6);
+            if (eb.Image != null && eb.Width <= 0) b.Width = Math.Max(b.Width, eb.Image.Width + 6);
+            if (!string.IsNullOrEmpty(eb.ToolTip)) new ToolTip().SetToolTip(b, eb.ToolTip);
+            b.Click += (s, e) => PerformButtonClick((EditorButton)((Button)s).Tag);
+            return new[] { b };
         }
 
         protected override void OnEnabledChanged(EventArgs e)
@@ -517,7 +526,7 @@ namespace DevExpress.XtraEditors
         /// <summary>Raises ButtonPressed and ButtonClick for the button, as a click on it does.</summary>
         public virtual void PerformButtonClick(EditorButton button)
         {
-            if (!Enabled || (ReadOnly && !(this is PopupBaseEdit) && false)) return;
+            if (!Enabled) return;
             ButtonPressedEventArgs e = new ButtonPressedEventArgs(button);
             OnButtonPressed(e);
         }
@@ -744,6 +753,21 @@ namespace DevExpress.XtraEditors
                 }
                 base.EditValue = value;
             }
+        }
+
+        /// <summary>The first button is drawn as the up/down pair; clicking a half spins the value.</summary>
+        protected override Button[] CreateButtons(EditorButton eb, int index, bool fill)
+        {
+            Button[] plain = base.CreateButtons(eb, index, fill);
+            if (index != 0 || eb.Image != null || eb.Caption.Length > 0 || eb.Kind == ButtonPredefines.SpinUp || eb.Kind == ButtonPredefines.SpinDown) return plain;
+            Button down = plain[0];
+            Button up = base.CreateButtons(eb, index, fill)[0];
+            down.Text = "\u25BC";
+            up.Text = "\u25B2";
+            down.Width = up.Width = 18;
+            up.Tag = new EditorButton(ButtonPredefines.SpinUp);
+            down.Tag = new EditorButton(ButtonPredefines.SpinDown);
+            return new[] { up, down };
         }
 
         protected override void OnButtonPressed(ButtonPressedEventArgs e)

@@ -277,6 +277,7 @@ namespace DevExpress.XtraEditors.Repository
         {
             buttons.CollectionChanged += (s, e) => OnPropertiesChanged();
             CreateDefaultButton();
+            buttons.HoldsDefaults = true;
         }
 
         public override string EditorTypeName { get { return "ButtonEdit"; } }
@@ -413,7 +414,8 @@ namespace DevExpress.XtraEditors.Repository
         private decimal minValue, maxValue, increment = 1m;
 
         public override string EditorTypeName { get { return "SpinEdit"; } }
-        public override void CreateDefaultButton() { Buttons.Add(new EditorButton(ButtonPredefines.SpinUp)); Buttons.Add(new EditorButton(ButtonPredefines.SpinDown)); }
+        /// <summary>One button, drawn as the up/down pair.</summary>
+        public override void CreateDefaultButton() { Buttons.Add(new EditorButton()); }
         public decimal MinValue { get { return minValue; } set { minValue = value; OnPropertiesChanged(); } }
         public decimal MaxValue { get { return maxValue; } set { maxValue = value; OnPropertiesChanged(); } }
         public decimal Increment { get { return increment; } set { increment = value; } }
