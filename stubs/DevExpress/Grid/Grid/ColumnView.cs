@@ -173,6 +173,15 @@ namespace DevExpress.XtraGrid.Views.Base
 
         public virtual void CopyToClipboard() { }
 
+        public virtual int RowCount { get { return 0; } }
+        public virtual bool IsEditing { get { return false; } }
+        public virtual BaseEdit ActiveEditor { get { return null; } }
+        public virtual void ShowEditor() { }
+        public virtual bool PostEditor() { return true; }
+        public virtual bool CloseEditor() { return true; }
+        public virtual void HideEditor() { }
+        public virtual bool UpdateCurrentRow() { return true; }
+
         internal void RaiseDataSourceChanged() { if (DataSourceChanged != null) DataSourceChanged(this, EventArgs.Empty); }
         internal void RaiseMouseDown(MouseEventArgs e) { if (MouseDown != null) MouseDown(this, e); }
         internal void RaiseMouseUp(MouseEventArgs e) { if (MouseUp != null) MouseUp(this, e); }
@@ -265,8 +274,10 @@ namespace DevExpress.XtraGrid.Views.Base
         public GridColumnSortInfoCollection SortInfo { get { return sortInfo; } }
         public ColumnViewOptionsFilter OptionsFilter { get { return optionsFilter; } }
         public OptionsLayoutGrid OptionsLayout { get; } = new OptionsLayoutGrid();
-        public abstract ColumnViewOptionsBehavior OptionsBehaviorBase { get; }
-        public abstract ColumnViewOptionsSelection OptionsSelectionBase { get; }
+        public ColumnViewOptionsBehavior OptionsBehavior { get { return OptionsBehaviorBase; } }
+        public ColumnViewOptionsSelection OptionsSelection { get { return OptionsSelectionBase; } }
+        internal abstract ColumnViewOptionsBehavior OptionsBehaviorBase { get; }
+        internal abstract ColumnViewOptionsSelection OptionsSelectionBase { get; }
         public string ActiveFilterString { get; set; }
         public bool ActiveFilterEnabled { get; set; } = true;
 
@@ -501,7 +512,7 @@ namespace DevExpress.XtraGrid.Views.Base
             {
                 object v1 = GetListSourceRowCellValue(a, c), v2 = GetListSourceRowCellValue(b, c);
                 int r;
-                if (c.SortMode == ColumnSortMode.DisplayText) r = string.Compare(GetDisplayText(c, v1, a), GetDisplayText(c, v2, b), StringComparison.CurrentCulture);
+                if (c.SortMode == ColumnSortMode.DisplayText) r = string.Compare(GetListSourceDisplayText(c, v1, a), GetListSourceDisplayText(c, v2, b), StringComparison.CurrentCulture);
                 else r = CompareValues(v1, v2);
                 if (c.SortMode == ColumnSortMode.Custom && CustomColumnSort != null)
                 {
@@ -525,7 +536,7 @@ namespace DevExpress.XtraGrid.Views.Base
             catch (ArgumentException) { return string.Compare(a.ToString(), b.ToString(), StringComparison.CurrentCulture); }
         }
 
-        public int RowCount { get { return rows.Count; } }
+        public override int RowCount { get { return rows.Count; } }
         public int DataRowCount { get { return rows.Count; } }
 
         public bool IsValidRowHandle(int rowHandle) { return rowHandle >= 0 && rowHandle < rows.Count; }
@@ -634,15 +645,15 @@ namespace DevExpress.XtraGrid.Views.Base
 
         public string GetRowCellDisplayText(int rowHandle, GridColumn column)
         {
-            return GetDisplayText(column, GetRowCellValue(rowHandle, column), GetDataSourceRowIndex(rowHandle), GetRowCellRepositoryItem(rowHandle, column));
+            return GetDisplayText(column, GetRowCellValue(rowHandle, column), rowHandle, GetRowCellRepositoryItem(rowHandle, column));
         }
 
         public string GetRowCellDisplayText(int rowHandle, string fieldName) { return GetRowCellDisplayText(rowHandle, columns[fieldName]); }
         public string GetFocusedRowCellDisplayText(GridColumn column) { return GetRowCellDisplayText(FocusedRowHandle, column); }
 
-        internal string GetDisplayText(GridColumn column, object value, int listSourceIndex) { return GetDisplayText(column, value, listSourceIndex, column.ColumnEdit); }
+        internal string GetListSourceDisplayText(GridColumn column, object value, int listSourceIndex) { return GetDisplayText(column, value, GetRowHandle(listSourceIndex), column.ColumnEdit); }
 
-        internal string GetDisplayText(GridColumn column, object value, int listSourceIndex, RepositoryItem item)
+        internal string GetDisplayText(GridColumn column, object value, int rowHandle, RepositoryItem item)
         {
             string text;
             if (item != null) text = item.GetDisplayText(column.DisplayFormat.IsEmpty ? null : column.DisplayFormat, value);
@@ -650,7 +661,7 @@ namespace DevExpress.XtraGrid.Views.Base
             else text = column.DisplayFormat.GetDisplayText(value);
             if (CustomColumnDisplayText != null)
             {
-                var e = new CustomColumnDisplayTextEventArgs(column, value, text, listSourceIndex);
+                var e = new CustomColumnDisplayTextEventArgs(column, value, text, GetDataSourceRowIndex(rowHandle), rowHandle);
                 CustomColumnDisplayText(this, e);
                 text = e.DisplayText;
             }
@@ -803,7 +814,7 @@ namespace DevExpress.XtraGrid.Views.Base
         }
 
         /// <summary>Ends the edit of the focused row, raising ValidateRow.</summary>
-        public bool UpdateCurrentRow() { return UpdateCurrentRow(FocusedRowHandle); }
+        public override bool UpdateCurrentRow() { return UpdateCurrentRow(FocusedRowHandle); }
 
         private bool UpdateCurrentRow(int rowHandle)
         {
@@ -938,8 +949,8 @@ namespace DevExpress.XtraGrid.Views.Base
         private RepositoryItem activeItem;
         private bool syncingEditor;
 
-        public BaseEdit ActiveEditor { get { return activeEditor; } }
-        public bool IsEditing { get { return activeEditor != null; } }
+        public override BaseEdit ActiveEditor { get { return activeEditor; } }
+        public override bool IsEditing { get { return activeEditor != null; } }
         public object EditingValue { get { return activeEditor == null ? null : activeEditor.EditValue; } set { if (activeEditor != null) activeEditor.EditValue = value; } }
         internal object ActiveEditorValue { get { return activeEditor.EditValue; } }
         internal RepositoryItem ActiveItem { get { return activeItem; } }
@@ -952,7 +963,7 @@ namespace DevExpress.XtraGrid.Views.Base
             return true;
         }
 
-        public virtual void ShowEditor()
+        public override void ShowEditor()
         {
             int h = FocusedRowHandle;
             if (activeEditor != null || !CanEditCell(h, focusedColumn) || GridControl == null) return;
@@ -993,7 +1004,7 @@ namespace DevExpress.XtraGrid.Views.Base
         }
 
         /// <summary>Writes the editor's value to the cell; false when validation rejected it.</summary>
-        public virtual bool PostEditor()
+        public override bool PostEditor()
         {
             if (activeEditor == null || syncingEditor) return true;
             if (!activeEditor.IsModified) return true;
@@ -1040,7 +1051,7 @@ namespace DevExpress.XtraGrid.Views.Base
         }
 
         /// <summary>Posts the editor's value and closes it; false when the value was rejected.</summary>
-        public virtual bool CloseEditor()
+        public override bool CloseEditor()
         {
             if (activeEditor == null) return true;
             if (!PostEditor()) return false;
@@ -1049,7 +1060,7 @@ namespace DevExpress.XtraGrid.Views.Base
         }
 
         /// <summary>Closes the editor without posting its value.</summary>
-        public virtual void HideEditor()
+        public override void HideEditor()
         {
             BaseEdit editor = activeEditor;
             if (editor == null) return;

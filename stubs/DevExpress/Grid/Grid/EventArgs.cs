@@ -9,6 +9,12 @@ using DevExpress.XtraGrid.Columns;
 
 namespace DevExpress.XtraGrid.Views.Base
 {
+    public enum ShowButtonModeEnum { Default, ShowAlways, ShowForFocusedRow, ShowForFocusedCell, ShowOnlyInEditor }
+
+    public enum ShowFilterPanelMode { Default, ShowAlways, Never }
+
+    public enum ScrollVisibility { Never, Always, Auto }
+
     public class CellValueChangedEventArgs : EventArgs
     {
         public CellValueChangedEventArgs(int rowHandle, GridColumn column, object value) { RowHandle = rowHandle; Column = column; Value = value; }
@@ -60,10 +66,13 @@ namespace DevExpress.XtraGrid.Views.Base
 
     public class CustomColumnDisplayTextEventArgs : EventArgs
     {
-        public CustomColumnDisplayTextEventArgs(GridColumn column, object value, string displayText, int listSourceRowIndex)
+        public CustomColumnDisplayTextEventArgs(GridColumn column, object value, string displayText, int listSourceRowIndex, int rowHandle)
         {
-            Column = column; Value = value; DisplayText = displayText; ListSourceRowIndex = listSourceRowIndex;
+            Column = column; Value = value; DisplayText = displayText; ListSourceRowIndex = listSourceRowIndex; RowHandle = rowHandle;
         }
+
+        public int RowHandle { get; private set; }
+        public int GroupRowHandle { get { return RowHandle; } }
 
         public GridColumn Column { get; private set; }
         public object Value { get; private set; }

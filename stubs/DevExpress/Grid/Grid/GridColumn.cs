@@ -14,6 +14,8 @@ namespace DevExpress.XtraGrid
     public enum ColumnSortMode { Default, Value, DisplayText, Custom }
 
     public enum FixedStyle { None, Left, Right }
+
+    public enum ColumnFilterMode { Value, DisplayText }
 }
 
 namespace DevExpress.XtraGrid.Columns
@@ -72,6 +74,8 @@ namespace DevExpress.XtraGrid.Columns
         public UnboundColumnType UnboundType { get; set; }
         public string UnboundExpression { get; set; }
         public ColumnSortMode SortMode { get; set; }
+        public ColumnFilterMode FilterMode { get; set; }
+        public ShowButtonModeEnum ShowButtonMode { get; set; }
         public int GroupIndex { get; set; } = -1;
         public OptionsColumn OptionsColumn { get { return optionsColumn; } }
         public OptionsColumnFilter OptionsFilter { get { return optionsFilter; } }

@@ -39,8 +39,28 @@ namespace DevExpress.XtraGrid
         }
     }
 
+    public class GridLevelNode
+    {
+        public string RelationName { get; set; }
+        public BaseView LevelTemplate { get; set; }
+    }
+
+    public class GridLevelNodeCollection : List<GridLevelNode>
+    {
+        public void AddRange(GridLevelNode[] nodes) { base.AddRange(nodes); }
+    }
+
     public class GridLevelTree
     {
+        public GridLevelNodeCollection Nodes { get; } = new GridLevelNodeCollection();
+    }
+
+    /// <summary>The record navigator bar; kept as settings, the grid scrolls with its scroll bar.</summary>
+    public class ControlNavigator
+    {
+        public DevExpress.Utils.AppearanceObject Appearance { get; } = new DevExpress.Utils.AppearanceObject();
+        public string Name { get; set; }
+        public string TextStringFormat { get; set; }
     }
 
     /// <summary>
@@ -89,6 +109,9 @@ namespace DevExpress.XtraGrid
         public PersistentRepository ExternalRepository { get; set; }
         public UserLookAndFeel LookAndFeel { get { return lookAndFeel; } }
         public bool UseEmbeddedNavigator { get; set; }
+        public ControlNavigator EmbeddedNavigator { get; } = new ControlNavigator();
+
+        public void ForceInitialize() { OnEndInit(); }
         public bool ShowOnlyPredefinedDetails { get; set; }
         public GridLevelTree LevelTree { get; } = new GridLevelTree();
         public bool IsFocused { get { return ContainsFocus; } }

@@ -55,6 +55,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public AppearanceObject FixedLine { get; } = new AppearanceObject();
         public AppearanceObject GroupButton { get; } = new AppearanceObject();
         public AppearanceObject CustomizationFormHint { get; } = new AppearanceObject();
+        public AppearanceObject FilterCloseButton { get; } = new AppearanceObject();
     }
 
     public class GridViewPrintAppearances
@@ -134,16 +135,16 @@ namespace DevExpress.XtraGrid.Views.Grid
         internal override BaseViewHandler CreateDefaultHandler() { return new GridHandler(this); }
 
         public GridOptionsView OptionsView { get { return optionsView; } }
-        public GridOptionsSelection OptionsSelection { get { return optionsSelection; } }
-        public GridOptionsBehavior OptionsBehavior { get { return optionsBehavior; } }
+        public new GridOptionsSelection OptionsSelection { get { return optionsSelection; } }
+        public new GridOptionsBehavior OptionsBehavior { get { return optionsBehavior; } }
         public GridOptionsCustomization OptionsCustomization { get { return optionsCustomization; } }
         public GridOptionsMenu OptionsMenu { get { return optionsMenu; } }
         public GridOptionsPrint OptionsPrint { get { return optionsPrint; } }
         public GridOptionsNavigation OptionsNavigation { get { return optionsNavigation; } }
         public GridOptionsDetail OptionsDetail { get { return optionsDetail; } }
         public new GridOptionsFilter OptionsFilter { get; } = new GridOptionsFilter();
-        public override ColumnViewOptionsBehavior OptionsBehaviorBase { get { return optionsBehavior; } }
-        public override ColumnViewOptionsSelection OptionsSelectionBase { get { return optionsSelection; } }
+        internal override ColumnViewOptionsBehavior OptionsBehaviorBase { get { return optionsBehavior; } }
+        internal override ColumnViewOptionsSelection OptionsSelectionBase { get { return optionsSelection; } }
         public GridViewAppearances Appearance { get { return appearance; } }
         public GridViewPrintAppearances AppearancePrint { get { return appearancePrint; } }
         public int RowHeight { get; set; }
@@ -152,6 +153,9 @@ namespace DevExpress.XtraGrid.Views.Grid
         public int GroupCount { get { return 0; } }
         public string GroupPanelText { get; set; }
         public GroupFooterShowMode GroupFooterShowMode { get; set; }
+        public ScrollStyleFlags ScrollStyle { get; set; } = ScrollStyleFlags.Default;
+        public ScrollVisibility VertScrollVisibility { get; set; } = ScrollVisibility.Auto;
+        public ScrollVisibility HorzScrollVisibility { get; set; } = ScrollVisibility.Auto;
         public DrawFocusRectStyle FocusRectStyle { get { return optionsView.FocusRectStyle; } set { optionsView.FocusRectStyle = value; } }
         public GridState State { get { return IsEditing ? GridState.Editing : state; } }
         public bool IsGroupRow(int rowHandle) { return false; }
@@ -475,7 +479,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                     if (isFocused && column == FocusedColumn && ActiveEditor is CheckEdit) value = ActiveEditor.EditValue;
                     if (RowCellStyle != null) RowCellStyle(this, new RowCellStyleEventArgs(h, column, a, value));
                     RepositoryItem item = GetRowCellRepositoryItem(h, column);
-                    string text = GetDisplayText(column, value, GetDataSourceRowIndex(h), item);
+                    string text = GetDisplayText(column, value, h, item);
                     if (CustomDrawCell != null)
                     {
                         var e = new RowCellCustomDrawEventArgs(cache, cell, a, h, column, value, text);
@@ -875,7 +879,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                     GridColumn c = cols[i];
                     object value = GetRowCellValue(h, c);
                     RepositoryItem item = GetRowCellRepositoryItem(h, c);
-                    string display = GetDisplayText(c, value, GetDataSourceRowIndex(h), item);
+                    string display = GetDisplayText(c, value, h, item);
                     string text = display;
                     if (item != null)
                     {

@@ -74,7 +74,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 
     public enum NewItemRowPosition { None, Top, Bottom }
 
-    public enum ShowFilterPanelMode { Default, ShowAlways, Never }
+    [System.Flags]
+    public enum ScrollStyleFlags { None = 0, LiveVertScroll = 1, LiveHorzScroll = 2, Default = 3 }
 
     public enum GridState { Normal, Editing, ColumnDragging, ColumnSizing, ColumnFilterDownPressed, RowSizing, Selection, Scrolling, IncrementalSearch, ColumnButtonPressed, RowDetailSizing, ColumnDown, Disposed }
 

@@ -327,7 +327,7 @@ namespace DevExpress.XtraPrinting
     }
 
     /// <summary>Prints a component: a grid as a paged table, any other control as its picture.</summary>
-    public class PrintableComponentLink : Link
+    public partial class PrintableComponentLink : Link
     {
         private readonly DevExpress.Utils.ImageCollection imageCollection = new DevExpress.Utils.ImageCollection();
 
@@ -348,6 +348,8 @@ namespace DevExpress.XtraPrinting
         {
             var printable = Component as IPrintable;
             if (printable != null) return TableLayout.Build(printable.GetPrintTable(), PageSize, Margins);
+            var vgrid = Component as DevExpress.XtraVerticalGrid.VGridControlBase;
+            if (vgrid != null) return TableLayout.Build(VerticalGridTable(vgrid), PageSize, Margins);
             var control = Component as Control;
             var doc = new Document();
             var page = new Page(PageSize, Margins);
@@ -360,6 +362,32 @@ namespace DevExpress.XtraPrinting
                 page.Bricks.Add(new ImageBrick { Image = bmp, SizeMode = ImageSizeMode.Squeeze, Rect = new RectangleF(Margins.Left, Margins.Top, w, h), Sides = BorderSide.None });
             }
             return doc;
+        }
+    }
+
+    partial class PrintableComponentLink
+    {
+        /// <summary>A vertical grid prints one line per row: its caption, then the value of each record.</summary>
+        private static PrintTable VerticalGridTable(DevExpress.XtraVerticalGrid.VGridControlBase grid)
+        {
+            var t = new PrintTable { PrintHeader = false, Font = grid.Font };
+            int count = grid.RecordCount;
+            t.Columns.Add(new PrintColumn { Caption = string.Empty, Width = grid.RowHeaderWidth, Alignment = TextAlignment.MiddleLeft });
+            for (int i = 0; i < count; i++) t.Columns.Add(new PrintColumn { Caption = string.Empty, Width = grid.RecordWidth, Alignment = TextAlignment.MiddleRight });
+            foreach (DevExpress.XtraVerticalGrid.Rows.BaseRow r in grid.Rows)
+            {
+                if (!r.Visible) continue;
+                var cells = new PrintCell[count + 1];
+                cells[0] = new PrintCell { Text = r.Properties.Caption, Value = r.Properties.Caption };
+                for (int i = 0; i < count; i++)
+                {
+                    object v = grid.GetCellValue(r, i);
+                    string text = r.Properties.RowEdit != null && r.Properties.Format.IsEmpty ? r.Properties.RowEdit.GetDisplayText(v) : r.Properties.Format.GetDisplayText(v);
+                    cells[i + 1] = new PrintCell { Text = text, Value = v };
+                }
+                t.Rows.Add(cells);
+            }
+            return t;
         }
     }
 

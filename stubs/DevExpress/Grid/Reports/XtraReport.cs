@@ -28,6 +28,7 @@ namespace DevExpress.XtraReports.UI
         public SubBandCollection SubBands { get { return subBands; } }
         public PaddingInfo SnapLinePadding { get; set; }
         public bool PageBreakAfter { get; set; }
+        public bool Expanded { get; set; } = true;
     }
 
     public class TopMarginBand : Band { }
