@@ -981,12 +981,20 @@ namespace DevExpress.XtraGrid.Views.Base
             activeEditor = editor;
             activeItem = item;
             editor.EditValueChanged += OnActiveEditorValueChanged;
+            if (editor is CheckEdit) editor.MouseUp += OnCheckEditorMouseUp;
             GridControl.ShowInplaceEditor(editor, GetEditorBounds(h, focusedColumn), !(editor is CheckEdit));
             if (ShownEditor != null) ShownEditor(this, EventArgs.Empty);
             Invalidate();
         }
 
         internal virtual Rectangle GetEditorBounds(int rowHandle, GridColumn column) { return Rectangle.Empty; }
+
+        /// <summary>The in-place check box is not on screen; a click passed to it (SendMouse) toggles it.</summary>
+        private void OnCheckEditorMouseUp(object sender, MouseEventArgs e)
+        {
+            var check = sender as CheckEdit;
+            if (check != null && e.Button == MouseButtons.Left && !check.Properties.ReadOnly && check == activeEditor) check.Checked = !check.Checked;
+        }
 
         private void OnActiveEditorValueChanged(object sender, EventArgs e)
         {
@@ -1067,6 +1075,7 @@ namespace DevExpress.XtraGrid.Views.Base
             activeEditor = null;
             activeItem = null;
             editor.EditValueChanged -= OnActiveEditorValueChanged;
+            editor.MouseUp -= OnCheckEditorMouseUp;
             if (GridControl != null) GridControl.HideInplaceEditor(editor);
             if (HiddenEditor != null) HiddenEditor(this, EventArgs.Empty);
             Invalidate();

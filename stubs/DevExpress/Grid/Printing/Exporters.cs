@@ -106,7 +106,7 @@ namespace DevExpress.XtraPrinting
                         sb.AppendFormat(CultureInfo.InvariantCulture,
                             "<table style=\"position:absolute;left:{0}px;top:{1}px;width:{2}px;height:{3}px\"><tr><td style=\"text-align:{4};vertical-align:{5};color:{6};font-family:'{7}';font-size:{8}pt;{9}{10}{11}\">{12}</td></tr></table>",
                             P(inner.X), P(inner.Y), P(inner.Width), P(inner.Height), HAlign(tb.Alignment), VAlign(tb.Alignment), Css(tb.ForeColor.IsEmpty ? Color.Black : tb.ForeColor),
-                            f.FontFamily.Name, f.SizeInPoints.ToString("0.##", CultureInfo.InvariantCulture), f.Bold ? "font-weight:bold;" : string.Empty,
+                            f.OriginalFontName ?? f.Name, f.SizeInPoints.ToString("0.##", CultureInfo.InvariantCulture), f.Bold ? "font-weight:bold;" : string.Empty,
                             f.Italic ? "font-style:italic;" : string.Empty, tb.WordWrap ? string.Empty : "white-space:nowrap;",
                             WebUtility.HtmlEncode(tb.Text).Replace("\r\n", "<br/>").Replace("\n", "<br/>"));
                     }
@@ -171,7 +171,7 @@ namespace DevExpress.XtraPrinting
             using (Graphics g = Graphics.FromImage(bmp))
             {
                 if (opaque) g.Clear(Color.White);
-                Page.PrepareGraphics(g);
+                Page.PrepareGraphics(g, dpi);
                 g.TranslateTransform(-r.X, -r.Y);
                 g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
                 b.Draw(g);
@@ -220,8 +220,6 @@ namespace DevExpress.XtraPrinting
             int fontRegular = add("<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica /Encoding /WinAnsiEncoding >>");
             int fontBold = add("<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica-Bold /Encoding /WinAnsiEncoding >>");
             var pageIds = new List<int>();
-            var measure = Graphics.FromImage(new Bitmap(1, 1));
-            measure.PageUnit = GraphicsUnit.Point;
 
             foreach (Page page in doc.Pages)
             {
@@ -261,7 +259,7 @@ namespace DevExpress.XtraPrinting
                     }
                     var tb = b as LabelBrick;
                     if (tb != null && !string.IsNullOrEmpty(tb.Text))
-                        WriteText(content, measure, tb, ph);
+                        WriteText(content, tb, ph);
                     if (vb != null && vb.Sides != BorderSide.None && vb.BorderWidth > 0 && vb.BorderColor.A > 0)
                     {
                         content.AppendFormat(CultureInfo.InvariantCulture, "{0} RG {1} w ", Rgb(vb.BorderColor), N(vb.BorderWidth * Pt * 100f / 96f));
@@ -303,7 +301,7 @@ namespace DevExpress.XtraPrinting
             output.WriteTo(stream);
         }
 
-        private static void WriteText(StringBuilder content, Graphics measure, LabelBrick tb, float ph)
+        private static void WriteText(StringBuilder content, LabelBrick tb, float ph)
         {
             Font font = tb.Font ?? SystemFonts.DefaultFont;
             float size = font.SizeInPoints;
@@ -317,7 +315,7 @@ namespace DevExpress.XtraPrinting
                 foreach (string word in para.Split(' '))
                 {
                     string candidate = current.Length == 0 ? word : current + " " + word;
-                    if (current.Length > 0 && measure.MeasureString(candidate, font).Width > width) { lines.Add(current); current = word; }
+                    if (current.Length > 0 && Width(candidate, font) > width) { lines.Add(current); current = word; }
                     else current = candidate;
                 }
                 lines.Add(current);
@@ -330,12 +328,18 @@ namespace DevExpress.XtraPrinting
             content.AppendFormat(CultureInfo.InvariantCulture, "q {0} {1} {2} {3} re W n BT /{4} {5} Tf {6} rg\n", N(tb.Rect.X * Pt), N(ph - tb.Rect.Bottom * Pt), N(tb.Rect.Width * Pt), N(tb.Rect.Height * Pt), font.Bold ? "F2" : "F1", N(size), Rgb(c));
             for (int i = 0; i < lines.Count; i++)
             {
-                float w = measure.MeasureString(lines[i], font).Width;
+                float w = Width(lines[i], font);
                 float x = (a & (2 | 32 | 512)) != 0 ? left + (width - w) / 2 : (a & (4 | 64 | 1024)) != 0 ? left + width - w : left;
                 float baseline = ph - (y0 + lineHeight * i + size);
                 content.AppendFormat(CultureInfo.InvariantCulture, "1 0 0 1 {0} {1} Tm ({2}) Tj\n", N(x), N(baseline), Escape(lines[i]));
             }
             content.Append("ET Q\n");
+        }
+
+        /// <summary>Text width in points.</summary>
+        private static float Width(string text, Font font)
+        {
+            return RecordingGraphics.Measure(text, font, int.MaxValue / 4, StringFormat.GenericTypographic).Width * Pt;
         }
 
         private static string Escape(string s)

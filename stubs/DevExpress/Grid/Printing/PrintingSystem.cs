@@ -197,8 +197,8 @@ namespace DevExpress.XtraPrinting
             pd.PrintPage += (s, e) =>
             {
                 if (next >= document.Pages.Count) { e.HasMorePages = false; return; }
+                e.Graphics.PageUnit = GraphicsUnit.Display;
                 e.Graphics.TranslateTransform(-e.PageSettings.HardMarginX, -e.PageSettings.HardMarginY);
-                Page.PrepareGraphics(e.Graphics);
                 document.Pages[next++].Draw(e.Graphics);
                 e.HasMorePages = next < document.Pages.Count;
             };
