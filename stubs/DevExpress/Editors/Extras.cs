@@ -105,11 +105,8 @@ namespace DevExpress.XtraEditors.DXErrorProvider
 
 namespace DevExpress.XtraEditors.Container
 {
-    /// <summary>Base of controls that host in-place editors (grids).</summary>
-    public class EditorContainer : Control
-    {
-        public RepositoryItemCollection RepositoryItems { get; } = new RepositoryItemCollection();
-    }
+    /// <summary>Named by a using only.</summary>
+    public class EditorContainer : Control { }
 }
 
 namespace DevExpress.XtraBars.Ribbon
