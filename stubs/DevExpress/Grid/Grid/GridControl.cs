@@ -85,6 +85,7 @@ namespace DevExpress.XtraGrid
         private int initCount;
         private bool updatingScroll;
         private BaseEdit inplaceEditor;
+        private DevExpress.Utils.ToolTipController toolTipController;
 
         public GridControl()
         {
@@ -110,6 +111,13 @@ namespace DevExpress.XtraGrid
         public UserLookAndFeel LookAndFeel { get { return lookAndFeel; } }
         public bool UseEmbeddedNavigator { get; set; }
         public ControlNavigator EmbeddedNavigator { get; } = new ControlNavigator();
+
+        /// <summary>Shows the tool tips its GetActiveObjectInfo handlers give for the point under the mouse.</summary>
+        public DevExpress.Utils.ToolTipController ToolTipController
+        {
+            get { return toolTipController; }
+            set { toolTipController = value; if (value != null) value.Hook(this); }
+        }
 
         public void ForceInitialize() { OnEndInit(); }
         public bool ShowOnlyPredefinedDetails { get; set; }
