@@ -121,7 +121,7 @@ namespace Telvimex.LC120.Infrastructure.Common
                     // A step is treated as amplification only when its category name equals the
                     // enum name. The lowest-numbered such step is the first one.
                     var amplificationSteps = (from s in dimRun.ThermalProfile.Step
-                                              where s.DimCategory != null && s.DimCategory.Name == Constants.AcquisitionMode.Amplification.ToString()
+                                              where s.DimCategory != null && s.DimCategory.Name == Interface.Constants.AcquisitionMode.Amplification.ToString()
                                               orderby s.Number
                                               select s).ToArray();
 
@@ -134,7 +134,7 @@ namespace Telvimex.LC120.Infrastructure.Common
                         var tp = amplificationStep.ThermalProgram;
 
                         // Find the first looping step of the thermal program
-                        var stepAfterAmplificationStep = tp.Step.OrderBy(s => s.Number).FirstOrDefault(s => s.Type == Constants.StepType.StepWithLoop.ToString());
+                        var stepAfterAmplificationStep = tp.Step.OrderBy(s => s.Number).FirstOrDefault(s => s.Type == Interface.Constants.StepType.StepWithLoop.ToString());
 
                         // Get repeat+1 information (for 1 repeat, 2 steps are to be executed. So repeat+1 gives actually the right amplification-cycle index)
                         if (stepAfterAmplificationStep == null || stepAfterAmplificationStep.Repeat == null || stepAfterAmplificationStep.Repeat == 0)
@@ -239,7 +239,7 @@ namespace Telvimex.LC120.Infrastructure.Common
                 if (dimRun != null && dimRun.ThermalProfile != null)
                 {
                     var meltingSteps = (from s in dimRun.ThermalProfile.Step
-                                        where s.DimCategory != null && s.DimCategory.Name == Constants.AcquisitionMode.Includedinmeltingcurve.ToString()
+                                        where s.DimCategory != null && s.DimCategory.Name == Interface.Constants.AcquisitionMode.Includedinmeltingcurve.ToString()
                                         orderby s.Number
                                         select s).ToArray();
                     return meltingSteps;

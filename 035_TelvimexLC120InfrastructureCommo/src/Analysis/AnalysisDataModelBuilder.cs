@@ -3,16 +3,13 @@ using System.Globalization;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using Telvimex.LC120.ControlKit;
 using Telvimex.LC120.Infrastructure.Common.AnalysisModel;
-using Telvimex.LC120.Infrastructure.Common.Calculations;
 using Telvimex.LC120.Infrastructure.Common.Data;
 using Telvimex.LC120.Infrastructure.Common.DataModel;
 using Telvimex.LC120.Infrastructure.Interface;
 using Telvimex.LC120.Infrastructure.Interface.BusinessEntities;
 using Telvimex.LC120.Infrastructure.Interface.DomainModel;
 using Telvimex.LC120.Infrastructure.Interface.Services;
-using Telvimex.LC120.Infrastructure.Interface.Utility;
 using log4net;
 
 namespace Telvimex.LC120.Infrastructure.Common.Analysis

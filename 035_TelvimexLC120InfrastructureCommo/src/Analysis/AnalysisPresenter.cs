@@ -248,7 +248,7 @@ namespace Telvimex.LC120.Infrastructure.Common.Analysis
 
         #region Private methods
 
-        private void DataModelBuilder_DataBuildingError(object sender, EventArgs<Exception> e)
+        private void DataModelBuilder_DataBuildingError(object sender, Telvimex.LC120.Infrastructure.Interface.EventArgs<Exception> e)
         {
             // Build errors are forwarded to the view, which is responsible for presenting them on
             // the UI thread.

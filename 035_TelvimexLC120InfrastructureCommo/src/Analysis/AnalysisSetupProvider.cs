@@ -11,13 +11,10 @@ namespace Telvimex.LC120.Infrastructure.Common.Analysis
     using Microsoft.Practices.CompositeUI.UIElements;
 
     using Telvimex.LC120.ControlKit;
-    using Telvimex.LC120.ControlKit.ChartAdapter;
-    using Telvimex.LC120.ControlKit.Grid;
     using Telvimex.LC120.Infrastructure.Common.AnalysisModel;
     using Telvimex.LC120.Infrastructure.Common.Controls;
     using Telvimex.LC120.Infrastructure.Common.Dialogs;
     using Telvimex.LC120.Infrastructure.Common.Properties;
-    using Telvimex.LC120.Infrastructure.Common.ViewReports;
     using Telvimex.LC120.Infrastructure.Interface;
     using Telvimex.LC120.Infrastructure.Interface.BusinessEntities;
     using Telvimex.LC120.Infrastructure.Interface.DomainModel;

@@ -1,10 +1,8 @@
 using System;
 using System.Xml.Serialization;
 using Telvimex.LC120.Core;
-using Telvimex.LC120.Infrastructure.Common.Controls.Grids.GridBase;
 using Telvimex.LC120.Infrastructure.Common.DataModel;
 using Telvimex.LC120.Infrastructure.Interface.Constants;
-using Telvimex.LC120.Infrastructure.Interface.DataProvider;
 using Telvimex.LC120.Infrastructure.Interface.DomainModel;
 
 namespace Telvimex.LC120.Infrastructure.Common.AnalysisModel

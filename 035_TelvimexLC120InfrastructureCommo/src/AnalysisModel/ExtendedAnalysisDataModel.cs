@@ -1,8 +1,6 @@
 using System;
 using Telvimex.LC120.Core;
-using Telvimex.LC120.Infrastructure.Common.Controls.Grids.GridBase;
 using Telvimex.LC120.Infrastructure.Common.DataModel;
-using Telvimex.LC120.Infrastructure.Interface.DataProvider;
 using System.Xml.Serialization;
 
 namespace Telvimex.LC120.Infrastructure.Common.AnalysisModel

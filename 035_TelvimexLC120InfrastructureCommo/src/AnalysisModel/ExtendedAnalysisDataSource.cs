@@ -1,14 +1,9 @@
 using System;
 using System.Linq;
-using Telvimex.LC120.Infrastructure.Common.Controls.Tooltip;
-using Telvimex.LC120.Infrastructure.Common.Controls.Chart;
 using Telvimex.LC120.Core;
 using Telvimex.LC120.Infrastructure.Common.Controls.Plate;
 using Telvimex.LC120.Infrastructure.Common.DataModel;
-using Telvimex.LC120.Infrastructure.Interface.DataProvider;
-using Telvimex.LC120.Infrastructure.Common.Controls.Grids.GridBase;
 using Telvimex.LC120.Infrastructure.Interface.Constants;
-using Telvimex.LC120.Infrastructure.Common.Views;
 using Telvimex.LC120.Infrastructure.Interface.DomainModel;
 
 namespace Telvimex.LC120.Infrastructure.Common.AnalysisModel

@@ -1,4 +1,3 @@
-using Telvimex.LC120.Infrastructure.Common.Controls.Grids.GridBase;
 using System.Xml.Serialization;
 using Telvimex.LC120.Core;
 

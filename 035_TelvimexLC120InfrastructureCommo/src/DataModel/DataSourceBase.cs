@@ -145,6 +145,16 @@ namespace Telvimex.LC120.Infrastructure.Common.DataModel
 		{
 		}
 
+		/// <summary>
+		/// Prints plate item in specified area
+		/// </summary>
+		/// <param name="graphic">Printing graphics</param>
+		/// <param name="drawingArea">Printing area</param>
+		/// <param name="font">Font</param>
+		public virtual void PrintItem(IGraphics graphic, RectangleF drawingArea, Font font)
+		{
+		}
+
 		#endregion
 
 		#region Public properties

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Microsoft.Practices.CompositeUI;
 using Telvimex.LC120.Core;
+using Telvimex.LC120.Infrastructure.Common.AnalysisModel;
 using Telvimex.LC120.Infrastructure.Common.AnalysisModel.Quant;
 using Telvimex.LC120.Infrastructure.Common.Properties;
 using Telvimex.LC120.Infrastructure.Interface;
@@ -41,6 +42,35 @@ namespace Telvimex.LC120.Infrastructure.Common.Analysis.Quant
             }
 
             this.mathService = mathService;
+        }
+
+        /// <summary>
+        /// Works out the mean Cq and its error (the sample standard deviation) over the members of
+        /// the replicate group that are neither excluded nor removed by settings and have a Cq.
+        /// Without such a member both values are cleared.
+        /// </summary>
+        public virtual void CalculateCqStatistic(TStatisticalRow statisticalRow)
+        {
+            if (statisticalRow == null)
+            {
+                throw new ArgumentNullException("statisticalRow");
+            }
+
+            double[] cqValues = statisticalRow.DataSources
+                .Where(d => !d.Excluded && !d.RemovedBySettings && d.Cq.HasValue)
+                .Select(d => d.Cq.Value)
+                .ToArray();
+
+            if (cqValues.Length > 0)
+            {
+                statisticalRow.CqMean = this.mathService.ArithmeticMean(cqValues);
+                statisticalRow.CqError = this.mathService.StandardDeviationForSample(cqValues);
+            }
+            else
+            {
+                statisticalRow.CqMean = null;
+                statisticalRow.CqError = null;
+            }
         }
 
         public Boolean CalculateStandardCurve(QuantGeneSettings geneSetings, System.Collections.Generic.IEnumerable<TDataSource> dataSourceRows)

@@ -1,12 +1,7 @@
 using System.Collections.Generic;
-using Telvimex.LC120.Infrastructure.Common.Controls.Chart;
-using Telvimex.LC120.Infrastructure.Common.Controls.Grids.GridBase;
-using Telvimex.LC120.Infrastructure.Common.Controls.Tooltip;
 using Telvimex.LC120.Infrastructure.Common.Controls.Plate;
 using Telvimex.LC120.Core;
 using Telvimex.LC120.Infrastructure.Interface.Constants;
-using Telvimex.LC120.Infrastructure.Interface.DataProvider;
-using Telvimex.LC120.Infrastructure.Common.Views;
 using Telvimex.LC120.Infrastructure.Common.Utils;
 using Telvimex.LC120.Infrastructure.Interface.DomainModel;
 

@@ -1,9 +1,7 @@
 using System.Linq;
 using System.Collections.Generic;
 using Telvimex.LC120.Core;
-using Telvimex.LC120.Infrastructure.Common.Controls.Grids.GridBase;
 using System.ComponentModel;
-using Telvimex.LC120.Infrastructure.Common.Controls.Layout;
 using Telvimex.LC120.Infrastructure.Common.Controls.LayoutView.Settings;
 using System.Xml.Serialization;
 

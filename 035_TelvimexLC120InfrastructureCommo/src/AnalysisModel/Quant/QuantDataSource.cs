@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Telvimex.LC120.Infrastructure.Common.Analysis.Quant;
 using Telvimex.LC120.Infrastructure.Common.AnalysisModel;
-using Telvimex.LC120.Infrastructure.Common.Constants;
 using Telvimex.LC120.Infrastructure.Common.DataModel;
 using Telvimex.LC120.Infrastructure.Interface.Constants;
 using Telvimex.LC120.Infrastructure.Interface.DomainModel;

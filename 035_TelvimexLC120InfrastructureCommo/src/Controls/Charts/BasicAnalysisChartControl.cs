@@ -241,6 +241,34 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.Charts
             }
         }
 
+        /// <summary>
+        /// Keeps the series in step with the data: an added item gets its series, a changed item
+        /// gets its series built again, and any other change builds all series again.
+        /// </summary>
+        private void HandleDataListChanged(object sender, ListChangedEventArgs e)
+        {
+            switch (e.ListChangedType)
+            {
+                case ListChangedType.ItemAdded:
+                    AddSerie(this.Data[e.NewIndex]);
+                    break;
+
+                case ListChangedType.ItemChanged:
+                    T item = this.Data[e.NewIndex];
+                    this.chart.RemoveSerie(item.GraphId);
+                    AddSerie(item);
+                    break;
+
+                default:
+                    this.chart.ClearSeries();
+                    AddSeriesRange(this.Data);
+                    OnSeriesRecreated(EventArgs.Empty);
+                    break;
+            }
+
+            RefreshSelection();
+        }
+
         private void HandleDispose(object sender, EventArgs e)
         {
             this.UnsubscribeControllerHandlers();

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Telvimex.LC120.ControlKit;
 using Telvimex.LC120.ControlKit.Charts;
+using Telvimex.LC120.Infrastructure.Common.AnalysisModel;
 using Telvimex.LC120.Infrastructure.Common.AnalysisModel.Quant;
 using Telvimex.LC120.Infrastructure.Interface.BusinessEntities;
 

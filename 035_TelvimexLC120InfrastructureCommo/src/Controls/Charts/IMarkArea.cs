@@ -8,11 +8,11 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.Charts
         /// <summary>
         /// Gets the first angle in mark area.
         /// </summary>
-        double Angle1 { get; }
+        double Angle1 { get; set; }
         
         /// <summary>
         /// Gets the second angle in mark area.
         /// </summary>
-        double Unknown { get; }
+        double Unknown { get; set; }
     }
 }

@@ -15,7 +15,6 @@ using DevExpress.XtraEditors;
 using Telvimex.LC120.ControlKit;
 using Telvimex.LC120.ControlKit.Charts;
 using Telvimex.LC120.Infrastructure.Interface.BusinessEntities;
-using Telvimex.LC120.Infrastructure.Interface.Common;
 using Color = System.Drawing.Color;
 using EventArgs = Telvimex.LC120.ControlKit.EventArgs<System.Guid[]>;
 using Point = System.Drawing.Point;

@@ -135,7 +135,7 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.HeatMap
             var exportAsImageItem = new MenuItem("Export as Image");
             exportAsImageItem.Click += ExportAsImageItemOnClick;
             showLegendMenuItem = new MenuItem();
-            showLegendMenuItem.Text = Resources.HideLegendLabel;
+            showLegendMenuItem.Text = Properties.Resources.HideLegendLabel;
             showLegendMenuItem.Tag = "ShowLegend";
             // The legend toggle follows EnableLegendSwitching when the menu is built; later
             // changes go through the property setter.
@@ -1012,11 +1012,11 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.HeatMap
             {
                 if (ShowLegend)
                 {
-                    showLegendMenuItem.Text = Resources.HideLegendLabel;
+                    showLegendMenuItem.Text = Properties.Resources.HideLegendLabel;
                 }
                 else
                 {
-                    showLegendMenuItem.Text = Resources.ShowLegendLabel;
+                    showLegendMenuItem.Text = Properties.Resources.ShowLegendLabel;
                 }
             }
         }
@@ -1263,7 +1263,7 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.HeatMap
                 var legend = new HeatMapLegendFixedValues();
                 // The call legend lists every CallValues member with its colour and text, whatever
                 // the data contains.
-                var values = Extensions.ToList(typeof(CallValues));
+                var values = Telvimex.LC120.Infrastructure.Interface.Extensions.ToList(typeof(CallValues));
 
                 foreach (KeyValuePair<Enum, string> value in values)
                 {

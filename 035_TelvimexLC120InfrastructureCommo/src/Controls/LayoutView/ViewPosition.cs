@@ -23,6 +23,24 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.LayoutView
         /// <summary>
         /// Fourth view.
         /// </summary>
-        Fourth
+        Fourth,
+
+        // The same positions under the names the view factories use: the first is upper left,
+        // the second upper right, the third lower left and the fourth lower right. Left and
+        // Right are used beside RightTop and RightBottom, so they name the two remaining ones.
+        UpperLeft = First,
+        TopLeft = First,
+        LeftTop = First,
+        Left = First,
+        UpperRight = Second,
+        TopRight = Second,
+        RightTop = Second,
+        LowerLeft = Third,
+        BottomLeft = Third,
+        LeftBottom = Third,
+        Right = Third,
+        LowerRight = Fourth,
+        BottomRight = Fourth,
+        RightBottom = Fourth
     }
 }

@@ -28,6 +28,20 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.LayoutView
         /// <summary>
         /// Four views.
         /// </summary>
-        FourViews = 4
+        FourViews = 4,
+
+        // The same counts under the other names the views use.
+        One = OneView,
+        Two = TwoViews,
+        Three = ThreeViews,
+        Four = FourViews,
+        oneView = OneView,
+        twoViews = TwoViews,
+        threeViews = ThreeViews,
+        fourViews = FourViews,
+        Show1 = OneView,
+        Show2 = TwoViews,
+        Show3 = ThreeViews,
+        Show4 = FourViews
     }
 }

@@ -147,7 +147,7 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.StandardCurves
         /// Handles selection changes from the other views. Changes raised by this control are
         /// ignored, because the chart already shows them.
         /// </summary>
-        public void HandleSeriesSelection(object sender, EventArgs<Guid[]> e)
+        public void HandleSeriesSelection(object sender, Telvimex.LC120.Infrastructure.Interface.EventArgs<Guid[]> e)
         {
             if (e == null || sender.Equals(this))
             {

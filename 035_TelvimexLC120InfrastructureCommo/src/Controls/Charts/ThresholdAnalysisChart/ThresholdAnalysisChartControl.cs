@@ -8,7 +8,6 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.Charts.ThresholdAnalysis
     using System.Windows.Forms;
 
     using Telvimex.LC120.Infrastructure.Common.AnalysisModel;
-    using Telvimex.LC120.Infrastructure.Common.Charting;
     using Telvimex.LC120.Infrastructure.Common.DataModel;
     using Telvimex.LC120.Infrastructure.Common.Properties;
 
