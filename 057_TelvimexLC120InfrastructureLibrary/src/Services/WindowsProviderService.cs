@@ -2,13 +2,15 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
+using Telvimex.LC120.ControlKit.Dialogs;
 using Telvimex.LC120.Infrastructure.Interface.Services;
 
 namespace Telvimex.LC120.Infrastructure.Library.Services
 {
     /// <summary>
     /// The program's message boxes and the wait cursor, so modules do not show dialogs on their
-    /// own. Detailed messages show the details below the text.
+    /// own. Detailed messages are the ControlKit's detailed message boxes (an error without
+    /// details shows the current log), the option warning its warning with a check box.
     /// </summary>
     public class WindowsProviderService : IWindowsProviderService
     {
@@ -34,17 +36,26 @@ namespace Telvimex.LC120.Infrastructure.Library.Services
 
         public void ShowDetailedErrorMessage(string text, string caption)
         {
-            XtraMessageBox.Show(text, caption, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            using (DetailedErrorMessageBox box = new DetailedErrorMessageBox(text, caption))
+            {
+                box.ShowDialog();
+            }
         }
 
         public void ShowDetailedErrorMessage(string text, string details, string caption)
         {
-            XtraMessageBox.Show(WithDetails(text, details), caption, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            using (DetailedErrorMessageBox box = new DetailedErrorMessageBox(text, details, caption))
+            {
+                box.ShowDialog();
+            }
         }
 
         public void ShowDetailedWarningMessage(string text, string details, string caption)
         {
-            XtraMessageBox.Show(WithDetails(text, details), caption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            using (DetailedWarningMessageBox box = new DetailedWarningMessageBox(text, details, caption))
+            {
+                box.ShowDialog();
+            }
         }
 
         public void ShowErrorMessage(string text, string caption)
@@ -69,7 +80,10 @@ namespace Telvimex.LC120.Infrastructure.Library.Services
 
         public bool ShowDetailedQuestionMessage(string text, string details, string caption)
         {
-            return this.ShowQuestion(WithDetails(text, details), caption);
+            using (DetailedQuestionMessageBox box = new DetailedQuestionMessageBox(text, details, caption))
+            {
+                return box.ShowDialog() == DialogResult.Yes;
+            }
         }
 
         public bool ShowQuestion(string text)
@@ -134,35 +148,11 @@ namespace Telvimex.LC120.Infrastructure.Library.Services
         /// </summary>
         public bool ShowOptionWarning(string text, string caption, string optionText, bool initialOptionState)
         {
-            using (XtraForm form = new XtraForm())
-            using (LabelControl label = new LabelControl())
-            using (CheckEdit option = new CheckEdit())
-            using (SimpleButton ok = new SimpleButton())
+            using (WarningOptionMessageBox box = new WarningOptionMessageBox(text, caption, optionText, initialOptionState))
             {
-                form.Text = caption;
-                form.FormBorderStyle = FormBorderStyle.FixedDialog;
-                form.StartPosition = FormStartPosition.CenterParent;
-                form.MinimizeBox = form.MaximizeBox = false;
-                form.ClientSize = new Size(400, 140);
-                label.Text = text;
-                label.AutoSizeMode = LabelAutoSizeMode.Vertical;
-                label.SetBounds(12, 12, 376, 70);
-                option.Text = optionText;
-                option.Checked = initialOptionState;
-                option.SetBounds(12, 84, 376, 20);
-                ok.Text = "OK";
-                ok.DialogResult = DialogResult.OK;
-                ok.SetBounds(313, 110, 75, 23);
-                form.Controls.AddRange(new Control[] { label, option, ok });
-                form.AcceptButton = ok;
-                form.ShowDialog();
-                return option.Checked;
+                box.ShowDialog();
+                return box.OptionSelected;
             }
-        }
-
-        private static string WithDetails(string text, string details)
-        {
-            return string.IsNullOrEmpty(details) ? text : text + Environment.NewLine + Environment.NewLine + details;
         }
 
         private void Perform(Action action, bool waitCursor)
