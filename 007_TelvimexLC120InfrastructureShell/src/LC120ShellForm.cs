@@ -680,7 +680,7 @@ namespace Telvimex.LC120.Infrastructure.Shell
 
 				if( this.ActiveExperimentChanged != null )
 				{
-					this.ActiveExperimentChanged( this, new EventArgs<string>( this.xtbExperiments.SelectedTabPage.Tag as string ) );
+					this.ActiveExperimentChanged( this, new Telvimex.LC120.Infrastructure.Interface.EventArgs<string>( this.xtbExperiments.SelectedTabPage.Tag as string ) );
 					this.UpdateContentSensitiveToolBar();
 				}
 			}
@@ -690,7 +690,7 @@ namespace Telvimex.LC120.Infrastructure.Shell
 
 				if( this.ActiveExperimentChanged != null )
 				{
-					this.ActiveExperimentChanged( this, new EventArgs<string>( string.Empty ) );
+					this.ActiveExperimentChanged( this, new Telvimex.LC120.Infrastructure.Interface.EventArgs<string>( string.Empty ) );
 				}
 			}
 

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using Telvimex.DMCore.CUI;
 using Telvimex.LC120.ControlKit;
-using Telvimex.LC120.ControlKit.Interface;
 using Telvimex.LC120.Core;
 using Telvimex.LC120.Infrastructure.Library;
 using Telvimex.LC120.Infrastructure.Shell.Controls;
