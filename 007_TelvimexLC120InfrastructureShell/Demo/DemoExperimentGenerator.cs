@@ -26,14 +26,34 @@ namespace Telvimex.LC120.Infrastructure.Shell.Demo
 
         public const string GenotypingDemo = "Demo Genotyping.lc96p";
 
+        public const string QuantificationTemplate = "Quantification with standards.lc96u";
+
         private const int Cycles = 45;
 
-        /// <summary>Writes both demo experiments into the folder.</summary>
-        public static void WriteAll(IDefaultModelFactoryService factory, ILc96FileHandlerService fileHandler, string folder)
+        /// <summary>Writes both demo experiments into the demo folder, the template into the templates folder.</summary>
+        public static void WriteAll(IDefaultModelFactoryService factory, ILc96FileHandlerService fileHandler, string demoFolder, string templatesFolder)
         {
-            Directory.CreateDirectory(folder);
-            fileHandler.SaveFile(Path.Combine(folder, QuantificationDemo), CreateQuantification(factory));
-            fileHandler.SaveFile(Path.Combine(folder, GenotypingDemo), CreateGenotyping(factory));
+            Directory.CreateDirectory(demoFolder);
+            fileHandler.SaveFile(Path.Combine(demoFolder, QuantificationDemo), CreateQuantification(factory));
+            fileHandler.SaveFile(Path.Combine(demoFolder, GenotypingDemo), CreateGenotyping(factory));
+            Directory.CreateDirectory(templatesFolder);
+            fileHandler.SaveFile(Path.Combine(templatesFolder, QuantificationTemplate), CreateQuantificationTemplate(factory));
+        }
+
+        /// <summary>The quantification plate and programmes without a run: a template.</summary>
+        public static DomainModelContainer CreateQuantificationTemplate(IDefaultModelFactoryService factory)
+        {
+            DomainModelContainer container = CreateQuantification(factory);
+            DimRun run = container.Experiment.DimRun.First();
+            run.RunDate = null;
+            run.RunEndDate = null;
+            run.Instrument = null;
+            foreach (FactGraph graph in run.FactGraph)
+            {
+                graph.FactAmplificationValue.Clear();
+                graph.FactMeltingValue.Clear();
+            }
+            return container;
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 #!/usr/bin/env bash
-# Writes the demo experiments (DemoExperimentGenerator.cs) into "../Demo Experiments", through
+# Writes the demo experiments (DemoExperimentGenerator.cs) into "../Demo Experiments" and the
+# experiment template into "../Templates", through
 # the program's own services. Build 057_TelvimexLC120InfrastructureLibrary first. Needs mono (mcs).
 set -euo pipefail
 here="$(cd "$(dirname "$0")" && pwd)"
@@ -13,7 +14,7 @@ static class MakeDemoExperiments
 {
     static void Main(string[] args)
     {
-        DemoExperimentGenerator.WriteAll(new DefaultModelFactoryService(new GlobalConfigurationService()), new Lc96FileHandlerService(), args[0]);
+        DemoExperimentGenerator.WriteAll(new DefaultModelFactoryService(new GlobalConfigurationService()), new Lc96FileHandlerService(), args[0], args[1]);
     }
 }
 CS
@@ -22,5 +23,6 @@ for dll in Telvimex.LC120.Core Telvimex.LC120.Infrastructure.Interface Telvimex.
   refs="$refs -r:$lib/$dll.dll"
 done
 mcs -nologo -out:"$tmp/make-demo.exe" -r:System.Data.Entity -r:System.Drawing $refs "$here/DemoExperimentGenerator.cs" "$tmp/Main.cs"
-MONO_PATH="$lib" mono "$tmp/make-demo.exe" "$here/../Demo Experiments"
-ls -l "$here/../Demo Experiments"
+cp -r "$lib/Configuration" "$tmp/"
+MONO_PATH="$lib" mono "$tmp/make-demo.exe" "$here/../Demo Experiments" "$here/../Templates"
+ls -l "$here/../Demo Experiments" "$here/../Templates"
