@@ -14,14 +14,15 @@ namespace Telvimex.LC120.Infrastructure.Shell.Dialogs
     /// The splash screen shown on its own thread while the program starts: the logo, the
     /// program's name and version and the status texts the start queues (each shown for at least
     /// its minimum time). It closes once the start allows it and the queue is shown, then sets
-    /// SplashClosedWaitHandle.
+    /// SplashClosedWaitHandle. (The status is a plain label: the TransparentLabel's see-through
+    /// window style has no effect under Mono's X11 driver, which leaves its area black.)
     /// </summary>
     public class SplashForm : CUIBaseSplashForm
     {
         private readonly Queue<SplashStatusTextItem> statusTexts = new Queue<SplashStatusTextItem>();
         private readonly ManualResetEvent splashClosed = new ManualResetEvent(false);
         private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-        private readonly TransparentLabel statusLabel = new TransparentLabel();
+        private readonly LabelControl statusLabel = new LabelControl();
         private DateTime currentShownUntil = DateTime.MinValue;
         private volatile bool closeAllowed;
 
