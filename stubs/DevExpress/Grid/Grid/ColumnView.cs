@@ -88,7 +88,6 @@ namespace DevExpress.XtraGrid.Views.Base
 
         public string Name { get; set; }
         public object Tag { get; set; }
-        public string ViewCaption { get; set; }
         public BorderStyles BorderStyle { get; set; }
         public bool IsLoading { get; private set; }
 
@@ -113,7 +112,6 @@ namespace DevExpress.XtraGrid.Views.Base
 
         public object DataSource { get { return gridControl == null ? null : gridControl.DataSource; } }
 
-        public bool IsFocusedView { get { return gridControl != null && gridControl.Focused; } }
 
         internal BaseViewInfo BaseViewInfo
         {
@@ -151,7 +149,6 @@ namespace DevExpress.XtraGrid.Views.Base
 
         public void BeginUpdate() { updateCount++; }
         public void EndUpdate() { if (--updateCount <= 0) { updateCount = 0; LayoutChanged(); } }
-        public void CancelUpdate() { if (updateCount > 0) updateCount--; }
         protected bool IsLockUpdate { get { return updateCount > 0; } }
 
         public virtual void BeginDataUpdate() { BeginUpdate(); }
@@ -201,8 +198,9 @@ namespace DevExpress.XtraGrid.Views.Base
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing && gridControl != null && gridControl.MainView == this) gridControl.OnMainViewDisposed(this);
+            GridControl grid = gridControl;
             base.Dispose(disposing);
+            if (disposing && grid != null && grid.MainView == this) grid.OnMainViewDisposed(this);
         }
     }
 
@@ -255,7 +253,6 @@ namespace DevExpress.XtraGrid.Views.Base
         public event ValidateRowEventHandler ValidateRow;
         public event InvalidRowExceptionEventHandler InvalidRowException;
         public event RowAllowEventHandler BeforeLeaveRow;
-        public event InitNewRowEventHandler InitNewRow;
         public event CancelEventHandler ShowingEditor;
         public event EventHandler ShownEditor;
         public event EventHandler HiddenEditor;
@@ -278,7 +275,6 @@ namespace DevExpress.XtraGrid.Views.Base
         public ColumnViewOptionsSelection OptionsSelection { get { return OptionsSelectionBase; } }
         internal abstract ColumnViewOptionsBehavior OptionsBehaviorBase { get; }
         internal abstract ColumnViewOptionsSelection OptionsSelectionBase { get; }
-        public string ActiveFilterString { get; set; }
         public bool ActiveFilterEnabled { get; set; } = true;
 
         /// <summary>The visible columns in display order.</summary>
@@ -286,6 +282,12 @@ namespace DevExpress.XtraGrid.Views.Base
         internal List<GridColumn> VisibleColumnsList { get { return visibleColumns; } }
 
         public GridColumn[] SortedColumns { get { return sortInfo.Columns.ToArray(); } }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && boundList != null) boundList.ListChanged -= OnListChanged;
+            base.Dispose(disposing);
+        }
 
         #region Columns
         internal void OnColumnAdded(GridColumn c)
@@ -364,7 +366,6 @@ namespace DevExpress.XtraGrid.Views.Base
             if (EndSorting != null) EndSorting(this, EventArgs.Empty);
         }
 
-        public void ClearSorting() { sortInfo.Clear(); }
 
         public GridColumn FocusedColumn
         {
@@ -426,7 +427,6 @@ namespace DevExpress.XtraGrid.Views.Base
             finally { EndUpdate(); }
         }
 
-        public void PopulateColumns(object dataSource) { PopulateColumns(); }
         #endregion
 
         #region Data
@@ -468,7 +468,6 @@ namespace DevExpress.XtraGrid.Views.Base
             LayoutChanged();
         }
 
-        public void RefreshRow(int rowHandle) { Invalidate(); }
 
         private void BuildRows()
         {
@@ -537,11 +536,8 @@ namespace DevExpress.XtraGrid.Views.Base
         }
 
         public override int RowCount { get { return rows.Count; } }
-        public int DataRowCount { get { return rows.Count; } }
 
         public bool IsValidRowHandle(int rowHandle) { return rowHandle >= 0 && rowHandle < rows.Count; }
-        public bool IsDataRow(int rowHandle) { return IsValidRowHandle(rowHandle); }
-        public bool IsNewItemRow(int rowHandle) { return rowHandle == GridControl.NewItemRowHandle; }
 
         public int GetDataSourceRowIndex(int rowHandle) { return IsValidRowHandle(rowHandle) ? rows[rowHandle] : -1; }
 
@@ -560,14 +556,7 @@ namespace DevExpress.XtraGrid.Views.Base
 
         public virtual object GetRow(int rowHandle) { return IsValidRowHandle(rowHandle) ? list[rows[rowHandle]] : null; }
 
-        public DataRow GetDataRow(int rowHandle)
-        {
-            var v = GetRow(rowHandle) as DataRowView;
-            return v == null ? null : v.Row;
-        }
-
         public object GetFocusedRow() { return GetRow(FocusedRowHandle); }
-        public DataRow GetFocusedDataRow() { return GetDataRow(FocusedRowHandle); }
 
         internal PropertyDescriptor GetDescriptor(string fieldName)
         {
@@ -641,7 +630,6 @@ namespace DevExpress.XtraGrid.Views.Base
 
         public object GetFocusedRowCellValue(GridColumn column) { return GetRowCellValue(FocusedRowHandle, column); }
         public object GetFocusedRowCellValue(string fieldName) { return GetRowCellValue(FocusedRowHandle, fieldName); }
-        public object FocusedValue { get { return focusedColumn == null ? null : GetFocusedRowCellValue(focusedColumn); } }
 
         public string GetRowCellDisplayText(int rowHandle, GridColumn column)
         {
@@ -649,7 +637,6 @@ namespace DevExpress.XtraGrid.Views.Base
         }
 
         public string GetRowCellDisplayText(int rowHandle, string fieldName) { return GetRowCellDisplayText(rowHandle, columns[fieldName]); }
-        public string GetFocusedRowCellDisplayText(GridColumn column) { return GetRowCellDisplayText(FocusedRowHandle, column); }
 
         internal string GetListSourceDisplayText(GridColumn column, object value, int listSourceIndex) { return GetDisplayText(column, value, GetRowHandle(listSourceIndex), column.ColumnEdit); }
 
@@ -697,7 +684,6 @@ namespace DevExpress.XtraGrid.Views.Base
         public void SetRowCellValue(int rowHandle, string fieldName, object value) { SetRowCellValue(rowHandle, columns[fieldName], value); }
         public void SetFocusedRowCellValue(GridColumn column, object value) { SetRowCellValue(FocusedRowHandle, column, value); }
         public void SetFocusedRowCellValue(string fieldName, object value) { SetRowCellValue(FocusedRowHandle, fieldName, value); }
-        public void SetFocusedValue(object value) { if (focusedColumn != null) SetFocusedRowCellValue(focusedColumn, value); }
 
         internal static object ConvertTo(object value, Type type)
         {
@@ -728,28 +714,6 @@ namespace DevExpress.XtraGrid.Views.Base
             if (boundList == null) RefreshData();
         }
 
-        public void DeleteSelectedRows()
-        {
-            foreach (object row in GetSelectedRows().Select(GetRow).ToList())
-            {
-                int h = HandleOf(row);
-                if (h >= 0) DeleteRow(h);
-            }
-        }
-
-        public virtual void AddNewRow()
-        {
-            var bl = list as IBindingList;
-            if (bl == null || !bl.AllowNew) return;
-            object row = bl.AddNew();
-            RefreshData();
-            int h = HandleOf(row);
-            if (h >= 0)
-            {
-                FocusedRowHandle = h;
-                if (InitNewRow != null) InitNewRow(this, new InitNewRowEventArgs(h));
-            }
-        }
         #endregion
 
         #region Column errors
@@ -769,7 +733,6 @@ namespace DevExpress.XtraGrid.Views.Base
 
         public bool HasColumnErrors { get { return columnErrors.Count > 0; } }
 
-        public void ClearColumnErrors() { columnErrors.Clear(); Invalidate(); }
         #endregion
 
         #region Focus
@@ -833,11 +796,6 @@ namespace DevExpress.XtraGrid.Views.Base
 
         public virtual void MakeRowVisible(int rowHandle) { }
 
-        public void MoveFirst() { FocusedRowHandle = 0; }
-        public void MoveLast() { FocusedRowHandle = RowCount - 1; }
-        public void MoveNext() { if (FocusedRowHandle < RowCount - 1) FocusedRowHandle = FocusedRowHandle + 1; }
-        public void MovePrev() { if (FocusedRowHandle > 0) FocusedRowHandle = FocusedRowHandle - 1; }
-        public void MoveBy(int delta) { FocusedRowHandle = Math.Max(0, Math.Min(RowCount - 1, FocusedRowHandle + delta)); }
         #endregion
 
         #region Selection
@@ -929,7 +887,6 @@ namespace DevExpress.XtraGrid.Views.Base
             }
         }
 
-        public void CancelSelection() { if (selectionLock > 0) selectionLock--; selectionChangedPending = false; }
 
         private void OnSelectionChanged(CollectionChangeAction action, int rowHandle)
         {
@@ -951,7 +908,6 @@ namespace DevExpress.XtraGrid.Views.Base
 
         public override BaseEdit ActiveEditor { get { return activeEditor; } }
         public override bool IsEditing { get { return activeEditor != null; } }
-        public object EditingValue { get { return activeEditor == null ? null : activeEditor.EditValue; } set { if (activeEditor != null) activeEditor.EditValue = value; } }
         internal object ActiveEditorValue { get { return activeEditor.EditValue; } }
         internal RepositoryItem ActiveItem { get { return activeItem; } }
 

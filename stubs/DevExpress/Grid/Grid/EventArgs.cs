@@ -72,13 +72,11 @@ namespace DevExpress.XtraGrid.Views.Base
         }
 
         public int RowHandle { get; private set; }
-        public int GroupRowHandle { get { return RowHandle; } }
 
         public GridColumn Column { get; private set; }
         public object Value { get; private set; }
         public string DisplayText { get; set; }
         public int ListSourceRowIndex { get; private set; }
-        public bool IsForGroupRow { get { return false; } }
     }
 
     public delegate void CustomColumnDisplayTextEventHandler(object sender, CustomColumnDisplayTextEventArgs e);
@@ -203,7 +201,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public RowStyleEventArgs(int rowHandle, AppearanceObject appearance) { RowHandle = rowHandle; Appearance = appearance; }
         public int RowHandle { get; private set; }
         public AppearanceObject Appearance { get; private set; }
-        public bool HighPriority { get; set; }
     }
 
     public delegate void RowStyleEventHandler(object sender, RowStyleEventArgs e);

@@ -72,18 +72,15 @@ namespace DevExpress.XtraGrid.Columns
         public int MaxWidth { get; set; }
         public FixedStyle Fixed { get; set; }
         public UnboundColumnType UnboundType { get; set; }
-        public string UnboundExpression { get; set; }
         public ColumnSortMode SortMode { get; set; }
         public ColumnFilterMode FilterMode { get; set; }
         public ShowButtonModeEnum ShowButtonMode { get; set; }
-        public int GroupIndex { get; set; } = -1;
         public OptionsColumn OptionsColumn { get { return optionsColumn; } }
         public OptionsColumnFilter OptionsFilter { get { return optionsFilter; } }
         public FormatInfo DisplayFormat { get { return displayFormat; } }
         public AppearanceObject AppearanceCell { get { return appearanceCell; } }
         public AppearanceObject AppearanceHeader { get { return appearanceHeader; } }
         public int AbsoluteIndex { get { return View == null ? -1 : View.Columns.IndexOf(this); } }
-        public int ColumnHandle { get { return AbsoluteIndex; } }
 
         public RepositoryItem ColumnEdit
         {
@@ -99,7 +96,6 @@ namespace DevExpress.XtraGrid.Columns
             set { width = Math.Max(1, value); if (View != null) View.OnColumnWidthChanged(this); }
         }
 
-        public int VisibleWidth { get { return width; } }
 
         public bool Visible
         {
@@ -174,8 +170,6 @@ namespace DevExpress.XtraGrid.Columns
         public int Add(GridColumn column) { return List.Add(column); }
 
         public GridColumn Add() { var c = new GridColumn(); Add(c); return c; }
-
-        public GridColumn AddField(string fieldName) { var c = new GridColumn { FieldName = fieldName }; Add(c); return c; }
 
         public GridColumn AddVisible(string fieldName) { var c = new GridColumn { FieldName = fieldName, Visible = true }; Add(c); return c; }
 

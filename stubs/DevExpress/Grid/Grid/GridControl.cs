@@ -42,7 +42,6 @@ namespace DevExpress.XtraGrid
     public class GridLevelNode
     {
         public string RelationName { get; set; }
-        public BaseView LevelTemplate { get; set; }
     }
 
     public class GridLevelNodeCollection : List<GridLevelNode>
@@ -60,7 +59,6 @@ namespace DevExpress.XtraGrid
     {
         public DevExpress.Utils.AppearanceObject Appearance { get; } = new DevExpress.Utils.AppearanceObject();
         public string Name { get; set; }
-        public string TextStringFormat { get; set; }
     }
 
     /// <summary>
@@ -71,7 +69,6 @@ namespace DevExpress.XtraGrid
     {
         public const int InvalidRowHandle = int.MinValue;
         public const int NewItemRowHandle = int.MinValue + 1;
-        public const int AutoFilterRowHandle = int.MinValue + 2;
 
         private readonly InfoCollection availableViews = new InfoCollection();
         private readonly ViewRepositoryCollection viewCollection;
@@ -107,9 +104,7 @@ namespace DevExpress.XtraGrid
         public InfoCollection AvailableViews { get { return availableViews; } }
         public ViewRepositoryCollection ViewCollection { get { return viewCollection; } }
         public RepositoryItemCollection RepositoryItems { get { return repositoryItems; } }
-        public PersistentRepository ExternalRepository { get; set; }
         public UserLookAndFeel LookAndFeel { get { return lookAndFeel; } }
-        public bool UseEmbeddedNavigator { get; set; }
         public ControlNavigator EmbeddedNavigator { get; } = new ControlNavigator();
 
         /// <summary>Shows the tool tips its GetActiveObjectInfo handlers give for the point under the mouse.</summary>
@@ -125,7 +120,6 @@ namespace DevExpress.XtraGrid
         public bool IsFocused { get { return ContainsFocus; } }
         public BaseView FocusedView { get { return mainView; } }
         public BaseView DefaultView { get { return mainView; } }
-        public BaseView KeyboardFocusView { get { return mainView; } }
         public bool IsLoading { get { return initCount > 0; } }
 
         public BaseView MainView

@@ -111,7 +111,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public event EventHandler ColumnWidthChanged;
         public event EventHandler ColumnPositionChanged;
         public event EventHandler ColumnChanged;
-        public event EventHandler StartGrouping;
         public event EventHandler EndGrouping;
         public event EventHandler TopRowChanged;
         public event RowHeightEventHandler CalcRowHeight;
@@ -155,13 +154,8 @@ namespace DevExpress.XtraGrid.Views.Grid
         public GroupFooterShowMode GroupFooterShowMode { get; set; }
         public ScrollStyleFlags ScrollStyle { get; set; } = ScrollStyleFlags.Default;
         public ScrollVisibility VertScrollVisibility { get; set; } = ScrollVisibility.Auto;
-        public ScrollVisibility HorzScrollVisibility { get; set; } = ScrollVisibility.Auto;
         public DrawFocusRectStyle FocusRectStyle { get { return optionsView.FocusRectStyle; } set { optionsView.FocusRectStyle = value; } }
         public GridState State { get { return IsEditing ? GridState.Editing : state; } }
-        public bool IsGroupRow(int rowHandle) { return false; }
-        public void ExpandAllGroups() { }
-        public void CollapseAllGroups() { }
-        public bool IsCustomizationFormVisible { get { return customizationForm != null && customizationForm.Visible; } }
 
         internal GridViewInfo ViewInfo { get { return (GridViewInfo)BaseViewInfo; } }
         internal Font ViewFont { get { return GridControl != null ? GridControl.Font : Control.DefaultFont; } }
@@ -241,8 +235,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             return Math.Max(1, h);
         }
 
-        public int GetVisibleIndex(int rowHandle) { return IsValidRowHandle(rowHandle) ? rowHandle : -1; }
-        public int GetVisibleRowHandle(int visibleIndex) { return IsValidRowHandle(visibleIndex) ? visibleIndex : GridControl.InvalidRowHandle; }
 
         public GridHitInfo CalcHitInfo(Point pt)
         {
@@ -1004,7 +996,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             }
         }
 
-        public void SaveLayoutToXml(string xmlFile) { using (var s = File.Create(xmlFile)) SaveLayoutToStream(s); }
 
         public void RestoreLayoutFromStream(Stream stream)
         {
@@ -1033,7 +1024,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             finally { EndUpdate(); }
         }
 
-        public void RestoreLayoutFromXml(string xmlFile) { using (var s = File.OpenRead(xmlFile)) RestoreLayoutFromStream(s); }
         #endregion
     }
 }

@@ -84,14 +84,9 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         public int RowHandle { get; internal set; }
         public GridColumn Column { get; internal set; }
         public Point HitPoint { get; internal set; }
-        public bool IsValid { get { return View != null; } }
         public bool InRow { get { return HitTest == GridHitTest.Row || HitTest == GridHitTest.RowCell || HitTest == GridHitTest.RowIndicator || HitTest == GridHitTest.RowEdge; } }
         public bool InRowCell { get { return HitTest == GridHitTest.RowCell; } }
         public bool InColumn { get { return HitTest == GridHitTest.Column || HitTest == GridHitTest.ColumnEdge; } }
-        public bool InColumnPanel { get { return InColumn || HitTest == GridHitTest.ColumnPanel; } }
-        public bool InGroupPanel { get { return HitTest == GridHitTest.GroupPanel || HitTest == GridHitTest.GroupPanelColumn; } }
-        public bool InFilterPanel { get { return HitTest == GridHitTest.FilterPanel; } }
-        public bool InGroupColumn { get { return false; } }
     }
 
     public class GridColumnInfoArgs
@@ -118,7 +113,6 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         public new GridView View { get { return (GridView)base.View; } }
         public Rectangle GroupPanelBounds { get; private set; }
         public Rectangle ColumnsPanelBounds { get; private set; }
-        public Rectangle ViewRects { get; private set; }
         public Rectangle RowsBounds { get; private set; }
         public int IndicatorWidth { get; private set; }
         public int TotalColumnsWidth { get; private set; }

@@ -15,10 +15,6 @@ namespace DevExpress.XtraGrid.Views.Base
         public EditorShowMode EditorShowMode { get; set; }
         public bool AutoPopulateColumns { get; set; }
         public bool AutoSelectAllInEditor { get; set; }
-        public bool AllowIncrementalSearch { get; set; }
-        public bool FocusLeaveOnTab { get; set; }
-        public bool ImmediateUpdateRowPosition { get; set; }
-        public bool CacheValuesOnRowUpdating { get; set; }
         public bool AutoUpdateTotalSummary { get; set; }
         public DefaultBoolean AllowDeleteRows { get; set; }
         public DefaultBoolean AllowAddRows { get; set; }
@@ -35,8 +31,6 @@ namespace DevExpress.XtraGrid.Views.Base
 
     public class ColumnViewOptionsView : ViewBaseOptions
     {
-        public ColumnViewOptionsView() { ShowViewCaption = false; }
-        public bool ShowViewCaption { get; set; }
     }
 
     public class ColumnViewOptionsFilter : ViewBaseOptions
@@ -57,11 +51,7 @@ namespace DevExpress.XtraGrid.Views.Base
 
     public class OptionsColumnLayout
     {
-        public OptionsColumnLayout() { StoreLayout = true; AddNewColumns = true; RemoveOldColumns = true; }
-        public bool StoreLayout { get; set; }
         public bool StoreAppearance { get; set; }
-        public bool AddNewColumns { get; set; }
-        public bool RemoveOldColumns { get; set; }
         public bool StoreAllOptions { get; set; }
     }
 }
@@ -72,7 +62,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 
     public enum GridMultiSelectMode { RowSelect, CellSelect }
 
-    public enum NewItemRowPosition { None, Top, Bottom }
 
     [System.Flags]
     public enum ScrollStyleFlags { None = 0, LiveVertScroll = 1, LiveHorzScroll = 2, Default = 3 }
@@ -83,16 +72,12 @@ namespace DevExpress.XtraGrid.Views.Grid
 
     public class GridOptionsBehavior : ColumnViewOptionsBehavior
     {
-        public bool AutoExpandAllGroups { get; set; }
-        public bool AllowPartialRedrawOnScrolling { get; set; }
-        public bool KeepGroupExpandedOnSorting { get; set; }
         public bool CopyToClipboardWithColumnHeaders { get; set; } = true;
     }
 
     public class GridOptionsSelection : ColumnViewOptionsSelection
     {
         public GridMultiSelectMode MultiSelectMode { get; set; }
-        public bool InvertSelection { get; set; }
         public bool UseIndicatorForSelection { get; set; } = true;
     }
 
@@ -114,12 +99,10 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool ShowHorzLines { get; set; }
         public bool ShowVertLines { get; set; }
         public bool ShowFooter { get; set; }
-        public bool ShowAutoFilterRow { get; set; }
         public bool ShowGroupExpandCollapseButtons { get; set; }
         public bool ShowDetailButtons { get; set; }
         public bool ShowPreview { get; set; }
         public ShowFilterPanelMode ShowFilterPanelMode { get; set; }
-        public NewItemRowPosition NewItemRowPosition { get; set; }
         public DrawFocusRectStyle FocusRectStyle { get; set; } = DrawFocusRectStyle.CellFocus;
     }
 
@@ -136,7 +119,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool AllowGroup { get; set; }
         public bool AllowColumnResizing { get; set; }
         public bool AllowQuickHideColumns { get; set; }
-        public bool AllowRowSizing { get; set; }
     }
 
     public class GridOptionsMenu : ViewBaseOptions
@@ -150,16 +132,11 @@ namespace DevExpress.XtraGrid.Views.Grid
 
     public class GridOptionsPrint : ViewBaseOptions
     {
-        public GridOptionsPrint() { PrintHeader = true; AutoWidth = true; UsePrintStyles = true; PrintHorzLines = true; PrintVertLines = true; }
+        public GridOptionsPrint() { PrintHeader = true; AutoWidth = true; }
         public bool PrintHeader { get; set; }
         public bool PrintSelectedRowsOnly { get; set; }
         public bool AutoWidth { get; set; }
-        public bool UsePrintStyles { get; set; }
-        public bool PrintHorzLines { get; set; }
-        public bool PrintVertLines { get; set; }
-        public bool PrintFooter { get; set; }
         public bool EnableAppearanceEvenRow { get; set; }
-        public bool ExpandAllDetails { get; set; }
     }
 
     public class GridOptionsFilter : ColumnViewOptionsFilter
@@ -176,11 +153,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
     public class GridOptionsNavigation : ViewBaseOptions
     {
-        public GridOptionsNavigation() { AutoMoveRowFocus = true; }
-        public bool AutoFocusNewRow { get; set; }
-        public bool EnterMoveNextColumn { get; set; }
-        public bool AutoMoveRowFocus { get; set; }
-        public bool UseTabKey { get; set; } = true;
+                public bool UseTabKey { get; set; } = true;
     }
 }
 

@@ -54,9 +54,8 @@ namespace DevExpress.XtraPrinting
 
     public class HtmlExportOptions : ExportOptionsBase
     {
-        public HtmlExportOptions() { Title = string.Empty; CharacterSet = "utf-8"; EmbedImagesInHTML = false; }
+        public HtmlExportOptions() { Title = string.Empty; }
         public string Title { get; set; }
-        public string CharacterSet { get; set; }
         public bool EmbedImagesInHTML { get; set; }
         public HtmlExportMode ExportMode { get; set; }
     }
@@ -138,7 +137,6 @@ namespace DevExpress.XtraPrinting
             if (DocumentChanged != null) DocumentChanged(this, EventArgs.Empty);
         }
 
-        public void ClearContent() { SetDocument(new Document()); }
 
         public void ExportToCsv(string filePath) { ExportToCsv(filePath, new CsvExportOptions()); }
         public void ExportToCsv(string filePath, CsvExportOptions options) { using (var s = File.Create(filePath)) ExportToCsv(s, options); }
@@ -275,7 +273,6 @@ namespace DevExpress.XtraPrinting
         public Margins Margins { get; set; }
         public PaperKind PaperKind { get; set; }
         public bool Landscape { get; set; }
-        public Size CustomPaperSize { get; set; }
 
         public event EventHandler CreateDocumentStarted;
 
@@ -308,7 +305,7 @@ namespace DevExpress.XtraPrinting
         {
             get
             {
-                SizeF s = PaperSizes.Get(PaperKind, CustomPaperSize);
+                SizeF s = PaperSizes.Get(PaperKind, Size.Empty);
                 return Landscape ? new SizeF(s.Height, s.Width) : s;
             }
         }

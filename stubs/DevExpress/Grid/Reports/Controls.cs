@@ -62,7 +62,7 @@ namespace DevExpress.XtraReports.UI
 
     public class XRControlStyleSheet : Collection<XRControlStyle>
     {
-        public XRControlStyle this[string name] { get { return this.FirstOrDefault(s => s.Name == name); } }
+        public XRControlStyle this[string name] { get { return string.IsNullOrEmpty(name) ? null : this.FirstOrDefault(s => s.Name == name); } }
 
         public void AddRange(XRControlStyle[] styles) { foreach (var s in styles) Add(s); }
     }
@@ -70,8 +70,6 @@ namespace DevExpress.XtraReports.UI
     public class XRControlStyles
     {
         public XRControlStyle Style { get; set; }
-        public XRControlStyle EvenStyle { get; set; }
-        public XRControlStyle OddStyle { get; set; }
     }
 
     /// <summary>Whether the style's value wins over the control's own one, per property.</summary>
@@ -220,11 +218,7 @@ namespace DevExpress.XtraReports.UI
         public bool WordWrap { get; set; }
         public bool Multiline { get; set; }
         public bool AutoWidth { get; set; }
-        public bool KeepTogether { get; set; }
-        public string NavigateUrl { get; set; }
-        public string Bookmark { get; set; }
         public HorizontalAnchorStyles AnchorHorizontal { get; set; }
-        public VerticalAnchorStyles AnchorVertical { get; set; }
         public XRControl Parent { get; internal set; }
         public XRControlCollection Controls { get { return controls; } }
         public XRBindingCollection DataBindings { get { return dataBindings; } }
@@ -248,7 +242,6 @@ namespace DevExpress.XtraReports.UI
         public Point Location { get { return new Point((int)x, (int)y); } set { x = value.X; y = value.Y; } }
         public SizeF SizeF { get { return new SizeF(WidthF, HeightF); } set { WidthF = value.Width; HeightF = value.Height; } }
         public Size Size { get { return new Size(Width, Height); } set { WidthF = value.Width; HeightF = value.Height; } }
-        public RectangleF BoundsF { get { return new RectangleF(x, y, WidthF, HeightF); } set { LocationFloat = new PointFloat(value.X, value.Y); SizeF = value.Size; } }
         public float LeftF { get { return x; } set { x = value; } }
         public float TopF { get { return y; } set { y = value; } }
         public int Left { get { return (int)x; } set { x = value; } }
@@ -260,12 +253,19 @@ namespace DevExpress.XtraReports.UI
         public int Width { get { return (int)Math.Round(WidthF); } set { WidthF = value; } }
         public int Height { get { return (int)Math.Round(HeightF); } set { HeightF = value; } }
 
+        /// <summary>The style in force: the odd or even row style (the first data row counts as odd), else Style, else StyleName.</summary>
         internal XRControlStyle Style
         {
             get
             {
-                if (styles.Style != null) return styles.Style;
                 XtraReport root = RootReport;
+                XtraReportBase report = Report;
+                if (root != null && report != null && (!string.IsNullOrEmpty(EvenStyleName) || !string.IsNullOrEmpty(OddStyleName)))
+                {
+                    XRControlStyle rowStyle = root.StyleSheet[report.CurrentIndex % 2 == 0 ? OddStyleName : EvenStyleName];
+                    if (rowStyle != null) return rowStyle;
+                }
+                if (styles.Style != null) return styles.Style;
                 return root != null && !string.IsNullOrEmpty(StyleName) ? root.StyleSheet[StyleName] : null;
             }
         }
@@ -447,7 +447,6 @@ namespace DevExpress.XtraReports.UI
     {
         public System.Windows.Forms.Control WinControl { get; set; }
         public WinControlPrintMode PrintMode { get; set; }
-        public bool SyncBounds { get; set; }
     }
 
     public enum WinControlPrintMode { Default, AsImage, AsBricks }
@@ -556,7 +555,6 @@ namespace DevExpress.XtraReports.Parameters
         public object Value { get; set; }
         public Type Type { get; set; }
         public bool Visible { get; set; }
-        public bool MultiValue { get; set; }
     }
 
     public class ParameterCollection : Collection<Parameter>

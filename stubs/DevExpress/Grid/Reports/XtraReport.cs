@@ -44,7 +44,6 @@ namespace DevExpress.XtraReports.UI
     public class GroupHeaderBand : Band
     {
         public int Level { get; set; }
-        public bool RepeatEveryPage { get; set; }
     }
 
     public class SubBandCollection : Collection<SubBand>
@@ -72,7 +71,6 @@ namespace DevExpress.XtraReports.UI
 
         public void AddRange(Band[] bands) { foreach (var b in bands) Add(b); }
 
-        public Band GetBandByType(Type bandType) { return this.FirstOrDefault(b => bandType.IsInstanceOfType(b)); }
 
         protected override void InsertItem(int index, Band item)
         {
@@ -97,16 +95,13 @@ namespace DevExpress.XtraReports.UI
         public BandCollection Bands { get { return bands; } }
         public object DataSource { get; set; }
         public string DataMember { get; set; }
-        public string FilterString { get; set; }
 
         internal object CurrentRow { get; set; }
         internal int CurrentIndex { get; set; }
 
-        public int CurrentRowIndex { get { return CurrentIndex; } }
 
         public object GetCurrentRow() { return CurrentRow; }
 
-        public object GetCurrentColumnValue(string columnName) { return DataPath.Get(CurrentRow, columnName); }
     }
 
     public class DetailReportBand : XtraReportBase
