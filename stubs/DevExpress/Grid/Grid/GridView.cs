@@ -94,7 +94,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         private int topRowIndex, leftCoord;
         private GridState state = GridState.Normal;
         private GridHitInfo downHit;
-        private int downSelectedCount;
+        private bool downInMultiSelection;
         private bool downOnFocusedCell;
         private int sizingStartX, sizingStartWidth;
         private GridColumn sizingColumn;
@@ -575,7 +575,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (!hit.InRow) return;
 
             downOnFocusedCell = hit.RowHandle == FocusedRowHandle && hit.Column != null && hit.Column == FocusedColumn;
-            downSelectedCount = SelectedRowsCount;
+            downInMultiSelection = SelectedRowsCount > 1 && IsRowSelected(hit.RowHandle);
             if (IsEditing && !downOnFocusedCell && !CloseEditor()) return;
             Keys mods = Control.ModifierKeys;
             if (optionsSelection.MultiSelect && (mods & Keys.Control) != 0)
@@ -615,15 +615,15 @@ namespace DevExpress.XtraGrid.Views.Grid
             }
         }
 
-        /// <summary>Opens the cell editor for a click; a check box also takes the click unless several rows were selected.</summary>
+        /// <summary>Opens the cell editor for a click; a check box also takes the click unless it fell on a row of a multi-row selection.</summary>
         private void ShowEditorByMouse(MouseEventArgs e)
         {
             if (FocusedColumn != downHit.Column || FocusedRowHandle != downHit.RowHandle) return;
             bool wasOpen = IsEditing;
             ShowEditor();
             var check = ActiveEditor as CheckEdit;
-            if (check != null && (wasOpen || downSelectedCount <= 1)) check.SendMouse(Point.Empty, e.Button);
-            else if (!wasOpen && ActiveEditor != null && ActiveEditor.Visible)
+            if (check != null && (wasOpen || !downInMultiSelection)) check.SendMouse(Point.Empty, e.Button);
+            else if (check == null && !wasOpen && ActiveEditor != null && ActiveEditor.Parent == GridControl)
                 ActiveEditor.SendMouse(ActiveEditor.PointToClient(GridControl.PointToScreen(e.Location)), e.Button);
         }
 
