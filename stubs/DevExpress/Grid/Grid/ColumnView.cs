@@ -230,6 +230,7 @@ namespace DevExpress.XtraGrid.Views.Base
         private PropertyDescriptorCollection props = PropertyDescriptorCollection.Empty;
         private List<int> rows = new List<int>();
         private object focusedRow;
+        private int focusedHandle = GridControl.InvalidRowHandle;
         private bool hasFocusedRow;
         private GridColumn focusedColumn;
         private int selectionLock;
@@ -501,6 +502,7 @@ namespace DevExpress.XtraGrid.Views.Base
                 var live = new HashSet<object>(rows.Select(i => list[i]), new RefComparer());
                 selected.RemoveWhere(o => !live.Contains(o));
                 if (hasFocusedRow && !live.Contains(focusedRow)) hasFocusedRow = false;
+                focusedHandle = hasFocusedRow ? HandleOf(focusedRow) : GridControl.InvalidRowHandle;
             }
             finally { rebuilding = false; }
         }
@@ -738,7 +740,7 @@ namespace DevExpress.XtraGrid.Views.Base
         #region Focus
         public int FocusedRowHandle
         {
-            get { return hasFocusedRow ? HandleOf(focusedRow) : GridControl.InvalidRowHandle; }
+            get { return hasFocusedRow ? focusedHandle : GridControl.InvalidRowHandle; }
             set { SetFocusedRowCore(value, !OptionsSelectionBase.MultiSelect); }
         }
 
@@ -756,6 +758,7 @@ namespace DevExpress.XtraGrid.Views.Base
             CloseEditor();
             hasFocusedRow = IsValidRowHandle(rowHandle);
             focusedRow = hasFocusedRow ? GetRow(rowHandle) : null;
+            focusedHandle = rowHandle;
             if (select && hasFocusedRow) SelectOnly(rowHandle);
             MakeRowVisible(rowHandle);
             if (FocusedRowChanged != null) FocusedRowChanged(this, new FocusedRowChangedEventArgs(prev, FocusedRowHandle));
