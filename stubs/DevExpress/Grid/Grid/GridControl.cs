@@ -65,7 +65,7 @@ namespace DevExpress.XtraGrid
     /// Shows its main view (a GridView unless a subclass names another registered view) over the
     /// rows of DataSource, with scroll bars, in-place editors and printing.
     /// </summary>
-    public class GridControl : Control, ISupportInitialize, IPrintable
+    public class GridControl : Control, ISupportInitialize, IPrintable, INavigatableControl
     {
         public const int InvalidRowHandle = int.MinValue;
         public const int NewItemRowHandle = int.MinValue + 1;
@@ -446,6 +446,25 @@ namespace DevExpress.XtraGrid
             if (mainView != null) { mainView.RaiseLostFocus(); mainView.Invalidate(); }
         }
         #endregion
+
+        /// <summary>Moves the focused row of the main view as a record navigator button asks.</summary>
+        public void DoAction(NavigatorButtonType type)
+        {
+            var gv = mainView as GridView;
+            if (gv == null || gv.RowCount == 0) return;
+            int h = gv.FocusedRowHandle, page = gv.VisibleRowCount;
+            switch (type)
+            {
+                case NavigatorButtonType.First: h = 0; break;
+                case NavigatorButtonType.PrevPage: h -= page; break;
+                case NavigatorButtonType.Prev: h -= 1; break;
+                case NavigatorButtonType.Next: h += 1; break;
+                case NavigatorButtonType.NextPage: h += page; break;
+                case NavigatorButtonType.Last: h = gv.RowCount - 1; break;
+                default: return;
+            }
+            gv.FocusedRowHandle = Math.Max(0, Math.Min(gv.RowCount - 1, h));
+        }
 
         #region Printing
         public PrintTable GetPrintTable()
