@@ -104,7 +104,7 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>A panel with a border style from BorderStyles.</summary>
-    public class PanelControl : Panel
+    public class PanelControl : Panel, ISupportInitialize
     {
         private readonly AppearanceObject appearance = new AppearanceObject();
         private readonly UserLookAndFeel lookAndFeel;
@@ -121,6 +121,8 @@ namespace DevExpress.XtraEditors
         public AppearanceObject Appearance { get { return appearance; } }
         public UserLookAndFeel LookAndFeel { get { return lookAndFeel; } }
         public new BorderStyles BorderStyle { get { return borderStyle; } set { borderStyle = value; Invalidate(); } }
+        public void BeginInit() { }
+        public void EndInit() { }
         public string ContentImage { get; set; }
 
         protected bool HasBorder { get { return borderStyle != BorderStyles.NoBorder; } }
@@ -342,6 +344,21 @@ namespace DevExpress.XtraEditors
                     default: TextImageRelation = TextImageRelation.ImageBeforeText; ImageAlign = ContentAlignment.MiddleLeft; break;
                 }
             }
+        }
+
+        /// <summary>
+        /// Raises Click before the button's DialogResult reaches the form: Mono closes a modal form
+        /// as soon as its DialogResult is set, so handlers would otherwise run on a closed form.
+        /// </summary>
+        protected override void OnClick(EventArgs e)
+        {
+            DialogResult result = DialogResult;
+            Form form = FindForm();
+            if (result == DialogResult.None || form == null) { base.OnClick(e); return; }
+            DialogResult = DialogResult.None;
+            try { base.OnClick(e); }
+            finally { DialogResult = result; }
+            if (form.DialogResult == DialogResult.None) form.DialogResult = result;
         }
 
         /// <summary>True while the button is to look pressed.</summary>
