@@ -13,6 +13,11 @@ using Telvimex.LabCore.Filter;
 
 namespace Telvimex.LabCore.ArchiveViewer.Contracts
 {
+    /// <summary>
+    /// Result of checking an archive before it is loaded. The validator, the loader, the repository
+    /// and the UI name the same results differently; each of those names is kept as an alias of
+    /// one value, so what the validator sets is what the others read.
+    /// </summary>
     public enum ArchiveValidationResult
     {
         None,
@@ -26,7 +31,34 @@ namespace Telvimex.LabCore.ArchiveViewer.Contracts
         MinimumParts,
         MaximumArchives,
         MaximumEntities,
-        InvalidPackage
+        InvalidPackage,
+        ArchiveFileSizeMaximumExceeded,
+        TicketTotalNumberOfEntitiesMaximumExceeded,
+        MissingArchiveFile,
+        LowDiskSpace,
+        InvalidSignature,
+        SignerValidationWarning,
+        SignerCertificateChainWarning,
+        IntegrityNotValidated,
+        IntegrityCheckFailed,
+
+        /// <summary>Every check passed (validator: Passed, loader: Valid, UI: Success / ValidSignature).</summary>
+        Passed = Supported,
+        Valid = Supported,
+        Success = Supported,
+        ValidSignature = Supported,
+        InvalidLocationPath = InvalidArchiveLocationFolder,
+        InvalidVersion = InvalidArchiveVersion,
+        ArchiveMetadataIndexInvalid = IndexFileNameDoesNotMatch,
+        PartNumberMetadataInvalid = InvalidParts,
+        MaxPartNumberExceeded = MaximumParts,
+        MoreThan99Parts = MaximumParts,
+        MinimumPartNumbersNotReached = MinimumParts,
+        MinimumPartsAllowed = MinimumParts,
+        AmountOfEntitiesOverflow = MaximumEntities,
+        ArchiveTotalNumberOfEntitiesMaximumExceeded = MaximumEntities,
+        MetadataIsNotValid = InvalidPackage,
+        InvalidArchivePackage = InvalidPackage
     }
 
     public enum IndexDataType

@@ -1,6 +1,6 @@
-using Telvimex.VelroNo.ArchiveViewer.Contracts;
+using Telvimex.LabCore.ArchiveViewer.Contracts;
 
-namespace Telvimex.VelroNo.ArchiveViewer.DataProcessor
+namespace Telvimex.LabCore.ArchiveViewer.DataProcessor
 {
     using System.Collections.Generic;
     using System.Data;

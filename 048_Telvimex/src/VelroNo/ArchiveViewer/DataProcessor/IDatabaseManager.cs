@@ -1,4 +1,4 @@
-namespace Telvimex.VelroNo.ArchiveViewer.DataProcessor
+namespace Telvimex.LabCore.ArchiveViewer.DataProcessor
 {
     using System.Data;
 

@@ -1,11 +1,11 @@
-namespace Telvimex.VelroNo.ArchiveViewer.DataProcessor.Configuration
+namespace Telvimex.LabCore.ArchiveViewer.DataProcessor.Configuration
 {
     using Contracts.Configuration;
     using Reporting;
     using EntityProvider;
     using Microsoft.Practices.Unity;
-    using Telvimex.VelroNo.Modularity;
-    using Telvimex.VelroNo.Unity;
+    using Telvimex.LabCore.Modularity;
+    using Telvimex.LabCore.Unity;
     using Wrappers;
     
     /// <summary>

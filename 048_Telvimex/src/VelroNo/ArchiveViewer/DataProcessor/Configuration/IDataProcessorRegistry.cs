@@ -1,4 +1,4 @@
-namespace Telvimex.VelroNo.ArchiveViewer.DataProcessor.Configuration
+namespace Telvimex.LabCore.ArchiveViewer.DataProcessor.Configuration
 {
     using Contracts.DataProcessor;
     using EntityProvider;

@@ -1,4 +1,4 @@
-namespace Telvimex.VelroNo.ArchiveViewer.DataProcessor.Converters
+namespace Telvimex.LabCore.ArchiveViewer.DataProcessor.Converters
 {
     using System;
     using System.Data;

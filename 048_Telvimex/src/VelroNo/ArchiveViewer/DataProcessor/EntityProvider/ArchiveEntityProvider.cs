@@ -1,4 +1,4 @@
-namespace Telvimex.VelroNo.ArchiveViewer.DataProcessor.EntityProvider
+namespace Telvimex.LabCore.ArchiveViewer.DataProcessor.EntityProvider
 {
     using System.Collections.Generic;
     using System.Globalization;
@@ -7,8 +7,8 @@ namespace Telvimex.VelroNo.ArchiveViewer.DataProcessor.EntityProvider
     using System.Linq.Expressions;
     using Contracts;
     using Contracts.DataProcessor;
-    using Telvimex.VelroNo.IO;
-    using Telvimex.VelroNo.Tracing;
+    using Telvimex.LabCore.IO;
+    using Telvimex.LabCore.Tracing;
 
     /// <summary>
     /// Base for providers that read entities of type T from split archive part files, validated

@@ -1,4 +1,4 @@
-namespace Telvimex.VelroNo.ArchiveViewer.DataProcessor.EntityProvider
+namespace Telvimex.LabCore.ArchiveViewer.DataProcessor.EntityProvider
 {
     using System.Collections.Generic;
     using Contracts;

@@ -1,6 +1,6 @@
-namespace Telvimex.VelroNo.ArchiveViewer.DataProcessor.Resources
+namespace Telvimex.LabCore.ArchiveViewer.DataProcessor.Resources
 {
-    using Telvimex.VelroNo.UI;
+    using Telvimex.LabCore.UI;
 
     /// <summary>
     /// Pairs the Labels resource with the shared ResourceWrapper base.

@@ -1,4 +1,4 @@
-namespace Telvimex.VelroNo.ArchiveViewer.DataProcessor.Wrappers
+namespace Telvimex.LabCore.ArchiveViewer.DataProcessor.Wrappers
 {
     using System;
 
