@@ -144,7 +144,10 @@ namespace Telvimex.LabCore.ArchiveViewer.Contracts.DataProcessor
         String,
         Integer,
         Decimal,
-        DateTime
+        DateTime,
+
+        /// <summary>A plain text column.</summary>
+        Normal = String
     }
 
     public interface IArchiveDataProcessor

@@ -13,7 +13,7 @@ namespace Telvimex.LabCore.ArchiveViewer.Contracts.DataProcessor
 
         public ColumnType DataType { get; private set; }
 
-        public ColumnInformation(string indexName, string displayName, ColumnType dataType)
+        public ColumnInformation(string indexName, string displayName, ColumnType dataType = ColumnType.Normal)
         {
             this.IndexName = indexName;
             this.DisplayName = displayName;

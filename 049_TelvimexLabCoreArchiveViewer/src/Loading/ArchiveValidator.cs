@@ -43,6 +43,11 @@ namespace Telvimex.LabCore.ArchiveViewer.Loading {
 
             // State is kept in fields between calls, so one instance must not validate two
             // archives at the same time.
+            // A package whose metadata could not be read keeps the result the package manager gave it.
+            if (archivePackageToVerify.Metadata == null) {
+                return;
+            }
+
             this.archivePackage = archivePackageToVerify;
             this.amountOfEntities = currentAmountOfEntities;
             CheckArchiveCompatibility();
@@ -68,10 +73,8 @@ namespace Telvimex.LabCore.ArchiveViewer.Loading {
                 TraceErrorWithArchiveFullPath("The archive package version is not valid. The minimum supported version is {0}, while the archive package version is {1}", MinimumArchiveVersion, this.archivePackage.Metadata.ArchiveVersion.Major);
                 return;
             }
-            // An archive that is too old still passes; only an error is traced, and the later
-            // index and part checks are skipped.
             if (!CheckArchiveAge()) {
-                this.archivePackage.ArchiveValidationResult = ArchiveValidationResult.Passed;
+                this.archivePackage.ArchiveValidationResult = ArchiveValidationResult.InvalidArchiveAge;
                 TraceErrorWithArchiveFullPath("The archive package age is greater than {0}. It may not be supported.", MaximumArchiveAgeYears);
                 return;
             }

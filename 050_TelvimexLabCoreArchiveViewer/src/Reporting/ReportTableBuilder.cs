@@ -9,7 +9,7 @@ namespace Telvimex.LabCore.ArchiveViewer.Reporting
     /// Lays a data table out as a report table: a grey header row with the column names, then one
     /// row per data row with alternating shades.
     /// </summary>
-    internal static class ReportTableBuilder
+    public static class ReportTableBuilder
     {
         private const float RowHeight = 50F;
 
