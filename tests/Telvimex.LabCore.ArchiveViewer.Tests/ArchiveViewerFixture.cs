@@ -136,12 +136,14 @@ namespace Telvimex.LabCore.ArchiveViewer.Tests
             using (var connection = new SQLiteConnection("Data Source=" + Path.Combine(folder, archiveName + ".index")))
             {
                 connection.Open();
-                Execute(connection, "CREATE TABLE PurificationResult (FileName TEXT, PartNumber INTEGER, LookUpId TEXT, CreationDate TEXT, \"Sample ID\" TEXT, \"Sample state\" TEXT)");
+                // The index table holds every column the purification overview shows.
+                var columns = new MP24.ArchiveViewer.Purification.DataProcessor().ColumnInformation.Select(c => "\"" + c.IndexName + "\" TEXT");
+                Execute(connection, "CREATE TABLE PurificationResult (FileName TEXT, PartNumber INTEGER, LookUpId TEXT, CreationDate TEXT, " + string.Join(", ", columns) + ")");
                 for (var i = 0; i < list.Count; i++)
                 {
                     Execute(
                         connection,
-                        "INSERT INTO PurificationResult VALUES (@file, 1, @id, @created, @sample, @state)",
+                        "INSERT INTO PurificationResult (FileName, PartNumber, LookUpId, CreationDate, \"Sample ID\", \"Sample state\") VALUES (@file, 1, @id, @created, @sample, @state)",
                         new SQLiteParameter("@file", "Results.xml"),
                         new SQLiteParameter("@id", (i + 1).ToString(CultureInfo.InvariantCulture)),
                         new SQLiteParameter("@created", list[i].Created.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture)),
