@@ -1,0 +1,71 @@
+using System;
+using System.Collections.ObjectModel;
+using System.Data;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using Microsoft.Practices.Unity;
+using Telvimex.LabCore.ArchiveViewer.Contracts;
+using Telvimex.LabCore.ArchiveViewer.Contracts.Filter;
+using Telvimex.LabCore.ArchiveViewer.Contracts.Reporting;
+using Telvimex.LabCore.ArchiveViewer.DataProcessor.Configuration;
+using Telvimex.LabCore.ArchiveViewer.DataProcessor.EntityProvider;
+using Telvimex.LabCore.ArchiveViewer.DataProcessor.Mapper;
+using Telvimex.LabCore.Filter;
+using Xunit;
+
+namespace Telvimex.LabCore.ArchiveViewer.Tests
+{
+    /// <summary>
+    /// Job 3: a data processor's overview of the loaded archives, filtered, with drill-down to an
+    /// entity's details, and the overview and detail reports exported to files.
+    /// </summary>
+    public sealed class OverviewTests : IDisposable
+    {
+        private readonly ArchiveViewerFixture fixture = new ArchiveViewerFixture();
+
+        public void Dispose()
+        {
+            fixture.Dispose();
+        }
+
+        [Fact]
+        public void OverviewIsFilteredDrilledDownAndExported()
+        {
+            var paths = new[]
+            {
+                fixture.WriteArchive(fixture.Storage, "First", new DateTime(2024, 1, 31), new[] { new TestResult("S-1", "Done", new DateTime(2024, 1, 10)), new TestResult("S-2", "Failed", new DateTime(2024, 1, 20)) }),
+                fixture.WriteArchive(Path.Combine(fixture.Storage, "b"), "Second", new DateTime(2024, 3, 31), new[] { new TestResult("S-3", "Done", new DateTime(2024, 3, 5)) }),
+            };
+            var loader = fixture.Container.Resolve<IArchiveLoader>();
+            loader.UpdateArchives(fixture.Container.Resolve<IArchiveFileSearcher>().GetArchivePackagesFromPaths(paths));
+            var processor = fixture.Container.Resolve<IDataProcessorRegistry>().GetDataProcessor("Purification");
+
+            var all = processor.GetEntityIndexes(loader.GetLoadedArchives(), new ArchiveViewerFilter(new FilterCriteria()));
+            Assert.Equal(3, all.NumberOfEntities);
+            Assert.Equal(new[] { "S-3", "S-2", "S-1" }, all.Entities.Rows.Cast<DataRow>().Select(r => (string)r["Sample-ID"]).ToArray());
+
+            var state = new FieldMetadata(new FieldDescription(typeof(object), typeof(string), "Sample state", "Sample state"));
+            var failed = new FilterCriteria(new BinaryOperation(state, "Failed", new EqualOperator()));
+            var filtered = processor.GetEntityIndexes(loader.GetLoadedArchives(), new ArchiveViewerFilter(failed));
+            var row = filtered.Entities.Rows.Cast<DataRow>().Single();
+            Assert.Equal("S-2", row["Sample-ID"]);
+
+            // Drill-down: the row's index leads to the entity in the archive part.
+            var package = loader.GetLoadedArchives().Single(p => p.Metadata.ArchiveName == (string)row["Archive"]);
+            var index = new ArchiveIndex(package, row["Filename"].ToString(), int.Parse(row["Part Number"].ToString(), CultureInfo.InvariantCulture), row["Lookup ID"].ToString(), DateTime.Now);
+            var result = fixture.Container.Resolve<IArchiveEntityProvider<Result>>().GetEntity(index);
+            Assert.Equal("S-2", result.SampleId);
+            Assert.Equal("Failed", result.GeneralItems.Single().Value);
+
+            processor.ExportEntities(filtered.Entities, fixture.Reports, false, failed.GetFilterOperationsTextList());
+            var overview = Directory.GetFiles(fixture.Reports, "Purification_Overview_*.pdf").Single();
+            Assert.StartsWith("%PDF", File.ReadAllText(overview));
+            File.Delete(overview);
+
+            processor.ExportAllEntities(loader.GetLoadedArchives(), fixture.Reports, true, ReportPageOrientation.Landscape);
+            Assert.Single(Directory.GetFiles(fixture.Reports, "Purification_Overview_*.pdf"));
+            Assert.Equal(3, Directory.GetFiles(fixture.Reports, "Purification_Details_*_part*.pdf").Length);
+        }
+    }
+}
