@@ -1,6 +1,7 @@
 namespace Telvimex.LabCore.ArchiveViewer.DataProcessor.Mapper
 {
     using System.Data;
+    using System.Linq;
     using System.Drawing;
     using DevExpress.XtraReports.UI;
     using Telvimex.LabCore.ArchiveViewer.Reporting;
@@ -26,7 +27,7 @@ namespace Telvimex.LabCore.ArchiveViewer.DataProcessor.Mapper
             Guard.ArgumentIsNotNull(data, () => data);
 
             this.Data = data;
-            var band = this.Bands.GetBandByType(typeof(DetailBand));
+            var band = this.Bands.OfType<DetailBand>().First();
             var width = this.PageWidth - this.Margins.Left - this.Margins.Right;
             var y = 0F;
             foreach (GenericReportDataSet.MiscRow misc in data.Misc.Rows)
