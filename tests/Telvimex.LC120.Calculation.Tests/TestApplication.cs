@@ -1,0 +1,42 @@
+using System;
+using System.Windows.Forms;
+using Microsoft.Practices.CompositeUI;
+using Telvimex.LC120.Infrastructure.Interface.Services;
+using Telvimex.LC120.Infrastructure.Library;
+using Telvimex.LC120.Infrastructure.Library.Services;
+
+namespace Telvimex.LC120.Calculation.Tests
+{
+    /// <summary>
+    /// Starts the program's application class with the calculation services registered in the
+    /// root work item as the program registers them at its start, and runs a test body in place
+    /// of the message loop, with the root work item.
+    /// </summary>
+    internal sealed class TestApplication : SmartClientApplication<WorkItem, Form>
+    {
+        private readonly Action<WorkItem> body;
+
+        private TestApplication(Action<WorkItem> body)
+        {
+            this.body = body;
+        }
+
+        public static void Run(Action<WorkItem> body)
+        {
+            new TestApplication(body).Run();
+        }
+
+        protected override void AddServices()
+        {
+            base.AddServices();
+            this.RootWorkItem.Services.AddNew<MathService, IMathService>();
+            this.RootWorkItem.Services.AddNew<CalculationPackageService, ICalculationPackageService>();
+            this.RootWorkItem.Services.AddNew<CalculationService, ICalculationService>();
+        }
+
+        protected override void Start()
+        {
+            this.body(this.RootWorkItem);
+        }
+    }
+}
