@@ -97,14 +97,18 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.LayoutView
 
             RemoveViews();
 
-            this.viewFactory = viewFactory;
-            views = new View[4];
-            for (int i = 0; i < views.Length; i++)
+            var newViews = new View[4];
+            for (int i = 0; i < newViews.Length; i++)
             {
-                var view = new View(viewFactory) { Dock = DockStyle.Fill };
+                newViews[i] = new View(viewFactory) { Dock = DockStyle.Fill };
+            }
+
+            this.viewFactory = viewFactory;
+            views = newViews;
+            foreach (View view in views)
+            {
                 view.NewViewRequested += ViewNewViewRequested;
                 view.ToggleFullWorkspace += ViewToggleFullWorkspace;
-                views[i] = view;
             }
 
             topSplit.Panel1.Controls.Add(views[(int)ViewPosition.First]);

@@ -343,6 +343,24 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.Plate
             base.Dispose(disposing);
         }
 
+        /// <summary>
+        /// Paints the plate. The wells are painted by the grid on top of the plate; they are
+        /// painted here as well so that drawing the plate alone to a bitmap (as the reports do)
+        /// shows them where the child controls are not drawn with it.
+        /// </summary>
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            if (grid.Width > 0 && grid.Height > 0)
+            {
+                using (var image = new Bitmap(grid.Width, grid.Height))
+                {
+                    grid.DrawToBitmap(image, new Rectangle(Point.Empty, grid.Size));
+                    e.Graphics.DrawImage(image, grid.Location);
+                }
+            }
+        }
+
         #endregion
 
         #region Layout
