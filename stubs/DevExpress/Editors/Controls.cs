@@ -22,7 +22,10 @@ namespace DevExpress.XtraEditors
                 lookAndFeel.StyleChanged += apply;
                 control.Disposed += (s, e) => lookAndFeel.Dispose();
             }
-            apply(null, EventArgs.Empty);
+            // A derived control's BackColor override may touch its own child controls, which do not
+            // exist yet while the base constructor runs; the colour itself is already set by then.
+            try { apply(null, EventArgs.Empty); }
+            catch (NullReferenceException) { }
         }
     }
 
