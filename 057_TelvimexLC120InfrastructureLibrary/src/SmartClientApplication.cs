@@ -35,6 +35,9 @@ namespace Telvimex.LC120.Infrastructure.Library
             services.AddNew<Lc96FileHandlerService, ILc96FileHandlerService>();
             services.AddNew<RdmlFileHandlerService, IRdmlFileHandlerService>();
             services.AddNew<FileHandlerService, IFileHandlerService>();
+            services.AddNew<MathService, IMathService>();
+            services.AddNew<CalculationPackageService, ICalculationPackageService>();
+            services.AddNew<CalculationService, ICalculationService>();
         }
     }
 }
