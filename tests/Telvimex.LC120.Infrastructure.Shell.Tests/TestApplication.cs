@@ -2,6 +2,10 @@ using System;
 using System.Windows.Forms;
 using Microsoft.Practices.CompositeUI;
 using Telvimex.LC120.Infrastructure.Library;
+using Xunit;
+
+// The tests start Windows Forms applications: one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Telvimex.LC120.Infrastructure.Shell.Tests
 {
