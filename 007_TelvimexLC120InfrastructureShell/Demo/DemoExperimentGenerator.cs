@@ -194,7 +194,7 @@ namespace Telvimex.LC120.Infrastructure.Shell.Demo
                     Color = color,
                     TemplateColor = color,
                 };
-                double cq = quantity > 0 ? 38.0 - Math.Log10(quantity) / Math.Log10(2.0) : double.NaN;
+                double cq = quantity > 0 ? 40.0 - Math.Log10(quantity) / Math.Log10(2.0) : double.NaN;
                 for (int cycle = 1; cycle <= Cycles; cycle++)
                 {
                     double signal = quantity > 0 && plateau > 0 ? plateau / (1 + Math.Exp(-(cycle - cq - 2.0) / 1.6)) : 0;

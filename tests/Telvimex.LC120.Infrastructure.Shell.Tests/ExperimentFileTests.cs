@@ -189,7 +189,14 @@ namespace Telvimex.LC120.Infrastructure.Shell.Tests
                     Assert.Contains(experiment.DimReaction, r => r.DimCategory.BusinessKey == (int)SampleType.NegativeControl);
                 }
                 DomainModelContainer quantification = files.LoadFile(Path.Combine(demoFolder, DemoExperimentGenerator.QuantificationDemo), null, true);
-                Assert.Equal(21, quantification.Experiment.DimReaction.Count(r => r.DimCategory.BusinessKey == (int)SampleType.Standard && r.FactGraph.All(g => g.DimGene.DimCategory.Name != "FAM" || g.GeneConcentration > 0)));
+                root.Services.Get<ICalculationService>().PerformCalculations(quantification, false);
+                FactGraph[] standards = quantification.Experiment.DimReaction.Where(r => r.DimCategory.BusinessKey == (int)SampleType.Standard)
+                    .SelectMany(r => r.FactGraph).Where(g => g.DimGene.DimCategory.Name == "FAM").OrderByDescending(g => g.GeneConcentration).ToArray();
+                Assert.Equal(21, standards.Length);
+                double[] cqs = standards.Select(g => g.QantificationCycle.Value).ToArray();
+                // Each tenfold dilution (three wells further) comes later.
+                Assert.True(cqs.Zip(cqs.Skip(3), (higher, lower) => higher < lower).All(b => b), string.Join(" ", cqs));
+                Assert.All(quantification.Experiment.DimReaction.Where(r => r.DimCategory.BusinessKey == (int)SampleType.NegativeControl).SelectMany(r => r.FactGraph), g => Assert.Null(g.QantificationCycle));
             });
         }
 
