@@ -10,6 +10,7 @@ using Telvimex.DMCore.CUI;
 using Telvimex.LC120.Analysis.Dialogs;
 using Telvimex.LC120.Analysis.Interface;
 using Telvimex.LC120.Infrastructure.Common.Controls;
+using LayoutView = Telvimex.LC120.Infrastructure.Common.Controls.LayoutView;
 using Telvimex.LC120.Infrastructure.Interface;
 using Telvimex.LC120.Analysis.Properties;
 using Telvimex.LC120.Infrastructure.Interface.Services;
@@ -62,7 +63,7 @@ namespace Telvimex.LC120.Analysis
 					{
 						findAnalysis.StartPosition = FormStartPosition.CenterParent;
 						if (findAnalysis.ShowDialog() == DialogResult.OK)
-							_presenter.AddAnalysis(findAnalysis.SelectedModuleId, findAnalysis.TabName, Guid.NewGuid().ToString(),DateTime.Now);
+							_presenter.AddAnalysis(findAnalysis.SelectedModuleId, findAnalysis.TabName, Guid.NewGuid().ToString(),DateTime.Now, null, null);
 					}
 				}
 				else

@@ -175,7 +175,7 @@ namespace Telvimex.LC120.Analysis
                                 type = module.Id,
                                 name = tabPage.Text,
                                 id = instanceInfo.AnalysisInstanceId,
-                                instanceData = new instanceDataBaseType() { Any = instanceInfo.Data.GeneralData }
+                                instanceData = new Interface.ModuleDataSchema.AnalysisGeneralData.instanceDataBaseType() { Any = instanceInfo.Data.GeneralData }
                             };
                         if (domainModel.CreationDate != null)
                         {
@@ -233,7 +233,7 @@ namespace Telvimex.LC120.Analysis
                         {
                             var analysis = new analysisInstanceBaseType()
                             {
-                                instanceData = new instanceDataBaseType()
+                                instanceData = new Interface.ModuleDataSchema.AnalysisCalculatedData.instanceDataBaseType()
                             };
                             analysis.instanceData.Any = calculatedData;
                             analysis.id = instanceInfo.AnalysisInstanceId;
@@ -326,7 +326,7 @@ namespace Telvimex.LC120.Analysis
             {
                 log.ErrorFormat(CultureInfo.CurrentCulture, "Analysis \"{0}\" does not contain valid id in extension data.", analysisInstance.name);
                 windowsProviderService.PerformWithoutWaitCursor(() =>
-                    windowsProviderService.ShowErrorMessage(string.Format(CultureInfo.CurrentCulture, Resources.AnalysisIncompleteDataErrorMessageFormat, analysisInstance.name), Resources.GenericErrorCaption));
+                    windowsProviderService.ShowErrorMessage(string.Format(CultureInfo.CurrentCulture, Resources.AnalysisIncompleteDataErrorMessageFormat, analysisInstance.name, analysisInstance.type, "id"), Resources.GenericErrorCaption));
                 log.InfoFormat(CultureInfo.CurrentCulture, "Opening experiment without analysis \"{0}\".", analysisInstance.name);
                 analyzsisValidated = false;
             }
@@ -334,7 +334,7 @@ namespace Telvimex.LC120.Analysis
             {
                 log.ErrorFormat(CultureInfo.CurrentCulture, "Analysis \"{0}\" does not contain valid type in extension data.", analysisInstance.name);
                 windowsProviderService.PerformWithoutWaitCursor(() =>
-                    windowsProviderService.ShowErrorMessage(string.Format(CultureInfo.CurrentCulture, Resources.AnalysisIncompleteDataErrorMessageFormat, analysisInstance.name), Resources.GenericErrorCaption));
+                    windowsProviderService.ShowErrorMessage(string.Format(CultureInfo.CurrentCulture, Resources.AnalysisIncompleteDataErrorMessageFormat, analysisInstance.name, analysisInstance.type, "type"), Resources.GenericErrorCaption));
                 log.InfoFormat(CultureInfo.CurrentCulture, "Opening experiment without analysis \"{0}\".", analysisInstance.name);
                 analyzsisValidated = false;
             }
@@ -465,10 +465,10 @@ namespace Telvimex.LC120.Analysis
                             break;
                         }
                     }
-                    // The record keeps the module's display name as its Type, while the saved XML
-                    // keeps module.Id. Guid.Parse throws FormatException on a malformed id; ids
-                    // restored from file were already checked by ValidateAnalysis.
-                    AddAnalysisInDomainModel(Guid.Parse(newAnalysisInstanceId), mod.AnalysisName, analysisName, dateCreated, dateModified);
+                    // The record keeps module.Id as its Type, as the saved XML does. Guid.Parse
+                    // throws FormatException on a malformed id; ids restored from file were
+                    // already checked by ValidateAnalysis.
+                    AddAnalysisInDomainModel(Guid.Parse(newAnalysisInstanceId), mod.Id, analysisName, dateCreated, dateModified);
                     // An analysis created with no data has nothing saved yet, so it is flagged
                     // dirty; one restored with data is left clean.
                     if (instanceData == null || instanceData.IsEmpty)

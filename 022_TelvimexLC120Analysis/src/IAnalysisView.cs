@@ -5,7 +5,6 @@ namespace Telvimex.LC120.Analysis
   using CABDevExpress.Workspaces;
   using Infrastructure.Interface;
   using Microsoft.Practices.CompositeUI.Utility;
-  using Results = Infrastructure.Interface.Properties.Resources;
   using DevExpress.XtraTab;
 
   /// <summary>

@@ -39,7 +39,7 @@ namespace Telvimex.LC120.Analysis
     /// </summary>
     public class ModuleController : WorkItemController, 
         IAnalysisModuleRegistration, 
-        IReportableModule, IFileConvertableModule
+        IReportableModule, IFileConvertableModule, IModuleController
     {
         /// <summary>
         /// Shared logger for this controller; the conversion path logs every failure here before
@@ -186,8 +186,8 @@ namespace Telvimex.LC120.Analysis
         #region IReportableModule Implementation
 
         /// <summary>
-        /// The looked-up work item is discarded and the loop body is empty, so this writes no
-        /// files.
+        /// Writes one HTML page per reportable analysis instance into path, named as in
+        /// CreateReportHtml, without the index page.
         /// </summary>
         public void SaveReportAsHtml(string experimentId, string path)
         {
@@ -197,6 +197,12 @@ namespace Telvimex.LC120.Analysis
                 .Get<ControlledWorkItem<ExperimentWorkItemController>>(experimentId);
             foreach (IAnalysisModule module in analysisModules)
             {
+                int i = 0;
+                foreach (IReportProvider provider in module.GetAnalysisInstances(experimentId).OfType<IReportProvider>())
+                {
+                    i++;
+                    provider.ReportAsHtml(path, module.AnalysisName.ToLowerInvariant() + i.ToString("000", CultureInfo.InvariantCulture) + ".html");
+                }
             }
         }
 

@@ -8,6 +8,8 @@ namespace Telvimex.LC120.Analysis.Services
     using log4net;
 
     using Telvimex.LC120.Analysis.Interface.ModuleDataSchema;
+    using AnalysisCalculatedData = Telvimex.LC120.Analysis.Interface.ModuleDataSchema.AnalysisCalculatedData;
+    using AnalysisGeneralData = Telvimex.LC120.Analysis.Interface.ModuleDataSchema.AnalysisGeneralData;
     using Telvimex.LC120.Analysis.Interface.Services;
     using Telvimex.LC120.Analysis.Properties;
     using Telvimex.LC120.Core;
@@ -152,7 +154,7 @@ namespace Telvimex.LC120.Analysis.Services
                     {
                         log.ErrorFormat(
                             CultureInfo.CurrentCulture, "Analysis \"{0}\" does not contain valid id in extension data.", analysisInstance.name);
-                        errors.Add(string.Format(CultureInfo.CurrentCulture, Resources.AnalysisIncompleteDataGeneralErrorMessageFormat, analysisInstance.name));
+                        errors.Add(string.Format(CultureInfo.CurrentCulture, Resources.AnalysisIncompleteDataGeneralErrorMessageFormat, analysisInstance.name, analysisInstance.type, "id"));
                         continue;
                     }
 
@@ -161,7 +163,7 @@ namespace Telvimex.LC120.Analysis.Services
                     {
                         log.ErrorFormat(
                             CultureInfo.CurrentCulture, "Analysis \"{0}\" does not contain valid type in extension data.", analysisInstance.name);
-                        errors.Add(string.Format(CultureInfo.CurrentCulture, Resources.AnalysisIncompleteDataGeneralErrorMessageFormat, analysisInstance.name));
+                        errors.Add(string.Format(CultureInfo.CurrentCulture, Resources.AnalysisIncompleteDataGeneralErrorMessageFormat, analysisInstance.name, analysisInstance.type, "type"));
                         continue;
                     }
 
