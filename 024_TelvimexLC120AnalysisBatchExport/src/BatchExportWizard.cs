@@ -15,7 +15,6 @@ using Microsoft.Practices.CompositeUI.SmartParts;
 using Microsoft.Practices.ObjectBuilder;
 using Telvimex.DMCore.CUI;
 using Telvimex.LC120.Analysis.BatchExporter.DataModel;
-using Telvimex.LC120.Analysis.BatchExporter.Exceptions;
 using Telvimex.LC120.Analysis.BatchExporter.Interface;
 using Telvimex.LC120.Analysis.BatchExporter.Views.BatchExportWizard;
 using Telvimex.LC120.Analysis.BatchExporter.Properties;

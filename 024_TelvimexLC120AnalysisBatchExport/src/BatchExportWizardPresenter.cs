@@ -20,7 +20,6 @@ namespace Telvimex.LC120.Analysis.BatchExporter
 
 	using Telvimex.LC120.Analysis.BatchExporter.Helpers;
 	using Telvimex.LC120.Analysis.BatchExporter.Interface;
-	using Telvimex.LC120.Analysis.BatchExporter.Interface.Services;
 	using Telvimex.LC120.Analysis.Interface.Services;
 	using Telvimex.LC120.Core;
 	using Telvimex.LC120.Infrastructure.Interface;
@@ -30,7 +29,6 @@ namespace Telvimex.LC120.Analysis.BatchExporter
 	using Telvimex.LC120.Infrastructure.Interface.FileConversion;
 	using Telvimex.LC120.Infrastructure.Interface.Services;
 	using Telvimex.LC120.Analysis.BatchExporter.Properties;
-	using Telvimex.LC120.Analysis.BatchExporter.Services;
 	using Microsoft.Practices.CompositeUI;
 	
 	using Telvimex.LC120.Analysis.Interface;

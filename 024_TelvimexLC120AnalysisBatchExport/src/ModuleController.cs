@@ -2,10 +2,8 @@ using System;
 using Microsoft.Practices.CompositeUI.Commands;
 using Microsoft.Practices.CompositeUI.Services;
 using Telvimex.LC120.Analysis.BatchExporter.Constants;
-using Telvimex.LC120.Analysis.BatchExporter.SmartParts;
 using Telvimex.LC120.Infrastructure.Interface;
 using Telvimex.LC120.Infrastructure.Interface.Constants;
-using Telvimex.LC120.Core.DataModel.Cache;
 using Telvimex.LC120.Infrastructure.Interface.Services;
 
 namespace Telvimex.LC120.Analysis.BatchExporter

@@ -4,11 +4,8 @@ using System.Data.SqlClient;
 using System.Data;
 using System.IO;
 using Telvimex.LC120.Infrastructure.Interface.Constants;
-using Telvimex.LC120.Core.DataModel.Cache;
 using Telvimex.LC120.Analysis.BatchExporter.DataModel;
-using Telvimex.LC120.Core.DataModel.Constants;
 using Telvimex.LC120.Analysis.BatchExporter.Interface.Constants;
-using Telvimex.LC120.Core.DataModel;
 
 namespace Telvimex.LC120.Analysis.BatchExporter.Helpers
 {
