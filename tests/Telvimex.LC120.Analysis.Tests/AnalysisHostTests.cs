@@ -1,0 +1,104 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Microsoft.Practices.CompositeUI;
+using Telvimex.LC120.Analysis.Dialogs;
+using Telvimex.LC120.Infrastructure.Common.Controls.LayoutView;
+using Telvimex.LC120.Infrastructure.Interface.DomainModel;
+using Telvimex.LC120.Infrastructure.Interface.Services;
+using Telvimex.LC120.Infrastructure.Shell.Demo;
+using Xunit;
+
+namespace Telvimex.LC120.Analysis.Tests
+{
+    public class AnalysisHostTests : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "lc120-analysis-" + Guid.NewGuid().ToString("N"));
+
+        public AnalysisHostTests()
+        {
+            Directory.CreateDirectory(this.folder);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(this.folder, true);
+        }
+
+        /// <summary>Adds an analysis of the module through the Add command and ChooseAnalysis.</summary>
+        internal static void AddAnalysis(AnalysisView view, string moduleName, string tabName)
+        {
+            new UiScript()
+                .On<ChooseAnalysis>(dialog =>
+                {
+                    UiScript.Controls<RadioButton>(dialog).Single(r => r.Text == moduleName).Checked = true;
+                    UiScript.Controls<TextBox>(dialog).Single().Text = tabName;
+                    UiScript.Field<Button>(dialog, "btnOk").PerformClick();
+                })
+                .Run(() => view.Presenter.WorkItem.Commands["OpenNewAnalysisCommand"].Execute());
+        }
+
+        internal static DimAnalysis Record(TestShell shell, string experimentId)
+        {
+            return shell.Experiment(experimentId).GetDomainModel().DimProject.Single().DimAnalysis.Single();
+        }
+
+        [Fact]
+        public void AnalysisIsAddedRenamedLaidOutSetUpAndClosed()
+        {
+            TestApplication.Run((root, shell) =>
+            {
+                string id = shell.Open(DemoExperimentGenerator.CreateQuantification(root.Services.Get<IDefaultModelFactoryService>()));
+                AnalysisView view = shell.AnalysisView(id);
+                ProbeAnalysisModule probe = (ProbeAnalysisModule)root.WorkItems.Get("0B5D4600-F075-42C3-9E50-AE3DA3196744")
+                    .Services.Get<Interface.Services.IAnalysisModuleRegistration>().GetRegisteredAnalysisModules().First();
+
+                new UiScript()
+                    .On<ChooseAnalysis>(dialog =>
+                    {
+                        var choices = UiScript.Controls<RadioButton>(dialog).ToDictionary(r => r.Text, r => r.Enabled);
+                        Assert.Equal(new[] { "Absent Analysis", "Probe Analysis" }, choices.Keys.OrderBy(k => k));
+                        Assert.False(choices["Absent Analysis"]);
+                        Assert.True(choices["Probe Analysis"]);
+                        Assert.Equal("Probe Analysis", dialog.TabName);
+                        UiScript.Controls<TextBox>(dialog).Single().Text = "Run 1";
+                        UiScript.Field<Button>(dialog, "btnOk").PerformClick();
+                    })
+                    .Run(() => view.Presenter.WorkItem.Commands["OpenNewAnalysisCommand"].Execute());
+
+                ProbeView analysis = probe.Views.Single();
+                Assert.Equal("Run 1", view.AnalysisWorkspace.SelectedTabPage.Text);
+                Assert.Same(analysis, view.AnalysisWorkspace.ActiveSmartPart);
+                Assert.Equal("Probe", Record(shell, id).Type);
+                Assert.True(shell.Experiment(id).IsModuleDirty(analysis.AnalysisId));
+
+                new UiScript()
+                    .On<RenameDialog>(dialog =>
+                    {
+                        dialog.NewName = "Renamed";
+                        UiScript.Field<Button>(dialog, "btnOk").PerformClick();
+                    })
+                    .Run(() => UiScript.Field<ToolStripMenuItem>(view, "renameToolStripMenuItem").PerformClick());
+                Assert.Equal("Renamed", view.AnalysisWorkspace.SelectedTabPage.Text);
+                Assert.Equal("Renamed", Record(shell, id).Name);
+
+                UiScript.Field<ToolStripMenuItem>(view, "fourSectionsToolStripMenuItem").PerformClick();
+                Assert.Equal(ViewsCount.FourViews, analysis.ViewsCount);
+                UiScript.Field<ToolStripMenuItem>(view, "oneSectionToolStripMenuItem").PerformClick();
+                Assert.Equal(ViewsCount.OneView, analysis.ViewsCount);
+
+                UiScript.Field<ToolStripMenuItem>(view, "analysisSettings").PerformClick();
+                Assert.Equal(1, analysis.SettingsShown);
+
+                new UiScript()
+                    .Answer("Close Analysis", "Yes")
+                    .Run(() => view.Presenter.WorkItem.Commands["CloseAnalysisCommand"].Execute());
+                Assert.Empty(probe.Views);
+                Assert.True(analysis.IsDisposed);
+                Assert.Empty(view.AnalysisWorkspace.TabPages);
+                Assert.Empty(shell.Experiment(id).GetDomainModel().DimProject.Single().DimAnalysis);
+            });
+        }
+    }
+}

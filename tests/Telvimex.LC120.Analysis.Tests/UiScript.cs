@@ -1,0 +1,117 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+
+namespace Telvimex.LC120.Analysis.Tests
+{
+    /// <summary>
+    /// Acts as the user on the windows an action opens (modal dialogs, message boxes): each step
+    /// waits until its condition holds, then runs once, in order, from a timer on the UI thread.
+    /// A failing step or a timeout closes the open dialogs and is rethrown after the action.
+    /// </summary>
+    internal sealed class UiScript
+    {
+        private readonly List<KeyValuePair<Func<bool>, Action>> steps = new List<KeyValuePair<Func<bool>, Action>>();
+
+        public UiScript When(Func<bool> condition, Action step)
+        {
+            this.steps.Add(new KeyValuePair<Func<bool>, Action>(condition, step));
+            return this;
+        }
+
+        /// <summary>Waits for a visible form of the type, then runs the step on it.</summary>
+        public UiScript On<TForm>(Action<TForm> step) where TForm : Form
+        {
+            return this.When(() => Find<TForm>() != null, () => step(Find<TForm>()));
+        }
+
+        /// <summary>Waits for the message box with the caption and presses its button.</summary>
+        public UiScript Answer(string caption, string button)
+        {
+            return this.When(
+                () => Application.OpenForms.Cast<Form>().Any(f => f.Visible && f.Text == caption),
+                () => Controls<Button>(Application.OpenForms.Cast<Form>().Last(f => f.Visible && f.Text == caption)).First(b => b.Text.Replace("&", "") == button).PerformClick());
+        }
+
+        public void Run(Action action)
+        {
+            int next = 0;
+            Exception failure = null;
+            DateTime deadline = DateTime.Now.AddSeconds(60);
+            using (Timer timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    if (next >= this.steps.Count || failure != null)
+                    {
+                        return;
+                    }
+                    try
+                    {
+                        if (DateTime.Now > deadline)
+                        {
+                            throw new TimeoutException("Step " + next + " of the UI script did not come.");
+                        }
+                        if (this.steps[next].Key())
+                        {
+                            next++;
+                            this.steps[next - 1].Value();
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        failure = ex;
+                        foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).Reverse().ToArray())
+                        {
+                            form.DialogResult = DialogResult.Cancel;
+                            form.Close();
+                        }
+                    }
+                };
+                timer.Start();
+                action();
+                while (next < this.steps.Count && failure == null && DateTime.Now < deadline)
+                {
+                    Application.DoEvents();
+                }
+            }
+            if (failure != null)
+            {
+                throw new InvalidOperationException("UI script failed: " + failure.Message, failure);
+            }
+            if (next < this.steps.Count)
+            {
+                throw new TimeoutException("The UI script stopped at step " + next + ".");
+            }
+        }
+
+        public static TForm Find<TForm>() where TForm : Form
+        {
+            return Application.OpenForms.OfType<TForm>().LastOrDefault(f => f.Visible);
+        }
+
+        /// <summary>All controls of the type below the parent, depth first.</summary>
+        public static IEnumerable<T> Controls<T>(Control parent) where T : Control
+        {
+            foreach (Control child in parent.Controls)
+            {
+                if (child is T)
+                {
+                    yield return (T)child;
+                }
+                foreach (T grandChild in Controls<T>(child))
+                {
+                    yield return grandChild;
+                }
+            }
+        }
+
+        /// <summary>A control or component the form's designer code keeps in a field.</summary>
+        public static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+        }
+    }
+}
