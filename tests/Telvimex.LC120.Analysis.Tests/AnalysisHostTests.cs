@@ -100,5 +100,36 @@ namespace Telvimex.LC120.Analysis.Tests
                 Assert.Empty(shell.Experiment(id).GetDomainModel().DimProject.Single().DimAnalysis);
             });
         }
+
+        [Fact]
+        public void AnalysesAreSavedWithTheExperimentAndRestoredOnReopening()
+        {
+            TestApplication.Run((root, shell) =>
+            {
+                IFileHandlerService files = root.Services.Get<IFileHandlerService>();
+                string path = Path.Combine(this.folder, "run.lc96p");
+                string id = shell.Open(DemoExperimentGenerator.CreateQuantification(root.Services.Get<IDefaultModelFactoryService>()));
+                AnalysisView view = shell.AnalysisView(id);
+                AddAnalysis(view, "Probe Analysis", "Run 1");
+                UiScript.Field<ToolStripMenuItem>(view, "fourSectionsToolStripMenuItem").PerformClick();
+                AddAnalysis(view, "Probe Analysis", "Run 2");
+                Guid[] ids = shell.Experiment(id).GetDomainModel().DimProject.Single().DimAnalysis.Select(a => a.ID).ToArray();
+
+                shell.Save(id, path);
+                shell.Close(id);
+                id = shell.Open(files.LoadFile(path, null, false));
+                view = shell.AnalysisView(id);
+
+                Assert.Equal(new[] { "Run 1", "Run 2" }, view.AnalysisWorkspace.TabPages.Cast<DevExpress.XtraTab.XtraTabPage>().Select(p => p.Text));
+                ProbeView[] analyses = view.AnalysisWorkspace.TabPages.Cast<DevExpress.XtraTab.XtraTabPage>().Select(p => p.Controls.OfType<ProbeView>().Single()).ToArray();
+                Assert.Equal(ViewsCount.FourViews, analyses[0].ViewsCount);
+                Assert.Equal(ViewsCount.OneView, analyses[1].ViewsCount);
+                Assert.All(analyses, a => Assert.Equal("42", a.RestoredResult));
+                DimAnalysis[] records = shell.Experiment(id).GetDomainModel().DimProject.Single().DimAnalysis.OrderBy(a => a.Name).ToArray();
+                Assert.Equal(ids, records.Select(a => a.ID));
+                Assert.All(records, a => Assert.Equal("Probe", a.Type));
+                Assert.False(shell.Experiment(id).IsDirty);
+            });
+        }
     }
 }
