@@ -375,6 +375,9 @@ namespace Telvimex.LC120.Analysis.BatchExporter
                     this.analysisInformationList.AddRange(value);
                 }
 
+                // The bound list is changed in place, so the list box is told to read it again.
+                this.analysisInformationBindingSource.ResetBindings(false);
+
                 // Every analysis starts out checked, so by default the export includes all of
                 // them; no row is left selected.
                 this.analysisCheckedListBoxControl.CheckAll();

@@ -1,0 +1,95 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using DevExpress.XtraWizard;
+using LogicNP.FileViewControl;
+using Telvimex.LC120.Analysis.BatchExporter;
+using Telvimex.LC120.Analysis.BatchExporter.DataModel;
+using Telvimex.LC120.Infrastructure.Interface.Services;
+using Telvimex.LC120.Infrastructure.Shell.Demo;
+using Xunit;
+
+namespace Telvimex.LC120.Analysis.Tests
+{
+    public class BatchExportTests : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "lc120-batch-" + Guid.NewGuid().ToString("N"));
+
+        public BatchExportTests()
+        {
+            Directory.CreateDirectory(this.folder);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(this.folder, true);
+        }
+
+        private static void Next(Form wizard)
+        {
+            UiScript.Controls<WizardButton>(wizard).Single(b => b.Visible && b.Text == "Next >").PerformClick();
+        }
+
+        [Fact]
+        public void WizardExportsTheTickedAnalysesOfTheChosenResultType()
+        {
+            TestApplication.Run((root, shell) =>
+            {
+                IDefaultModelFactoryService factory = root.Services.Get<IDefaultModelFactoryService>();
+                string id = shell.Open(DemoExperimentGenerator.CreateQuantification(factory));
+                AnalysisHostTests.AddAnalysis(shell.AnalysisView(id), "Probe Analysis", "Run 1");
+                UiScript.Field<ToolStripMenuItem>(shell.AnalysisView(id), "fourSectionsToolStripMenuItem").PerformClick();
+                shell.Save(id, Path.Combine(this.folder, "with probe.lc96p"));
+                shell.Close(id);
+                id = shell.Open(DemoExperimentGenerator.CreateGenotyping(factory));
+                shell.Save(id, Path.Combine(this.folder, "without.lc96p"));
+                shell.Close(id);
+                shell.ExperimentsDirectory = this.folder;
+                string output = Path.Combine(this.folder, "export.txt");
+
+                Assert.Same(shell.ToolsMenu["Batch Export..."], shell.QuickStartLinks.Values.Single());
+                BatchExportWizard wizard = null;
+                new UiScript()
+                    .On<BatchExportWizard>(form =>
+                    {
+                        wizard = form;
+                        RadioGroup types = UiScript.Field<RadioGroup>(wizard, "analysisTypesRadioGroup");
+                        var items = types.Properties.Items.Cast<DevExpress.XtraEditors.Controls.RadioGroupItem>().ToArray();
+                        Assert.Equal(new[] { "Absent Analysis Results", "Probe Analysis Results" }, items.Select(i => i.Description));
+                        types.EditValue = items[1].Value;
+                        Next(wizard);
+                    })
+                    .When(() => UiScript.Controls<FileView>(wizard).Any(v => v.Name != "filesToExportView" && v.ItemCount == 2), () =>
+                    {
+                        FileView browser = UiScript.Controls<FileView>(wizard).Single(v => v.Name != "filesToExportView");
+                        foreach (ListItem item in browser.Items)
+                        {
+                            item.Selected = true;
+                        }
+                        UiScript.Field<SimpleButton>(wizard, "addFilesSimpleButton").PerformClick();
+                        Assert.Equal(new[] { "with probe.lc96p", "without.lc96p" }, wizard.FilesToExport.Select(f => f.Name).OrderBy(n => n));
+                        Next(wizard);
+                    })
+                    .When(() => UiScript.Field<CheckedListBoxControl>(wizard, "analysisCheckedListBoxControl").Enabled, () =>
+                    {
+                        CheckedListBoxControl analyses = UiScript.Field<CheckedListBoxControl>(wizard, "analysisCheckedListBoxControl");
+                        Assert.Equal(new[] { "Run 1 (with probe.lc96p)" }, analyses.Items.Cast<AnalysisBatchInformation>().Select(a => a.Description));
+                        Assert.True(analyses.GetItemChecked(0));
+                        wizard.OutputFilePath = output;
+                        UiScript.Field<WizardButton>(wizard, "exportButton").PerformClick();
+                    })
+                    .Answer("Batch Export", "OK")
+                    .When(() => true, () => wizard.Close())
+                    .Run(() => shell.ToolsMenu["Batch Export..."].Execute());
+
+                string[] lines = File.ReadAllLines(output);
+                Assert.Equal("File Name\tAnalysis Name\tPlate ID\tLayout", lines[0]);
+                Assert.Single(lines.Skip(1));
+                Assert.StartsWith("with probe.lc96p\tRun 1\t", lines[1]);
+                Assert.EndsWith("\t4", lines[1]);
+            });
+        }
+    }
+}
