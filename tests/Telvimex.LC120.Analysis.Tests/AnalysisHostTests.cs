@@ -72,6 +72,7 @@ namespace Telvimex.LC120.Analysis.Tests
                 Assert.Same(analysis, view.AnalysisWorkspace.ActiveSmartPart);
                 Assert.Equal("Probe", Record(shell, id).Type);
                 Assert.True(shell.Experiment(id).IsModuleDirty(analysis.AnalysisId));
+                Assert.Equal(new[] { "Add Analysis", "Probe", "Delete Analysis" }, shell.ToolBar);
 
                 new UiScript()
                     .On<RenameDialog>(dialog =>
