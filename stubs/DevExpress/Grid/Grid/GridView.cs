@@ -94,7 +94,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         private int topRowIndex, leftCoord;
         private GridState state = GridState.Normal;
         private GridHitInfo downHit;
-        private int downSelectedCount;
+        private bool downInMultiSelection;
         private bool downOnFocusedCell;
         private int sizingStartX, sizingStartWidth;
         private GridColumn sizingColumn;
@@ -111,7 +111,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public event EventHandler ColumnWidthChanged;
         public event EventHandler ColumnPositionChanged;
         public event EventHandler ColumnChanged;
-        public event EventHandler StartGrouping;
         public event EventHandler EndGrouping;
         public event EventHandler TopRowChanged;
         public event RowHeightEventHandler CalcRowHeight;
@@ -155,13 +154,8 @@ namespace DevExpress.XtraGrid.Views.Grid
         public GroupFooterShowMode GroupFooterShowMode { get; set; }
         public ScrollStyleFlags ScrollStyle { get; set; } = ScrollStyleFlags.Default;
         public ScrollVisibility VertScrollVisibility { get; set; } = ScrollVisibility.Auto;
-        public ScrollVisibility HorzScrollVisibility { get; set; } = ScrollVisibility.Auto;
         public DrawFocusRectStyle FocusRectStyle { get { return optionsView.FocusRectStyle; } set { optionsView.FocusRectStyle = value; } }
         public GridState State { get { return IsEditing ? GridState.Editing : state; } }
-        public bool IsGroupRow(int rowHandle) { return false; }
-        public void ExpandAllGroups() { }
-        public void CollapseAllGroups() { }
-        public bool IsCustomizationFormVisible { get { return customizationForm != null && customizationForm.Visible; } }
 
         internal GridViewInfo ViewInfo { get { return (GridViewInfo)BaseViewInfo; } }
         internal Font ViewFont { get { return GridControl != null ? GridControl.Font : Control.DefaultFont; } }
@@ -241,8 +235,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             return Math.Max(1, h);
         }
 
-        public int GetVisibleIndex(int rowHandle) { return IsValidRowHandle(rowHandle) ? rowHandle : -1; }
-        public int GetVisibleRowHandle(int visibleIndex) { return IsValidRowHandle(visibleIndex) ? visibleIndex : GridControl.InvalidRowHandle; }
 
         public GridHitInfo CalcHitInfo(Point pt)
         {
@@ -583,7 +575,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (!hit.InRow) return;
 
             downOnFocusedCell = hit.RowHandle == FocusedRowHandle && hit.Column != null && hit.Column == FocusedColumn;
-            downSelectedCount = SelectedRowsCount;
+            downInMultiSelection = SelectedRowsCount > 1 && IsRowSelected(hit.RowHandle);
             if (IsEditing && !downOnFocusedCell && !CloseEditor()) return;
             Keys mods = Control.ModifierKeys;
             if (optionsSelection.MultiSelect && (mods & Keys.Control) != 0)
@@ -623,15 +615,15 @@ namespace DevExpress.XtraGrid.Views.Grid
             }
         }
 
-        /// <summary>Opens the cell editor for a click; a check box also takes the click unless several rows were selected.</summary>
+        /// <summary>Opens the cell editor for a click; a check box also takes the click unless it fell on a row of a multi-row selection.</summary>
         private void ShowEditorByMouse(MouseEventArgs e)
         {
             if (FocusedColumn != downHit.Column || FocusedRowHandle != downHit.RowHandle) return;
             bool wasOpen = IsEditing;
             ShowEditor();
             var check = ActiveEditor as CheckEdit;
-            if (check != null && (wasOpen || downSelectedCount <= 1)) check.SendMouse(Point.Empty, e.Button);
-            else if (!wasOpen && ActiveEditor != null && ActiveEditor.Visible)
+            if (check != null && (wasOpen || !downInMultiSelection)) check.SendMouse(Point.Empty, e.Button);
+            else if (check == null && !wasOpen && ActiveEditor != null && ActiveEditor.Parent == GridControl)
                 ActiveEditor.SendMouse(ActiveEditor.PointToClient(GridControl.PointToScreen(e.Location)), e.Button);
         }
 
@@ -1004,7 +996,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             }
         }
 
-        public void SaveLayoutToXml(string xmlFile) { using (var s = File.Create(xmlFile)) SaveLayoutToStream(s); }
 
         public void RestoreLayoutFromStream(Stream stream)
         {
@@ -1033,7 +1024,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             finally { EndUpdate(); }
         }
 
-        public void RestoreLayoutFromXml(string xmlFile) { using (var s = File.OpenRead(xmlFile)) RestoreLayoutFromStream(s); }
         #endregion
     }
 }
