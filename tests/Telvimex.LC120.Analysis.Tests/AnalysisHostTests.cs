@@ -39,19 +39,19 @@ namespace Telvimex.LC120.Analysis.Tests
                 .Run(() => view.Presenter.WorkItem.Commands["OpenNewAnalysisCommand"].Execute());
         }
 
-        internal static DimAnalysis Record(TestShell shell, string experimentId)
+        internal static DimAnalysis Record(ShellHarness app, string experimentId)
         {
-            return shell.Experiment(experimentId).GetDomainModel().DimProject.Single().DimAnalysis.Single();
+            return app.Experiment(experimentId).GetDomainModel().DimProject.Single().DimAnalysis.Single();
         }
 
         [Fact]
         public void AnalysisIsAddedRenamedLaidOutSetUpAndClosed()
         {
-            TestApplication.Run((root, shell) =>
+            ShellHarness.Run(app =>
             {
-                string id = shell.Open(DemoExperimentGenerator.CreateQuantification(root.Services.Get<IDefaultModelFactoryService>()));
-                AnalysisView view = shell.AnalysisView(id);
-                ProbeAnalysisModule probe = (ProbeAnalysisModule)root.WorkItems.Get("0B5D4600-F075-42C3-9E50-AE3DA3196744")
+                string id = app.Open(DemoExperimentGenerator.CreateQuantification(app.RootWorkItem.Services.Get<IDefaultModelFactoryService>()), Path.Combine(this.folder, "run.lc96p"));
+                AnalysisView view = app.AnalysisView(id);
+                ProbeAnalysisModule probe = (ProbeAnalysisModule)app.RootWorkItem.WorkItems.Get("0B5D4600-F075-42C3-9E50-AE3DA3196744")
                     .Services.Get<Interface.Services.IAnalysisModuleRegistration>().GetRegisteredAnalysisModules().First();
 
                 new UiScript()
@@ -70,9 +70,9 @@ namespace Telvimex.LC120.Analysis.Tests
                 ProbeView analysis = probe.Views.Single();
                 Assert.Equal("Run 1", view.AnalysisWorkspace.SelectedTabPage.Text);
                 Assert.Same(analysis, view.AnalysisWorkspace.ActiveSmartPart);
-                Assert.Equal("Probe", Record(shell, id).Type);
-                Assert.True(shell.Experiment(id).IsModuleDirty(analysis.AnalysisId));
-                Assert.Equal(new[] { "Add Analysis", "Probe", "Delete Analysis" }, shell.ToolBar);
+                Assert.Equal("Probe", Record(app, id).Type);
+                Assert.True(app.Experiment(id).IsModuleDirty(analysis.AnalysisId));
+                Assert.Equal(new[] { "Add Analysis", "Probe", "Delete Analysis" }, app.ToolBar().Skip(app.ToolBar().Length - 3));
 
                 new UiScript()
                     .On<RenameDialog>(dialog =>
@@ -82,7 +82,7 @@ namespace Telvimex.LC120.Analysis.Tests
                     })
                     .Run(() => UiScript.Field<ToolStripMenuItem>(view, "renameToolStripMenuItem").PerformClick());
                 Assert.Equal("Renamed", view.AnalysisWorkspace.SelectedTabPage.Text);
-                Assert.Equal("Renamed", Record(shell, id).Name);
+                Assert.Equal("Renamed", Record(app, id).Name);
 
                 UiScript.Field<ToolStripMenuItem>(view, "fourSectionsToolStripMenuItem").PerformClick();
                 Assert.Equal(ViewsCount.FourViews, analysis.ViewsCount);
@@ -98,38 +98,38 @@ namespace Telvimex.LC120.Analysis.Tests
                 Assert.Empty(probe.Views);
                 Assert.True(analysis.IsDisposed);
                 Assert.Empty(view.AnalysisWorkspace.TabPages);
-                Assert.Empty(shell.Experiment(id).GetDomainModel().DimProject.Single().DimAnalysis);
+                Assert.Empty(app.Experiment(id).GetDomainModel().DimProject.Single().DimAnalysis);
             });
         }
 
         [Fact]
         public void AnalysesAreSavedWithTheExperimentAndRestoredOnReopening()
         {
-            TestApplication.Run((root, shell) =>
+            ShellHarness.Run(app =>
             {
-                IFileHandlerService files = root.Services.Get<IFileHandlerService>();
                 string path = Path.Combine(this.folder, "run.lc96p");
-                string id = shell.Open(DemoExperimentGenerator.CreateQuantification(root.Services.Get<IDefaultModelFactoryService>()));
-                AnalysisView view = shell.AnalysisView(id);
+                string id = app.Open(DemoExperimentGenerator.CreateQuantification(app.RootWorkItem.Services.Get<IDefaultModelFactoryService>()), path);
+                AnalysisView view = app.AnalysisView(id);
                 AddAnalysis(view, "Probe Analysis", "Run 1");
                 UiScript.Field<ToolStripMenuItem>(view, "fourSectionsToolStripMenuItem").PerformClick();
                 AddAnalysis(view, "Probe Analysis", "Run 2");
-                Guid[] ids = shell.Experiment(id).GetDomainModel().DimProject.Single().DimAnalysis.Select(a => a.ID).ToArray();
+                Guid[] ids = app.Experiment(id).GetDomainModel().DimProject.Single().DimAnalysis.Select(a => a.ID).ToArray();
 
-                shell.Save(id, path);
-                shell.Close(id);
-                id = shell.Open(files.LoadFile(path, null, false));
-                view = shell.AnalysisView(id);
+                app.Presenter.Save();
+                app.Presenter.CloseExperiment(false);
+                app.Presenter.LoadFile(path);
+                id = app.Presenter.ActiveExperimentId;
+                view = app.AnalysisView(id);
 
                 Assert.Equal(new[] { "Run 1", "Run 2" }, view.AnalysisWorkspace.TabPages.Cast<DevExpress.XtraTab.XtraTabPage>().Select(p => p.Text));
                 ProbeView[] analyses = view.AnalysisWorkspace.TabPages.Cast<DevExpress.XtraTab.XtraTabPage>().Select(p => p.Controls.OfType<ProbeView>().Single()).ToArray();
                 Assert.Equal(ViewsCount.FourViews, analyses[0].ViewsCount);
                 Assert.Equal(ViewsCount.OneView, analyses[1].ViewsCount);
                 Assert.All(analyses, a => Assert.Equal("42", a.RestoredResult));
-                DimAnalysis[] records = shell.Experiment(id).GetDomainModel().DimProject.Single().DimAnalysis.OrderBy(a => a.Name).ToArray();
+                DimAnalysis[] records = app.Experiment(id).GetDomainModel().DimProject.Single().DimAnalysis.OrderBy(a => a.Name).ToArray();
                 Assert.Equal(ids, records.Select(a => a.ID));
                 Assert.All(records, a => Assert.Equal("Probe", a.Type));
-                Assert.False(shell.Experiment(id).IsDirty);
+                Assert.False(app.Experiment(id).IsDirty);
             });
         }
     }

@@ -7,6 +7,7 @@ using DevExpress.XtraWizard;
 using LogicNP.FileViewControl;
 using Telvimex.LC120.Analysis.BatchExporter;
 using Telvimex.LC120.Analysis.BatchExporter.DataModel;
+using Telvimex.LC120.ControlKit;
 using Telvimex.LC120.Infrastructure.Interface.Services;
 using Telvimex.LC120.Infrastructure.Shell.Demo;
 using Xunit;
@@ -35,21 +36,20 @@ namespace Telvimex.LC120.Analysis.Tests
         [Fact]
         public void WizardExportsTheTickedAnalysesOfTheChosenResultType()
         {
-            TestApplication.Run((root, shell) =>
+            ShellHarness.Run(app =>
             {
-                IDefaultModelFactoryService factory = root.Services.Get<IDefaultModelFactoryService>();
-                string id = shell.Open(DemoExperimentGenerator.CreateQuantification(factory));
-                AnalysisHostTests.AddAnalysis(shell.AnalysisView(id), "Probe Analysis", "Run 1");
-                UiScript.Field<ToolStripMenuItem>(shell.AnalysisView(id), "fourSectionsToolStripMenuItem").PerformClick();
-                shell.Save(id, Path.Combine(this.folder, "with probe.lc96p"));
-                shell.Close(id);
-                id = shell.Open(DemoExperimentGenerator.CreateGenotyping(factory));
-                shell.Save(id, Path.Combine(this.folder, "without.lc96p"));
-                shell.Close(id);
-                shell.ExperimentsDirectory = this.folder;
+                IDefaultModelFactoryService factory = app.RootWorkItem.Services.Get<IDefaultModelFactoryService>();
+                string id = app.Open(DemoExperimentGenerator.CreateQuantification(factory), Path.Combine(this.folder, "with probe.lc96p"));
+                AnalysisHostTests.AddAnalysis(app.AnalysisView(id), "Probe Analysis", "Run 1");
+                UiScript.Field<ToolStripMenuItem>(app.AnalysisView(id), "fourSectionsToolStripMenuItem").PerformClick();
+                app.Presenter.Save();
+                app.Presenter.CloseExperiment(false);
+                app.Open(DemoExperimentGenerator.CreateGenotyping(factory), Path.Combine(this.folder, "without.lc96p"));
+                app.Presenter.Save();
+                app.Presenter.CloseExperiment(false);
                 string output = Path.Combine(this.folder, "export.txt");
 
-                Assert.Same(shell.ToolsMenu["Batch Export..."], shell.QuickStartLinks.Values.Single());
+                Assert.True(app.StartPageLink("Batch export of analysis results").Visible);
                 BatchExportWizard wizard = null;
                 new UiScript()
                     .On<BatchExportWizard>(form =>
@@ -61,6 +61,7 @@ namespace Telvimex.LC120.Analysis.Tests
                         types.EditValue = items[1].Value;
                         Next(wizard);
                     })
+                    .When(() => UiScript.Controls<FileBrowser>(wizard).Any(), () => UiScript.Controls<FileBrowser>(wizard).Single().SelectedDirectory = this.folder)
                     .When(() => UiScript.Controls<FileView>(wizard).Any(v => v.Name != "filesToExportView" && v.ItemCount == 2), () =>
                     {
                         FileView browser = UiScript.Controls<FileView>(wizard).Single(v => v.Name != "filesToExportView");
@@ -82,7 +83,7 @@ namespace Telvimex.LC120.Analysis.Tests
                     })
                     .Answer("Batch Export", "OK")
                     .When(() => true, () => wizard.Close())
-                    .Run(() => shell.ToolsMenu["Batch Export..."].Execute());
+                    .Run(() => app.ToolsMenuItem("Batch Export...").PerformClick());
 
                 string[] lines = File.ReadAllLines(output);
                 Assert.Equal("File Name\tAnalysis Name\tPlate ID\tLayout", lines[0]);

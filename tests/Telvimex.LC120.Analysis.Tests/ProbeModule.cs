@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using System.Xml;
 using CABDevExpress.SmartPartInfos;
 using Microsoft.Practices.CompositeUI;
+using Microsoft.Practices.CompositeUI.Commands;
 using Microsoft.Practices.ObjectBuilder;
 using Telvimex.LC120.Analysis.BatchExporter.Interface;
 using Telvimex.LC120.Analysis.Interface;
@@ -88,7 +89,7 @@ namespace Telvimex.LC120.Analysis.Tests
         public bool AddAnalysis(string experimentId, string analysisWorkItemId, string analysisWorkspaceId, string analysisName, string analysisId, ModuleData instanceData)
         {
             WorkItem analysisWorkItem = this.rootWorkItem.WorkItems.Get(experimentId).WorkItems.Get(analysisWorkItemId);
-            ProbeView view = new ProbeView { Name = analysisName, AnalysisId = analysisId };
+            ProbeView view = new ProbeView { Name = analysisName, AnalysisId = analysisId, ToolBarCommand = analysisWorkItem.Commands["ProbeCommand"] };
             if (instanceData != null && !instanceData.IsEmpty)
             {
                 view.ViewsCount = (ViewsCount)int.Parse(instanceData.GeneralData[0].GetAttribute("layout"), CultureInfo.InvariantCulture);
@@ -156,6 +157,8 @@ namespace Telvimex.LC120.Analysis.Tests
 
         public string RestoredResult { get; set; }
 
+        public Command ToolBarCommand { get; set; }
+
         public int SettingsShown { get; private set; }
 
         public ViewsCount ViewsCount { get; set; }
@@ -192,7 +195,7 @@ namespace Telvimex.LC120.Analysis.Tests
 
         public void ManageContextSensitiveToolBar(IShellExtensionService shellExtensionService)
         {
-            shellExtensionService.AddToolBarItem("Probe", null, null);
+            shellExtensionService.AddToolBarItem("Probe", null, this.ToolBarCommand);
         }
 
         public void HandleExceptionOnUi(Exception exception)
