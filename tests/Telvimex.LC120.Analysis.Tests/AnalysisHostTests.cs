@@ -2,9 +2,11 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using System.Xml;
 using Microsoft.Practices.CompositeUI;
 using Telvimex.LC120.Analysis.Dialogs;
 using Telvimex.LC120.Infrastructure.Common.Controls.LayoutView;
+using Telvimex.LC120.Infrastructure.Interface.BusinessEntities;
 using Telvimex.LC120.Infrastructure.Interface.DomainModel;
 using Telvimex.LC120.Infrastructure.Interface.Services;
 using Telvimex.LC120.Infrastructure.Shell.Demo;
@@ -99,6 +101,30 @@ namespace Telvimex.LC120.Analysis.Tests
                 Assert.True(analysis.IsDisposed);
                 Assert.Empty(view.AnalysisWorkspace.TabPages);
                 Assert.Empty(app.Experiment(id).GetDomainModel().DimProject.Single().DimAnalysis);
+            });
+        }
+
+        [Fact]
+        public void SavedAnalysisWithoutValidIdIsReportedAndTheOthersOpen()
+        {
+            ShellHarness.Run(app =>
+            {
+                DomainModelContainer experiment = DemoExperimentGenerator.CreateQuantification(app.RootWorkItem.Services.Get<IDefaultModelFactoryService>());
+                XmlDocument document = new XmlDocument();
+                document.LoadXml("<analysisData>"
+                    + "<analysisInstance id='not a guid' name='Broken' type='Probe'><instanceData><probe layout='1' /></instanceData></analysisInstance>"
+                    + "<analysisInstance id='" + Guid.NewGuid() + "' name='Kept' type='Probe'><instanceData><probe layout='2' /></instanceData></analysisInstance>"
+                    + "</analysisData>");
+                experiment.WriteModuleData(experiment.Experiment.ExperimentId, "Analysis", new ModuleData { GeneralData = new[] { document.DocumentElement } });
+
+                string id = null;
+                new UiScript()
+                    .Answer("Error", "OK")
+                    .Run(() => id = app.Open(experiment, Path.Combine(this.folder, "damaged.lc96p")));
+
+                AnalysisView view = app.AnalysisView(id);
+                Assert.Equal("Kept", view.AnalysisWorkspace.TabPages.Cast<DevExpress.XtraTab.XtraTabPage>().Single().Text);
+                Assert.Equal(ViewsCount.TwoViews, ((ProbeView)view.AnalysisWorkspace.ActiveSmartPart).ViewsCount);
             });
         }
 
