@@ -239,7 +239,7 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.Grids.ResultGridBase {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to PreparationNotes.
+        ///   Looks up a localized string similar to PreparationNote.
         /// </summary>
         internal static string PrepNoteColumnField {
             get {
