@@ -8,6 +8,16 @@ namespace Telvimex.LC120.Infrastructure.Common.AnalysisModel
         /// <summary>
         /// Default settings.
         /// </summary>
-        Default = 0
+        Default = 0,
+
+        /// <summary>
+        /// Settings of the genes changed.
+        /// </summary>
+        GeneSettings,
+
+        /// <summary>
+        /// All settings may have changed.
+        /// </summary>
+        AllChanged
     }
 }

@@ -18,6 +18,11 @@ namespace Telvimex.LC120.Infrastructure.Common.DataModel
         /// <summary>
         /// Data model updated.
         /// </summary>
-        Update
+        Update,
+
+        /// <summary>
+        /// Data model built again after the experiment changed (as the Abs Quant analysis names an update).
+        /// </summary>
+        General = Update
     }
 }

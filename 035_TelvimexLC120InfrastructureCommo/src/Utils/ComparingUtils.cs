@@ -25,7 +25,13 @@ namespace Telvimex.LC120.Infrastructure.Common.Utils
             /// <summary>
             /// Position comparing by column.
             /// </summary>
-            ByColumn
+            ByColumn,
+
+            /// <summary>
+            /// Position comparing in the order the user sees positions (by row: the program has no
+            /// setting of its own for it).
+            /// </summary>
+            ByUserSetting = ByRow
         }
 
         #endregion Nested types

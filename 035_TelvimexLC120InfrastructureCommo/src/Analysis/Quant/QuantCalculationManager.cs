@@ -180,6 +180,19 @@ namespace Telvimex.LC120.Infrastructure.Common.Analysis.Quant
             return failures;
         }
 
+        /// <summary>
+        /// Works out the failures of each member of the replicate group, then the group's failure.
+        /// </summary>
+        protected void UpdateFailure(TStatisticalRow statisticalRow, FailureSettings failureSettings)
+        {
+            foreach (TDataSource dataSource in statisticalRow.DataSources)
+            {
+                dataSource.FailureType = ResolveFailure(dataSource, statisticalRow, failureSettings);
+            }
+
+            FailureHelper.UpdateFailure(statisticalRow);
+        }
+
         protected void UpdateStatisticalData()
         {
             foreach (TStatisticalRow statisticalRow in DataModel.StatisticalDataSource)

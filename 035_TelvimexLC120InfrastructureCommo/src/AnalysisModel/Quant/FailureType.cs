@@ -6,7 +6,7 @@ namespace Telvimex.LC120.Infrastructure.Common.AnalysisModel.Quant
     /// Quant failure types.
     /// </summary>
     [Flags]
-    public enum FailureType
+    public enum FailureType : long
     {
         /// <summary>
         /// No failure.
@@ -96,6 +96,26 @@ namespace Telvimex.LC120.Infrastructure.Common.AnalysisModel.Quant
         /// <summary>
         /// Reference gene is not defined.
         /// </summary>
-        ReferenceGeneNotDefined = 33554432
+        ReferenceGeneNotDefined = 33554432,
+
+        // The curve failures of the kinetic analysis, under the names the analysis modules store
+        // (with them, more than the 32 bits of an int).
+        Other = 1L << 26,
+        NoAmplification = 1L << 27,
+        IgnoredExcluded = 1L << 28,
+        IrregularSigmoid = 1L << 29,
+        NoSigmoid = 1L << 30,
+        MinSlope = 1L << 31,
+        HighCq = 1L << 32,
+        UndefinedBySettings = 1L << 33,
+        Outlier = 1L << 34,
+        MinEpf = 1L << 35,
+        Msc = 1L << 36,
+        CtMinLimit = 1L << 37,
+        DuplicateCurve = 1L << 38,
+        BaselineFailed = 1L << 39,
+        NoCurve = 1L << 40,
+        NoFit = 1L << 41,
+        MaxCtForBackground = 1L << 42
     }
 }

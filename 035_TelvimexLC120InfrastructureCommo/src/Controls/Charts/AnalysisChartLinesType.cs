@@ -18,6 +18,16 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.Charts
         /// <summary>
         /// Melting peaks lines.
         /// </summary>
-        MeltingPeaks = 2
+        MeltingPeaks = 2,
+
+        /// <summary>
+        /// The amplification curves (as the Abs Quant amplification view names them).
+        /// </summary>
+        Normal = Amplification,
+
+        /// <summary>
+        /// The melting peaks, drawn as a smoothed curve (as the Abs Quant melting peaks view names them).
+        /// </summary>
+        Curve = MeltingPeaks
     }
 }

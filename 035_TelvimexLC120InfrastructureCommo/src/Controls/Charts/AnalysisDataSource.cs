@@ -195,6 +195,14 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.Charts
         #endregion
 
         #region Konstruktoren
+        /// <summary>
+        /// Creates the amplification curves.
+        /// </summary>
+        public BasicAnalysisSeriesDataCreator()
+            : this(AnalysisChartLinesType.Amplification)
+        {
+        }
+
         public BasicAnalysisSeriesDataCreator(AnalysisChartLinesType type)
         {
             dataType = type;

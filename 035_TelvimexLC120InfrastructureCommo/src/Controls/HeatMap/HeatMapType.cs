@@ -60,6 +60,29 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.HeatMap
         /// Data provider for Custom type.
         /// </summary>
         [Description("Custom")]
-        Custom = 256
+        Custom = 256,
+
+        // Other names the callers use for the same heat maps.
+        [Description("Epf")]
+        EPF = Epf,
+
+        [Description("Combined Call")]
+        CombinedCallInternal = CombinedCall,
+
+        // The heat maps of the analysis reports (the values of all wells of a dye).
+        [Description("Epf")]
+        AllFluorescenceValues = Epf,
+
+        [Description("Epf")]
+        AllPeakHeights = Epf,
+
+        [Description("Cq")]
+        AllCqValues = Cq,
+
+        [Description("Concentration")]
+        AllQuantResults = Concentration,
+
+        [Description("Concentration")]
+        AllNaturalDecimalLogarithms = Concentration
     }
 }
