@@ -1285,7 +1285,7 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>A list of check boxes; ItemCheck reports the index and its new state.</summary>
-    public class CheckedListBoxControl : CheckedListBox
+    public class CheckedListBoxControl : CheckedListBox, ISupportInitialize
     {
         private readonly AppearanceObject appearance = new AppearanceObject();
         private readonly UserLookAndFeel lookAndFeel;
@@ -1329,5 +1329,7 @@ namespace DevExpress.XtraEditors
         public void SetItemChecked(int index, bool value, bool raise) { SetItemChecked(index, value); }
         public void CheckAll() { for (int i = 0; i < Items.Count; i++) SetItemChecked(i, true); }
         public void UnCheckAll() { for (int i = 0; i < Items.Count; i++) SetItemChecked(i, false); }
+        public void BeginInit() { }
+        public void EndInit() { }
     }
 }

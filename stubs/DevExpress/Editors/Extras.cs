@@ -150,7 +150,13 @@ namespace DevExpress.XtraWizard
     public delegate void WizardCommandButtonClickEventHandler(object sender, WizardCommandButtonClickEventArgs e);
 
     /// <summary>A command button of the wizard.</summary>
-    public class WizardButton : SimpleButton { }
+    public class ButtonInfo : SimpleButton { }
+    public class WizardButton : ButtonInfo
+    {
+        // Whether the wizard shows the button, also while the wizard itself is hidden (Visible then reads false).
+        internal bool Shown = true;
+        protected override void SetVisibleCore(bool value) { Shown = value; base.SetVisibleCore(value); }
+    }
 
     public class CustomizeCommandButtonsEventArgs : EventArgs
     {
@@ -225,7 +231,9 @@ namespace DevExpress.XtraWizard
         {
             pages = new WizardPageCollection(this);
             prev.Text = "< Back"; next.Text = "Next >"; finish.Text = "Finish"; cancel.Text = "Cancel";
-            foreach (WizardButton b in new[] { prev, next, finish, cancel }) { b.Size = new Size(80, 26); buttonBar.Controls.Add(b); }
+            base.Controls.Add(buttonBar);
+            // The buttons sit over the bar in the wizard's own coordinates, where callers place their own buttons.
+            foreach (WizardButton b in new[] { prev, next, finish, cancel }) { b.Size = new Size(80, 26); base.Controls.Add(b); }
             prev.Click += (s, e) => Move(-1);
             next.Click += (s, e) => Move(1);
             finish.Click += (s, e) =>
@@ -241,7 +249,7 @@ namespace DevExpress.XtraWizard
                 if (!ce.Cancel) { Form f = FindForm(); if (f != null) { f.DialogResult = DialogResult.Cancel; if (!f.Modal) f.Close(); } }
             };
             buttonBar.Resize += (s, e) => LayoutButtons();
-            base.Controls.Add(buttonBar);
+            buttonBar.LocationChanged += (s, e) => LayoutButtons();
             Dock = DockStyle.Fill;
         }
 
@@ -326,11 +334,11 @@ namespace DevExpress.XtraWizard
 
         private void LayoutButtons()
         {
-            int x = buttonBar.Width - 10;
-            int y = (buttonBar.Height - 26) / 2;
+            int x = buttonBar.Right - 10;
+            int y = buttonBar.Top + (buttonBar.Height - 26) / 2;
             foreach (WizardButton b in new[] { cancel, finish, next, prev })
             {
-                if (!b.Visible) continue;
+                if (!b.Shown) continue;
                 x -= b.Width;
                 b.Location = new Point(x, y);
                 x -= 6;
