@@ -87,7 +87,7 @@ namespace ChartFX.WinForms
         public bool Enabled { get; set; }
     }
 
-    public class TitleDockable
+    public class TitleDockable : IDisposable
     {
         public TitleDockable() : this(null) { }
 
@@ -109,6 +109,9 @@ namespace ChartFX.WinForms
 
         /// <summary>Space in pixels below (or above) the title.</summary>
         public int Separation { get; set; }
+
+        /// <summary>The title holds nothing of its own to release (its font may be shared).</summary>
+        public void Dispose() { }
     }
 
     public class TitleCollection : Collection<TitleDockable>
