@@ -1152,10 +1152,11 @@ namespace DevExpress.XtraEditors
     /// <summary>A progress bar; EditValue and Position are the current step.</summary>
     public class ProgressBarControl : BaseEdit
     {
-        private readonly ProgressBar bar = new ProgressBar { Dock = DockStyle.Fill };
+        private readonly TitledProgressBar bar = new TitledProgressBar { Dock = DockStyle.Fill };
 
         public ProgressBarControl()
         {
+            bar.Title = () => Properties.ShowTitle ? Text : null;
             Controls.Add(bar);
             base.EditValue = 0;
             Size = new Size(100, 18);
@@ -1189,6 +1190,23 @@ namespace DevExpress.XtraEditors
         {
             bar.Value = Math.Max(bar.Minimum, Math.Min(bar.Maximum, Position));
             Invalidate();
+            bar.Invalidate();
+        }
+
+        /// <summary>Draws the display text (ShowTitle) over the bar once the bar has painted.</summary>
+        private sealed class TitledProgressBar : ProgressBar
+        {
+            public Func<string> Title;
+
+            protected override void WndProc(ref Message m)
+            {
+                base.WndProc(ref m);
+                const int WM_PAINT = 0x000F;
+                string text = m.Msg == WM_PAINT && Title != null ? Title() : null;
+                if (String.IsNullOrEmpty(text)) return;
+                using (Graphics g = CreateGraphics())
+                    TextRenderer.DrawText(g, text, Font, ClientRectangle, Parent.ForeColor, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.SingleLine);
+            }
         }
     }
 
