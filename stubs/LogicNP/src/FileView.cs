@@ -195,7 +195,7 @@ namespace LogicNP.FileViewControl
             }
         }
 
-        /// <summary>Files shown: one or more patterns separated by ';' (e.g. "*.lcx;*.xml").</summary>
+        /// <summary>Files shown: one or more patterns separated by ';' or ',' (e.g. "*.lcx;*.xml").</summary>
         public string FilePattern
         {
             get { return filePattern; }
@@ -256,7 +256,7 @@ namespace LogicNP.FileViewControl
                     entries.AddRange(directory.GetDirectories().OrderBy(d => d.Name, StringComparer.CurrentCultureIgnoreCase));
                 }
 
-                var patterns = filePattern.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries).Select(p => p.Trim());
+                var patterns = filePattern.Split(new[] { ';', ',' }, StringSplitOptions.RemoveEmptyEntries).Select(p => p.Trim());
                 entries.AddRange(patterns.SelectMany(p => directory.GetFiles(p)).GroupBy(f => f.FullName).Select(g => g.First())
                     .OrderBy(f => f.Name, StringComparer.CurrentCultureIgnoreCase));
 
