@@ -8,9 +8,9 @@ using Telvimex.LC120.Infrastructure.Library.Services;
 namespace Telvimex.LC120.Calculation.Tests
 {
     /// <summary>
-    /// Starts the program's application class with the calculation services registered in the
-    /// root work item as the program registers them at its start, and runs a test body in place
-    /// of the message loop, with the root work item.
+    /// Starts the program's application class, which registers the calculation services in the
+    /// root work item at its start, and runs a test body in place of the message loop, with the
+    /// root work item.
     /// </summary>
     internal sealed class TestApplication : SmartClientApplication<WorkItem, Form>
     {
@@ -24,14 +24,6 @@ namespace Telvimex.LC120.Calculation.Tests
         public static void Run(Action<WorkItem> body)
         {
             new TestApplication(body).Run();
-        }
-
-        protected override void AddServices()
-        {
-            base.AddServices();
-            this.RootWorkItem.Services.AddNew<MathService, IMathService>();
-            this.RootWorkItem.Services.AddNew<CalculationPackageService, ICalculationPackageService>();
-            this.RootWorkItem.Services.AddNew<CalculationService, ICalculationService>();
         }
 
         protected override void Start()
