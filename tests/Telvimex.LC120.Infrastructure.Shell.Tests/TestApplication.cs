@@ -11,8 +11,8 @@ namespace Telvimex.LC120.Infrastructure.Shell.Tests
 {
     /// <summary>
     /// Starts the program's application class (services registered as at a real start, a plain
-    /// form as shell, the modules of the test folder's catalog: none) and runs a test body in
-    /// place of the message loop, with the root work item.
+    /// form as shell, no modules: they need the main window) and runs a test body in place of
+    /// the message loop, with the root work item.
     /// </summary>
     internal sealed class TestApplication : SmartClientApplication<WorkItem, Form>
     {
@@ -26,6 +26,10 @@ namespace Telvimex.LC120.Infrastructure.Shell.Tests
         public static void Run(Action<WorkItem> body)
         {
             new TestApplication(body).Run();
+        }
+
+        protected override void LoadModules()
+        {
         }
 
         protected override void Start()
