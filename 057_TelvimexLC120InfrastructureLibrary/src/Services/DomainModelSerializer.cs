@@ -204,7 +204,7 @@ namespace Telvimex.LC120.Infrastructure.Library.Services
             Queue<EntityObject> queue = new Queue<EntityObject>();
             Action<EntityObject> enqueue = entity =>
             {
-                if (entity != null && seen.Add(entity))
+                if (entity != null && !(entity is DimAnalysis) && seen.Add(entity))
                 {
                     queue.Enqueue(entity);
                 }
@@ -259,14 +259,14 @@ namespace Telvimex.LC120.Infrastructure.Library.Services
             foreach (PropertyInfo property in description.References)
             {
                 EntityObject target = (EntityObject)property.GetValue(entity, null);
-                if (target != null)
+                if (target != null && ids.ContainsKey(target))
                 {
                     WriteLink(writer, property.Name, Id(ids, target));
                 }
             }
             foreach (PropertyInfo property in description.WrittenCollections)
             {
-                foreach (EntityObject target in (IEnumerable)property.GetValue(entity, null))
+                foreach (EntityObject target in ((IEnumerable)property.GetValue(entity, null)).Cast<EntityObject>().Where(ids.ContainsKey))
                 {
                     WriteLink(writer, property.Name, Id(ids, target));
                 }
