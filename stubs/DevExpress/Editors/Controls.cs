@@ -15,17 +15,21 @@ namespace DevExpress.XtraEditors
     {
         public static void Bind(Control control, AppearanceObject appearance, UserLookAndFeel lookAndFeel, string backName, string foreName)
         {
-            EventHandler apply = (s, e) => LookAndFeelColors.Apply(control, lookAndFeel, appearance, backName, foreName);
+            // A derived control's BackColor override may touch its own child controls, which do not
+            // exist yet while the base constructor or its InitializeComponent (setting Appearance)
+            // runs; the colour itself is already set by then.
+            EventHandler apply = (s, e) =>
+            {
+                try { LookAndFeelColors.Apply(control, lookAndFeel, appearance, backName, foreName); }
+                catch (NullReferenceException) { }
+            };
             if (appearance != null) appearance.Changed += apply;
             if (lookAndFeel != null)
             {
                 lookAndFeel.StyleChanged += apply;
                 control.Disposed += (s, e) => lookAndFeel.Dispose();
             }
-            // A derived control's BackColor override may touch its own child controls, which do not
-            // exist yet while the base constructor runs; the colour itself is already set by then.
-            try { apply(null, EventArgs.Empty); }
-            catch (NullReferenceException) { }
+            apply(null, EventArgs.Empty);
         }
     }
 
