@@ -247,6 +247,8 @@ namespace DevExpress.XtraGrid
             updatingScroll = true;
             try
             {
+                // Measured from no bars, so bars that are no longer needed go away.
+                vScroll.Visible = hScroll.Visible = false;
                 for (int pass = 0; pass < 2; pass++)
                 {
                     int max = gv.MaxTopRowIndex;
