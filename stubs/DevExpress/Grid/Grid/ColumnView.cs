@@ -227,6 +227,7 @@ namespace DevExpress.XtraGrid.Views.Base
         private readonly ColumnViewOptionsFilter optionsFilter = new ColumnViewOptionsFilter();
         private IList list = new object[0];
         private IBindingList boundList;
+        private bool dataBound;
         private PropertyDescriptorCollection props = PropertyDescriptorCollection.Empty;
         private List<int> rows = new List<int>();
         private object focusedRow;
@@ -447,7 +448,10 @@ namespace DevExpress.XtraGrid.Views.Base
             hasFocusedRow = false;
             BuildRows();
             if (RowCount > 0 && !hasFocusedRow) SetFocusedRowCore(0, true);
-            RaiseDataSourceChanged();
+            // Only a data source set or taken away is a change (not the grid's EndInit without one).
+            bool wasBound = dataBound;
+            dataBound = ds != null;
+            if (dataBound || wasBound) RaiseDataSourceChanged();
         }
 
         private void OnListChanged(object sender, ListChangedEventArgs e)
@@ -602,7 +606,7 @@ namespace DevExpress.XtraGrid.Views.Base
         {
             if (column == null || listSourceRowIndex < 0 || listSourceRowIndex >= list.Count) return null;
             object row = list[listSourceRowIndex];
-            if (column.IsUnbound)
+            if (column.IsUnbound && GetDescriptor(column.FieldName) == null)
             {
                 Dictionary<object, object> cache;
                 object stored = null;
@@ -664,7 +668,7 @@ namespace DevExpress.XtraGrid.Views.Base
             if (column == null || index < 0) return;
             if (CellValueChanging != null) CellValueChanging(this, new CellValueChangedEventArgs(rowHandle, column, value));
             object row = list[index];
-            if (column.IsUnbound)
+            if (column.IsUnbound && GetDescriptor(column.FieldName) == null)
             {
                 Dictionary<object, object> cache;
                 if (!unboundValues.TryGetValue(column, out cache)) unboundValues[column] = cache = new Dictionary<object, object>(new RefComparer());
