@@ -455,7 +455,7 @@ namespace DevExpress.XtraReports.UI
     {
     }
 
-    public class XRTable : XRControl
+    public class XRTable : XRControl, ISupportInitialize
     {
         private readonly XRTableRowCollection rows;
 
