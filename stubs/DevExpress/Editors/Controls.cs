@@ -131,6 +131,8 @@ namespace DevExpress.XtraEditors
         public void BeginInit() { }
         public void EndInit() { }
         public string ContentImage { get; set; }
+        /// <summary>Whether a disabled panel is painted greyed.</summary>
+        public bool UseDisabledStatePainter { get; set; } = true;
 
         protected bool HasBorder { get { return borderStyle != BorderStyles.NoBorder; } }
 
@@ -147,6 +149,8 @@ namespace DevExpress.XtraEditors
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
+            if (!Enabled && UseDisabledStatePainter)
+                using (Brush b = new SolidBrush(Color.FromArgb(96, SystemColors.Control))) e.Graphics.FillRectangle(b, ClientRectangle);
             if (!HasBorder) return;
             Color c = appearance.Options.UseBorderColor && !appearance.BorderColor.IsEmpty ? appearance.BorderColor : SystemColors.ControlDark;
             if (borderStyle == BorderStyles.Style3D)
