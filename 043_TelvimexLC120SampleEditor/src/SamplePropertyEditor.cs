@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Telvimex.LC120.ControlKit;
 using Telvimex.LC120.SampleEditor.Controls;
-using Telvimex.LC120.SampleEditor.Dictionaries;
 using Telvimex.LC120.SampleEditor.Model;
 using Telvimex.LC120.SampleEditor.Presentation;
 using DevExpress.Utils;
@@ -396,12 +395,12 @@ namespace Telvimex.LC120.SampleEditor {
             }
 
 			if (samples != null && samples.Count() > 0) {
-				// Samples of type Unknown are kept out of the adapter. If every sample is Unknown,
-				// displaySamples stays null and the reaction group is disabled.
-				IEnumerable<ISample> noneDisplayableSamples = samples.Where(smpl => smpl.Type == (int)SampleTypeEnum.Unknown);
+				// Cleared wells (no sample type) are kept out of the adapter. If every sample is
+				// cleared, displaySamples stays null and the reaction group is disabled.
+				IEnumerable<ISample> noneDisplayableSamples = samples.Where(smpl => smpl.Type == (int)Constants.SampleType.EMPTY);
 				this.noneDisplayableTypeSamples = new BindingList<ISample>(new List<ISample>(noneDisplayableSamples));
 
-                IEnumerable<ISample> displayableSamples = samples.Where(sample => sample.Type != (int)SampleTypeEnum.Unknown);
+                IEnumerable<ISample> displayableSamples = samples.Where(sample => sample.Type != (int)Constants.SampleType.EMPTY);
                 if (displayableSamples.Count() > 0) {
                     // The adapter receives this.dyes, so SetDetectionFormat must have run first.
                     // The constructor keeps that order.
@@ -772,7 +771,7 @@ namespace Telvimex.LC120.SampleEditor {
 					this.displaySamples.SampleType = newValue;
 				}
 			}
-			if (newValue == (int)SampleTypeEnum.Standard) {
+			if (newValue == (int)Constants.SampleType.Standard) {
 				this.concetrationEditorsPanel.Enabled = true;
 			} else {
 				this.concetrationEditorsPanel.Enabled = false;

@@ -455,7 +455,7 @@ namespace Telvimex.LC120.SampleEditor
         plateCellMenu.Tag = position;
         // Set Standards is disabled when the well under the cursor is empty. Copy and paste stay
         // enabled.
-        if (plateView.GetItem(position.RowIndex, position.ColumnIndex).Type == (int) SampleTypeValues.EMPTY)
+        if (plateView.GetItem(position.RowIndex, position.ColumnIndex).Type == (int) Constants.SampleType.EMPTY)
         {
           // The menu item is found by its Name, so SetStandardMenuItemName must match what OnLoad
           // assigned.
@@ -714,7 +714,7 @@ namespace Telvimex.LC120.SampleEditor
           hasChanged = true;
         }
         sample.Name = string.Empty;
-        sample.Type = (int)SampleTypeValues.EMPTY;
+        sample.Type = (int)Constants.SampleType.EMPTY;
         sample.Condition = string.Empty;
         sample.Note = string.Empty;
         sample.PreparationNote = string.Empty;
@@ -804,7 +804,7 @@ namespace Telvimex.LC120.SampleEditor
         // Invariant culture keeps the number free of locale formatting. For example, with a
         // default name of "Sample" and sample Number 12, the name becomes "Sample 12".
         sample.Name = Settings.Default.DefaultSampleName + " " + sample.Number.ToString(CultureInfo.InvariantCulture);
-        sample.Type = (int)SampleTypeValues.UNKNWON;
+        sample.Type = (int)Constants.SampleType.UNKNWON;
         sample.Condition = string.Empty;
         sample.Note = string.Empty;
         sample.PreparationNote = string.Empty;
@@ -1385,7 +1385,7 @@ namespace Telvimex.LC120.SampleEditor
     {
       // The standard check decides both the reaction header and whether a concentration column is
       // filled.
-      bool isStandard = sample.Type == (int) SampleTypeValues.STANDARD;
+      bool isStandard = sample.Type == (int) Constants.SampleType.STANDARD;
 
       if (isStandard)
       {

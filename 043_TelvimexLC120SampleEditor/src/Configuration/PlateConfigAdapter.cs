@@ -6,7 +6,6 @@ using System.Globalization;
 using System.Linq;
 using Telvimex.LC120.Core;
 using Telvimex.LC120.ControlKit;
-using Telvimex.LC120.ControlKit.Configuration;
 using Telvimex.LC120.SampleEditor.Extension;
 using Telvimex.LC120.SampleEditor.Model;
 using Telvimex.LC120.SampleEditor.Properties;
@@ -277,22 +276,22 @@ namespace Telvimex.LC120.SampleEditor.Configuration
             {
                 switch (sampleTypeKey)
                 {
-                    case (int)SampleTypeKeys.UnknownSampleType:
+                    case (int)Constants.SampleType.UnknownSampleType:
                         result = ColorToStringConverter.ConvertBack(Settings.Default.Plate_UnknownTypeDefaultColor);
                         break;
-                    case (int)SampleTypeKeys.StandardSampleType:
+                    case (int)Constants.SampleType.StandardSampleType:
                         result = ColorToStringConverter.ConvertBack(Settings.Default.Plate_StandardTypeDefaultColor);
                         break;
-                    case (int)SampleTypeKeys.PositiveControlSampleType:
+                    case (int)Constants.SampleType.PositiveControlSampleType:
                         result = ColorToStringConverter.ConvertBack(Settings.Default.Plate_PositiveTypeDefaultColor);
                         break;
-                    case (int)SampleTypeKeys.NegativeControlSampleType:
+                    case (int)Constants.SampleType.NegativeControlSampleType:
                         result = ColorToStringConverter.ConvertBack(Settings.Default.Plate_NegativeTypeDefaultColor);
                         break;
-                    case (int)SampleTypeKeys.NTCSampleType:
+                    case (int)Constants.SampleType.NTCSampleType:
                         result = ColorToStringConverter.ConvertBack(Settings.Default.Plate_NtcTypeDefaultColor);
                         break;
-                    case (int)SampleTypeKeys.VirtualControlType:
+                    case (int)Constants.SampleType.VirtualControlType:
                         result = ColorToStringConverter.ConvertBack(Settings.Default.Plate_NoTargetTypeColor);
                         break;
                     default:

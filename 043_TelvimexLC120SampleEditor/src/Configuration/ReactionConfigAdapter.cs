@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using Telvimex.LC120.ControlKit;
-using Telvimex.LC120.ControlKit.Configuration;
 using Telvimex.LC120.SampleEditor.Model;
 
 namespace Telvimex.LC120.SampleEditor.Configuration

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Globalization;
 using Telvimex.LC120.Core;
 using Telvimex.LC120.ControlKit;
-using Telvimex.LC120.ControlKit.Configuration;
 
 namespace Telvimex.LC120.SampleEditor.Configuration
 {

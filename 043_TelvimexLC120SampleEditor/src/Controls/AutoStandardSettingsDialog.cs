@@ -177,7 +177,7 @@ namespace Telvimex.LC120.SampleEditor.Controls
             this.groupOrientationInfo.Tag = false;
             lblOrientationInfo.Text = string.Empty;
             
-            if (selectionType == AutoStandardSelectionType.VLine || selectionType == AutoStandardSelectionType.Column)
+            if (selectionType == AutoStandardSelectionType.VLine || selectionType == AutoStandardSelectionType.HLine)
             {
                 this.groupReplicates.Visible = true;
                 this.groupReplicates.Tag = true;

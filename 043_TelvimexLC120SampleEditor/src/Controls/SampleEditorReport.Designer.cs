@@ -246,7 +246,7 @@ namespace Telvimex.LC120.SampleEditor.Controls
             // xrCellConditionNameValue
             // 
             this.xrCellConditionNameValue.DataBindings.AddRange(new DevExpress.XtraReports.UI.XRBinding[] {
-            new DevExpress.XtraReports.UI.XRBinding("Text", null, "Samples.Condition")});
+            new DevExpress.XtraReports.UI.XRBinding("Text", null, "SampleRows.Condition")});
             this.xrCellConditionNameValue.Name = "xrCellConditionNameValue";
             this.xrCellConditionNameValue.Text = "xrCellConditionNameValue";
             this.xrCellConditionNameValue.Weight = 0.9982456970214844D;
@@ -455,7 +455,7 @@ namespace Telvimex.LC120.SampleEditor.Controls
             // 
             // bindingSource
             // 
-            this.bindingSource.DataSource = typeof(Telvimex.LC120.SampleEditor.Controls.ReportContext);
+            this.bindingSource.DataSource = typeof(Telvimex.LC120.SampleEditor.ReportContext);
             // 
             // xrRowStyle
             // 

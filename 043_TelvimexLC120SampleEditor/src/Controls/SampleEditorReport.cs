@@ -5,7 +5,6 @@ using Telvimex.LC120.Infrastructure.Common.Controls.Reports;
 using Microsoft.Practices.CompositeUI;
 
 using Telvimex.LC120.Reports.Interface;
-using Telvimex.LC120.Reports.Interface.Common;
 
 namespace Telvimex.LC120.SampleEditor.Controls
 {

@@ -6,6 +6,7 @@ namespace Telvimex.LC120.SampleEditor.Controls
     public enum SamplesImportSource
     {
         Clipboard,
+        FromClipboard = Clipboard,
         FromTabDelimitedTextField,
         FromCommaDelimitedTextField
     }

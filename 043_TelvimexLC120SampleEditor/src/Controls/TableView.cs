@@ -1312,7 +1312,7 @@ namespace Telvimex.LC120.SampleEditor.Controls
         {
             string selectedFilePath = String.Empty;
 
-            bool imtImportFileSelected = this.ShellExtensionService.ShowOpenFileDialog("MP96 Sample List Files (*.xml; *.txt)|*.xml; *.txt", out selectedFilePath);
+            bool imtImportFileSelected = this.ShellExtensionService.ShowOpenFileDialog("MP96 Sample List Files (*.xml; *.txt)|*.xml; *.txt", ref selectedFilePath);
             if (imtImportFileSelected && File.Exists(selectedFilePath))
             {
                 try
@@ -1368,7 +1368,7 @@ namespace Telvimex.LC120.SampleEditor.Controls
 
                 try
                 {
-                    if (this.ShellExtensionService.ShowOpenFileDialog("RealTime Ready Sample List Files (*.txt)|*.txt", out selectedFilePath) &&
+                    if (this.ShellExtensionService.ShowOpenFileDialog("RealTime Ready Sample List Files (*.txt)|*.txt", ref selectedFilePath) &&
                         File.Exists(selectedFilePath))
                     {
                         SampleInfo[] realTimeReadySampleList = SampleListFilesParser.ReadRealTimeReadySampleListFile(selectedFilePath).ToArray();
@@ -1403,7 +1403,7 @@ namespace Telvimex.LC120.SampleEditor.Controls
             string impFile = string.Empty;
 
             bool txtImportFileSelected = this.ShellExtensionService.ShowOpenFileDialog(
-                TableViewResources.ImportExportSamplesFromTxtFileFilter, out impFile);
+                TableViewResources.ImportExportSamplesFromTxtFileFilter, ref impFile);
 
             if (txtImportFileSelected && File.Exists(impFile))
             {
@@ -1449,7 +1449,7 @@ namespace Telvimex.LC120.SampleEditor.Controls
             string impFile = string.Empty;
 
             bool csvImportFileSelected = this.ShellExtensionService.ShowOpenFileDialog(
-                TableViewResources.ImportExportSampleListToCsvFileFilter, out impFile);
+                TableViewResources.ImportExportSampleListToCsvFileFilter, ref impFile);
 
             if (csvImportFileSelected && File.Exists(impFile))
             {
@@ -1729,7 +1729,7 @@ namespace Telvimex.LC120.SampleEditor.Controls
                 string value1 = samplesTableView.GetListSourceRowCellValue(e.ListSourceRowIndex1, e.Column) as string;
                 string value2 = samplesTableView.GetListSourceRowCellValue(e.ListSourceRowIndex2, e.Column) as string;
                 ComparingUtils.PositionCompareType compareType = e.SortOrder == ColumnSortOrder.Ascending ?
-                    ComparingUtils.PositionCompareType.MinorInTheEnd : ComparingUtils.PositionCompareType.MajorInTheEnd;
+                    ComparingUtils.PositionCompareType.ByRow : ComparingUtils.PositionCompareType.ByColumn;
 
                 if (e.Column.Name == TableView.ColumnDyeNameName)
                 {
@@ -1746,7 +1746,7 @@ namespace Telvimex.LC120.SampleEditor.Controls
 
                     // Descending order uses the other compare type and then flips the sign of its
                     // result.
-                    if (compareType == ComparingUtils.PositionCompareType.MajorInTheEnd)
+                    if (compareType == ComparingUtils.PositionCompareType.ByColumn)
                     {
                         e.Result = -e.Result;
                     }

@@ -33,7 +33,7 @@ namespace Telvimex.LC120.SampleEditor.Model
                 // A category with no qualifier key is accepted. Only a qualifier other than Dyes
                 // is rejected.
                 if (category.QualifierKey != null &&
-                    category.QualifierKey.Value != (int)Infrastructure.Interface.DomainModel.CategoryQualifiers.Dyes)
+                    category.QualifierKey.Value != (int)Infrastructure.Interface.Constants.CategoryQualifier.Dye)
                 {
                     throw new ArgumentException("Category must have a QualifierKey == CategoryQualifiers.Dyes", "category");
                 }
@@ -238,7 +238,7 @@ namespace Telvimex.LC120.SampleEditor.Model
 
             // A null qualifier key passes this check, as in the DyeAdapter constructor.
             if (category.QualifierKey != null &&
-                category.QualifierKey != (int)Infrastructure.Interface.DomainModel.CategoryQualifiers.Dyes)
+                category.QualifierKey != (int)Infrastructure.Interface.Constants.CategoryQualifier.Dye)
             {
                 throw new ArgumentException("Category's qualifier key is not of type Dye.", "category");
             }

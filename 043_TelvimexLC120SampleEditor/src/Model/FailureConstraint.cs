@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using DevExpress.XtraGrid.Columns;
 using Telvimex.LC120.Infrastructure.Interface.DomainModel;
-using Telvimex.LC120.Infrastructure.Interface.Utils;
 
 namespace Telvimex.LC120.SampleEditor.Model
 {

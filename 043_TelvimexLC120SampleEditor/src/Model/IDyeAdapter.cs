@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Telvimex.LC120.Infrastructure.Interface.DomainModel;
-using Telvimex.LC120.Infrastructure.Interface.Repository;
 
 namespace Telvimex.LC120.SampleEditor.Model
 {

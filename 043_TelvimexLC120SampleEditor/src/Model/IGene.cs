@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Telvimex.LC120.Infrastructure.Interface.Repository;
 namespace Telvimex.LC120.SampleEditor.Model
 {
     /// <summary>

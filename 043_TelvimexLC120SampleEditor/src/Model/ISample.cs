@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using Telvimex.LC120.Infrastructure.Common.Controls.Plate;
 using Telvimex.LC120.Infrastructure.Interface.DomainModel;
-using Telvimex.LC120.Infrastructure.Interface.Repository;
 
 namespace Telvimex.LC120.SampleEditor.Model
 {

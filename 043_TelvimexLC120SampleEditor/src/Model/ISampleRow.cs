@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using Telvimex.LC120.Core;
 using Telvimex.LC120.Infrastructure.Interface.DomainModel;
-using Telvimex.LC120.Infrastructure.Interface.Repository;
 
 namespace Telvimex.LC120.SampleEditor.Model
 {

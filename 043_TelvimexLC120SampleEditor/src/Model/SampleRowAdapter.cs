@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System;
 using System.ComponentModel;
 using Telvimex.LC120.Infrastructure.Interface;
-using Telvimex.LC120.Infrastructure.Interface.Utils;
+using Telvimex.LC120.SampleEditor.Constants;
 using System.Drawing;
 
 namespace Telvimex.LC120.SampleEditor.Model
@@ -307,7 +307,7 @@ namespace Telvimex.LC120.SampleEditor.Model
                         }
                     case (int)SampleType.PosCtrl:
                         {
-                            sampleType = Constants.SampleType.Unknown.GetDescription();
+                            sampleType = Constants.SampleType.PosCtrl.GetDescription();
                             break;
                         }
                     case (int)SampleType.RunNotDefined:

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
+using Telvimex.LC120.SampleEditor.Constants;
 using Telvimex.LC120.SampleEditor.Model;
 
 namespace Telvimex.LC120.SampleEditor.Bussiness_Model.AutoStandardCurve

@@ -37,6 +37,7 @@ namespace Telvimex.LC120.SampleEditor.Bussiness_Model.AutoStandardCurve
     public enum AutoStandardSerieOrientation
     {
         TopDown,
+        TopBottom = TopDown,
         LeftRight
     }
 }
