@@ -1,0 +1,56 @@
+using System;
+using System.Drawing.Printing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Telvimex.LC120.Infrastructure.Interface.Services;
+using Telvimex.LC120.Reports.Interface;
+using Telvimex.LC120.SampleEditor.Views;
+using Xunit;
+
+namespace Telvimex.LC120.SampleEditor.Tests
+{
+    public class ReportTests : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "lc120-report-" + Guid.NewGuid().ToString("N"));
+
+        public ReportTests()
+        {
+            Directory.CreateDirectory(this.folder);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(this.folder, true);
+        }
+
+        [Fact]
+        public void SampleEditorReportPageAndPlatePrint()
+        {
+            TestShell.Run(shell =>
+            {
+                SampleView view = shell.NewExperiment();
+                string experimentId = shell.LastExperimentId();
+                view.MyPresenter.Samples.Single(s => s.Position == "B2").Name = "Reported sample";
+
+                IReportableModule module = shell.Root.Services.Get<IModuleInformationProvider>().GetRegisteredModules().OfType<IReportableModule>().Single();
+                INavigationItem page = module.CreateReportHtml(experimentId, this.folder, module.ReportFileName);
+
+                Assert.Equal("sample_editor.html", module.ReportFileName);
+                Assert.Equal(2, page.Index);
+                string html = File.ReadAllText(page.Uri.LocalPath);
+                Assert.Contains("Reported sample", html);
+                Assert.Contains("Plate Id:", html);
+
+                PrintDocument printed = null;
+                Ui.WhenShown<PrintPlatePreviewForm>(form =>
+                {
+                    printed = Ui.Find<PrintPreviewControl>(form).Document;
+                    form.Close();
+                });
+                Ui.Click(view, "btnPrintPlate");
+                Assert.NotNull(printed);
+            });
+        }
+    }
+}
