@@ -32,6 +32,7 @@ namespace Telvimex.LC120.SampleEditor.Tests
                 SampleView view = shell.NewExperiment();
                 string experimentId = shell.LastExperimentId();
                 view.MyPresenter.Samples.Single(s => s.Position == "B2").Name = "Reported sample";
+                view.MyPresenter.Samples.Single(s => s.Position == "B2").Condition = "Heat shock";
 
                 IReportableModule module = shell.Root.Services.Get<IModuleInformationProvider>().GetRegisteredModules().OfType<IReportableModule>().Single();
                 INavigationItem page = module.CreateReportHtml(experimentId, this.folder, module.ReportFileName);
@@ -40,6 +41,7 @@ namespace Telvimex.LC120.SampleEditor.Tests
                 Assert.Equal(2, page.Index);
                 string html = File.ReadAllText(page.Uri.LocalPath);
                 Assert.Contains("Reported sample", html);
+                Assert.Contains("Heat shock", html);
                 Assert.Contains("Plate Id:", html);
 
                 PrintDocument printed = null;
