@@ -1,5 +1,5 @@
 using System;
-using System.Drawing.Printing;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -44,14 +44,15 @@ namespace Telvimex.LC120.SampleEditor.Tests
                 Assert.Contains("Heat shock", html);
                 Assert.Contains("Plate Id:", html);
 
-                PrintDocument printed = null;
+                Size printed = Size.Empty;
                 Ui.WhenShown<PrintPlatePreviewForm>(form =>
                 {
-                    printed = Ui.Find<PrintPreviewControl>(form).Document;
+                    printed = form.PreviewImage.Size;
                     form.Close();
                 });
                 Ui.Click(view, "btnPrintPlate");
-                Assert.NotNull(printed);
+                // One landscape page.
+                Assert.True(printed.Width > printed.Height && printed.Height > 0);
             });
         }
     }

@@ -683,7 +683,13 @@ namespace Telvimex.LC120.SampleEditor.Model
             try
             {
                 this.Draw(
-                    (brush, rectangle) => graphic.FillRectangle(brush, rectangle),
+                    (color, rectangle) =>
+                    {
+                        using (var brush = new SolidBrush(color))
+                        {
+                            graphic.FillRectangle(brush, rectangle);
+                        }
+                    },
                     (text, textFont, brush, rectangle, format) => graphic.DrawString(text, textFont, brush, rectangle, format),
                     drawingArea,
                     font);
@@ -701,8 +707,9 @@ namespace Telvimex.LC120.SampleEditor.Model
                 throw new ArgumentNullException("graphic");
             }
 
+            // The printing graphics draws later, so the brushes stay undisposed.
             this.Draw(
-                (brush, rectangle) => graphic.FillRectangle(brush, rectangle),
+                (color, rectangle) => graphic.FillRectangle(new SolidBrush(color), rectangle),
                 (text, textFont, brush, rectangle, format) => graphic.DrawString(text, textFont, brush, rectangle, format),
                 drawingArea,
                 font);
@@ -714,7 +721,7 @@ namespace Telvimex.LC120.SampleEditor.Model
         /// dye, a mark in the reaction colour with gene and, for standards, concentration.
         /// A cleared well stays blank.
         /// </summary>
-        private void Draw(Action<Brush, RectangleF> fill, Action<string, Font, Brush, RectangleF, StringFormat> drawString, RectangleF area, Font font)
+        private void Draw(Action<Color, RectangleF> fill, Action<string, Font, Brush, RectangleF, StringFormat> drawString, RectangleF area, Font font)
         {
             if (this.type == (int)SampleType.EMPTY || font == null)
             {
@@ -729,10 +736,7 @@ namespace Telvimex.LC120.SampleEditor.Model
             Color typeColor = this.GetTypeColor(config);
             if (config == null || config.UseColorCoding)
             {
-                using (var brush = new SolidBrush(typeColor))
-                {
-                    fill(brush, new RectangleF(area.Left + 1, top, area.Width - 2, lineHeight));
-                }
+                fill(typeColor, new RectangleF(area.Left + 1, top, area.Width - 2, lineHeight));
             }
 
             if (config != null && config.IsSampleTypeVisible)
@@ -785,10 +789,7 @@ namespace Telvimex.LC120.SampleEditor.Model
                 }
 
                 float mark = lineHeight - 4;
-                using (var brush = new SolidBrush(reactionAdapter.Color))
-                {
-                    fill(brush, new RectangleF(area.Left + 2, top + 2, mark, mark));
-                }
+                fill(reactionAdapter.Color, new RectangleF(area.Left + 2, top + 2, mark, mark));
 
                 drawString(text.Trim(), font, Brushes.Black, new RectangleF(area.Left + mark + 4, top, area.Width - mark - 6, lineHeight), format);
                 top += lineHeight;

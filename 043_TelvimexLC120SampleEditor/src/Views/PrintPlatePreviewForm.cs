@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
-using System.Drawing.Printing;
+using System.Drawing.Imaging;
+using System.IO;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraReports.UI;
@@ -8,15 +9,13 @@ using DevExpress.XtraReports.UI;
 namespace Telvimex.LC120.SampleEditor.Views
 {
     /// <summary>
-    /// Previews a report and prints it.
+    /// Shows a report as its pages will be printed and prints it.
     /// </summary>
     public class PrintPlatePreviewForm : XtraForm
     {
         private readonly XtraReport report;
 
-        private readonly PrintPreviewControl preview;
-
-        private PrintDocument document;
+        private readonly PictureBox preview;
 
         public PrintPlatePreviewForm(XtraReport report)
         {
@@ -26,7 +25,7 @@ namespace Telvimex.LC120.SampleEditor.Views
             }
 
             this.report = report;
-            this.preview = new PrintPreviewControl { Dock = DockStyle.Fill, AutoZoom = true };
+            this.preview = new PictureBox { Dock = DockStyle.Fill, SizeMode = PictureBoxSizeMode.Zoom, BackColor = Color.Gray };
 
             var print = new SimpleButton { Text = "Print...", Size = new Size(75, 23), Location = new Point(6, 6) };
             print.Click += this.PrintClick;
@@ -44,20 +43,32 @@ namespace Telvimex.LC120.SampleEditor.Views
             this.StartPosition = FormStartPosition.CenterParent;
         }
 
+        /// <summary>
+        /// Gets the picture of the report's pages.
+        /// </summary>
+        public Image PreviewImage
+        {
+            get { return this.preview.Image; }
+        }
+
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
             this.report.CreateDocument();
-            this.document = this.report.PrintingSystem.CreatePrintDocument();
-            this.preview.Document = this.document;
+            using (var stream = new MemoryStream())
+            {
+                this.report.ExportToImage(stream, ImageFormat.Png);
+                stream.Position = 0;
+                this.preview.Image = new Bitmap(stream);
+            }
         }
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing && this.document != null)
+            if (disposing && this.preview.Image != null)
             {
-                this.document.Dispose();
-                this.document = null;
+                this.preview.Image.Dispose();
+                this.preview.Image = null;
             }
 
             base.Dispose(disposing);
