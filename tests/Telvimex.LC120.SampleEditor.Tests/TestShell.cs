@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using Microsoft.Practices.CompositeUI;
+using Microsoft.Practices.CompositeUI.Services;
 using Telvimex.LC120.Infrastructure.Interface;
 using Telvimex.LC120.Infrastructure.Interface.BusinessEntities;
 using Telvimex.LC120.Infrastructure.Interface.DomainModel;
@@ -13,8 +14,8 @@ namespace Telvimex.LC120.SampleEditor.Tests
 {
     /// <summary>
     /// Starts the program as its start does (the program's services, the shell form whose
-    /// presenter is the shell services, the sample editor module) and runs a test body in place
-    /// of the message loop.
+    /// presenter is the shell services, the sample editor module from its assembly) and runs a
+    /// test body in place of the message loop.
     /// </summary>
     internal sealed class TestShell : SmartClientApplication<WorkItem, LC120ShellForm>
     {
@@ -107,11 +108,19 @@ namespace Telvimex.LC120.SampleEditor.Tests
             this.RootWorkItem.Services.Add<IShellInformationProviderService>(this.Shell.Presenter);
         }
 
+        /// <summary>
+        /// Loads the sample editor module as the catalog does (the shell's other modules need
+        /// the shell's own start).
+        /// </summary>
+        protected override void LoadModules()
+        {
+            this.RootWorkItem.Services.Get<IModuleLoaderService>().Load(this.RootWorkItem, new ModuleInfo("Telvimex.LC120.SampleEditor.dll"));
+        }
+
         protected override void Start()
         {
             this.Shell.Presenter.OnViewReady();
             this.Shell.Show();
-            this.RootWorkItem.Items.AddNew<Module>().Load();
             this.body(this);
         }
     }
