@@ -17,7 +17,11 @@ namespace DevExpress.XtraEditors
         {
             EventHandler apply = (s, e) => LookAndFeelColors.Apply(control, lookAndFeel, appearance, backName, foreName);
             if (appearance != null) appearance.Changed += apply;
-            if (lookAndFeel != null) lookAndFeel.StyleChanged += apply;
+            if (lookAndFeel != null)
+            {
+                lookAndFeel.StyleChanged += apply;
+                control.Disposed += (s, e) => lookAndFeel.Dispose();
+            }
             apply(null, EventArgs.Empty);
         }
     }
@@ -538,5 +542,16 @@ namespace DevExpress.XtraEditors.ViewInfo
         public new SimpleButton OwnerControl { get { return (SimpleButton)base.OwnerControl; } }
         /// <summary>Pressed while the owner reports itself down.</summary>
         public override ObjectState State { get { return Pressed || OwnerControl.IsDown ? ObjectState.Pressed : ObjectState.Normal; } }
+    }
+}
+
+namespace DevExpress.XtraEditors
+{
+    public enum NavigatorButtonType { Custom, First, PrevPage, Prev, Next, NextPage, Last, Append, Remove, Edit, EndEdit, CancelEdit }
+
+    /// <summary>A control whose records a navigator moves through (the grid implements it).</summary>
+    public interface INavigatableControl
+    {
+        void DoAction(NavigatorButtonType type);
     }
 }

@@ -31,11 +31,21 @@ namespace DevExpress.XtraEditors
             properties = CreateRepositoryItem();
             properties.OwnerEdit = this;
             properties.PropertiesChanged += (s, e) => OnPropertiesChanged();
-            StyleBinder.Bind(this, properties.Appearance, properties.LookAndFeel, "Window", "WindowText");
+            properties.LookAndFeel.StyleChanged += (s, e) => UpdateStateAppearance();
+            Disposed += (s, e) => properties.LookAndFeel.Dispose();
             SetStyle(ControlStyles.SupportsTransparentBackColor, true);
         }
 
         public virtual string EditorTypeName { get { return "BaseEdit"; } }
+
+        /// <summary>True for editors with a text box (window colours); others show their parent's background.</summary>
+        protected virtual bool UsesWindowColors { get { return false; } }
+
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            UpdateStateAppearance();
+        }
 
         protected virtual RepositoryItem CreateRepositoryItem()
         {
@@ -127,13 +137,28 @@ namespace DevExpress.XtraEditors
             UpdateDisplay();
         }
 
-        /// <summary>The colours for the state: read-only, disabled, focused or normal.</summary>
+        /// <summary>
+        /// Colours and font for the state (disabled, read-only, focused or normal): the state's
+        /// appearance, then Appearance, then the skin; each property is set once.
+        /// </summary>
         protected void UpdateStateAppearance()
         {
-            AppearanceObject a = !Enabled ? properties.AppearanceDisabled : properties.ReadOnly ? properties.AppearanceReadOnly : ContainsFocus ? properties.AppearanceFocused : null;
-            LookAndFeelColors.Apply(this, properties.LookAndFeel, properties.Appearance, "Window", "WindowText");
-            if (a != null) a.ApplyTo(this);
-            foreach (Control c in Controls) if (!(c is Button)) { c.BackColor = BackColor; c.ForeColor = ForeColor; c.Font = Font; }
+            AppearanceObject state = !Enabled ? properties.AppearanceDisabled : properties.ReadOnly ? properties.AppearanceReadOnly : ContainsFocus ? properties.AppearanceFocused : null;
+            AppearanceObject normal = properties.Appearance;
+            Color back = state != null && state.Options.UseBackColor ? state.BackColor : normal.Options.UseBackColor ? normal.BackColor
+                : UsesWindowColors ? properties.LookAndFeel.GetSkinColor("Window") : Color.Transparent;
+            Color fore = state != null && state.Options.UseForeColor ? state.ForeColor : normal.Options.UseForeColor ? normal.ForeColor : properties.LookAndFeel.GetSkinColor("WindowText");
+            Font font = state != null && state.Options.UseFont ? state.Font : normal.Options.UseFont ? normal.Font : null;
+            if (!back.IsEmpty && back != BackColor) { try { BackColor = back; } catch (ArgumentException) { BackColor = Color.FromArgb(255, back); } }
+            if (!fore.IsEmpty && fore.A == 255 && fore != ForeColor) ForeColor = fore;
+            if (font != null && !font.Equals(Font)) Font = font;
+            foreach (Control c in Controls)
+            {
+                if (c is Button || c is Panel || c is ProgressBar || c is TrackBar) continue;
+                if (c.BackColor != BackColor) { try { c.BackColor = BackColor; } catch (ArgumentException) { } }
+                if (c.ForeColor != ForeColor) c.ForeColor = ForeColor;
+                if (!c.Font.Equals(Font)) c.Font = Font;
+            }
         }
 
         public override string Text
@@ -245,6 +270,7 @@ namespace DevExpress.XtraEditors
         }
 
         public override string EditorTypeName { get { return "TextEdit"; } }
+        protected override bool UsesWindowColors { get { return true; } }
         public new RepositoryItemTextEdit Properties { get { return (RepositoryItemTextEdit)base.Properties; } }
 
         /// <summary>The hosted text box.</summary>
@@ -408,7 +434,6 @@ namespace DevExpress.XtraEditors
             Box.WordWrap = p.WordWrap;
             Box.AcceptsTab = p.AcceptsTab;
             Box.AcceptsReturn = p.AcceptsReturn;
-            if (p.LinesCount > 0) Height = p.LinesCount * Font.Height + 8;
         }
 
         public string[] Lines { get { return Box.Lines; } set { EditValue = string.Join(Environment.NewLine, value); } }
@@ -459,6 +484,8 @@ namespace DevExpress.XtraEditors
                     Image = eb.Image,
                     Enabled = eb.Enabled && Enabled,
                     FlatStyle = FlatStyle.Flat,
+                    BackColor = SystemColors.Control,
+                    ForeColor = SystemColors.ControlText,
                     TabStop = false,
                     Dock = fill && count == 1 ? DockStyle.Fill : DockStyle.Right,
                     Font = new Font(Font.FontFamily, Math.Max(6f, Font.Size - 1f)),
@@ -467,7 +494,8 @@ namespace DevExpress.XtraEditors
                     Tag = eb,
                     UseVisualStyleBackColor = false,
                 };
-                b.FlatAppearance.BorderSize = 0;
+                b.FlatAppearance.BorderSize = 1;
+                b.FlatAppearance.BorderColor = SystemColors.ControlDark;
                 b.Width = eb.Width > 0 ? eb.Width : Math.Max(18, TextRenderer.MeasureText(b.Text ?? string.Empty, b.Font).Width + 6);
                 if (eb.Image != null && eb.Width <= 0) b.Width = Math.Max(b.Width, eb.Image.Width + 6);
                 if (!string.IsNullOrEmpty(eb.ToolTip)) new ToolTip().SetToolTip(b, eb.ToolTip);
@@ -554,11 +582,15 @@ namespace DevExpress.XtraEditors
             if (content == null) { OnPopupWithoutWindow(); return; }
             ClosePopup();
             popupForm = new DevExpress.XtraEditors.Popup.PopupBaseForm(content);
-            popupForm.Closed += (s, e) => { if (Closed != null) Closed(this, EventArgs.Empty); Properties.RaiseClosed(this); };
+            popupForm.FormClosed += (s, e) =>
+            {
+                if (popupForm == s) popupForm = null;
+                if (Closed != null) Closed(this, EventArgs.Empty);
+                Properties.RaiseClosed(this);
+            };
             if (Popup != null) Popup(this, EventArgs.Empty);
             Properties.RaisePopup(this);
             popupForm.ShowBelow(this, GetPopupSize(content));
-            content.Focus();
         }
 
         /// <summary>What the editor does when it has no drop-down window (e.g. a dialog).</summary>
@@ -570,7 +602,7 @@ namespace DevExpress.XtraEditors
             CloseUpEventArgs e = new CloseUpEventArgs(accept) { Value = value };
             if (CloseUp != null) CloseUp(this, e);
             Properties.RaiseCloseUp(this, e);
-            if (popupForm != null) { DevExpress.XtraEditors.Popup.PopupBaseForm f = popupForm; popupForm = null; f.Close(); f.Dispose(); }
+            if (popupForm != null) { DevExpress.XtraEditors.Popup.PopupBaseForm f = popupForm; popupForm = null; f.Close(); }
             if (e.AcceptValue) SetEditValue(e.Value, true);
             Box.Focus();
         }
