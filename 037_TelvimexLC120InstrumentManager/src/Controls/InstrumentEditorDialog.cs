@@ -10,12 +10,14 @@ using Telvimex.DMCore.CUI;
 using Telvimex.LC120.ControlKit;
 using Telvimex.LC120.ControlKit.Dialogs;
 using Telvimex.LC120.InstrumentManager.Model;
-using Telvimex.LC120.InstrumentManager.Model.Communication;
 using Telvimex.LC120.InstrumentManager.Model.Interfaces;
 using Telvimex.LC120.InstrumentManager.Resources;
 
 namespace Telvimex.LC120.InstrumentManager.Controls
 {
+    // The model's Instrument, not the instrument reply type of the same name in the enclosing namespace.
+    using Instrument = Telvimex.LC120.InstrumentManager.Model.Instrument;
+
     /// <summary>
     /// Dialog for the editing an instrument's settings.
     /// </summary>

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using log4net;
 using Telvimex.LC120.ControlKit;
 using Telvimex.LC120.Core;
-using Telvimex.LC120.Core.Instrument;
 using Telvimex.LC120.InstrumentManager.Utilities;
 using System.Net.Sockets;
 using System.Linq;

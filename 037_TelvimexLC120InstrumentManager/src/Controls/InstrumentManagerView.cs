@@ -25,6 +25,10 @@ using EventArgs = System.EventArgs;
 
 namespace Telvimex.LC120.InstrumentManager.Controls
 {
+    // Model types, not the instrument reply enums of the same names in the enclosing namespace.
+    using ExperimentStatus = Telvimex.LC120.InstrumentManager.Model.ExperimentStatus;
+    using InstrumentStatus = Telvimex.LC120.InstrumentManager.Model.InstrumentStatus;
+
     /// <summary>
     /// <see cref="InstrumentManagerView"/> is the control that displays <see cref="IExperimentInstrumentList"/>  and <see cref="IExperimentFileList"/>
     /// for <see cref="IExperimentInstrument"/> selected from <see cref="IExperimentInstrumentList"/>.

@@ -8,6 +8,7 @@ namespace Telvimex.LC120.InstrumentManager.Controls
     using System.Linq;
     using System.Threading;
     using System.Windows.Threading;
+    using Dispatcher = Telvimex.LC120.InstrumentManager.Utilities.UiDispatcher;
 
     using DevExpress.XtraEditors;
 

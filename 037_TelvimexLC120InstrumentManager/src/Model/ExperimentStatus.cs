@@ -41,6 +41,12 @@ namespace Telvimex.LC120.InstrumentManager.Model
         /// Indicates internal error
         /// </summary>
         [Description("error")]
-        Error
+        Error,
+
+        /// <summary>
+        /// Indicates that the experiment is being started on the instrument.
+        /// </summary>
+        [Description("starting")]
+        Starting
     }
 }

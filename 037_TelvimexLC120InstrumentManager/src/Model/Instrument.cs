@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Linq;
 using System.Net;
 using System.Windows.Threading;
+using Dispatcher = Telvimex.LC120.InstrumentManager.Utilities.UiDispatcher;
 using Telvimex.LC120.InstrumentManager.Model.Interfaces;
 using Telvimex.LC120.InstrumentManager.Utilities;
 

@@ -10,6 +10,7 @@ namespace Telvimex.LC120.InstrumentManager.Model
     using System.Text;
     using System.Threading;
     using System.Windows.Threading;
+    using Dispatcher = Telvimex.LC120.InstrumentManager.Utilities.UiDispatcher;
     using System.Xml;
     using System.Xml.Serialization;
 

@@ -13,6 +13,12 @@ namespace Telvimex.LC120.InstrumentManager.Model
         Offline,
 
         /// <summary>
+        /// Indicates that connection to instrument is not established; the name the connection test
+        /// reads for <see cref="Offline"/>.
+        /// </summary>
+        NotConnected = Offline,
+
+        /// <summary>
         /// Indicates that connection to instrument is not established because of instrument software version mistmatch
         /// </summary>
         VersionMismatch,

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Threading;
+using Dispatcher = Telvimex.LC120.InstrumentManager.Utilities.UiDispatcher;
 using log4net;
 
 namespace Telvimex.LC120.InstrumentManager.Model {

@@ -35,6 +35,12 @@ namespace Telvimex.LC120.InstrumentManager.Model
         /// Indicates that experiment is not synchronized with instrument.
         /// </summary>
         [Description("async")]
-        Async
+        Async,
+
+        /// <summary>
+        /// Indicates that experiment is in no storage of the instrument.
+        /// </summary>
+        [Description("none")]
+        None
     }
 }
