@@ -146,7 +146,7 @@ namespace Telvimex.LC120.InstrumentManager.Model
                 this.dialog.Add(progressControl);
                 var request = new Request
                 {
-                    Type = RequestType.Download,
+                    Type = RequestType.Delete,
                     TargetUri =
                         new UriBuilder("http", host, port, Settings.Default.DeleteFileResourcePath, "?id=" + file.Id).Uri,
                     ProgressForm = progressControl,
@@ -329,7 +329,7 @@ namespace Telvimex.LC120.InstrumentManager.Model
                 // Files already queued under this key are skipped, so repeating a request does not
                 // add a second progress row.
                 if (this.requestQueue.ContainsRequest(
-                    RequestType.Upload, 
+                    RequestType.Download, 
                     new UriBuilder("http", host, port, Settings.Default.DownloadFileResourcePath, "?id=" + selectedFile.Id).Uri, 
                     selectedFile.Id)
                     )

@@ -39,6 +39,7 @@ namespace InstrumentStandIn
         {
             store = new ExperimentStore(folder);
             Port = port;
+            ProtocolVersion = Version;
             SerialNumber = 1200001;
             Cycles = 40;
             CycleSeconds = 15;
@@ -52,6 +53,9 @@ namespace InstrumentStandIn
         {
             get { return store; }
         }
+
+        /// <summary>Protocol version the status document reports (the Instrument Manager needs 1.01.00).</summary>
+        public string ProtocolVersion { get; set; }
 
         public long SerialNumber { get; set; }
 
@@ -190,7 +194,7 @@ namespace InstrumentStandIn
         {
             var experiments = store.List();
             w.WriteStartElement("Instrument");
-            w.WriteElementString("ProtocolVersion", Version);
+            w.WriteElementString("ProtocolVersion", ProtocolVersion);
             w.WriteStartElement("Information");
             var current = Run;
             w.WriteElementString("InstrumentStatus", current != null && current.IsRunning(DateTime.Now) ? "Running" : "Ready");

@@ -11,7 +11,7 @@ namespace InstrumentStandIn
     public static class Program
     {
         private const string Usage =
-            "usage: InstrumentStandIn.exe [--port 8080] [--folder DIR] [--cycles 40] [--cycle-seconds 15] [--dyes FAM,VIC] [--serial 1200001]";
+            "usage: InstrumentStandIn.exe [--port 8080] [--folder DIR] [--cycles 40] [--cycle-seconds 15] [--dyes FAM,VIC] [--serial 1200001] [--protocol-version 1.01.00]";
 
         public static int Main(string[] args)
         {
@@ -21,6 +21,7 @@ namespace InstrumentStandIn
             double cycleSeconds = 15;
             string[] dyes = { "FAM", "VIC" };
             long serial = 1200001;
+            string protocolVersion = InstrumentServer.Version;
             try
             {
                 for (int i = 0; i < args.Length; i++)
@@ -34,6 +35,7 @@ namespace InstrumentStandIn
                         case "--cycle-seconds": cycleSeconds = double.Parse(value, CultureInfo.InvariantCulture); i++; break;
                         case "--dyes": dyes = value.Split(',').Select(d => d.Trim()).Where(d => d.Length > 0).ToArray(); i++; break;
                         case "--serial": serial = long.Parse(value, CultureInfo.InvariantCulture); i++; break;
+                        case "--protocol-version": protocolVersion = value; i++; break;
                         default: throw new ArgumentException(args[i]);
                     }
                 }
@@ -44,7 +46,7 @@ namespace InstrumentStandIn
                 return 2;
             }
 
-            using (var server = new InstrumentServer(folder, port) { Cycles = cycles, CycleSeconds = cycleSeconds, Dyes = dyes, SerialNumber = serial })
+            using (var server = new InstrumentServer(folder, port) { Cycles = cycles, CycleSeconds = cycleSeconds, Dyes = dyes, SerialNumber = serial, ProtocolVersion = protocolVersion })
             {
                 server.Start();
                 Console.WriteLine("Instrument stand-in on http://127.0.0.1:{0}/, experiments in {1}", port, server.Store.Folder);
