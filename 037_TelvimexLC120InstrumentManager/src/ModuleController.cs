@@ -65,14 +65,21 @@ namespace Telvimex.LC120.InstrumentManager
         [CommandHandler(CommandNames.ShowInstrumentManager)]
         public void ShowInstrumentManagerHandler(object sender, EventArgs e)
         {
-            if (!this.WorkItem.SmartParts.Contains(InstrumentManagerViewId))
+            bool isNew = !this.WorkItem.SmartParts.Contains(InstrumentManagerViewId);
+            if (isNew)
             {
-                var view = this.WorkItem.SmartParts.AddNew<InstrumentManagerView>(InstrumentManagerViewId);
-                this.InitializeView(view);
-                this.WorkItem.RegisterSmartPartInfo(view, new WindowSmartPartInfo { Title = "Instrument Manager", Width = 1100, Height = 650 });
+                var newView = this.WorkItem.SmartParts.AddNew<InstrumentManagerView>(InstrumentManagerViewId);
+                this.WorkItem.RegisterSmartPartInfo(newView, new WindowSmartPartInfo { Title = "Instrument Manager", Width = 1100, Height = 650 });
             }
 
-            this.ShowViewInWorkspace<InstrumentManagerView>(InstrumentManagerViewId, WorkspaceNames.InstrumentManagerWorkspace);
+            var view = this.ShowViewInWorkspace<InstrumentManagerView>(InstrumentManagerViewId, WorkspaceNames.InstrumentManagerWorkspace);
+
+            // The instruments are handed over once the view is shown and listens to its list, so it
+            // shows the details of the instrument it selects.
+            if (isNew)
+            {
+                this.InitializeView(view);
+            }
         }
 
         private void AddWorkspaces()
