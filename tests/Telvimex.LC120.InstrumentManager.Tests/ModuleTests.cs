@@ -63,11 +63,18 @@ namespace Telvimex.LC120.InstrumentManager.Tests
                         open.PerformClick();
 
                         Assert.Equal(experiment.FullName, Assert.Single(shell.Opened).FullName);
+
+                        // Closing the window and choosing the menu again shows the saved list anew.
+                        view.FindForm().Close();
+                        Assert.True(view.IsDisposed);
+                        shell.ToolsMenu["Instrument Manager"].Execute();
+                        view = moduleWorkItem.SmartParts.Get<InstrumentManagerView>(ModuleController.InstrumentManagerViewId);
+                        Assert.False(view.IsDisposed);
+                        Assert.Equal(StandIn.Host, Assert.Single(view.InstrumentsHandler.Instruments).IpHost);
                     }
                     finally
                     {
-                        moduleWorkItem.Workspaces[Telvimex.LC120.InstrumentManagerModule.Interface.Constants.WorkspaceNames.InstrumentManagerWorkspace].Close(view);
-                        view.Dispose();
+                        view.FindForm().Close();
                     }
                 }
             });
