@@ -65,13 +65,6 @@ namespace Telvimex.LC120.InstrumentManager
         [CommandHandler(CommandNames.ShowInstrumentManager)]
         public void ShowInstrumentManagerHandler(object sender, EventArgs e)
         {
-            var shownBefore = this.WorkItem.SmartParts.Get<InstrumentManagerView>(InstrumentManagerViewId);
-            if (shownBefore != null && shownBefore.IsDisposed)
-            {
-                // Closing its window disposed the view; a new one reads the saved instruments again.
-                this.WorkItem.SmartParts.Remove(shownBefore);
-            }
-
             bool isNew = !this.WorkItem.SmartParts.Contains(InstrumentManagerViewId);
             if (isNew)
             {

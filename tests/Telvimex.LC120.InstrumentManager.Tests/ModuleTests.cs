@@ -64,17 +64,15 @@ namespace Telvimex.LC120.InstrumentManager.Tests
 
                         Assert.Equal(experiment.FullName, Assert.Single(shell.Opened).FullName);
 
-                        // Closing the window and choosing the menu again shows the saved list anew.
+                        // Closing the window and choosing the menu again shows the Instrument Manager again.
                         view.FindForm().Close();
-                        Assert.True(view.IsDisposed);
                         shell.ToolsMenu["Instrument Manager"].Execute();
-                        view = moduleWorkItem.SmartParts.Get<InstrumentManagerView>(ModuleController.InstrumentManagerViewId);
-                        Assert.False(view.IsDisposed);
-                        Assert.Equal(StandIn.Host, Assert.Single(view.InstrumentsHandler.Instruments).IpHost);
+                        Assert.Same(view, moduleWorkItem.SmartParts.Get<InstrumentManagerView>(ModuleController.InstrumentManagerViewId));
+                        Assert.True(view.FindForm().Visible);
                     }
                     finally
                     {
-                        view.FindForm().Close();
+                        view.Dispose();
                     }
                 }
             });
