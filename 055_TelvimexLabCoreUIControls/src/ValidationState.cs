@@ -18,6 +18,21 @@ namespace Telvimex.LabCore.UI.Controls
     /// <summary>
     /// put the focus on the first invalid element in the hierarchy
     /// </summary>
-    ValidationFocus
+    ValidationFocus,
+
+    /// <summary>
+    /// validation suppressed (ValidationSuppressed)
+    /// </summary>
+    Suppressed = ValidationSuppressed,
+
+    /// <summary>
+    /// validation required (ValidationRequired)
+    /// </summary>
+    Required = ValidationRequired,
+
+    /// <summary>
+    /// validation active, the invalid element gets the focus (ValidationFocus)
+    /// </summary>
+    Active = ValidationFocus
   }
 }

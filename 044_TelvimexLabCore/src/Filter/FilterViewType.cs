@@ -16,6 +16,10 @@ namespace Telvimex.LabCore.Filter
 		/// <summary>
 		/// The personal filter view.
 		/// </summary>
-		Personal
+		Personal,
+		/// <summary>
+		/// The user's own filter view: the personal filter view.
+		/// </summary>
+		User = Personal
 	}
 }

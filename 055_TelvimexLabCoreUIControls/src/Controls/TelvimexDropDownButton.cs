@@ -19,6 +19,7 @@ using Telvimex.LabCore.UI.Controls.CalloutService;
 using Telvimex.LabCore.UI.Controls.Extensions;
 using Telvimex.LabCore.UI.Controls.Tools;
 using Telvimex.LabCore.UI.Parameterization.Mapping;
+using Popup = System.Windows.Controls.Primitives.Popup;
 
 namespace Telvimex.LabCore.UI.Controls.Controls
 {

@@ -7,6 +7,7 @@ namespace Telvimex.LabCore.UI.Controls.Controls
     using System.Linq;
     using System.Windows;
     using System.Windows.Controls;
+    using System.Windows.Data;
     using System.Windows.Input;
 
     using Telvimex.LabCore.UI.Controls.Tools;

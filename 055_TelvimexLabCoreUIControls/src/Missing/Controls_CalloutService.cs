@@ -12,56 +12,18 @@ namespace Telvimex.LabCore.UI.Controls.CalloutService
     {
     }
 
-    public class FilterCriteriaChangedEventArgs : System.EventArgs
-    {
-    }
-
-    public class FilterCriteriaChangingEventArgs : System.EventArgs
-    {
-    }
-
-    public class GetData
-    {
-    }
-
     public interface ICalloutRegistration
     {
     }
 
+    /// <summary>A callout target that keeps the one callout shown at it (e.g. a button in a table row).</summary>
+    public interface ICalloutTelvimexTableTargetAware
+    {
+        ICallout Callout { get; set; }
+    }
+
     public class IsActuallyVisibleChangedEventArgs : System.EventArgs
     {
-    }
-
-    public class NotifiedGroupCollection
-    {
-    }
-
-    public class NotifiedSortCollection
-    {
-    }
-
-    public class ObservableFilterMetadata
-    {
-    }
-
-    public class TelvimexComboBoxGroupItem : System.Windows.Controls.ComboBoxItem
-    {
-    }
-
-    public enum TelvimexMessageBoxButton
-    {
-        Confirm
-    }
-
-    public enum TelvimexMessageBoxReturnValue
-    {
-        Cancel,
-        Commit,
-        Confirm,
-        Discard,
-        Ok,
-        Rollback,
-        Save
     }
 
 }

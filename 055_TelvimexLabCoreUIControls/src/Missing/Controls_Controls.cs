@@ -8,9 +8,6 @@ namespace Telvimex.LabCore.UI.Controls.Controls
         Middle
     }
 
-    public class CollectionViewGroup
-    {
-    }
 
     public enum DateFormatSpecifier
     {
@@ -30,8 +27,15 @@ namespace Telvimex.LabCore.UI.Controls.Controls
         TextOnly
     }
 
-    public class DropShadowVisibility
+    /// <summary>The sides of a control that show a drop shadow.</summary>
+    [System.Flags]
+    public enum DropShadowVisibility
     {
+        None = 0,
+        Left = 1,
+        Right = 2,
+        Bottom = 4,
+        All = Left | Right | Bottom
     }
 
     public enum ElementAlignment
@@ -53,28 +57,50 @@ namespace Telvimex.LabCore.UI.Controls.Controls
         Primary
     }
 
+    /// <summary>A grid whose attributes take part in focus navigation.</summary>
     public interface IAttributeGridFocusable
     {
+        System.Collections.Generic.IEnumerable<IAttributeGridFocusableItem> FocusElements { get; }
     }
 
+    /// <summary>An attribute that can take the focus through its control.</summary>
     public interface IAttributeGridFocusableItem
     {
+        System.Windows.Controls.Control FocusedItem { get; }
     }
 
     public interface IConfigurableColumn
     {
     }
 
+    /// <summary>Keeps the buttons that may act as default (Enter) button of a screen part.</summary>
     public interface IDefaultButtonHandler
     {
+        void RegisterDefaultButton(ITelvimexDefaultableButton button);
+
+        void UnregisterDefaultButton(ITelvimexDefaultableButton button);
     }
 
+    /// <summary>The screen part a default button handler watches: its focus and its keys.</summary>
     public interface IDefaultButtonHandlerScope
     {
+        event System.Windows.RoutedEventHandler GotFocus;
+
+        event System.Windows.RoutedEventHandler LostFocus;
+
+        event System.EventHandler<TelvimexKeyEventArgs> KeyDown;
+
+        ITelvimexDefaultableButton FocusedButton { get; }
+
+        bool IsFocusInScope { get; }
     }
 
+    /// <summary>Tells when editing starts and finishes.</summary>
     public interface INotifyEditModeChanged
     {
+        event System.EventHandler EditingStarted;
+
+        event System.EventHandler EditingFinished;
     }
 
     public interface IPrintableControl
@@ -85,12 +111,32 @@ namespace Telvimex.LabCore.UI.Controls.Controls
     {
     }
 
+    /// <summary>A button that can be invoked as the default button of its scope.</summary>
     public interface ITelvimexDefaultableButton
     {
+        event System.EventHandler CanInvokeChanged;
+
+        bool CanInvoke { get; }
+
+        bool IsCurrentDefault { get; set; }
+
+        void Invoke();
     }
 
+    /// <summary>What the style mappers of a structured content box may use of the box.</summary>
     public interface ITelvimexStructuredContentBoxAccess
     {
+        event System.EventHandler<ContentActionEventArgs> ContentActionOccurred;
+
+        void TriggerContentActionOccurredCommand(ContentActionEventArgs args);
+
+        Contexts.RscbPermanentContext AddPermanentContext(Contexts.RscbPermanentContext context);
+
+        System.Uri ResolveResource(string resourcePath);
+
+        System.Uri ResolveResource(string baseResourceName, string resourceName);
+
+        void GetResourceAsync(string resourceName, Telvimex.LabCore.AsyncQueryCallback<System.IO.Stream> callback);
     }
 
     public interface IWizardNode
@@ -122,18 +168,12 @@ namespace Telvimex.LabCore.UI.Controls.Controls
         Low
     }
 
-    public class TelvimexAttributeBase : System.Windows.Controls.Control
-    {
-    }
 
     public enum TelvimexAttributeGridVerticalSpacingMode
     {
         Wide
     }
 
-    public class TelvimexButton : System.Windows.Controls.Button
-    {
-    }
 
     public class TelvimexCaption : System.Windows.Controls.ContentControl
     {
@@ -143,9 +183,6 @@ namespace Telvimex.LabCore.UI.Controls.Controls
     {
     }
 
-    public class TelvimexComboBox : System.Windows.Controls.ComboBox
-    {
-    }
 
     public class TelvimexComboBoxItem : System.Windows.Controls.ComboBoxItem
     {
@@ -162,10 +199,6 @@ namespace Telvimex.LabCore.UI.Controls.Controls
         Right
     }
 
-    public enum TelvimexIconOnlyDrilldownButton
-    {
-        DrilldownCommandProperty
-    }
 
     public class TelvimexImage : System.Windows.Controls.Image
     {
@@ -176,13 +209,19 @@ namespace Telvimex.LabCore.UI.Controls.Controls
         Normal
     }
 
+    /// <summary>A key press handed on by a default button scope; Handled goes back to the key event.</summary>
     public class TelvimexKeyEventArgs : System.EventArgs
     {
+        public TelvimexKeyEventArgs(System.Windows.Input.Key key)
+        {
+            Key = key;
+        }
+
+        public System.Windows.Input.Key Key { get; private set; }
+
+        public bool Handled { get; set; }
     }
 
-    public class TelvimexTable : System.Windows.Controls.DataGrid
-    {
-    }
 
     public class TelvimexTextBox : System.Windows.Controls.TextBox
     {

@@ -37,7 +37,7 @@ namespace Telvimex.LabCore.UI.Controls.Tools
 			}
 		}
 
-		public static IInputElement GetFocusedElement(DependencyObject objectReference)
+		public static IInputElement GetFocusedElement(this DependencyObject objectReference)
 		{
 			// get focusscope from specified object or from root
 			var focusScope = objectReference != null
@@ -110,7 +110,7 @@ namespace Telvimex.LabCore.UI.Controls.Tools
 		/// <param name = "intersectingPoint">The intersection point.</param>
 		/// <param name = "subtree">The subtree from where all elements were searched.</param>
 		/// <returns>A list of all found elements.</returns>
-		public static IEnumerable<UIElement> FindElementsInHostCoordinates(Point intersectingPoint, UIElement subtree)
+		public static IEnumerable<UIElement> FindElementsInHostCoordinates(this Point intersectingPoint, UIElement subtree)
 		{
 			var result = new List<UIElement>();
 			VisualTreeHelper.HitTest(
@@ -283,7 +283,7 @@ namespace Telvimex.LabCore.UI.Controls.Tools
 		/// </summary>
 		/// <param name = "isVisible">true if visible; otherwise false.</param>
 		/// <returns>A visibility value.</returns>
-		public static Visibility BoolToVisibility(bool isVisible)
+		public static Visibility BoolToVisibility(this bool isVisible)
 		{
 			return isVisible ? Visibility.Visible : Visibility.Collapsed;
 		}
@@ -393,7 +393,7 @@ namespace Telvimex.LabCore.UI.Controls.Tools
 			viewer.ScrollToHorizontalOffset(hPos);
 		}
 
-		public static void RecursiveControlVisitor(DependencyObject parent, ControlVisitorDelegate controlVisitor)
+		public static void RecursiveControlVisitor(this DependencyObject parent, ControlVisitorDelegate controlVisitor)
 		{
 			if (parent == null)
 				throw new ArgumentNullException("parent");
@@ -493,7 +493,7 @@ namespace Telvimex.LabCore.UI.Controls.Tools
 			return null;
 		}
 
-		public static T GetFirstParentOfType<T>(DependencyObject fe) where T : class
+		public static T GetFirstParentOfType<T>(this DependencyObject fe) where T : class
 		{
 			while (fe != null)
 			{
@@ -509,7 +509,7 @@ namespace Telvimex.LabCore.UI.Controls.Tools
 			return default(T);
 		}
 
-		public static T GetFirstParentOfType<T>(DependencyObject fe, Predicate<T> predicate) where T : class
+		public static T GetFirstParentOfType<T>(this DependencyObject fe, Predicate<T> predicate) where T : class
 		{
 			// This overload skips matches that fail the predicate and keeps climbing.
 			Guard.ArgumentIsNotNull(predicate, () => predicate);
@@ -743,7 +743,7 @@ namespace Telvimex.LabCore.UI.Controls.Tools
 			}
 		}
 
-		internal static IServiceProvider GetServiceProvider(FrameworkElement element)
+		internal static IServiceProvider GetServiceProvider(this FrameworkElement element)
 		{
 			Guard.ArgumentIsNotNull(element, "element");
 

@@ -515,7 +515,7 @@ namespace Telvimex.LabCore.UI.Controls.ViewModels
                         this.SelectedDisplayText = String.Empty;
                         // Validation is suppressed so that a freshly picked field does not show an
                         // error before the user enters a value.
-                        this.ValidationState = Controls.ValidationState.ValidationSuppressed;
+                        this.ValidationState = UI.Controls.ValidationState.ValidationSuppressed;
                         // An error left from the previous field is cleared, and both value
                         // properties are re-raised so the view drops the error.
                         if (this.errorMessage != null)
@@ -717,7 +717,7 @@ namespace Telvimex.LabCore.UI.Controls.ViewModels
         public void FocusInvalidField()
         {
             // Only the state is changed; the view reacts to it and does the focusing.
-            this.ValidationState = Controls.ValidationState.ValidationFocus;
+            this.ValidationState = UI.Controls.ValidationState.ValidationFocus;
         }
 
         private void RadioClick(object control)

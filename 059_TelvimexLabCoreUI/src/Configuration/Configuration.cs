@@ -15,22 +15,56 @@ namespace Telvimex.LabCore.UI.Configuration
         MultiWorkspace = 6
     }
 
+    /// <summary>Where a merged resource dictionary ranks: application-wide styles first, module themes after them.</summary>
+    public enum ResourceDictionaryKind
+    {
+        ApplicationLevel = 0,
+        Module = 1
+    }
+
     /// <summary>Loads resource dictionaries (themes) into the application's resources.</summary>
     public interface IResourceDictionaryLoader
     {
         void MergeResourceDictionary(Uri source);
     }
 
-    /// <summary>Merges resource dictionaries into the resources of the running application.</summary>
-    public class ApplicationResourceDictionaryLoader : IResourceDictionaryLoader
+    /// <summary>
+    /// Merges resource dictionaries into the resources of the running application. Application
+    /// level dictionaries stay ahead of module dictionaries, so a module theme can override the
+    /// application-wide styles whatever the order the modules load in.
+    /// </summary>
+    public class ResourceDictionaryLoader : IResourceDictionaryLoader
     {
+        private int applicationLevelCount;
+
         public void MergeResourceDictionary(Uri source)
         {
+            MergeResourceDictionary(source, ResourceDictionaryKind.Module);
+        }
+
+        public void MergeResourceDictionary(Uri source, ResourceDictionaryKind kind)
+        {
             Guard.ArgumentIsNotNull(source, () => source);
+            MergeResourceDictionary(new ResourceDictionary { Source = source }, kind);
+        }
+
+        public void MergeResourceDictionary(ResourceDictionary dictionary, ResourceDictionaryKind kind)
+        {
+            Guard.ArgumentIsNotNull(dictionary, () => dictionary);
             var application = Application.Current;
-            if (application != null)
+            if (application == null)
             {
-                application.Resources.MergedDictionaries.Add(new ResourceDictionary { Source = source });
+                return;
+            }
+            var merged = application.Resources.MergedDictionaries;
+            if (kind == ResourceDictionaryKind.ApplicationLevel)
+            {
+                merged.Insert(Math.Min(applicationLevelCount, merged.Count), dictionary);
+                applicationLevelCount++;
+            }
+            else
+            {
+                merged.Add(dictionary);
             }
         }
     }

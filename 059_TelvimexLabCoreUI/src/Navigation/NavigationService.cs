@@ -424,7 +424,7 @@ namespace Telvimex.LabCore.UI.Navigation
             var requestParameter = context.Request.Parameters[parameter.Name];
             if (requestParameter != null)
             {
-                return Parameterization.ParameterMapper.Convert(requestParameter.Value, parameter.ParameterType);
+                return ParameterMapper.Convert(requestParameter.Value, parameter.ParameterType);
             }
             if (parameter.ParameterType == typeof(RequestData))
             {

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Reflection;
 
-namespace Telvimex.LabCore.UI.Parameterization
+namespace Telvimex.LabCore.UI
 {
     /// <summary>Where a parameter is meant to be seen.</summary>
     public enum ParameterScope

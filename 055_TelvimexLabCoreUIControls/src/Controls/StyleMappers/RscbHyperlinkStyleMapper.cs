@@ -1,5 +1,6 @@
 using System.Xml.Linq;
 using Telvimex.LabCore.UI.Controls.Controls.Contexts;
+using Telvimex.LabCore.UI.Controls.Controls.StyleMapperResults;
 using Telvimex.LabCore.UI.Controls.Tools;
 using System.Windows;
 

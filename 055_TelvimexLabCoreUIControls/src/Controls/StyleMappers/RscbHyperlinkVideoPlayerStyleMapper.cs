@@ -4,7 +4,6 @@ namespace Telvimex.LabCore.UI.Controls.Controls.StyleMappers
     using System.Windows;
     using Telvimex.LabCore.UI.Controls.Controls.Contexts;
     using Telvimex.LabCore.UI.Controls.Controls.StyleMapperResults;
-    using Telvimex.LabCore.UI.Controls.Resources;
     using Telvimex.LabCore.UI.Controls.Tools;
     using Telvimex.LabCore.UI;
     using Telvimex.LabCore.UI.MarkupExtensions;

@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Input;
 
-namespace Telvimex.LabCore.UI.Controls.Controls.StyleMappers
+namespace Telvimex.LabCore.UI.Controls.Controls.Contexts
 {
     /// <summary>
     /// One related link: caption, target path, the command run on activation and an optional icon

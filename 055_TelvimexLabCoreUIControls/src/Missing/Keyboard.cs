@@ -1,0 +1,29 @@
+using System.Windows;
+using System.Windows.Input;
+using Telvimex.LabCore.UI.Controls.Extensions;
+
+namespace Telvimex.LabCore.UI.Controls.Controls
+{
+    /// <summary>
+    /// The keyboard of the machine as an <see cref="IKeyboard"/> (used when no other is registered).
+    /// The static members hand on to <see cref="System.Windows.Input.Keyboard"/>, so the controls of
+    /// this namespace read the keyboard through this class as well.
+    /// </summary>
+    public class Keyboard : IKeyboard
+    {
+        public static ModifierKeys Modifiers
+        {
+            get { return System.Windows.Input.Keyboard.Modifiers; }
+        }
+
+        public static IInputElement FocusedElement
+        {
+            get { return System.Windows.Input.Keyboard.FocusedElement; }
+        }
+
+        ModifierKeys IKeyboard.Modifiers
+        {
+            get { return System.Windows.Input.Keyboard.Modifiers; }
+        }
+    }
+}
