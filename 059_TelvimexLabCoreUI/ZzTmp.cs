@@ -1,5 +1,3 @@
-namespace Telvimex.LabCore.UI.Common { internal class ZzPlaceholder {} }
-namespace Telvimex.LabCore.UI.Common.Services { internal class ZzPlaceholder {} }
 namespace Telvimex.LabCore.UI.Contracts.Tools { internal class ZzPlaceholder {} }
 namespace Telvimex.LabCore.UI.Focus { internal class ZzPlaceholder {} }
 namespace Telvimex.LabCore.UI.Internal { internal class ZzPlaceholder {} }

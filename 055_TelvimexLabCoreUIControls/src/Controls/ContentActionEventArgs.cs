@@ -9,10 +9,10 @@ namespace Telvimex.LabCore.UI.Controls.Controls
       ActionContext = actionContext;
     }
 
-    public ContentActionEventArgs(string actionContext, string actionPath)
-      : this(actionContext)
+    public ContentActionEventArgs(string actionType, string actionParameter)
+      : this(actionType)
     {
-      ActionPath = actionPath;
+      ActionPath = actionParameter;
     }
 
     public string ActionContext { get; private set; }

@@ -24,7 +24,7 @@ namespace Telvimex.LabCore.UI.Controls.Controls
   /// <summary>
   /// Defines a drill down button that should be used on an <see cref="ITelvimexDialog"/>.
   /// </summary>
-  public class TelvimexDrilldownButton : TelvimexButton
+  public partial class TelvimexDrilldownButton : TelvimexButton
   {
     /// <summary>
     /// Identifies the <see cref="IsSelectedProperty"/> dependency property.

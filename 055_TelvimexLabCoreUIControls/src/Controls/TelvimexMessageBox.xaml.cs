@@ -1,6 +1,3 @@
-using Telvimex.LabCore.UI.Common;
-using Telvimex.LabCore.UI.Common.Services;
-using Telvimex.LabCore.UI.Controls.ControlServices;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -69,8 +69,14 @@ namespace Telvimex.LabCore.UI.Controls.Controls
         System.Windows.Controls.Control FocusedItem { get; }
     }
 
+    /// <summary>A table column the user can show or hide in the column configuration.</summary>
     public interface IConfigurableColumn
     {
+        /// <summary>The text the configuration lists the column under when its header has none.</summary>
+        string ConfigColumnDisplayText { get; }
+
+        /// <summary>Whether the column always stays visible.</summary>
+        bool IsImmutableColumn { get; }
     }
 
     /// <summary>Keeps the buttons that may act as default (Enter) button of a screen part.</summary>
@@ -107,8 +113,10 @@ namespace Telvimex.LabCore.UI.Controls.Controls
     {
     }
 
+    /// <summary>The caption of a view or section.</summary>
     public interface ITelvimexCaption
     {
+        string CaptionText { get; }
     }
 
     /// <summary>A button that can be invoked as the default button of its scope.</summary>
@@ -139,8 +147,20 @@ namespace Telvimex.LabCore.UI.Controls.Controls
         void GetResourceAsync(string resourceName, Telvimex.LabCore.AsyncQueryCallback<System.IO.Stream> callback);
     }
 
+    /// <summary>A step of a wizard as its progress indicator shows it.</summary>
     public interface IWizardNode
     {
+        bool IsFirst { get; set; }
+
+        bool IsCurrent { get; set; }
+
+        bool IsNext { get; set; }
+
+        bool IsLast { get; set; }
+
+        string Title { get; }
+
+        string StepTitle { get; set; }
     }
 
     public enum NoticeTextTemplate
@@ -175,9 +195,6 @@ namespace Telvimex.LabCore.UI.Controls.Controls
     }
 
 
-    public class TelvimexCaption : System.Windows.Controls.ContentControl
-    {
-    }
 
     public class TelvimexCheckBox : System.Windows.Controls.CheckBox
     {

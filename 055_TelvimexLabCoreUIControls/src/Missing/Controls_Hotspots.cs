@@ -1,5 +1,7 @@
+using System.Windows;
+
 namespace Telvimex.LabCore.UI.Controls.Hotspots
 {
-    public delegate void HotspotRegisteredEventHandler(object sender, System.EventArgs e);
-
+    /// <summary>Tells an element was registered as target of the hotspot with the given id.</summary>
+    public delegate void HotspotRegisteredEventHandler(string hotspotId, FrameworkElement targetElement);
 }

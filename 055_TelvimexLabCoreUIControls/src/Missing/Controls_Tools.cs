@@ -1,7 +1,9 @@
 namespace Telvimex.LabCore.UI.Controls.Tools
 {
+    /// <summary>Finds the elements under a point, topmost first.</summary>
     public interface ITelvimexVisualTreeHelper
     {
+        System.Collections.Generic.IEnumerable<object> FindElementsOnHitLayer(System.Windows.Point position);
     }
 
     /// <summary>Shows a control's validation error in a callout while the control has the focus.</summary>

@@ -231,12 +231,35 @@ namespace Telvimex.LabCore.UI.Controls.Controls
         }
     }
 
-    /// <summary>A drill-down button that shows only its icon.</summary>
+    /// <summary>
+    /// A drill-down button that shows only its icon. Its <see cref="DrilldownCommand"/> is what a
+    /// click drills down with (a table row binds it to the table's drill-down command).
+    /// </summary>
     public class TelvimexIconOnlyDrilldownButton : TelvimexDrilldownButton
     {
+        public static readonly DependencyProperty DrilldownCommandProperty =
+            DependencyProperty.Register("DrilldownCommand", typeof(ICommand), typeof(TelvimexIconOnlyDrilldownButton), new PropertyMetadata(null));
+
         static TelvimexIconOnlyDrilldownButton()
         {
             DefaultStyleKeyProperty.OverrideMetadata(typeof(TelvimexIconOnlyDrilldownButton), new FrameworkPropertyMetadata(typeof(TelvimexIconOnlyDrilldownButton)));
+        }
+
+        public ICommand DrilldownCommand
+        {
+            get { return (ICommand)GetValue(DrilldownCommandProperty); }
+            set { SetValue(DrilldownCommandProperty, value); }
+        }
+
+        protected override void OnClick()
+        {
+            var command = DrilldownCommand;
+            if (command != null && command.CanExecute(CommandParameter))
+            {
+                command.Execute(CommandParameter);
+                return;
+            }
+            base.OnClick();
         }
     }
 }

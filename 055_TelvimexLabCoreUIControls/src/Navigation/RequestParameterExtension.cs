@@ -16,7 +16,7 @@ namespace Telvimex.LabCore.UI.Controls.Navigation
         private static readonly DependencyProperty RequestParameterExtensionProperty = DependencyProperty.RegisterAttached(
             "RequestParameterExtension",
             typeof(object),
-            typeof(RequestParametersExtension),
+            typeof(RequestParameterExtension),
             new PropertyMetadata(null));
 
         #region Fiels

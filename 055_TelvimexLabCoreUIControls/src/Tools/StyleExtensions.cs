@@ -92,7 +92,7 @@ namespace Telvimex.LabCore.UI.Controls.Tools {
         /// <param name="value">
         ///     The drop shadow visibility value.
         /// </param>
-        public static void SetDropShadowVisibility(DependencyObject element, DropShadowVisibility value) {
+        public static void SetDropShadowVisibility(this DependencyObject element, DropShadowVisibility value) {
             Guard.ArgumentIsNotNull(element, () => element);
             element.SetValue(DropShadowVisibilityProperty, value);
         }

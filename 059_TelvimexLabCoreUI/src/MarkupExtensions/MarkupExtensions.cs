@@ -144,9 +144,40 @@ namespace Telvimex.LabCore.UI.MarkupExtensions
         {
             return Math.Round(FontExtension.GetSize(font) * 1.4);
         }
+
+        /// <summary>A binding that keeps the line height of the element at the given multiple of its font size.</summary>
+        public static System.Windows.Data.BindingBase ProvideValue(double factor)
+        {
+            return new System.Windows.Data.Binding("FontSize")
+            {
+                RelativeSource = System.Windows.Data.RelativeSource.Self,
+                Converter = new FactorConverter(factor),
+                Mode = System.Windows.Data.BindingMode.OneWay
+            };
+        }
+
+        private sealed class FactorConverter : System.Windows.Data.IValueConverter
+        {
+            private readonly double factor;
+
+            public FactorConverter(double factor)
+            {
+                this.factor = factor;
+            }
+
+            public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+            {
+                return value is double ? Math.Round((double)value * factor) : DependencyProperty.UnsetValue;
+            }
+
+            public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+            {
+                throw new NotSupportedException();
+            }
+        }
     }
 
-    /// <summary>Provides an icon of the shell's icon set, looked up as resource "CuiIcon.&lt;name&gt;".</summary>
+    /// <summary>Provides an icon of the shell's icon set: the style resource "&lt;name&gt;Icon" (e.g. "PrintIcon").</summary>
     public class IconExtension : MarkupExtension
     {
         public IconExtension()
@@ -166,10 +197,10 @@ namespace Telvimex.LabCore.UI.MarkupExtensions
         }
 
         /// <summary>The icon resource of the running application, or null where it defines none.</summary>
-        public static object ProvideValue(CuiIcon icon)
+        public static Style ProvideValue(CuiIcon icon)
         {
             var application = Application.Current;
-            return application == null ? null : application.TryFindResource("CuiIcon." + icon);
+            return application == null ? null : application.TryFindResource(icon + "Icon") as Style;
         }
     }
 }

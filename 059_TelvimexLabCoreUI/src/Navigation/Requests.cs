@@ -82,7 +82,7 @@ namespace Telvimex.LabCore.UI.Navigation
     }
 
     /// <summary>A source from which requests are made relative to its route.</summary>
-    public interface INavigationSourceData
+    public interface INavigationSource
     {
         IRoute SourceRoute { get; }
     }
@@ -141,7 +141,7 @@ namespace Telvimex.LabCore.UI.Navigation
             return new RequestReferrer(sourceRoute);
         }
 
-        public static RequestReferrer From(INavigationSourceData source)
+        public static RequestReferrer From(INavigationSource source)
         {
             Guard.ArgumentIsNotNull(source, () => source);
             return new RequestReferrer(source.SourceRoute);
@@ -298,6 +298,9 @@ namespace Telvimex.LabCore.UI.Navigation
 
         /// <summary>The parameters kept with the content.</summary>
         public ParameterCollection Data { get; private set; }
+
+        /// <summary>The view models and peers told about the navigation of the content.</summary>
+        public NavigationListenerProxy NavigationListeners { get; set; }
     }
 
     /// <summary>The view and view model a request produced.</summary>

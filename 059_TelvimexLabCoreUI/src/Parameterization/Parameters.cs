@@ -31,7 +31,7 @@ namespace Telvimex.LabCore.UI
 
         object Value { get; set; }
 
-        Type ParameterType { get; }
+        Type ValueType { get; }
 
         bool IsPersistent { get; set; }
 
@@ -60,16 +60,6 @@ namespace Telvimex.LabCore.UI
         public object Value { get; set; }
 
         public Type ValueType { get; private set; }
-
-        Type IParameter.ParameterType
-        {
-            get { return ValueType; }
-        }
-
-        public Type ParameterType
-        {
-            get { return ValueType; }
-        }
 
         public bool IsPersistent { get; set; }
 

@@ -167,6 +167,14 @@ namespace Telvimex.LabCore.UI
         {
             return Keyboard.FocusedElement;
         }
+
+        /// <summary>The element that has the logical focus in the focus scope of the given element.</summary>
+        public object GetFocusedElement(DependencyObject element)
+        {
+            Guard.ArgumentIsNotNull(element, () => element);
+            var scope = FocusManager.GetFocusScope(element);
+            return scope == null ? null : FocusManager.GetFocusedElement(scope);
+        }
     }
 }
 

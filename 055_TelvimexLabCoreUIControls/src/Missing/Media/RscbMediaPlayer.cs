@@ -138,15 +138,6 @@ namespace Telvimex.LabCore.UI.Controls.Controls.Media
         }
     }
 
-    /// <summary>A video player embedded in structured content.</summary>
-    public class RscbMediaPlayer : RscbMediaPlayerBase
-    {
-        static RscbMediaPlayer()
-        {
-            DefaultStyleKeyProperty.OverrideMetadata(typeof(RscbMediaPlayer), new FrameworkPropertyMetadata(typeof(RscbMediaPlayer)));
-        }
-    }
-
     /// <summary>The maximized player of a video: starts where the embedded player stands.</summary>
     public class RscbMediaPlayerFullScreen : RscbMediaPlayerBase
     {
@@ -160,6 +151,23 @@ namespace Telvimex.LabCore.UI.Controls.Controls.Media
             Guard.ArgumentIsNotNull(original, () => original);
             Title = title;
             CopyConfiguration(original);
+        }
+    }
+
+}
+
+namespace Telvimex.LabCore.UI.Controls.Controls
+{
+    using System.Windows;
+    using System.Windows.Controls;
+    using Telvimex.LabCore.UI.Controls.Controls.Media;
+
+    /// <summary>A video player embedded in structured content.</summary>
+    public class RscbMediaPlayer : RscbMediaPlayerBase
+    {
+        static RscbMediaPlayer()
+        {
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(RscbMediaPlayer), new FrameworkPropertyMetadata(typeof(RscbMediaPlayer)));
         }
     }
 

@@ -108,7 +108,7 @@ namespace Telvimex.LabCore.UI.Navigation.Routing
     /// <summary>A path of segments from the top of the sitemap down to the target node.</summary>
     public interface IRoute : IEquatable<IRoute>
     {
-        IList<IRouteNode> Nodes { get; }
+        IList<IRouteNode> RouteNodes { get; }
 
         IRouteNode TargetNode { get; }
 
@@ -141,23 +141,23 @@ namespace Telvimex.LabCore.UI.Navigation.Routing
         public Route(IEnumerable<IRouteNode> nodes)
         {
             Guard.ArgumentIsNotNull(nodes, () => nodes);
-            Nodes = nodes.ToList().AsReadOnly();
-            if (Nodes.Count == 0)
+            RouteNodes = nodes.ToList().AsReadOnly();
+            if (RouteNodes.Count == 0)
             {
                 throw new ArgumentException("A route has at least one segment.", "nodes");
             }
         }
 
-        public IList<IRouteNode> Nodes { get; private set; }
+        public IList<IRouteNode> RouteNodes { get; private set; }
 
         public IRouteNode TargetNode
         {
-            get { return Nodes[Nodes.Count - 1]; }
+            get { return RouteNodes[RouteNodes.Count - 1]; }
         }
 
         public string Path
         {
-            get { return string.Join("/", Nodes.Select(n => n.Segment)); }
+            get { return string.Join("/", RouteNodes.Select(n => n.Segment)); }
         }
 
         public bool Equals(IRoute other)
@@ -199,11 +199,11 @@ namespace Telvimex.LabCore.UI.Navigation.Routing
         /// <summary>The route one segment shorter, or null for a route of one segment.</summary>
         public static IRoute TryGetParentRoute(IRoute route)
         {
-            if (route == null || route.Nodes.Count < 2)
+            if (route == null || route.RouteNodes.Count < 2)
             {
                 return null;
             }
-            return new Route(route.Nodes.Take(route.Nodes.Count - 1));
+            return new Route(route.RouteNodes.Take(route.RouteNodes.Count - 1));
         }
 
         /// <summary>The route extended by the default child of its target node, or null.</summary>
@@ -226,7 +226,7 @@ namespace Telvimex.LabCore.UI.Navigation.Routing
                 return new Route(new[] { new RouteNode(segment, null) });
             }
             var child = route.TargetNode.SitemapNode.ChildNodes.FirstOrDefault(n => string.Equals(n.Segment, segment, StringComparison.OrdinalIgnoreCase));
-            return new Route(route.Nodes.Concat(new[] { new RouteNode(segment, child) }));
+            return new Route(route.RouteNodes.Concat(new[] { new RouteNode(segment, child) }));
         }
 
         /// <summary>
@@ -254,7 +254,7 @@ namespace Telvimex.LabCore.UI.Navigation.Routing
             foreach (var segment in segments)
             {
                 ISitemapNode node = parent == null ? null : parent.ChildNodes.FirstOrDefault(n => string.Equals(n.Segment, segment, StringComparison.OrdinalIgnoreCase));
-                var nodes = route == null ? new List<IRouteNode>() : route.Nodes.ToList();
+                var nodes = route == null ? new List<IRouteNode>() : route.RouteNodes.ToList();
                 nodes.Add(new RouteNode(segment, node));
                 route = new Route(nodes);
                 parent = node;

@@ -50,16 +50,16 @@ namespace Telvimex.LabCore.UI.Controls.Controls.VirtualKeyboard.ViewModels
             // TopLeft | BottomRight makes those two active and the other two inactive, while all
             // four share the same pressed value.
             this.BottomRight = new CharacterKeyLabelPartViewModel(
-                new LabelState((this.characterKeyLabeler.ActiveLabelQuadrants & LabelQuadrant.BottomRight) != 0, isPressed),
+                new LabelState((this.characterKeyLabeler.ActiveLabelQuadrants & LabelQuadrants.BottomRight) != 0, isPressed),
                 this.characterKeyLabeler.BottomRightText);
             this.BottomLeft = new CharacterKeyLabelPartViewModel(
-                new LabelState((this.characterKeyLabeler.ActiveLabelQuadrants & LabelQuadrant.BottomLeft) != 0, isPressed),
+                new LabelState((this.characterKeyLabeler.ActiveLabelQuadrants & LabelQuadrants.BottomLeft) != 0, isPressed),
                 this.characterKeyLabeler.BottomLeftText);
             this.TopRight = new CharacterKeyLabelPartViewModel(
-                new LabelState((this.characterKeyLabeler.ActiveLabelQuadrants & LabelQuadrant.TopRight) != 0, isPressed),
+                new LabelState((this.characterKeyLabeler.ActiveLabelQuadrants & LabelQuadrants.TopRight) != 0, isPressed),
                 this.characterKeyLabeler.TopRightText);
             this.TopLeft = new CharacterKeyLabelPartViewModel(
-                new LabelState((this.characterKeyLabeler.ActiveLabelQuadrants & LabelQuadrant.TopLeft) != 0, isPressed),
+                new LabelState((this.characterKeyLabeler.ActiveLabelQuadrants & LabelQuadrants.TopLeft) != 0, isPressed),
                 this.characterKeyLabeler.TopLeftText);
 
             // Subscribe only after all four parts exist, so a handler never meets a null quadrant.
@@ -110,10 +110,10 @@ namespace Telvimex.LabCore.UI.Controls.Controls.VirtualKeyboard.ViewModels
             // Read once so all four quadrants get the same pressed value even if it changes while
             // they are being updated.
             var isPressed = this.IsPressed;
-            this.BottomLeft.State = new LabelState((this.characterKeyLabeler.ActiveLabelQuadrants & LabelQuadrant.BottomLeft) != 0, isPressed);
-            this.TopLeft.State = new LabelState((this.characterKeyLabeler.ActiveLabelQuadrants & LabelQuadrant.TopLeft) != 0, isPressed);
-            this.BottomRight.State = new LabelState((this.characterKeyLabeler.ActiveLabelQuadrants & LabelQuadrant.BottomRight) != 0, isPressed);
-            this.TopRight.State = new LabelState((this.characterKeyLabeler.ActiveLabelQuadrants & LabelQuadrant.TopRight) != 0, isPressed);
+            this.BottomLeft.State = new LabelState((this.characterKeyLabeler.ActiveLabelQuadrants & LabelQuadrants.BottomLeft) != 0, isPressed);
+            this.TopLeft.State = new LabelState((this.characterKeyLabeler.ActiveLabelQuadrants & LabelQuadrants.TopLeft) != 0, isPressed);
+            this.BottomRight.State = new LabelState((this.characterKeyLabeler.ActiveLabelQuadrants & LabelQuadrants.BottomRight) != 0, isPressed);
+            this.TopRight.State = new LabelState((this.characterKeyLabeler.ActiveLabelQuadrants & LabelQuadrants.TopRight) != 0, isPressed);
         }
 
         private void UpdateLabelTexts()

@@ -13,7 +13,7 @@ namespace System.Windows.Data
     /// <summary>
     /// A paged collection view which is aware of filter, pages and sort-description.
     /// </summary>
-    public class PagedCollectionView : ListCollectionView
+    public partial class PagedCollectionView : ListCollectionView
     {
 
         /// <summary>

@@ -1,7 +1,0 @@
-namespace Telvimex.LabCore.UI.Controls
-{
-    public interface ICalloutService
-    {
-    }
-
-}
