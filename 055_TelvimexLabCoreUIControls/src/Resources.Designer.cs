@@ -116,17 +116,6 @@ namespace Telvimex.LabCore.UI.Controls {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to The content is not valid XHTML..
-        /// </summary>
-        public static string InvalidHtml
-        {
-            get
-            {
-                return ResourceManager.GetString("InvalidHtml", resourceCulture);
-            }
-        }
-
-        /// <summary>
         ///   Looks up a localized string similar to Video.
         /// </summary>
         public static string MediaNoTitleText

@@ -109,9 +109,6 @@ namespace Telvimex.LabCore.UI.Controls.Controls
         event System.EventHandler EditingFinished;
     }
 
-    public interface IPrintableControl
-    {
-    }
 
     /// <summary>The caption of a view or section.</summary>
     public interface ITelvimexCaption
@@ -168,7 +165,24 @@ namespace Telvimex.LabCore.UI.Controls.Controls
         None
     }
 
-    public delegate void RoutedPropertyChangingEventHandler<T>(object sender, System.EventArgs e);
+    /// <summary>Handles a property that is about to change (and may be cancelled).</summary>
+    public delegate void RoutedPropertyChangingEventHandler<T>(object sender, RoutedPropertyChangingEventArgs<T> e);
+
+    /// <summary>The old and new value of a property that is about to change; Cancel keeps the old value.</summary>
+    public class RoutedPropertyChangingEventArgs<T> : System.Windows.RoutedEventArgs
+    {
+        public RoutedPropertyChangingEventArgs(T oldValue, T newValue)
+        {
+            OldValue = oldValue;
+            NewValue = newValue;
+        }
+
+        public T OldValue { get; private set; }
+
+        public T NewValue { get; private set; }
+
+        public bool Cancel { get; set; }
+    }
 
     public enum ScrollbarPaddingVisibility
     {
@@ -196,18 +210,12 @@ namespace Telvimex.LabCore.UI.Controls.Controls
 
 
 
-    public class TelvimexCheckBox : System.Windows.Controls.CheckBox
-    {
-    }
 
 
     public class TelvimexComboBoxItem : System.Windows.Controls.ComboBoxItem
     {
     }
 
-    public class TelvimexFilter : System.Windows.Controls.Control
-    {
-    }
 
     public enum TelvimexHorizontalControlPositioning
     {
@@ -217,9 +225,6 @@ namespace Telvimex.LabCore.UI.Controls.Controls
     }
 
 
-    public class TelvimexImage : System.Windows.Controls.Image
-    {
-    }
 
     public enum TelvimexInputState
     {
@@ -240,9 +245,6 @@ namespace Telvimex.LabCore.UI.Controls.Controls
     }
 
 
-    public class TelvimexTextBox : System.Windows.Controls.TextBox
-    {
-    }
 
     public enum TelvimexVerticalControlPositioning
     {
@@ -261,10 +263,9 @@ namespace Telvimex.LabCore.UI.Controls.Controls
         Single
     }
 
-    public class XamlItemBindingOfItemsControl
-    {
-    }
 
+    /// <summary>Marks a binding property of a column that is evaluated against each item of the items control.</summary>
+    [System.AttributeUsage(System.AttributeTargets.Property)]
     public class XamlItemBindingOfItemsControlAttribute : System.Attribute
     {
     }

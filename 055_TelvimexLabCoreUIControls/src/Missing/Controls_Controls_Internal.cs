@@ -18,13 +18,6 @@ namespace Telvimex.LabCore.UI.Controls.Controls.Internal
         void RemoveFromVisualTree(System.Windows.Media.Visual child);
     }
 
-    public class TelvimexViewLayoutGroup : System.Windows.Controls.ContentControl
-    {
-    }
-
-    public class ViewLayoutGroupContainerPanel : System.Windows.Controls.Panel
-    {
-    }
 
     /// <summary>Comparisons of layout values with the tolerance of floating point arithmetic.</summary>
     public static class DoubleUtil

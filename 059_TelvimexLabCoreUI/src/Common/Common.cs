@@ -92,3 +92,40 @@ namespace Telvimex.LabCore.UI
         }
     }
 }
+
+namespace Telvimex.LabCore.UI
+{
+    /// <summary>Attached identity of a view: a unique id (e.g. to store its settings under) and a version.</summary>
+    public static class ViewId
+    {
+        public static readonly DependencyProperty UniqueIdProperty =
+            DependencyProperty.RegisterAttached("UniqueId", typeof(string), typeof(ViewId), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.Inherits));
+
+        public static readonly DependencyProperty VersionProperty =
+            DependencyProperty.RegisterAttached("Version", typeof(string), typeof(ViewId), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.Inherits));
+
+        public static string GetUniqueId(DependencyObject element)
+        {
+            Guard.ArgumentIsNotNull(element, () => element);
+            return (string)element.GetValue(UniqueIdProperty);
+        }
+
+        public static void SetUniqueId(DependencyObject element, string value)
+        {
+            Guard.ArgumentIsNotNull(element, () => element);
+            element.SetValue(UniqueIdProperty, value);
+        }
+
+        public static string GetVersion(DependencyObject element)
+        {
+            Guard.ArgumentIsNotNull(element, () => element);
+            return (string)element.GetValue(VersionProperty);
+        }
+
+        public static void SetVersion(DependencyObject element, string value)
+        {
+            Guard.ArgumentIsNotNull(element, () => element);
+            element.SetValue(VersionProperty, value);
+        }
+    }
+}

@@ -102,6 +102,9 @@ namespace Telvimex.LabCore.UI.Navigation.Routing
     {
         string Segment { get; }
 
+        /// <summary>The display name of the node's sitemap node; null when it has none.</summary>
+        string DisplayName { get; }
+
         ISitemapNode SitemapNode { get; }
     }
 
@@ -126,6 +129,11 @@ namespace Telvimex.LabCore.UI.Navigation.Routing
         }
 
         public string Segment { get; private set; }
+
+        public string DisplayName
+        {
+            get { return SitemapNode.DisplayName; }
+        }
 
         public ISitemapNode SitemapNode { get; private set; }
 

@@ -1,7 +1,0 @@
-namespace Telvimex.LabCore.UI.Controls.Controls.Contexts
-{
-    public class RscbTroubleshooterChoices
-    {
-    }
-
-}
