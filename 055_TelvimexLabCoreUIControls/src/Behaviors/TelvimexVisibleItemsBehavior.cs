@@ -10,7 +10,6 @@ using System.Windows.Media;
 using Telvimex.LabCore;
 using Telvimex.LabCore.Dispatching;
 using Telvimex.LabCore.UI.Controls.Tools;
-using Telvimex.LabCore.UI.ThemeManagement;
 using IItemsControlItemProvider = Telvimex.LabCore.UI.Controls.Behaviors.IItemsControlItemProvider;
 
 namespace Telvimex.LabCore.UI.Controls.Behaviors

@@ -20,7 +20,6 @@ using Telvimex.LabCore.UI.Parameterization;
 using Telvimex.LabCore.UI.Parameterization.Mapping;
 using Telvimex.LabCore.UI.Shortcuts;
 using Telvimex.LabCore.UI.Services;
-using Telvimex.LabCore.UI.Controls.Controls.TelvimexTables.Behaviors;
 
 namespace Telvimex.LabCore.UI.Controls.CalloutService
 {

@@ -2,7 +2,6 @@ using System;
 using Telvimex.LabCore;
 using System.Windows;
 using System.Windows.Data;
-using Telvimex.LabCore.UI.Focus;
 using Telvimex.LabCore.UI.Parameterization.Mapping;
 using Telvimex.LabCore.UI.Parameterization;
 

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Data;
 using Telvimex.LabCore.UI.Controls.Extensions;
-using Telvimex.LabCore.UI.Focus;
 
 namespace Telvimex.LabCore.UI.Controls.Controls
 {

@@ -13,8 +13,6 @@ using System.Windows.Input;
 using System.Windows.Markup;
 using System.Windows.Media;
 using Telvimex.LabCore;
-using Telvimex.LabCore.Extension;
-using Telvimex.LabCore.Logging;
 using Telvimex.LabCore.UI.Controls.CalloutService;
 using Telvimex.LabCore.UI.Controls.Extensions;
 using Telvimex.LabCore.UI.Controls.Tools;

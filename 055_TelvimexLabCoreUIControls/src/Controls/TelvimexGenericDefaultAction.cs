@@ -6,17 +6,13 @@ using System.Windows;
 using System.Windows.Input;
 using JetBrains.Annotations;
 using Telvimex.LabCore.Diagnostics;
-using Telvimex.LabCore.Parameterization;
 using Telvimex.LabCore.Reporting.UI;
 using Telvimex.LabCore.Security;
-using Telvimex.LabCore.ServiceLocation;
 using Telvimex.LabCore.Tracing;
 using Telvimex.LabCore.UI.Controls.CalloutService;
 using Telvimex.LabCore.UI.Controls;
 using Telvimex.LabCore.UI.Controls.Tools;
-using Telvimex.LabCore.UI.Internal;
 using Telvimex.LabCore.UI.Navigation;
-using Telvimex.LabCore.UI.Presentation;
 
 namespace Telvimex.LabCore.UI.Controls.Controls
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Media;
-using Telvimex.LabCore.Primitives;
 using Telvimex.LabCore.UI.Controls.Controls.Internal;
 using Telvimex.LabCore.UI.Parameterization;
 using Telvimex.LabCore.UI.Parameterization.Mapping;

@@ -12,7 +12,6 @@ namespace Telvimex.LabCore.UI.Controls.Controls {
     using Telvimex.LabCore.UI.Controls.Controls.Contexts;
     using Telvimex.LabCore.UI.Controls.Controls.StyleMapperResults;
     using Telvimex.LabCore.UI.Controls.Controls.StyleMappers;
-    using Telvimex.LabCore.UI.Controls.Controls.StyleMappers.Maps;
     using Telvimex.LabCore.UI.Controls.Tools;
     using Telvimex.LabCore.UI.MarkupExtensions;
     using Telvimex.LabCore.UI.Parameterization;

@@ -11,7 +11,6 @@ namespace Telvimex.LabCore.UI.Controls.Controls.StyleMappers
     using Telvimex.LabCore.UI.Controls.Tools;
     using Telvimex.LabCore.UI.MarkupExtensions;
     using Telvimex.LabCore.UI.Parameterization;
-    using Telvimex.LabCore.UI.Parameterization.Scss;
 
     /// <summary>
     /// Represents a <see cref="RscbStyleMapperBase"/> object used to map XML elements

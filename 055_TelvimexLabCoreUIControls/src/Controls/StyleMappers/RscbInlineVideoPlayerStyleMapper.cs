@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Xml.Linq;
-using Telvimex.LabCore.UI.Contracts.Tools;
 using Telvimex.LabCore.UI.Controls.Controls.StyleMapperResults;
 using Telvimex.LabCore.UI.Controls.Tools;
 

@@ -1,6 +1,5 @@
 using System;
 using Telvimex.LabCore.Filter;
-using Telvimex.LabCore.ServiceLocation;
 
 namespace Telvimex.LabCore.Reporting.UI
 {
