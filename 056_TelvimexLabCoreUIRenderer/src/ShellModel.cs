@@ -13,9 +13,9 @@ namespace Telvimex.LabCore.UI.Renderer
     {
         private readonly ToolBarArea.IToolBarLockModel toolBarLockModel;
         private readonly ContentArea.IContentAreaModel contentAreaModel;
-        private readonly Events.SubscriptionToken lockEventSubscription;
+        private readonly LabCore.Events.SubscriptionToken lockEventSubscription;
         private readonly IPrincipalContainer principalContainer;
-        private readonly Events.SubscriptionToken principalChangedEventSubscription;
+        private readonly LabCore.Events.SubscriptionToken principalChangedEventSubscription;
         private bool isLocked = false;
         private bool? busyBeforeLock;
         private readonly IBusyService busyService;

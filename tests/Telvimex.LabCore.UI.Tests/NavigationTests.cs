@@ -53,7 +53,7 @@ namespace Telvimex.LabCore.UI.Tests
 
         public void SetContent(IPresentationData presentationData, NavigationContext context)
         {
-            var viewModel = presentationData.ViewModel;
+            var viewModel = presentationData.Model;
             Shown = viewModel;
             var entry = new DelegateJournalEntry(direction =>
             {
@@ -97,7 +97,7 @@ namespace Telvimex.LabCore.UI.Tests
             Assert.Equal(ResponseStatus.Successful, response.MetaData.Status);
             Assert.Equal("Routine/Samples", response.Context.Route.Path);
             Assert.IsType<SamplesController>(response.Context.Controller);
-            var viewModel = Assert.IsType<SampleViewModel>(response.PresentationData.ViewModel);
+            var viewModel = Assert.IsType<SampleViewModel>(response.PresentationData.Model);
             Assert.Equal("open", viewModel.Filter);
             Assert.Equal(42, viewModel.SelectedId);
             Assert.Same(store, viewModel.Store);

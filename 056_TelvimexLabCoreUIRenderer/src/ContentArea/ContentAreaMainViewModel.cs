@@ -10,7 +10,6 @@ using System.Windows.Input;
 using Telvimex.LabCore.ComponentModel;
 using Telvimex.LabCore.Dispatching;
 using Telvimex.LabCore.Events;
-using Telvimex.LabCore.UI.Controls.Constants;
 using Telvimex.LabCore.UI.Controls.Controls;
 using Telvimex.LabCore.UI.Controls.Converters;
 using Telvimex.LabCore.UI.Controls.Dialog;

@@ -113,7 +113,7 @@ namespace Telvimex.LabCore.UI.Renderer.PanelManagement
 		{
 			if(!this.PanelManager.IsProcessingChanges)
 			{
-				var route = Navigation.Routing.RouteBuilder.ResolveRoute(node.RouteNode);
+				var route = UI.Navigation.Routing.RouteBuilder.ResolveRoute(node.RouteNode);
 
 				this.PanelManager.BeginMoveToSlot(route, this.CreateRequestFor, callback);
 			}
@@ -124,7 +124,7 @@ namespace Telvimex.LabCore.UI.Renderer.PanelManagement
 		/// takes the merged parameters of its successors, so the state they added is kept. Any
 		/// other slot reuses its own navigation parameters.
 		/// </summary>
-		private Navigation.RequestData CreateRequestFor(PanelSlot slot)
+		private UI.Navigation.RequestData CreateRequestFor(PanelSlot slot)
 		{
 			var parameters = (slot.Contents.LifecycleState == PanelSlotContentLifecycle.InBackground
 								  ? this.PanelManager.GetMergedSuccessorParameters(slot)
@@ -135,7 +135,7 @@ namespace Telvimex.LabCore.UI.Renderer.PanelManagement
 						  .WithParameters(
 
 							  Navigation.Request
-										.For(Navigation.Routing.RouteBuilder.ResolveRoute(slot.Node)),
+										.For(UI.Navigation.Routing.RouteBuilder.ResolveRoute(slot.Node)),
 							  parameters
 							  );
 
@@ -152,7 +152,7 @@ namespace Telvimex.LabCore.UI.Renderer.PanelManagement
 	[System.Diagnostics.DebuggerDisplay("Breadcrumb [{HeaderTextWithAdditionalHeaderText}]")]
 	public class BreadcrumbNode : ObservableObject, IBreadcrumbNode, IBreadcrumbAutomationInfo
 	{
-		public BreadcrumbNode(Navigation.Routing.RouteNode representedRouteNode)
+		public BreadcrumbNode(UI.Navigation.Routing.RouteNode representedRouteNode)
 		{
 			Guard.ArgumentIsNotNull(representedRouteNode, () => representedRouteNode);
 
@@ -166,7 +166,7 @@ namespace Telvimex.LabCore.UI.Renderer.PanelManagement
 
 
 
-		public Navigation.Routing.RouteNode RouteNode
+		public UI.Navigation.Routing.RouteNode RouteNode
 		{
 			get
 			{
@@ -181,7 +181,7 @@ namespace Telvimex.LabCore.UI.Renderer.PanelManagement
 				this.OnPropertyChanged(() => this.RouteNode);
 			}
 		}
-		private Navigation.Routing.RouteNode routeNode;
+		private UI.Navigation.Routing.RouteNode routeNode;
 
 
 		public string HeaderText

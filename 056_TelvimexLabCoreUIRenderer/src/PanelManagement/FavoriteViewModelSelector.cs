@@ -30,7 +30,7 @@ namespace Telvimex.LabCore.UI.Renderer.PanelManagement
             }
 		}
 
-	    internal static IViewModelWithFavoriteSupport ExtractViewModelSupportInstance(Navigation.IPresentationData presentationData) {
+	    internal static IViewModelWithFavoriteSupport ExtractViewModelSupportInstance(UI.Navigation.IPresentationData presentationData) {
             if (presentationData == null)
             {
                 return null;
@@ -46,7 +46,7 @@ namespace Telvimex.LabCore.UI.Renderer.PanelManagement
             return result;
         }
 
-        private static IEnumerable<IViewModelWithFavoriteSupport> GetPeersOrEmpty(Navigation.IPresentationData presentationData) {
+        private static IEnumerable<IViewModelWithFavoriteSupport> GetPeersOrEmpty(UI.Navigation.IPresentationData presentationData) {
 	            // A null Peers list counts as no peers.
 	            return (presentationData.Peers ?? Enumerable.Empty<object>()).OfType<IViewModelWithFavoriteSupport>();
         }

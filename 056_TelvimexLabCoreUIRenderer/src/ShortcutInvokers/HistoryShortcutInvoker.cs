@@ -43,11 +43,11 @@ namespace Telvimex.LabCore.UI.Renderer.ShortcutInvokers
             }
         }
 
-        void GoBackCompleted(Navigation.Journaling.IJournalExecutionResult result)
+        void GoBackCompleted(UI.Navigation.Journaling.IJournalExecutionResult result)
         {
             // Errors without a causing exception, and statuses other than Error, are not traced at
             // all.
-            if (result.Status == Navigation.Journaling.JournalExecutionStatus.Error && result.CausingException != null)
+            if (result.Status == UI.Navigation.Journaling.JournalExecutionStatus.Error && result.CausingException != null)
             {
                 tracer.Error("An error occurred during processing of the shortcut for back navigation. " + result.CausingException.Message);
             }

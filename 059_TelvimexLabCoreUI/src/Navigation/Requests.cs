@@ -303,33 +303,6 @@ namespace Telvimex.LabCore.UI.Navigation
         public NavigationListenerProxy NavigationListeners { get; set; }
     }
 
-    /// <summary>The view and view model a request produced.</summary>
-    public interface IPresentationData
-    {
-        /// <summary>Type of the view to show; null where the view is named by <see cref="ViewName"/>.</summary>
-        Type ViewType { get; }
-
-        string ViewName { get; }
-
-        object ViewModel { get; }
-    }
-
-    public class PresentationData : IPresentationData
-    {
-        public PresentationData(Type viewType, string viewName, object viewModel)
-        {
-            ViewType = viewType;
-            ViewName = viewName;
-            ViewModel = viewModel;
-        }
-
-        public Type ViewType { get; private set; }
-
-        public string ViewName { get; private set; }
-
-        public object ViewModel { get; private set; }
-    }
-
     /// <summary>Shows what requests produce (a frame, a tab, a panel).</summary>
     public interface INavigationTarget
     {

@@ -1,0 +1,11 @@
+namespace Telvimex.LabCore.UI.Renderer.AboutCallout { internal class ZzPlaceholder {} }
+namespace Telvimex.LabCore.UI.Renderer.Branding { internal class ZzPlaceholder {} }
+namespace Telvimex.LabCore.UI.Renderer.BreadCrumb { internal class ZzPlaceholder {} }
+namespace Telvimex.LabCore.UI.Renderer.Menu.ViewModels { internal class ZzPlaceholder {} }
+namespace Telvimex.LabCore.UI.Renderer.Navigation.Layout { internal class ZzPlaceholder {} }
+namespace Telvimex.LabCore.UI.Renderer.Notification { internal class ZzPlaceholder {} }
+namespace Telvimex.LabCore.UI.Renderer.Status { internal class ZzPlaceholder {} }
+namespace Telvimex.LabCore.UI.Renderer.Tracking { internal class ZzPlaceholder {} }
+namespace Telvimex.LabCore.UI.Renderer.UIControls { internal class ZzPlaceholder {} }
+namespace Telvimex.LabCore.UI.Renderer.UserControls { internal class ZzPlaceholder {} }
+namespace Telvimex.LabCore.UI.Renderer.Views { internal class ZzPlaceholder {} }
