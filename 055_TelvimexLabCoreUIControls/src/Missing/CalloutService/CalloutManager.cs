@@ -1,14 +1,14 @@
 using System;
+using Telvimex.LabCore.UI.Controls;
 using System.Windows;
 using System.Windows.Controls;
 using Telvimex.LabCore.Security;
-using Telvimex.LabCore.UI.Controls.CalloutService;
 using Telvimex.LabCore.UI.Controls.Controls;
 using Telvimex.LabCore.UI.Controls.Hotspots;
 using Telvimex.LabCore.UI.Services;
 using Telvimex.LabCore.UI.Shortcuts;
 
-namespace Telvimex.LabCore.UI.Controls
+namespace Telvimex.LabCore.UI.Controls.CalloutService
 {
     /// <summary>
     /// Shows callouts: small windows pointing at a target element (given directly or by the id

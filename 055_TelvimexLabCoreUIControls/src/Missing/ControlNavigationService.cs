@@ -1,7 +1,7 @@
 using Telvimex.LabCore.UI.Controls.Navigation;
 using Telvimex.LabCore.UI.Navigation;
 
-namespace Telvimex.LabCore.UI.Controls.ActionRequesters
+namespace Telvimex.LabCore.UI.Controls.Navigation
 {
     /// <summary>Navigation started from controls (drill-down buttons...).</summary>
     public interface IControlNavigationService
