@@ -5,17 +5,11 @@ namespace Telvimex.LabCore.UI.Client.ChannelDefinitions { internal class ZzPlace
 namespace Telvimex.LabCore.UI.Collections { internal class ZzPlaceholder {} }
 namespace Telvimex.LabCore.UI.Global { internal class ZzPlaceholder {} }
 namespace Telvimex.LabCore.UI.Input { internal class ZzPlaceholder {} }
-namespace Telvimex.LabCore.UI.Modeling { internal class ZzPlaceholder {} }
-namespace Telvimex.LabCore.UI.Modularity { internal class ZzPlaceholder {} }
 namespace Telvimex.LabCore.UI.Navigation.Configuration { internal class ZzPlaceholder {} }
 namespace Telvimex.LabCore.UI.Navigation.Destinations { internal class ZzPlaceholder {} }
-namespace Telvimex.LabCore.UI.Navigation.Messaging { internal class ZzPlaceholder {} }
 namespace Telvimex.LabCore.UI.Navigation.Presentation { internal class ZzPlaceholder {} }
 namespace Telvimex.LabCore.UI.NavigationPanel { internal class ZzPlaceholder {} }
 namespace Telvimex.LabCore.UI.NavigationPresenter.Navigation { internal class ZzPlaceholder {} }
 namespace Telvimex.LabCore.UI.Resources.Themes { internal class ZzPlaceholder {} }
-namespace Telvimex.LabCore.UI.Shell { internal class ZzPlaceholder {} }
-namespace Telvimex.LabCore.UI.ToolBarArea { internal class ZzPlaceholder {} }
-namespace Telvimex.LabCore.UI.Transaction { internal class ZzPlaceholder {} }
 namespace Telvimex.LabCore.UI.ViewModel { internal class ZzPlaceholder {} }
 namespace Telvimex.LabCore.UI.ViewModelInteraction { internal class ZzPlaceholder {} }

@@ -10,7 +10,6 @@ namespace Telvimex.LabCore.UI.Renderer
     using System.Windows.Input;
     using System.Windows.Media.Animation;
     using Telvimex.LabCore.UI.Parameterization.Mapping;
-    using static Telvimex.LabCore.ComponentModel.CodeContract;
 
     /// <summary>
     /// Class MainPanelControl

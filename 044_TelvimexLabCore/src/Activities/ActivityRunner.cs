@@ -73,7 +73,7 @@ namespace Telvimex.LabCore.Activities
       Guard.ArgumentIsNotNull(activities, () => activities);
       Guard.ArgumentIsNotNull(completed, () => completed);
 
-      IEnumerator<IActivity> enumerator = activities.Where(a => a != null).GetEnumerator();
+      IEnumerator<IActivity> enumerator = activities.Where(a => a != null && !(a is NullActivity)).GetEnumerator();
       Dispatch(context, () => Next(enumerator, context, completed));
     }
 

@@ -716,7 +716,7 @@ namespace Telvimex.LabCore.UI.Controls.Tools
 			return type != null && type.IsGenericType && type.GetGenericTypeDefinition() == typeof (Nullable<>);
 		}
 
-		public static Rect GetBoundingRect(FrameworkElement element)
+		public static Rect GetBoundingRect(this FrameworkElement element)
 		{
 			Guard.ArgumentIsNotNull(element, () => element);
 

@@ -12,6 +12,7 @@ using Telvimex.LabCore.Dispatching;
 using Telvimex.LabCore.Events;
 using Telvimex.LabCore.UI.Controls.Controls;
 using Telvimex.LabCore.UI.Controls.Converters;
+using Telvimex.LabCore.UI.Renderer.Converters;
 using Telvimex.LabCore.UI.Controls.Dialog;
 using Telvimex.LabCore.UI.Controls.Extensions;
 using Telvimex.LabCore.UI.Navigation;

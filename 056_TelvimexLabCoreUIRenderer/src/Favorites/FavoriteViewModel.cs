@@ -4,7 +4,7 @@ using Telvimex.LabCore.ComponentModel;
 
 namespace Telvimex.LabCore.UI.Renderer.Favorites
 {
-    using Navigation;
+    using UI.Navigation;
 
     /// <summary>
     /// Wraps a favorite model for binding; most properties write straight through to the model and

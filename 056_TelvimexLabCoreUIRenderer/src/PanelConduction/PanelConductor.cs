@@ -13,7 +13,6 @@ using Telvimex.LabCore.UI.Controls.Controls;
 using Telvimex.LabCore.UI.Navigation;
 using Telvimex.LabCore.UI.Navigation.Journaling;
 using Telvimex.LabCore.UI.Renderer.PanelManagement;
-using Telvimex.LabCore.Utils;
 
 namespace Telvimex.LabCore.UI.Renderer.PanelConduction
 {

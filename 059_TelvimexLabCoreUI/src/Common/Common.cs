@@ -99,7 +99,7 @@ namespace Telvimex.LabCore.UI
     public static class ViewId
     {
         public static readonly DependencyProperty UniqueIdProperty =
-            DependencyProperty.RegisterAttached("UniqueId", typeof(string), typeof(ViewId), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.Inherits));
+            DependencyProperty.RegisterAttached("UniqueId", typeof(string), typeof(ViewId), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.Inherits, OnUniqueIdChanged));
 
         public static readonly DependencyProperty VersionProperty =
             DependencyProperty.RegisterAttached("Version", typeof(string), typeof(ViewId), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.Inherits));
@@ -114,6 +114,23 @@ namespace Telvimex.LabCore.UI
         {
             Guard.ArgumentIsNotNull(element, () => element);
             element.SetValue(UniqueIdProperty, value);
+        }
+
+        /// <summary>The view the id is set on (not the ones that inherit it) holds the id in the <see cref="ViewIdManager"/>.</summary>
+        private static void OnUniqueIdChanged(DependencyObject element, DependencyPropertyChangedEventArgs e)
+        {
+            if (DependencyPropertyHelper.GetValueSource(element, UniqueIdProperty).BaseValueSource != BaseValueSource.Local)
+            {
+                return;
+            }
+            if (e.OldValue != null)
+            {
+                ViewIdManager.Instance.Unregister((string)e.OldValue);
+            }
+            if (e.NewValue != null)
+            {
+                ViewIdManager.Instance.Register((string)e.NewValue, element);
+            }
         }
 
         public static string GetVersion(DependencyObject element)

@@ -69,3 +69,23 @@ namespace Telvimex.LabCore.UI.Configuration
         }
     }
 }
+
+namespace Telvimex.LabCore.UI.Configuration
+{
+    using Telvimex.LabCore.UI.Parameterization.Mapping;
+
+    /// <summary>Tells the interaction mode the shell runs in.</summary>
+    public interface IInteractionModeInfo
+    {
+        InteractionModeKind InteractionMode { get; }
+    }
+
+    /// <summary>The interaction mode of the <see cref="InteractionModeMapping"/> the styles follow.</summary>
+    public class InteractionModeInfo : IInteractionModeInfo
+    {
+        public InteractionModeKind InteractionMode
+        {
+            get { return InteractionModeMapping.Instance.InteractionMode; }
+        }
+    }
+}

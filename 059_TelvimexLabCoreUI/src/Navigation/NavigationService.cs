@@ -483,3 +483,70 @@ namespace Telvimex.LabCore.UI.Navigation
         }
     }
 }
+
+namespace Telvimex.LabCore.UI.Navigation
+{
+    using Telvimex.LabCore.Activities;
+
+    /// <summary>A navigation that failed.</summary>
+    [Serializable]
+    public class NavigationException : Exception
+    {
+        public NavigationException()
+        {
+        }
+
+        public NavigationException(string message)
+            : base(message)
+        {
+        }
+
+        public NavigationException(string message, Exception innerException)
+            : base(message, innerException)
+        {
+        }
+
+        protected NavigationException(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+            : base(info, context)
+        {
+        }
+    }
+
+    /// <summary>
+    /// Navigates to a request; completes when the navigation service answered: canceled when the
+    /// navigation was canceled, with a <see cref="NavigationException"/> when it failed.
+    /// </summary>
+    public class NavigateActivity : ActivityBase
+    {
+        private readonly INavigationService navigationService;
+        private readonly RequestData request;
+
+        public NavigateActivity(INavigationService navigationService, RequestData request)
+        {
+            Guard.ArgumentIsNotNull(navigationService, () => navigationService);
+            Guard.ArgumentIsNotNull(request, () => request);
+            this.navigationService = navigationService;
+            this.request = request;
+        }
+
+        public override void Execute(ActivityContext context)
+        {
+            navigationService.BeginNavigate(request, response =>
+            {
+                var status = response == null || response.MetaData == null ? ResponseStatus.Successful : response.MetaData.Status;
+                if (status == ResponseStatus.Successful)
+                {
+                    RaiseCompletedEvent();
+                }
+                else if (status == ResponseStatus.Canceled)
+                {
+                    RaiseCompletedEvent(new ActivityCompletedEventArgs(this, true));
+                }
+                else
+                {
+                    RaiseCompletedEvent(new NavigationException(string.Format(System.Globalization.CultureInfo.InvariantCulture, "The navigation failed: {0}", status), response.MetaData.Error));
+                }
+            });
+        }
+    }
+}

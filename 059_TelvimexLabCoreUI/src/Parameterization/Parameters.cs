@@ -169,6 +169,13 @@ namespace Telvimex.LabCore.UI
 
         public string Name { get; set; }
 
+        /// <summary>The name of the parameter (the same as <see cref="Name"/>).</summary>
+        public string Key
+        {
+            get { return Name; }
+            set { Name = value; }
+        }
+
         public ParameterBindingMode Mode { get; set; }
 
         public bool IncludeInFavorite { get; set; }

@@ -8,24 +8,6 @@ using Telvimex.LabCore.ComponentModel;
 
 namespace Telvimex.LabCore.UI
 {
-    /// <summary>Base of view models shown by navigation: told when shown and left, and asked before leaving.</summary>
-    public abstract class ViewModelBase : ObservableObject
-    {
-        public virtual void OnNavigatedTo()
-        {
-        }
-
-        public virtual void OnNavigatedFrom()
-        {
-        }
-
-        /// <summary>The activity run before the view model is left (e.g. asking to save); by default none.</summary>
-        public virtual IActivity GetOnNavigatingFromActivity()
-        {
-            return new ActionActivity(() => { });
-        }
-    }
-
     /// <summary>Finds the view type registered for a view model type.</summary>
     public interface IImplicitViewRegistry
     {
@@ -54,6 +36,13 @@ namespace Telvimex.LabCore.UI
             {
                 views[viewModelType] = viewType;
             }
+            // The application shows a view model by its implicit data template: a view of the type.
+            var application = Application.Current;
+            if (application != null)
+            {
+                var template = new DataTemplate(viewModelType) { VisualTree = new FrameworkElementFactory(viewType) };
+                application.Resources[new DataTemplateKey(viewModelType)] = template;
+            }
         }
 
         public Type GetViewType(Type viewModelType)
@@ -74,13 +63,53 @@ namespace Telvimex.LabCore.UI
     }
 
     /// <summary>The window host of the application: its content size.</summary>
-    public class UIApplicationHost
+    public class UIApplicationHost : IUIHost
     {
         private readonly UIApplication application;
+        private EventHandler contentResized;
+        private Window observedWindow;
 
         internal UIApplicationHost(UIApplication application)
         {
             this.application = application;
+        }
+
+        /// <summary>Raised when the main window (and so its content) changed its size.</summary>
+        public event EventHandler ContentResized
+        {
+            add
+            {
+                contentResized += value;
+                ObserveMainWindow();
+            }
+            remove
+            {
+                contentResized -= value;
+            }
+        }
+
+        private void ObserveMainWindow()
+        {
+            var window = application.MainWindow;
+            if (window == null || ReferenceEquals(window, observedWindow))
+            {
+                return;
+            }
+            if (observedWindow != null)
+            {
+                observedWindow.SizeChanged -= OnWindowSizeChanged;
+            }
+            observedWindow = window;
+            observedWindow.SizeChanged += OnWindowSizeChanged;
+        }
+
+        private void OnWindowSizeChanged(object sender, SizeChangedEventArgs e)
+        {
+            var handler = contentResized;
+            if (handler != null)
+            {
+                handler(this, EventArgs.Empty);
+            }
         }
 
         public double ContentActualWidth

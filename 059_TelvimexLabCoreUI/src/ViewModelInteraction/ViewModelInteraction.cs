@@ -24,9 +24,6 @@ namespace Telvimex.LabCore.UI.ViewModelInteraction
         /// <summary>The view model the peer acts for.</summary>
         public object ViewModel { get; set; }
 
-        /// <summary>The presentation data the peer belongs to.</summary>
-        public IPresentationData PresentationData { get; set; }
-
         /// <summary>Calls the action on the view model when it implements <typeparamref name="T"/>.</summary>
         protected void Invoke<T>(Action<T> action) where T : class
         {
@@ -113,7 +110,11 @@ namespace Telvimex.LabCore.UI.ViewModelInteraction
             {
                 var peer = (ViewModelBehaviorPeerBase)(serviceLocator != null ? serviceLocator.Resolve(peerType) : Activator.CreateInstance(peerType));
                 peer.ViewModel = presentationData.Model;
-                peer.PresentationData = presentationData;
+                var aware = peer as IPresentationDataAware;
+                if (aware != null)
+                {
+                    aware.PresentationData = presentationData;
+                }
                 presentationData.AddPeer(peer);
             }
         }

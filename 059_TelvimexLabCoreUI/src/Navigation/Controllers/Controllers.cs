@@ -105,11 +105,49 @@ namespace Telvimex.LabCore.UI.Navigation
             return this;
         }
 
+        /// <summary>
+        /// Makes the presentation: the view model (the one given, else the one of the view's name),
+        /// which gets the request parameters; the view, made on first use (by type through the
+        /// service locator, by name through the lookup service); the behavior peers the registry
+        /// names for the view model. A view model class marked <see cref="CachedAttribute"/> is kept.
+        /// </summary>
         public void ExecuteResult(ActionContext context)
         {
             Guard.ArgumentIsNotNull(context, () => context);
-            ParameterMapper.MapToTarget(context.Request.Parameters, ViewModel);
-            context.PresentationData = new PresentationData(ViewType, ViewName, ViewModel);
+            var locator = context.ServiceLocator;
+            var lookupService = locator == null ? null : locator.TryResolve<Services.IMvvmLookupService>();
+            var viewModel = ViewModel;
+            if (viewModel == null && ViewName != null && lookupService != null)
+            {
+                object view;
+                object lookedUpViewModel;
+                if (lookupService.TryResolveViewAndViewModel(ViewName, GetType(), out view, out lookedUpViewModel))
+                {
+                    viewModel = lookedUpViewModel;
+                }
+            }
+            ParameterMapper.MapToTarget(context.Request.Parameters, viewModel);
+            Func<object> viewFactory = null;
+            if (ViewType != null && locator != null)
+            {
+                viewFactory = () => locator.Resolve(ViewType);
+            }
+            else if (ViewName != null && lookupService != null)
+            {
+                viewFactory = () => lookupService.TryResolveView(ViewName);
+            }
+            var presentationData = new PresentationData(ViewType, ViewName, viewModel, viewFactory);
+            presentationData.IsCached = viewModel != null && Attribute.IsDefined(viewModel.GetType(), typeof(CachedAttribute), true);
+            var aware = viewModel as IPresentationDataAware;
+            if (aware != null)
+            {
+                aware.PresentationData = presentationData;
+            }
+            if (locator != null)
+            {
+                ViewModelInteraction.ViewModelBehaviorPeers.Attach(presentationData, locator.TryResolve<ViewModelInteraction.IViewModelBehaviorPeerTypeMappingRegistry>(), locator);
+            }
+            context.PresentationData = presentationData;
             context.Response = new ResponseData(ResponseStatus.Successful);
         }
     }
@@ -301,7 +339,7 @@ namespace Telvimex.LabCore.UI.Navigation.Controllers
     public interface IControllerFactory
     {
         /// <summary>The best matching controller for the route's target segment, or null.</summary>
-        Telvimex.LabCore.Utils.Pair<MatchResult, object> CreateController(IRoute route);
+        Pair<MatchResult, object> CreateController(IRoute route);
     }
 
     /// <summary>
@@ -310,8 +348,8 @@ namespace Telvimex.LabCore.UI.Navigation.Controllers
     /// </summary>
     public class ControllerFactory : IControllerFactory
     {
-        private readonly Dictionary<string, List<Func<Telvimex.LabCore.Utils.Pair<MatchResult, object>>>> registrations =
-            new Dictionary<string, List<Func<Telvimex.LabCore.Utils.Pair<MatchResult, object>>>>(StringComparer.OrdinalIgnoreCase);
+        private readonly Dictionary<string, List<Func<Pair<MatchResult, object>>>> registrations =
+            new Dictionary<string, List<Func<Pair<MatchResult, object>>>>(StringComparer.OrdinalIgnoreCase);
 
         private readonly Dictionary<string, Type> controllerTypes = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase);
         private readonly IServiceLocator serviceLocator;
@@ -326,14 +364,14 @@ namespace Telvimex.LabCore.UI.Navigation.Controllers
             this.serviceLocator = serviceLocator;
         }
 
-        public void Register(string segment, Func<Telvimex.LabCore.Utils.Pair<MatchResult, object>> factory)
+        public void Register(string segment, Func<Pair<MatchResult, object>> factory)
         {
             Guard.ArgumentIsNotNull(segment, () => segment);
             Guard.ArgumentIsNotNull(factory, () => factory);
-            List<Func<Telvimex.LabCore.Utils.Pair<MatchResult, object>>> list;
+            List<Func<Pair<MatchResult, object>>> list;
             if (!registrations.TryGetValue(segment, out list))
             {
-                list = new List<Func<Telvimex.LabCore.Utils.Pair<MatchResult, object>>>();
+                list = new List<Func<Pair<MatchResult, object>>>();
                 registrations.Add(segment, list);
             }
             list.Add(factory);
@@ -361,12 +399,12 @@ namespace Telvimex.LabCore.UI.Navigation.Controllers
             }
         }
 
-        public Telvimex.LabCore.Utils.Pair<MatchResult, object> CreateController(IRoute route)
+        public Pair<MatchResult, object> CreateController(IRoute route)
         {
             Guard.ArgumentIsNotNull(route, () => route);
             string segment = route.TargetNode.Segment;
-            List<Func<Telvimex.LabCore.Utils.Pair<MatchResult, object>>> list;
-            Telvimex.LabCore.Utils.Pair<MatchResult, object> best = null;
+            List<Func<Pair<MatchResult, object>>> list;
+            Pair<MatchResult, object> best = null;
             if (registrations.TryGetValue(segment, out list))
             {
                 foreach (var candidate in list.Select(f => f()).Where(p => p != null && p.First.IsMatch))
@@ -381,7 +419,7 @@ namespace Telvimex.LabCore.UI.Navigation.Controllers
             if (controllerTypes.TryGetValue(segment, out type) && (best == null || best.First.Priority < 1.0))
             {
                 object controller = serviceLocator != null ? serviceLocator.Resolve(type) : Activator.CreateInstance(type);
-                best = new Telvimex.LabCore.Utils.Pair<MatchResult, object>(MatchResult.Match(), controller);
+                best = new Pair<MatchResult, object>(MatchResult.Match(), controller);
             }
             return best;
         }

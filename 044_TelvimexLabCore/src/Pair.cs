@@ -1,4 +1,4 @@
-namespace Telvimex.LabCore.Utils
+namespace Telvimex.LabCore
 {
     /// <summary>
     /// Two values kept together.
