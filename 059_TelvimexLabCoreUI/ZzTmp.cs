@@ -8,7 +8,6 @@ namespace Telvimex.LabCore.UI.Input { internal class ZzPlaceholder {} }
 namespace Telvimex.LabCore.UI.Navigation.Configuration { internal class ZzPlaceholder {} }
 namespace Telvimex.LabCore.UI.Navigation.Destinations { internal class ZzPlaceholder {} }
 namespace Telvimex.LabCore.UI.Navigation.Presentation { internal class ZzPlaceholder {} }
-namespace Telvimex.LabCore.UI.NavigationPanel { internal class ZzPlaceholder {} }
 namespace Telvimex.LabCore.UI.NavigationPresenter.Navigation { internal class ZzPlaceholder {} }
 namespace Telvimex.LabCore.UI.Resources.Themes { internal class ZzPlaceholder {} }
 namespace Telvimex.LabCore.UI.ViewModel { internal class ZzPlaceholder {} }

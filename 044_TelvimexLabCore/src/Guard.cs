@@ -30,6 +30,16 @@ namespace Telvimex.LabCore
             }
         }
 
+        /// <summary>Checks the argument the lambda reads (<c>() => argument</c>).</summary>
+        public static void ArgumentIsNotNull<T>(Expression<Func<T>> argument)
+        {
+            ArgumentIsNotNull(argument, () => argument);
+            if (argument.Compile()() == null)
+            {
+                throw new ArgumentNullException(NameOf(argument));
+            }
+        }
+
         public static void ArgumentIsNotNullOrEmpty(string argumentValue, string argumentName)
         {
             ArgumentIsNotNull(argumentValue, argumentName);

@@ -122,7 +122,7 @@ namespace Telvimex.LabCore.UI.Renderer
 
             // In standard interaction mode there is no collapsed tab header band; otherwise it is
             // three Svs units plus one Y unit high.
-            this.tabHeaderHeightCollapsed = InteractionModeMapping.Instance.InteractionMode == Configuration.InteractionModeKind.Standard
+            this.tabHeaderHeightCollapsed = InteractionModeMapping.Instance.InteractionMode == UI.Configuration.InteractionModeKind.Standard
                 ? 0
                 : (3 * VsgParameterMapping.Instance.Svs) + VsgParameterMapping.Instance.Y;
             this.collapsedHeight = VsgParameterMapping.Instance.Ga;

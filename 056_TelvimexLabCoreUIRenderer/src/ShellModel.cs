@@ -50,8 +50,8 @@ namespace Telvimex.LabCore.UI.Renderer
 
             // Handlers run on the thread that publishes the event. The subscriptions last until
             // Dispose.
-            lockEventSubscription = principalContainer.LockStateChangedEvent.Subscribe(LockStateChanged, Events.ThreadOption.PublisherThread, true);
-            principalChangedEventSubscription = principalContainer.PrincipalChangedEvent.Subscribe(PrincipalChanged, Events.ThreadOption.PublisherThread, true);
+            lockEventSubscription = principalContainer.LockStateChangedEvent.Subscribe(LockStateChanged, LabCore.Events.ThreadOption.PublisherThread, true);
+            principalChangedEventSubscription = principalContainer.PrincipalChangedEvent.Subscribe(PrincipalChanged, LabCore.Events.ThreadOption.PublisherThread, true);
             this.busyService.SubscribeStateListener(this.BusyChanged);
             // Calls Lock or Unlock directly rather than the IsLocked setter, so the initial state
             // is applied even when it matches the default and no IsLockedChanged event is raised

@@ -237,7 +237,7 @@ namespace Telvimex.LabCore.UI.Renderer
         /// <returns>Enumerator.</returns>
         private IEnumerable<IActivity> ResetActivities()
         {
-            const Telvimex.LabCore.UI.ActionRequesters.ActionRequester requester = Telvimex.LabCore.UI.ActionRequesters.ActionRequester.Unknown;
+            Telvimex.LabCore.UI.ActionRequesters.ActionRequester requester = Telvimex.LabCore.UI.ActionRequesters.ActionRequester.Unknown;
             IActivity<bool> editingActivity = editingService.EnsureNotEditingActivity(requester);
 
             // Yielding lets the runner finish the editing activity before its Result is read
@@ -379,7 +379,7 @@ namespace Telvimex.LabCore.UI.Renderer
             var requestOrigin = ActionRequester.Unknown;
             // The close dialog is shown only after the pending-action check succeeds. Both
             // outcomes are handled in LogOffErrorHandling.
-            ActivityRunner.Execute(pendingActionService.EnsureNoPendingActionActivity(requestOrigin), LogOffErrorHandling);
+            ActivityRunner.Execute((IActivity)pendingActionService.EnsureNoPendingActionActivity(requestOrigin), LogOffErrorHandling);
         }
 
         private void LogOffErrorHandling(ActivityContext context)

@@ -8,12 +8,12 @@ namespace Telvimex.LabCore.Activities
   /// </summary>
   public static class ActivityExtensions
   {
-    public static CompositeActivity AsCompositeActivity(this IEnumerable<IActivity> activities)
+    public static IActivity AsCompositeActivity(this IEnumerable<IActivity> activities)
     {
       return new CompositeActivity(activities);
     }
 
-    public static CompositeActivity AsCompositeActivity(this IActivity activity)
+    public static IActivity AsCompositeActivity(this IActivity activity)
     {
       return new CompositeActivity(activity.ToEnumerable());
     }
@@ -21,6 +21,12 @@ namespace Telvimex.LabCore.Activities
     public static CompositeActivity<TResult> AsCompositeActivity<TResult>(this IEnumerable<IActivity> activities)
     {
       return new CompositeActivity<TResult>(activities);
+    }
+
+    /// <summary>Runs the activity (through the <see cref="ActivityRunner"/>) and calls back with its outcome and result.</summary>
+    public static void Execute<TResult>(this IActivity<TResult> activity, Action<ActivityContext<TResult>> completed)
+    {
+      ActivityRunner.Execute(activity, completed);
     }
 
     /// <summary>

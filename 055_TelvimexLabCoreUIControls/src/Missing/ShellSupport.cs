@@ -45,9 +45,29 @@ namespace Telvimex.LabCore.UI.Controls.Controls
     /// <summary>The button of one item of a breadcrumb trail.</summary>
     public class BreadcrumbButton : Button
     {
+        /// <summary>Whether the button is the first of the trail (its style has no separator before it).</summary>
+        public static readonly DependencyProperty IsFirstProperty =
+            DependencyProperty.Register("IsFirst", typeof(bool), typeof(BreadcrumbButton), new FrameworkPropertyMetadata(false));
+
+        /// <summary>Whether the button is the last of the trail (the current position).</summary>
+        public static readonly DependencyProperty IsLastProperty =
+            DependencyProperty.Register("IsLast", typeof(bool), typeof(BreadcrumbButton), new FrameworkPropertyMetadata(false));
+
         static BreadcrumbButton()
         {
             DefaultStyleKeyProperty.OverrideMetadata(typeof(BreadcrumbButton), new FrameworkPropertyMetadata(typeof(BreadcrumbButton)));
+        }
+
+        public bool IsFirst
+        {
+            get { return (bool)GetValue(IsFirstProperty); }
+            set { SetValue(IsFirstProperty, value); }
+        }
+
+        public bool IsLast
+        {
+            get { return (bool)GetValue(IsLastProperty); }
+            set { SetValue(IsLastProperty, value); }
         }
     }
 }
@@ -143,6 +163,114 @@ namespace Telvimex.LabCore.UI.Controls.Controls.VirtualKeyboard
             if (handler != null && layout != null)
             {
                 handler(this, new KeyboardLayoutChangedEventArgs(layout));
+            }
+        }
+    }
+}
+
+namespace Telvimex.LabCore.UI.Controls.ShellControls
+{
+    /// <summary>What a view tells its panel: the caption of the panel header and the header content shown when the view is a portlet.</summary>
+    public static class TelvimexView
+    {
+        public static readonly DependencyProperty HeaderCaptionProperty =
+            DependencyProperty.RegisterAttached("HeaderCaption", typeof(string), typeof(TelvimexView), new FrameworkPropertyMetadata(null));
+
+        public static readonly DependencyProperty PortletHeaderProperty =
+            DependencyProperty.RegisterAttached("PortletHeader", typeof(object), typeof(TelvimexView), new FrameworkPropertyMetadata(null));
+
+        public static string GetHeaderCaption(DependencyObject element)
+        {
+            Guard.ArgumentIsNotNull(element, () => element);
+            return (string)element.GetValue(HeaderCaptionProperty);
+        }
+
+        public static void SetHeaderCaption(DependencyObject element, string value)
+        {
+            Guard.ArgumentIsNotNull(element, () => element);
+            element.SetValue(HeaderCaptionProperty, value);
+        }
+
+        public static object GetPortletHeader(DependencyObject element)
+        {
+            Guard.ArgumentIsNotNull(element, () => element);
+            return element.GetValue(PortletHeaderProperty);
+        }
+
+        public static void SetPortletHeader(DependencyObject element, object value)
+        {
+            Guard.ArgumentIsNotNull(element, () => element);
+            element.SetValue(PortletHeaderProperty, value);
+        }
+    }
+}
+
+namespace Telvimex.LabCore.Reporting.UI
+{
+    using Telvimex.LabCore.Filter;
+
+    // Stand-in for the report engine's print interaction: no report engine ships with the
+    // framework, so saving a report as PDF reports that it is not supported.
+    /// <summary>The print interaction used when no report engine registered its own.</summary>
+    public class DefaultPrintInteraction : IPrintInteraction
+    {
+        public void SaveAsPdf(string reportName, FilterCriteria filterCriteria, AsyncOperationCallback callback, string reportDisplayName)
+        {
+            Guard.ArgumentIsNotNull(callback, () => callback);
+            callback(new AsyncOperationResult(new NotSupportedException(string.Format(CultureInfo.InvariantCulture, "The report '{0}' cannot be saved: no report engine is installed.", reportDisplayName ?? reportName))));
+        }
+    }
+
+    // Stand-in for the report engine's print preview: it keeps the shown state and tells its
+    // changes, but renders nothing, as no report engine ships with the framework.
+    /// <summary>The print preview interaction used when no report engine registered its own.</summary>
+    public class DefaultPrintPreviewInteraction : IPrintPreviewInteraction
+    {
+        public event EventHandler PrintPreviewChanged;
+
+        public bool IsShown { get; private set; }
+
+        public void Show(string reportName, string reportDisplayName)
+        {
+            SetShown(true);
+        }
+
+        public void Show(string reportName, FilterCriteria filterCriteria, string reportDisplayName)
+        {
+            SetShown(true);
+        }
+
+        public void Show(string reportName, bool collapsePortletOnWorkflowFinished, string reportDisplayName)
+        {
+            SetShown(true);
+        }
+
+        public void Show(string reportName, FilterCriteria filterCriteria, bool collapsePortletOnWorkflowFinished, string reportDisplayName)
+        {
+            SetShown(true);
+        }
+
+        public void Show(string reportName, FilterCriteria filterCriteria, bool collapsePortletOnWorkflowFinished, string reportDisplayName, string watermark)
+        {
+            SetShown(true);
+        }
+
+        public void Hide()
+        {
+            SetShown(false);
+        }
+
+        private void SetShown(bool shown)
+        {
+            if (IsShown == shown)
+            {
+                return;
+            }
+            IsShown = shown;
+            var handler = PrintPreviewChanged;
+            if (handler != null)
+            {
+                handler(this, EventArgs.Empty);
             }
         }
     }

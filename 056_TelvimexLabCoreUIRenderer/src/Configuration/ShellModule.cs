@@ -126,9 +126,9 @@ namespace Telvimex.LabCore.UI.Renderer.Configuration
             registry.Register<AboutPortletHeaderViewModel, AboutPortletHeaderView>();
             registry.Register<AboutPortletCalloutViewModel, AboutPortletCalloutView>();
             registry.Register<ToggleVirtualKeyboardViewModel, ToggleVirtualKeyboardView>();
-            registry.Register<Controls.ViewModels.TelvimexFilterConfigureColumnsViewModel, TelvimexFilterConfigureColumnView>();
+            registry.Register<UI.Controls.ViewModels.TelvimexFilterConfigureColumnsViewModel, TelvimexFilterConfigureColumnView>();
             // Both column view models map to the same view type.
-            registry.Register<Controls.ViewModels.TelvimexConfigureColumnViewModel, TelvimexFilterConfigureColumnView>();
+            registry.Register<UI.Controls.ViewModels.TelvimexConfigureColumnViewModel, TelvimexFilterConfigureColumnView>();
         }
 
         /// <summary>

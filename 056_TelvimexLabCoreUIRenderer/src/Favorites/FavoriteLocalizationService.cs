@@ -28,7 +28,7 @@ namespace Telvimex.LabCore.UI.Renderer.Favorites
 
             // When navigation returns no display info, the page-not-available resource text is
             // used, so a favorite whose page is gone still gets a label instead of failing.
-            INavigationDisplayInfo navigationDisplayInfo = (navigationService.GetNavigationDisplayInfo(favoriteNavigationRequestFactory.CreateRequest(target)) ?? new NavigationDisplayInfo() { ResourceDisplayText = Controls.Resources.PageNotAvailable });
+            INavigationDisplayInfo navigationDisplayInfo = (navigationService.GetNavigationDisplayInfo(favoriteNavigationRequestFactory.CreateRequest(target)) ?? new NavigationDisplayInfo() { ResourceDisplayText = UI.Controls.Resources.PageNotAvailable });
             return navigationDisplayInfo.FullDisplayText;
         }
     }

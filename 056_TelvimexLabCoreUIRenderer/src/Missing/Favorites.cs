@@ -94,7 +94,7 @@ namespace Telvimex.LabCore.UI.Renderer.Favorites
     }
 
     /// <summary>The editing of the favorites list (order, removal) in the personal workplace.</summary>
-    public interface IMyWorkplacePersonalizationViewModel : INotifyPropertyChanged
+    public interface IMyWorkplacePersonalizationViewModel : INotifyPropertyChanged, IDisposable
     {
         FavoriteViewModel SelectedItem { get; set; }
 

@@ -138,6 +138,7 @@ namespace Telvimex.LabCore.UI.Renderer.ContentTargetArea
         private readonly List<ITabNavigationTarget> subTargets;
         private ITabNavigationTarget activeSubTarget;
         private int capacity;
+        private int suppressTabSwitches;
 
         public ForwardingNavigationTarget(ISitemap sitemap, INavigationService navigationService, IPanelManagementFactory panelManagementFactory, IEventAggregator eventAggregator)
         {
@@ -208,6 +209,20 @@ namespace Telvimex.LabCore.UI.Renderer.ContentTargetArea
             }
         }
 
+        /// <summary>While tab switches are suppressed (the shell resets), content does not change the active tab.</summary>
+        public void EnableSuppressTabSwitches()
+        {
+            suppressTabSwitches++;
+        }
+
+        public void DisableSuppressTabSwitches()
+        {
+            if (suppressTabSwitches > 0)
+            {
+                suppressTabSwitches--;
+            }
+        }
+
         public void SetContent(IPresentationData presentationData, NavigationContext context)
         {
             Guard.ArgumentIsNotNull(context, () => context);
@@ -218,9 +233,16 @@ namespace Telvimex.LabCore.UI.Renderer.ContentTargetArea
             {
                 return;
             }
-            ActiveSubTarget = target;
+            var switchTab = suppressTabSwitches == 0;
+            if (switchTab)
+            {
+                ActiveSubTarget = target;
+            }
             target.SetContent(presentationData, context);
-            eventAggregator.GetEvent<ContentAreaChangedEvent>().Publish(target);
+            if (switchTab)
+            {
+                eventAggregator.GetEvent<ContentAreaChangedEvent>().Publish(target);
+            }
         }
 
         public void Dispose()

@@ -140,6 +140,11 @@ namespace Telvimex.LabCore.UI.Renderer.MyWorkplace
         /// <summary>The favorite's target opens beside the personal workplace.</summary>
         Append
     }
+}
+
+namespace Telvimex.LabCore.UI.Renderer.Favorites
+{
+    using Telvimex.LabCore.UI.Renderer.MyWorkplace;
 
     /// <summary>Makes the request that opens a favorite, as the configured <see cref="MyWorkplaceNavigationStrategy"/> says.</summary>
     public class MyWorkplaceNavigationRequestFactory : IFavoriteNavigationRequestFactory

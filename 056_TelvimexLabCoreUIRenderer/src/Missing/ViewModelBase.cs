@@ -1,10 +1,12 @@
 using System.Collections.Generic;
 using Telvimex.LabCore.Activities;
 using Telvimex.LabCore.ComponentModel;
+using Telvimex.LabCore.Dispatching;
 using Telvimex.LabCore.UI.Navigation;
 using Telvimex.LabCore.UI.Renderer.Favorites;
 using Telvimex.LabCore.UI.Renderer.PanelConduction;
 using Telvimex.LabCore.UI.Renderer.PanelManagement;
+using Telvimex.LabCore.UI.Renderer.ViewModelPeers;
 
 namespace Telvimex.LabCore.UI.Renderer.ViewModels
 {
@@ -14,13 +16,30 @@ namespace Telvimex.LabCore.UI.Renderer.ViewModels
     /// (<see cref="Panel"/>), through which it reaches the channels of the neighbouring panels.
     /// Its favorite context allows favorites where the class carries <see cref="AllowCreatingFavoriteAttribute"/>.
     /// </summary>
-    public abstract class ViewModelBase : ObservableObject, INavigationListener, INavigationDataAware, IPanelHosted, IViewModelWithFavoriteSupport
+    public abstract class ViewModelBase : ObservableObject, INavigationListener, INavigationDataAware, IPanelHosted, IViewModelWithFavoriteSupport, IEditAware
     {
         /// <summary>The navigation data of the content (its parameters); null until the shell gives it.</summary>
         public NavigationData NavigationData { get; set; }
 
         /// <summary>The panel the view model is shown in; null until the shell gives it.</summary>
         public IPanelEnvironment Panel { get; set; }
+
+        private INavigationService navigationService;
+        private IDispatcher dispatcher;
+
+        /// <summary>The navigation service of the application (from the service locator unless given).</summary>
+        public INavigationService NavigationService
+        {
+            get { return navigationService ?? (navigationService = ServiceLocator.Current.Resolve<INavigationService>()); }
+            set { navigationService = value; }
+        }
+
+        /// <summary>The dispatcher of the UI (from the service locator unless given).</summary>
+        public IDispatcher Dispatcher
+        {
+            get { return dispatcher ?? (dispatcher = ServiceLocator.Current.Resolve<IDispatcher>()); }
+            set { dispatcher = value; }
+        }
 
         /// <summary>The favorite context of the content.</summary>
         public virtual IFavoriteContext FavoriteContext
@@ -53,6 +72,13 @@ namespace Telvimex.LabCore.UI.Renderer.ViewModels
         /// <summary>Told the editing states of the panels (this one at <paramref name="index"/>) when one changed; by default nothing is done.</summary>
         public virtual void OnEditingChanged(int index, IEnumerable<EditingState> editingStates)
         {
+        }
+
+        /// <summary>Runs the navigation request in the background; the listener gets the response on the UI thread.</summary>
+        public void BeginSend(RequestData requestData, ResponseListener listener = null)
+        {
+            var peer = new NavigationViewModelPeer(Dispatcher, NavigationService) { NavigationData = NavigationData, Panel = Panel };
+            peer.BeginSend(requestData, listener);
         }
 
         /// <summary>Writes the value into the channel of the child panel; false without a panel or a child.</summary>

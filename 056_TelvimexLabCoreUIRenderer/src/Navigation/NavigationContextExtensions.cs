@@ -9,7 +9,7 @@ namespace Telvimex.LabCore.UI.Renderer.Navigation
         {
             // Falls back to ActionRequester.Unknown when the request or its parameters are
             // missing.
-            return context.Request?.RequestParameters?.WellKnown().ActionRequester ?? ActionRequester.Unknown;
+            return context.Request?.Parameters?.WellKnown().ActionRequester ?? ActionRequester.Unknown;
         }
     }
 }

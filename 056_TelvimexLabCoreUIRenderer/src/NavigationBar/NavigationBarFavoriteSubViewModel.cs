@@ -177,7 +177,7 @@ namespace Telvimex.LabCore.UI.Renderer.NavigationBar
             get
             {
                 // A new command is built on every read.
-                return new ActivityCommand<Controls.Controls.CheckedChangingEventArgs>(
+                return new ActivityCommand<UI.Controls.Controls.CheckedChangingEventArgs>(
                     eventArgs =>
                     {
                         if ( !UserFavorites.IsReadOnly && isFullyConfigured )

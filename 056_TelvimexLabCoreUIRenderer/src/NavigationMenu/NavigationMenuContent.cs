@@ -30,7 +30,7 @@ namespace Telvimex.LabCore.UI.Renderer.NavigationMenu
             // The name is taken from an expression, so the comparison in the change handler
             // follows a rename of ActiveSubTarget.
             this.activeSubTargetPropertyName =
-                Controls.Tools.ReflectionTools.GetPropertyName<IForwardingNavigationTarget, ITabNavigationTarget>(
+                UI.Controls.Tools.ReflectionTools.GetPropertyName<IForwardingNavigationTarget, ITabNavigationTarget>(
                     target => target.ActiveSubTarget);
 
             this.MenuItems =
@@ -82,7 +82,7 @@ namespace Telvimex.LabCore.UI.Renderer.NavigationMenu
         /// </summary>
         protected virtual NavigationMenuRootItem CreateRootMenuItem(IRoute workplaceRoute)
         {
-            return new NavigationMenuRootItem(Navigation.Request.For(workplaceRoute));
+            return new NavigationMenuRootItem(UI.Navigation.Request.For(workplaceRoute));
         }
 
         public void Dispose()

@@ -126,15 +126,15 @@ namespace Telvimex.LabCore.UI.Renderer.PanelManagement
 		/// </summary>
 		private UI.Navigation.RequestData CreateRequestFor(PanelSlot slot)
 		{
-			var parameters = (slot.Contents.LifecycleState == PanelSlotContentLifecycle.InBackground
+			var parameters = (slot.Contents.LifecycleState == LifecycleState.Uninitialized
 								  ? this.PanelManager.GetMergedSuccessorParameters(slot)
 								  : slot.Contents.NavigationData.Parameters);
 
 			var requestData =
-				Navigation.Request
+				UI.Navigation.Request
 						  .WithParameters(
 
-							  Navigation.Request
+							  UI.Navigation.Request
 										.For(UI.Navigation.Routing.RouteBuilder.ResolveRoute(slot.Node)),
 							  parameters
 							  );

@@ -17,6 +17,7 @@ namespace Telvimex.LabCore.UI.Renderer.PanelManagement
     using Telvimex.LabCore.UI.Navigation.Messaging;
     using Telvimex.LabCore.UI.Navigation.Routing;
     using Telvimex.LabCore.UI.Renderer;
+    using Telvimex.LabCore.UI.Renderer.Navigation;
     using Telvimex.LabCore.UI.Renderer.Utils;
 
     /// <summary>

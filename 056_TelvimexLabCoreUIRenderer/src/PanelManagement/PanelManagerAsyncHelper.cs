@@ -29,7 +29,7 @@ namespace Telvimex.LabCore.UI.Renderer.PanelManagement
         /// The callback is invoked exactly once: with the exception if the action throws, otherwise
         /// with null. The return inside the catch stops it from firing a second time as a success.
         /// </summary>
-        public static void RunAsync(Action action, AsyncOperationCallback callback)
+        public static void RunAsync(Action action, AsyncOperationCallback callback = null)
         {
             UIThreadPool.QueueUserWorkItem(delegate
                                                   {

@@ -13,5 +13,9 @@ namespace Telvimex.LabCore.UI.Renderer.PanelManagement
 		MoveUp = 2,
 		Drilldown = 3,
 		Replace = 4,
+		/// <summary>Same as <see cref="MoveUp"/>: fewer panels below the same position.</summary>
+		Pop = MoveUp,
+		/// <summary>Same as <see cref="Drilldown"/>: more panels below the same position.</summary>
+		Push = Drilldown,
 	}
 }

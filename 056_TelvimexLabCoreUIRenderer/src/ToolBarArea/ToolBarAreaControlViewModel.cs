@@ -105,7 +105,7 @@ namespace Telvimex.LabCore.UI.Renderer.ToolBarArea
             this.ToolBarItems = toolBarModel.Items.ToList();
             // The branding item is added only outside multi-workspace mode. Because it is lazy, it
             // is created only in that case.
-            if (shellService.InteractionMode != Configuration.InteractionModeKind.MultiWorkspace)
+            if (shellService.InteractionMode != UI.Configuration.InteractionModeKind.MultiWorkspace)
             {
                 this.ToolBarItems.Add(brandingToolBarItem.Value);
             }

@@ -544,7 +544,7 @@ namespace Telvimex.LabCore.UI.Navigation
                 }
                 else
                 {
-                    RaiseCompletedEvent(new NavigationException(string.Format(System.Globalization.CultureInfo.InvariantCulture, "The navigation failed: {0}", status), response.MetaData.Error));
+                    RaiseCompletedEvent(new NavigationException(string.Format(System.Globalization.CultureInfo.InvariantCulture, "The navigation failed: {0}", status), response.MetaData.Exception));
                 }
             });
         }

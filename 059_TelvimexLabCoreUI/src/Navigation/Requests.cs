@@ -8,14 +8,14 @@ using Telvimex.LabCore.UI.Parameterization;
 namespace Telvimex.LabCore.UI.Navigation
 {
     /// <summary>How the content a request produces is placed beside the content already shown.</summary>
-    public enum ContentPlacement
+    public enum NavigationDirection
     {
-        /// <summary>Replaces the content shown.</summary>
-        ReplaceExisting = 0,
-        /// <summary>Is shown after the content of the source.</summary>
-        AppendToExisting = 1,
-        /// <summary>Is shown after the content of the source, which alone stays beside it.</summary>
-        AppendToExistingExclusively = 2
+        /// <summary>The resource is shown after the content of the source (drill-down).</summary>
+        DeepLink = 0,
+        /// <summary>The resource replaces the content shown.</summary>
+        Replace = 1,
+        /// <summary>The resource is shown after the content of the source, which alone stays beside it.</summary>
+        ExclusiveDeepLink = 2
     }
 
     /// <summary>A navigation request: the resource asked for (as URI), its parameters and how it is journaled.</summary>
@@ -42,12 +42,10 @@ namespace Telvimex.LabCore.UI.Navigation
 
         public ParameterCollection Parameters { get; set; }
 
-        /// <summary>Set while the request replays the journal.</summary>
-        public JournalDirection Direction { get; set; }
+        /// <summary>How the content the request produces is placed beside the content shown.</summary>
+        public NavigationDirection Direction { get; set; }
 
         public bool IsJournaled { get; set; }
-
-        public ContentPlacement Placement { get; set; }
 
         /// <summary>The route of the source the request was made from, if any.</summary>
         public IRoute SourceRoute { get; set; }
@@ -102,7 +100,7 @@ namespace Telvimex.LabCore.UI.Navigation
         {
             Guard.ArgumentIsNotNull(resourceName, () => resourceName);
             var route = RouteBuilder.Append(SourceRoute, resourceName);
-            return new RequestData(RequestData.CreateUri(route.Path)) { SourceRoute = SourceRoute, Placement = ContentPlacement.AppendToExisting };
+            return new RequestData(RequestData.CreateUri(route.Path)) { SourceRoute = SourceRoute, Direction = NavigationDirection.DeepLink };
         }
 
         /// <summary>A request for the parent of the source.</summary>
@@ -150,21 +148,21 @@ namespace Telvimex.LabCore.UI.Navigation
         public static RequestData WhichReplacesExistingContent(this RequestData request)
         {
             Guard.ArgumentIsNotNull(request, () => request);
-            request.Placement = ContentPlacement.ReplaceExisting;
+            request.Direction = NavigationDirection.Replace;
             return request;
         }
 
         public static RequestData WhichAppendsResourceToExistingContent(this RequestData request)
         {
             Guard.ArgumentIsNotNull(request, () => request);
-            request.Placement = ContentPlacement.AppendToExisting;
+            request.Direction = NavigationDirection.DeepLink;
             return request;
         }
 
         public static RequestData WhichAppendsResourceToExistingContentExclusively(this RequestData request)
         {
             Guard.ArgumentIsNotNull(request, () => request);
-            request.Placement = ContentPlacement.AppendToExistingExclusively;
+            request.Direction = NavigationDirection.ExclusiveDeepLink;
             return request;
         }
 
@@ -213,8 +211,18 @@ namespace Telvimex.LabCore.UI.Navigation
         Ok = Successful,
         NotFound = 1,
         Forbidden = 2,
+        /// <summary>Same as <see cref="Successful"/>; callers name it so too.</summary>
+        OK = Successful,
+        /// <summary>Same as <see cref="Successful"/>; callers name it so too.</summary>
+        Success = Successful,
+        /// <summary>Same as <see cref="Successful"/>: the resource was served; callers name it so too.</summary>
+        SuccessGotSomething = Successful,
         Failed = 3,
-        Canceled = 4
+        /// <summary>Same as <see cref="Failed"/>; callers name it so too.</summary>
+        InternalError = Failed,
+        Canceled = 4,
+        /// <summary>No status (no response).</summary>
+        None = 5
     }
 
     /// <summary>Why a request was not served, beyond its status.</summary>
@@ -243,11 +251,11 @@ namespace Telvimex.LabCore.UI.Navigation
 
         public string ErrorMessage { get; set; }
 
-        public Exception Error { get; set; }
+        public Exception Exception { get; set; }
 
         public static ResponseData CreateError(Exception error)
         {
-            return new ResponseData(ResponseStatus.Failed) { Error = error, ErrorMessage = error == null ? null : error.Message };
+            return new ResponseData(ResponseStatus.Failed) { Exception = error, ErrorMessage = error == null ? null : error.Message };
         }
     }
 

@@ -105,6 +105,20 @@ namespace Telvimex.LabCore.UI
             return this.Any(p => NameEquals(p, name) && p.Scope == scope);
         }
 
+        /// <summary>Adds the parameter; with <paramref name="replaceExisting"/> the parameters of its name and scope are removed first.</summary>
+        public void Add(IParameter parameter, bool replaceExisting)
+        {
+            Guard.ArgumentIsNotNull(parameter, () => parameter);
+            if (replaceExisting)
+            {
+                foreach (var existing in this.Where(p => NameEquals(p, parameter.Name) && p.Scope == parameter.Scope).ToList())
+                {
+                    Remove(existing);
+                }
+            }
+            Add(parameter);
+        }
+
         /// <summary>Removes every parameter of that name; true if one was removed.</summary>
         public bool Remove(string name)
         {

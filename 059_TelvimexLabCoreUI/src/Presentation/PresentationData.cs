@@ -137,6 +137,25 @@ namespace Telvimex.LabCore.UI.Navigation
     public static class ViewHelper
     {
         /// <summary>
+        /// Whether the view (container) is the active master: the panel whose selection the panel
+        /// beside it shows. Inherited by the elements inside it, so their styles can follow it.
+        /// </summary>
+        public static readonly DependencyProperty IsActiveMasterProperty =
+            DependencyProperty.RegisterAttached("IsActiveMaster", typeof(bool), typeof(ViewHelper), new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.Inherits));
+
+        public static bool GetIsActiveMaster(DependencyObject element)
+        {
+            Guard.ArgumentIsNotNull(element, () => element);
+            return (bool)element.GetValue(IsActiveMasterProperty);
+        }
+
+        public static void SetIsActiveMaster(DependencyObject element, bool value)
+        {
+            Guard.ArgumentIsNotNull(element, () => element);
+            element.SetValue(IsActiveMasterProperty, value);
+        }
+
+        /// <summary>
         /// Makes the view model the data context of the view (a framework element). With
         /// <paramref name="overwrite"/> false a data context the view already has is kept.
         /// </summary>

@@ -55,6 +55,30 @@ namespace Telvimex.LabCore.UI.Services
 
         public bool TryResolveViewAndViewModel(string name, Type requestingType, out object view, out object viewModel)
         {
+            return TryResolve(name, out view, out viewModel, true);
+        }
+
+        public bool TryResolveViewAndViewModel(string name, Type requestingType, out object view, out object viewModel, out IDisposable lifetimeContext)
+        {
+            var found = TryResolve(name, out view, out viewModel, false);
+            var madeView = view as IDisposable;
+            var madeViewModel = viewModel as IDisposable;
+            lifetimeContext = new LifetimeContext(() =>
+            {
+                if (madeViewModel != null)
+                {
+                    madeViewModel.Dispose();
+                }
+                if (madeView != null)
+                {
+                    madeView.Dispose();
+                }
+            });
+            return found;
+        }
+
+        private bool TryResolve(string name, out object view, out object viewModel, bool registerLifetime)
+        {
             Guard.ArgumentIsNotNull(name, () => name);
             view = null;
             viewModel = null;
@@ -66,7 +90,7 @@ namespace Telvimex.LabCore.UI.Services
             }
             if (viewModelType != null)
             {
-                viewModel = CreateViewModel(viewModelType);
+                viewModel = registerLifetime ? CreateViewModel(viewModelType) : Create(viewModelType);
             }
             if (viewType != null)
             {
@@ -113,6 +137,26 @@ namespace Telvimex.LabCore.UI.Services
                 }
             }
             return viewModel;
+        }
+
+        private sealed class LifetimeContext : IDisposable
+        {
+            private Action end;
+
+            public LifetimeContext(Action end)
+            {
+                this.end = end;
+            }
+
+            public void Dispose()
+            {
+                var action = end;
+                end = null;
+                if (action != null)
+                {
+                    action();
+                }
+            }
         }
 
         private object ResolveArgument(ParameterInfo parameter)

@@ -7,12 +7,16 @@ namespace Telvimex.LabCore.UI.Services
     /// <summary>Tells that the UI became blocked or free again.</summary>
     public class IsBlockedChangedEventArgs : EventArgs
     {
-        public IsBlockedChangedEventArgs(bool isBlocked)
+        public IsBlockedChangedEventArgs(bool isBlocked, bool isBlockedWithIndicator)
         {
             IsBlocked = isBlocked;
+            IsBlockedWithIndicator = isBlockedWithIndicator;
         }
 
         public bool IsBlocked { get; private set; }
+
+        /// <summary>Whether one of the blocks shows the busy indicator.</summary>
+        public bool IsBlockedWithIndicator { get; private set; }
     }
 
     /// <summary>Held while the UI is blocked; disposing it releases this block.</summary>
@@ -66,38 +70,39 @@ namespace Telvimex.LabCore.UI.Services
 
         private IUIBlockToken Add(Token token)
         {
-            bool changed;
-            lock (syncRoot)
-            {
-                tokens.Add(token);
-                changed = tokens.Count == 1;
-            }
-            if (changed)
-            {
-                OnIsBlockedChanged(true);
-            }
+            Change(() => tokens.Add(token));
             return token;
         }
 
         private void Release(Token token)
         {
-            bool changed;
+            Change(() => tokens.Remove(token));
+        }
+
+        /// <summary>Changes the tokens; tells the listeners when the block or its indicator changed.</summary>
+        private void Change(Action change)
+        {
+            bool wasBlocked, wasShown, isBlocked, isShown;
             lock (syncRoot)
             {
-                changed = tokens.Remove(token) && tokens.Count == 0;
+                wasBlocked = tokens.Count > 0;
+                wasShown = tokens.Exists(t => t.ShowsIndicator);
+                change();
+                isBlocked = tokens.Count > 0;
+                isShown = tokens.Exists(t => t.ShowsIndicator);
             }
-            if (changed)
+            if (wasBlocked != isBlocked || wasShown != isShown)
             {
-                OnIsBlockedChanged(false);
+                OnIsBlockedChanged(isBlocked, isShown);
             }
         }
 
-        protected virtual void OnIsBlockedChanged(bool isBlocked)
+        protected virtual void OnIsBlockedChanged(bool isBlocked, bool isBlockedWithIndicator)
         {
             var handler = IsBlockedChanged;
             if (handler != null)
             {
-                handler(this, new IsBlockedChangedEventArgs(isBlocked));
+                handler(this, new IsBlockedChangedEventArgs(isBlocked, isBlockedWithIndicator));
             }
         }
 
@@ -184,6 +189,9 @@ namespace Telvimex.LabCore.UI.Services
         object TryResolveView(string name);
 
         bool TryResolveViewAndViewModel(string name, Type requestingType, out object view, out object viewModel);
+
+        /// <summary>As the other overload; the caller ends the life of view and view model by disposing <paramref name="lifetimeContext"/>.</summary>
+        bool TryResolveViewAndViewModel(string name, Type requestingType, out object view, out object viewModel, out IDisposable lifetimeContext);
     }
 }
 

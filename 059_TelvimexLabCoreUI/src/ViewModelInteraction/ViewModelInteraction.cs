@@ -155,7 +155,10 @@ namespace Telvimex.LabCore.UI.ViewModelInteraction
     {
         void OnSurroundingChanged();
     }
+}
 
+namespace Telvimex.LabCore.UI.Modeling
+{
     /// <summary>A view model whose data can be edited, saved and discarded.</summary>
     public interface IEditableViewModel
     {

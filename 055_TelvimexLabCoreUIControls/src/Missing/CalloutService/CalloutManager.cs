@@ -18,6 +18,9 @@ namespace Telvimex.LabCore.UI.Controls.CalloutService
     {
         ICallout ShowCallout(object content, bool isModal);
 
+        /// <summary>Shows a text as callout content (the form <see cref="ShowCallout(object, bool)"/> takes for a string).</summary>
+        ICallout ShowCallout(string content, bool isModal);
+
         ICallout ShowCallout(string annotatedTarget, object content);
 
         ICallout ShowCallout(string annotatedTarget, object content, bool isModal);
@@ -49,6 +52,11 @@ namespace Telvimex.LabCore.UI.Controls.CalloutService
         {
             Guard.ArgumentIsNotNull(serviceLocator, () => serviceLocator);
             this.serviceLocator = serviceLocator;
+        }
+
+        public ICallout ShowCallout(string content, bool isModal)
+        {
+            return ShowCallout((object)content, isModal);
         }
 
         public ICallout ShowCallout(object content, bool isModal)

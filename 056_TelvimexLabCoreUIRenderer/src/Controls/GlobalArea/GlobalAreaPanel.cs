@@ -269,7 +269,7 @@ namespace Telvimex.LabCore.UI.Renderer.Controls.GlobalArea
 
             // The cast throws if the name resolves to something that is not a FrameworkElement.
             // Children without this part keep their full desired width.
-            var contentArea = (FrameworkElement) child.FindName(PartContentName);
+            var contentArea = (FrameworkElement) (child as FrameworkElement)?.FindName(PartContentName);
             if (contentArea != null)
             {
                 if (contentArea.DesiredSize.Width <= 0)

@@ -128,7 +128,11 @@ namespace Telvimex.LabCore.UI.Navigation
             }
             ParameterMapper.MapToTarget(context.Request.Parameters, viewModel);
             Func<object> viewFactory = null;
-            if (ViewType != null && locator != null)
+            if (ViewType == typeof(object))
+            {
+                viewFactory = () => null;
+            }
+            else if (ViewType != null && locator != null)
             {
                 viewFactory = () => locator.Resolve(ViewType);
             }
@@ -167,7 +171,7 @@ namespace Telvimex.LabCore.UI.Navigation
         public virtual void ExecuteResult(ActionContext context)
         {
             Guard.ArgumentIsNotNull(context, () => context);
-            context.Response = new ResponseData(ResponseStatus.Failed) { ErrorMessage = ErrorMessage, Error = Error };
+            context.Response = new ResponseData(ResponseStatus.Failed) { ErrorMessage = ErrorMessage, Exception = Error };
         }
     }
 

@@ -134,8 +134,8 @@ namespace Telvimex.LabCore.UI.Navigation.Journaling
         /// <summary>Replaces the current entry (adds one to an empty journal).</summary>
         void OverrideCurrentEntry(IJournalEntry entry);
 
-        /// <summary>Replaces the current entry.</summary>
-        void ForceOverwriteCurrentEntry(IJournalEntry entry);
+        /// <summary>Makes the next history point take the place of the current entry instead of following it.</summary>
+        void ForceOverwriteCurrentEntry();
 
         IJournalExecutionResult GoBack();
 
@@ -155,6 +155,7 @@ namespace Telvimex.LabCore.UI.Navigation.Journaling
         private readonly List<IJournalEntry> entries = new List<IJournalEntry>();
         private readonly object syncRoot = new object();
         private int currentIndex = -1;
+        private bool overwriteCurrentEntry;
 
         public event EventHandler JournalChanged;
 
@@ -179,6 +180,14 @@ namespace Telvimex.LabCore.UI.Navigation.Journaling
             var dropped = new List<IJournalEntry>();
             lock (syncRoot)
             {
+                if (overwriteCurrentEntry)
+                {
+                    // Asked for by ForceOverwriteCurrentEntry: this point takes the current entry's place.
+                    overwriteCurrentEntry = false;
+                    dropped.Add(entries[currentIndex]);
+                    entries.RemoveAt(currentIndex);
+                    currentIndex--;
+                }
                 int firstAhead = currentIndex + 1;
                 dropped.AddRange(entries.GetRange(firstAhead, entries.Count - firstAhead));
                 entries.RemoveRange(firstAhead, entries.Count - firstAhead);
@@ -201,16 +210,12 @@ namespace Telvimex.LabCore.UI.Navigation.Journaling
             OnJournalChanged();
         }
 
-        public void ForceOverwriteCurrentEntry(IJournalEntry entry)
+        public void ForceOverwriteCurrentEntry()
         {
-            Guard.ArgumentIsNotNull(entry, () => entry);
-            IJournalEntry dropped;
             lock (syncRoot)
             {
-                dropped = Replace(entry);
+                overwriteCurrentEntry = currentIndex >= 0;
             }
-            DisposeAll(new[] { dropped });
-            OnJournalChanged();
         }
 
         public IJournalExecutionResult GoBack()
@@ -263,6 +268,7 @@ namespace Telvimex.LabCore.UI.Navigation.Journaling
                 dropped = new List<IJournalEntry>(entries);
                 entries.Clear();
                 currentIndex = -1;
+                overwriteCurrentEntry = false;
             }
             DisposeAll(dropped);
             OnJournalChanged();

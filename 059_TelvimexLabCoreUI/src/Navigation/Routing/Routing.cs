@@ -111,21 +111,28 @@ namespace Telvimex.LabCore.UI.Navigation.Routing
     /// <summary>A path of segments from the top of the sitemap down to the target node.</summary>
     public interface IRoute : IEquatable<IRoute>
     {
-        IList<IRouteNode> RouteNodes { get; }
+        IList<RouteNode> RouteNodes { get; }
 
-        IRouteNode TargetNode { get; }
+        RouteNode TargetNode { get; }
 
         /// <summary>The segments joined by '/'.</summary>
         string Path { get; }
     }
 
+    /// <summary>A segment of a route; it knows the node before it (<see cref="Parent"/>), so that it stands for the route up to itself.</summary>
     public sealed class RouteNode : IRouteNode
     {
         public RouteNode(string segment, ISitemapNode sitemapNode)
+            : this(segment, sitemapNode, null)
+        {
+        }
+
+        public RouteNode(string segment, ISitemapNode sitemapNode, RouteNode parent)
         {
             Guard.ArgumentIsNotNull(segment, () => segment);
             Segment = segment;
             SitemapNode = sitemapNode ?? new SitemapNode(segment);
+            Parent = parent;
         }
 
         public string Segment { get; private set; }
@@ -135,7 +142,25 @@ namespace Telvimex.LabCore.UI.Navigation.Routing
             get { return SitemapNode.DisplayName; }
         }
 
+        /// <summary>The description of the node's sitemap node.</summary>
+        public string Description
+        {
+            get { return SitemapNode.Description; }
+        }
+
         public ISitemapNode SitemapNode { get; private set; }
+
+        /// <summary>The node before this one in the route; null for the first.</summary>
+        public RouteNode Parent { get; private set; }
+
+        /// <summary>This node and the nodes before it, this one first.</summary>
+        public IEnumerable<RouteNode> GetAncestorsOrSelf()
+        {
+            for (var node = this; node != null; node = node.Parent)
+            {
+                yield return node;
+            }
+        }
 
         public override string ToString()
         {
@@ -146,19 +171,26 @@ namespace Telvimex.LabCore.UI.Navigation.Routing
     /// <summary>A route; two routes are equal when their paths are equal.</summary>
     public sealed class Route : IRoute
     {
-        public Route(IEnumerable<IRouteNode> nodes)
+        /// <summary>Makes the route of the nodes; a node whose parent is not the node before it is chained anew.</summary>
+        public Route(IEnumerable<RouteNode> nodes)
         {
             Guard.ArgumentIsNotNull(nodes, () => nodes);
-            RouteNodes = nodes.ToList().AsReadOnly();
-            if (RouteNodes.Count == 0)
+            var chain = new List<RouteNode>();
+            foreach (var node in nodes)
+            {
+                var previous = chain.Count == 0 ? null : chain[chain.Count - 1];
+                chain.Add(ReferenceEquals(node.Parent, previous) ? node : new RouteNode(node.Segment, node.SitemapNode, previous));
+            }
+            if (chain.Count == 0)
             {
                 throw new ArgumentException("A route has at least one segment.", "nodes");
             }
+            RouteNodes = chain.AsReadOnly();
         }
 
-        public IList<IRouteNode> RouteNodes { get; private set; }
+        public IList<RouteNode> RouteNodes { get; private set; }
 
-        public IRouteNode TargetNode
+        public RouteNode TargetNode
         {
             get { return RouteNodes[RouteNodes.Count - 1]; }
         }
@@ -196,12 +228,26 @@ namespace Telvimex.LabCore.UI.Navigation.Routing
         public static IRoute GetDefaultRoute(ISitemapNode node)
         {
             Guard.ArgumentIsNotNull(node, () => node);
-            var nodes = new List<IRouteNode>();
+            var nodes = new List<RouteNode>();
             for (var current = node; current != null && !(current.IsRootNode && current != node); current = current.ParentNode)
             {
                 nodes.Insert(0, new RouteNode(current.Segment, current));
             }
             return new Route(nodes);
+        }
+
+        /// <summary>The route a node stands for: the nodes before it and the node.</summary>
+        public static IRoute ResolveRoute(RouteNode node)
+        {
+            Guard.ArgumentIsNotNull(node, () => node);
+            return new Route(node.GetAncestorsOrSelf().Reverse());
+        }
+
+        /// <summary>The uri of the route's target segment (the resource the route ends at).</summary>
+        public static Uri GetSegmentUri(IRoute route)
+        {
+            Guard.ArgumentIsNotNull(route, () => route);
+            return RequestData.CreateUri(route.TargetNode.Segment);
         }
 
         /// <summary>The route one segment shorter, or null for a route of one segment.</summary>
@@ -262,7 +308,7 @@ namespace Telvimex.LabCore.UI.Navigation.Routing
             foreach (var segment in segments)
             {
                 ISitemapNode node = parent == null ? null : parent.ChildNodes.FirstOrDefault(n => string.Equals(n.Segment, segment, StringComparison.OrdinalIgnoreCase));
-                var nodes = route == null ? new List<IRouteNode>() : route.RouteNodes.ToList();
+                var nodes = route == null ? new List<RouteNode>() : route.RouteNodes.ToList();
                 nodes.Add(new RouteNode(segment, node));
                 route = new Route(nodes);
                 parent = node;
