@@ -11,7 +11,6 @@ namespace Telvimex.LabCore.UI.Controls.ViewModels
     using ComponentModel;
     using Filter;
     using Filter.Properties;
-    using Telvimex.LabCore.Async;
     using Tools;
 
     /// <summary>

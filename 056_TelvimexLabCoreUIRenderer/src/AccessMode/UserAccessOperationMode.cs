@@ -1,5 +1,4 @@
 using System;
-using Telvimex.LabCore.UI.Input;
 
 namespace Telvimex.LabCore.UI.Renderer.AccessMode
 {

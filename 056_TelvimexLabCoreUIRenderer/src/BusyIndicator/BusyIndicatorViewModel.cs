@@ -3,7 +3,6 @@ using System.ComponentModel.Composition;
 using System.Windows;
 using System.Windows.Controls;
 using Telvimex.LabCore.ComponentModel;
-using Telvimex.LabCore.ComponentModel.Validation;
 using Telvimex.LabCore.UI.Controls.Tools;
 using Telvimex.LabCore.UI.Services;
 

@@ -1,5 +1,3 @@
-using Telvimex.LabCore.UI.Controls.Dialog;
-using Telvimex.LabCore.UI.Renderer.Tracking;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Controls;
 using System.Windows.Interop;

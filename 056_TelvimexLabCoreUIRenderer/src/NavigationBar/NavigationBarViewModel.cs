@@ -7,7 +7,6 @@ using Telvimex.LabCore;
 using Telvimex.LabCore.ComponentModel;
 using Telvimex.LabCore.Events;
 using Telvimex.LabCore.Tracing;
-using Telvimex.LabCore.UI.Global;
 using Telvimex.LabCore.UI.Navigation;
 using Telvimex.LabCore.UI.Renderer.ContentTargetArea;
 using Telvimex.LabCore.UI.Renderer.PanelManagement;

@@ -2,11 +2,8 @@ using System.Windows;
 using System.Windows.Automation;
 using Microsoft.Practices.Unity;
 using Telvimex.LabCore.Activities;
-using Telvimex.LabCore.UI.Controls.LocalNavigationPresenter;
-using Telvimex.LabCore.UI.Controls.NavigationPresenter;
 using Telvimex.LabCore.UI.Renderer.Navigation;
 using System.Windows.Controls;
-using Telvimex.LabCore.UI.NavigationPresenter.Navigation;
 using Telvimex.LabCore.UI.Controls.CalloutService;
 
 namespace Telvimex.LabCore.UI.Renderer.NavigationBar {

@@ -3,11 +3,8 @@ using System.Windows;
 using Microsoft.Practices.Unity;
 using Telvimex.LabCore.Activities;
 using Telvimex.LabCore.UI.Controls.CalloutService;
-using Telvimex.LabCore.UI.Controls.NavigationPresenter;
-using Telvimex.LabCore.UI.NavigationPresenter.Navigation;
 using Telvimex.LabCore.UI.Renderer.Navigation;
 using Telvimex.LabCore.UI.Renderer.NavigationBar;
-using Telvimex.LabCore.UI.Renderer.Navigation.Layout;
 
 
 namespace Telvimex.LabCore.UI.Renderer.NavigationBar {

@@ -16,8 +16,6 @@ using Telvimex.LabCore.UI.NavigationPanel;
 using Telvimex.LabCore.UI.Renderer.ContentTargetArea;
 using Telvimex.LabCore.UI.Renderer.PanelManagement;
 using Telvimex.LabCore.UI.Renderer.Controls;
-using Telvimex.LabCore.UI.Renderer.UIControls;
-using Telvimex.LabCore.UI.Renderer.UserControls;
 
 namespace Telvimex.LabCore.UI.Renderer.NavigationPanel
 {

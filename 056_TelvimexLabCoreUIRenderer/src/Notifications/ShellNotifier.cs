@@ -5,8 +5,6 @@ namespace Telvimex.LabCore.UI.Renderer.Notifications
     using System.Windows;
     using System.Windows.Controls;
 
-    using Telvimex.LabCore.Common.Contracts;
-    using Telvimex.LabCore.UI.Actions.Generic;
     using Telvimex.LabCore.UI.Renderer.Events;
 
     /// <summary>Provides basic notification on shell level.</summary>

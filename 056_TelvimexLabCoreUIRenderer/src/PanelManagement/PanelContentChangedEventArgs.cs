@@ -1,7 +1,6 @@
 namespace Telvimex.LabCore.UI.Renderer.PanelManagement
 {
 	using System.Collections.Generic;
-	using Telvimex.LabCore.UI.Collections;
 
 
 

@@ -8,18 +8,13 @@ using System.Linq;
 using System.Threading;
 using System.Windows;
 using Telvimex.LabCore.Activities;
-using Telvimex.LabCore.Async;
 using Telvimex.LabCore.Collections;
 using Telvimex.LabCore.Tracing;
 using Telvimex.LabCore.UI.ActionRequesters;
-using Telvimex.LabCore.UI.Activities;
-using Telvimex.LabCore.UI.Client.ChannelDefinitions;
 using Telvimex.LabCore.UI.Controls.ActionRequesters;
 using Telvimex.LabCore.UI.Navigation;
-using Telvimex.LabCore.UI.Navigation.Configuration;
 using Telvimex.LabCore.UI.Navigation.Journaling;
 using Telvimex.LabCore.UI.Navigation.Messaging;
-using Telvimex.LabCore.UI.Navigation.Presentation;
 using Telvimex.LabCore.UI.Navigation.Routing;
 using GenericDictionary = System.Collections.Generic.Dictionary<string, object>;
 

@@ -1,4 +1,3 @@
-using Telvimex.LabCore.Async;
 using Telvimex.LabCore.UI.Navigation;
 using Telvimex.LabCore.Collections;
 using System;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Telvimex.LabCore.UI.Navigation;
-using Telvimex.LabCore.UI.Navigation.Presentation;
 using Telvimex.LabCore.UI.Renderer.PanelConduction;
 using Telvimex.LabCore.UI.Renderer.Shortcuts;
 using Telvimex.LabCore.UI.Shortcuts;

@@ -6,7 +6,6 @@ namespace Telvimex.LabCore.UI.Renderer.ToolBarArea
     using System.Linq;
 
     using ComponentModel;
-    using UI.Controls.ToolBarArea;
     using Telvimex.LabCore.UI.Renderer.Branding;
     using Telvimex.LabCore.UI.Renderer.UserAssistance;
 

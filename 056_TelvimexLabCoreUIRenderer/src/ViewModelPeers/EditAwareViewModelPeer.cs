@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Globalization;
 using System.Linq;
 
-using Telvimex.LabCore.Async;
 using Telvimex.LabCore.UI.ActionRequesters;
 using Telvimex.LabCore.UI.Modeling;
 using Telvimex.LabCore.UI.Renderer.PanelConduction;

@@ -4,7 +4,6 @@ namespace Telvimex.LabCore.UI.Renderer.ViewModelPeers
 
     using Telvimex.LabCore.Tracing;
     using Telvimex.LabCore.UI.Navigation;
-    using Telvimex.LabCore.UI.Navigation.Presentation;
     using Telvimex.LabCore.UI.Renderer.Favorites;
     using Telvimex.LabCore.UI.Renderer.PanelManagement;
     using Telvimex.LabCore.UI.Renderer.ViewModels;

@@ -1,9 +1,7 @@
 using Telvimex.LabCore.UI.Controls;
 using Telvimex.LabCore.UI.Navigation;
 using Telvimex.LabCore.UI.Navigation.Controllers;
-using Telvimex.LabCore.UI.Renderer.BreadCrumb;
 using Telvimex.LabCore.UI.Renderer.Favorites;
-using Telvimex.LabCore.UI.Renderer.Views;
 using System;
 using System.Globalization;
 

@@ -2,7 +2,6 @@ namespace Telvimex.LabCore.UI.Renderer.ViewModels
 {
     using System;
     using System.Linq.Expressions;
-    using Telvimex.LabCore.UI.ViewModel;
 
 #pragma warning disable 618
     /// <summary>

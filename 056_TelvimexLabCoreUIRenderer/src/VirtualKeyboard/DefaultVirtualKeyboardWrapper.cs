@@ -10,7 +10,6 @@ namespace Telvimex.LabCore.UI.Renderer.VirtualKeyboard
     using Telvimex.LabCore.UI.Controls.Controls.VirtualKeyboard.Views;
     using Telvimex.LabCore.UI.Services.VirtualKeyboard;
     using Telvimex.LabCore.Events;
-    using Telvimex.LabCore.Ioc;
     using Telvimex.LabCore.Security;
     using Telvimex.LabCore.Tracing;
 

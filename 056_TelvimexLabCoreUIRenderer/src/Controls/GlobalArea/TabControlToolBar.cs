@@ -8,7 +8,6 @@ using System.Windows.Controls;
 using Telvimex.LabCore.Events;
 using Telvimex.LabCore.UI.Parameterization.Mapping;
 using Telvimex.LabCore.UI.Renderer.ContentArea;
-using Telvimex.LabCore.UI.Resources.Themes;
 using Telvimex.LabCore.UI.Controls.ShellControls;
 using Telvimex.LabCore.UI.Controls.Tools;
 

@@ -1,7 +1,6 @@
 using System.ComponentModel.Composition;
 using System.Windows.Controls;
 
-using Telvimex.LabCore.UI.Renderer.Menu.ViewModels;
 
 namespace Telvimex.LabCore.UI.Renderer.Menu.Views
 {
