@@ -104,7 +104,16 @@ namespace DevExpress.XtraEditors.Controls
     {
         public event CollectionChangeEventHandler CollectionChanged;
         public EditorButton this[int index] { get { return (EditorButton)List[index]; } }
-        public int Add(EditorButton button) { return List.Add(button); }
+
+        /// <summary>True while the collection holds only the buttons the editor made itself; buttons added then replace them.</summary>
+        internal bool HoldsDefaults { get; set; }
+
+        public int Add(EditorButton button)
+        {
+            if (HoldsDefaults) { HoldsDefaults = false; Clear(); }
+            return List.Add(button);
+        }
+
         public void AddRange(EditorButton[] buttons) { foreach (EditorButton b in buttons) Add(b); }
         public void Insert(int index, EditorButton button) { List.Insert(index, button); }
         public void Remove(EditorButton button) { List.Remove(button); }
@@ -114,6 +123,7 @@ namespace DevExpress.XtraEditors.Controls
 
         public void Assign(EditorButtonCollection source)
         {
+            HoldsDefaults = false;
             Clear();
             foreach (EditorButton b in source) { EditorButton c = new EditorButton(); c.Assign(b); Add(c); }
         }
@@ -494,23 +504,33 @@ namespace DevExpress.XtraEditors.Drawing
 
 namespace DevExpress.XtraEditors.Popup
 {
-    /// <summary>The drop-down window of a popup editor.</summary>
-    public class PopupBaseForm : ToolStripDropDown
+    /// <summary>The drop-down window of a popup editor: a borderless window that closes when it loses focus.</summary>
+    public class PopupBaseForm : Form
     {
-        private readonly ToolStripControlHost host;
+        private readonly Control content;
         public PopupBaseForm(Control content)
         {
-            AutoSize = false;
-            Padding = Padding.Empty;
-            host = new ToolStripControlHost(content) { AutoSize = false, Margin = Padding.Empty, Padding = Padding.Empty };
-            Items.Add(host);
+            this.content = content;
+            FormBorderStyle = FormBorderStyle.None;
+            ShowInTaskbar = false;
+            StartPosition = FormStartPosition.Manual;
+            Padding = new Padding(1);
+            BackColor = SystemColors.ControlDark;
+            content.Dock = DockStyle.Fill;
+            content.BackColor = SystemColors.Window;
+            Controls.Add(content);
+            Deactivate += (s, e) => { if (Visible) Close(); };
         }
-        public Control Content { get { return host.Control; } }
+        public Control Content { get { return content; } }
         public void ShowBelow(Control owner, Size size)
         {
-            host.Size = size;
+            Point p = owner.PointToScreen(new Point(0, owner.Height));
+            Rectangle screen = Screen.FromControl(owner).WorkingArea;
             Size = new Size(size.Width + 2, size.Height + 2);
-            Show(owner, new Point(0, owner.Height));
+            if (p.Y + Height > screen.Bottom) p.Y = owner.PointToScreen(Point.Empty).Y - Height;
+            Location = new Point(Math.Max(screen.Left, Math.Min(p.X, screen.Right - Width)), p.Y);
+            Show(owner.FindForm());
+            content.Focus();
         }
     }
 }

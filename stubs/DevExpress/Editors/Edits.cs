@@ -38,6 +38,15 @@ namespace DevExpress.XtraEditors
 
         public virtual string EditorTypeName { get { return "BaseEdit"; } }
 
+        /// <summary>True for editors with a text box (window colours); others show their parent's background.</summary>
+        protected virtual bool UsesWindowColors { get { return false; } }
+
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            UpdateStateAppearance();
+        }
+
         protected virtual RepositoryItem CreateRepositoryItem()
         {
             EditorClassInfo info = EditorRegistrationInfo.Default.Editors[EditorTypeName];
@@ -136,7 +145,8 @@ namespace DevExpress.XtraEditors
         {
             AppearanceObject state = !Enabled ? properties.AppearanceDisabled : properties.ReadOnly ? properties.AppearanceReadOnly : ContainsFocus ? properties.AppearanceFocused : null;
             AppearanceObject normal = properties.Appearance;
-            Color back = state != null && state.Options.UseBackColor ? state.BackColor : normal.Options.UseBackColor ? normal.BackColor : properties.LookAndFeel.GetSkinColor("Window");
+            Color back = state != null && state.Options.UseBackColor ? state.BackColor : normal.Options.UseBackColor ? normal.BackColor
+                : UsesWindowColors ? properties.LookAndFeel.GetSkinColor("Window") : Color.Transparent;
             Color fore = state != null && state.Options.UseForeColor ? state.ForeColor : normal.Options.UseForeColor ? normal.ForeColor : properties.LookAndFeel.GetSkinColor("WindowText");
             Font font = state != null && state.Options.UseFont ? state.Font : normal.Options.UseFont ? normal.Font : null;
             if (!back.IsEmpty && back != BackColor) { try { BackColor = back; } catch (ArgumentException) { BackColor = Color.FromArgb(255, back); } }
@@ -144,8 +154,8 @@ namespace DevExpress.XtraEditors
             if (font != null && !font.Equals(Font)) Font = font;
             foreach (Control c in Controls)
             {
-                if (c is ButtonBase || c is Panel) continue;
-                if (BackColor.A == 255 && c.BackColor != BackColor) c.BackColor = BackColor;
+                if (c is Button || c is Panel || c is ProgressBar || c is TrackBar) continue;
+                if (c.BackColor != BackColor) { try { c.BackColor = BackColor; } catch (ArgumentException) { } }
                 if (c.ForeColor != ForeColor) c.ForeColor = ForeColor;
                 if (!c.Font.Equals(Font)) c.Font = Font;
             }
@@ -260,6 +270,7 @@ namespace DevExpress.XtraEditors
         }
 
         public override string EditorTypeName { get { return "TextEdit"; } }
+        protected override bool UsesWindowColors { get { return true; } }
         public new RepositoryItemTextEdit Properties { get { return (RepositoryItemTextEdit)base.Properties; } }
 
         /// <summary>The hosted text box.</summary>
@@ -467,31 +478,43 @@ namespace DevExpress.XtraEditors
             {
                 EditorButton eb = p.Buttons[i];
                 if (!eb.Visible) continue;
-                Button b = new Button
+                foreach (Button b in CreateButtons(eb, i, fill && count == 1))
                 {
-                    Text = eb.Image != null ? eb.Caption : eb.DisplayText,
-                    Image = eb.Image,
-                    Enabled = eb.Enabled && Enabled,
-                    FlatStyle = FlatStyle.Flat,
-                    TabStop = false,
-                    Dock = fill && count == 1 ? DockStyle.Fill : DockStyle.Right,
-                    Font = new Font(Font.FontFamily, Math.Max(6f, Font.Size - 1f)),
-                    Margin = Padding.Empty,
-                    Padding = Padding.Empty,
-                    Tag = eb,
-                    UseVisualStyleBackColor = false,
-                };
-                b.FlatAppearance.BorderSize = 0;
-                b.Width = eb.Width > 0 ? eb.Width : Math.Max(18, TextRenderer.MeasureText(b.Text ?? string.Empty, b.Font).Width + 6);
-                if (eb.Image != null && eb.Width <= 0) b.Width = Math.Max(b.Width, eb.Image.Width + 6);
-                if (!string.IsNullOrEmpty(eb.ToolTip)) new ToolTip().SetToolTip(b, eb.ToolTip);
-                b.Click += (s, e) => PerformButtonClick((EditorButton)((Button)s).Tag);
-                width += b.Width;
-                ButtonPanel.Controls.Add(b);
+                    width += b.Width;
+                    ButtonPanel.Controls.Add(b);
+                }
             }
             ButtonPanel.Width = fill ? Math.Max(width, Width) : width;
             ButtonPanel.Dock = fill ? DockStyle.Fill : DockStyle.Right;
             ButtonPanel.ResumeLayout();
+        }
+
+        /// <summary>The Windows Forms buttons that show an editor button (right to left).</summary>
+        protected virtual Button[] CreateButtons(EditorButton eb, int index, bool fill)
+        {
+            Button b = new Button
+            {
+                Text = eb.Image != null ? eb.Caption : eb.DisplayText,
+                Image = eb.Image,
+                Enabled = eb.Enabled && Enabled,
+                FlatStyle = FlatStyle.Flat,
+                BackColor = SystemColors.Control,
+                ForeColor = SystemColors.ControlText,
+                TabStop = false,
+                Dock = fill ? DockStyle.Fill : DockStyle.Right,
+                Font = new Font(Font.FontFamily, Math.Max(6f, Font.Size - 1f)),
+                Margin = Padding.Empty,
+                Padding = Padding.Empty,
+                Tag = eb,
+                UseVisualStyleBackColor = false,
+            };
+            b.FlatAppearance.BorderSize = 1;
+            b.FlatAppearance.BorderColor = SystemColors.ControlDark;
+            b.Width = eb.Width > 0 ? eb.Width : Math.Max(18, TextRenderer.MeasureText(b.Text ?? string.Empty, b.Font).Width + 6);
+            if (eb.Image != null && eb.Width <= 0) b.Width = Math.Max(b.Width, eb.Image.Width + 6);
+            if (!string.IsNullOrEmpty(eb.ToolTip)) new ToolTip().SetToolTip(b, eb.ToolTip);
+            b.Click += (s, e) => PerformButtonClick((EditorButton)((Button)s).Tag);
+            return new[] { b };
         }
 
         protected override void OnEnabledChanged(EventArgs e)
@@ -503,7 +526,7 @@ namespace DevExpress.XtraEditors
         /// <summary>Raises ButtonPressed and ButtonClick for the button, as a click on it does.</summary>
         public virtual void PerformButtonClick(EditorButton button)
         {
-            if (!Enabled || (ReadOnly && !(this is PopupBaseEdit) && false)) return;
+            if (!Enabled) return;
             ButtonPressedEventArgs e = new ButtonPressedEventArgs(button);
             OnButtonPressed(e);
         }
@@ -568,11 +591,15 @@ namespace DevExpress.XtraEditors
             if (content == null) { OnPopupWithoutWindow(); return; }
             ClosePopup();
             popupForm = new DevExpress.XtraEditors.Popup.PopupBaseForm(content);
-            popupForm.Closed += (s, e) => { if (Closed != null) Closed(this, EventArgs.Empty); Properties.RaiseClosed(this); };
+            popupForm.FormClosed += (s, e) =>
+            {
+                if (popupForm == s) popupForm = null;
+                if (Closed != null) Closed(this, EventArgs.Empty);
+                Properties.RaiseClosed(this);
+            };
             if (Popup != null) Popup(this, EventArgs.Empty);
             Properties.RaisePopup(this);
             popupForm.ShowBelow(this, GetPopupSize(content));
-            content.Focus();
         }
 
         /// <summary>What the editor does when it has no drop-down window (e.g. a dialog).</summary>
@@ -584,7 +611,7 @@ namespace DevExpress.XtraEditors
             CloseUpEventArgs e = new CloseUpEventArgs(accept) { Value = value };
             if (CloseUp != null) CloseUp(this, e);
             Properties.RaiseCloseUp(this, e);
-            if (popupForm != null) { DevExpress.XtraEditors.Popup.PopupBaseForm f = popupForm; popupForm = null; f.Close(); f.Dispose(); }
+            if (popupForm != null) { DevExpress.XtraEditors.Popup.PopupBaseForm f = popupForm; popupForm = null; f.Close(); }
             if (e.AcceptValue) SetEditValue(e.Value, true);
             Box.Focus();
         }
@@ -726,6 +753,21 @@ namespace DevExpress.XtraEditors
                 }
                 base.EditValue = value;
             }
+        }
+
+        /// <summary>The first button is drawn as the up/down pair; clicking a half spins the value.</summary>
+        protected override Button[] CreateButtons(EditorButton eb, int index, bool fill)
+        {
+            Button[] plain = base.CreateButtons(eb, index, fill);
+            if (index != 0 || eb.Image != null || eb.Caption.Length > 0 || eb.Kind == ButtonPredefines.SpinUp || eb.Kind == ButtonPredefines.SpinDown) return plain;
+            Button down = plain[0];
+            Button up = base.CreateButtons(eb, index, fill)[0];
+            down.Text = "\u25BC";
+            up.Text = "\u25B2";
+            down.Width = up.Width = 18;
+            up.Tag = new EditorButton(ButtonPredefines.SpinUp);
+            down.Tag = new EditorButton(ButtonPredefines.SpinDown);
+            return new[] { up, down };
         }
 
         protected override void OnButtonPressed(ButtonPressedEventArgs e)
@@ -1110,10 +1152,11 @@ namespace DevExpress.XtraEditors
     /// <summary>A progress bar; EditValue and Position are the current step.</summary>
     public class ProgressBarControl : BaseEdit
     {
-        private readonly ProgressBar bar = new ProgressBar { Dock = DockStyle.Fill };
+        private readonly TitledProgressBar bar = new TitledProgressBar { Dock = DockStyle.Fill };
 
         public ProgressBarControl()
         {
+            bar.Title = () => Properties.ShowTitle ? Text : null;
             Controls.Add(bar);
             base.EditValue = 0;
             Size = new Size(100, 18);
@@ -1147,6 +1190,23 @@ namespace DevExpress.XtraEditors
         {
             bar.Value = Math.Max(bar.Minimum, Math.Min(bar.Maximum, Position));
             Invalidate();
+            bar.Invalidate();
+        }
+
+        /// <summary>Draws the display text (ShowTitle) over the bar once the bar has painted.</summary>
+        private sealed class TitledProgressBar : ProgressBar
+        {
+            public Func<string> Title;
+
+            protected override void WndProc(ref Message m)
+            {
+                base.WndProc(ref m);
+                const int WM_PAINT = 0x000F;
+                string text = m.Msg == WM_PAINT && Title != null ? Title() : null;
+                if (String.IsNullOrEmpty(text)) return;
+                using (Graphics g = CreateGraphics())
+                    TextRenderer.DrawText(g, text, Font, ClientRectangle, Parent.ForeColor, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.SingleLine);
+            }
         }
     }
 
@@ -1243,7 +1303,7 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>A list of check boxes; ItemCheck reports the index and its new state.</summary>
-    public class CheckedListBoxControl : CheckedListBox
+    public class CheckedListBoxControl : CheckedListBox, ISupportInitialize
     {
         private readonly AppearanceObject appearance = new AppearanceObject();
         private readonly UserLookAndFeel lookAndFeel;
@@ -1287,5 +1347,7 @@ namespace DevExpress.XtraEditors
         public void SetItemChecked(int index, bool value, bool raise) { SetItemChecked(index, value); }
         public void CheckAll() { for (int i = 0; i < Items.Count; i++) SetItemChecked(i, true); }
         public void UnCheckAll() { for (int i = 0; i < Items.Count; i++) SetItemChecked(i, false); }
+        public void BeginInit() { }
+        public void EndInit() { }
     }
 }

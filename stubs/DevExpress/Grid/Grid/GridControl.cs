@@ -39,19 +39,36 @@ namespace DevExpress.XtraGrid
         }
     }
 
+    public class GridLevelNode
+    {
+        public string RelationName { get; set; }
+    }
+
+    public class GridLevelNodeCollection : List<GridLevelNode>
+    {
+        public void AddRange(GridLevelNode[] nodes) { base.AddRange(nodes); }
+    }
+
     public class GridLevelTree
     {
+        public GridLevelNodeCollection Nodes { get; } = new GridLevelNodeCollection();
+    }
+
+    /// <summary>The record navigator bar; kept as settings, the grid scrolls with its scroll bar.</summary>
+    public class ControlNavigator
+    {
+        public DevExpress.Utils.AppearanceObject Appearance { get; } = new DevExpress.Utils.AppearanceObject();
+        public string Name { get; set; }
     }
 
     /// <summary>
     /// Shows its main view (a GridView unless a subclass names another registered view) over the
     /// rows of DataSource, with scroll bars, in-place editors and printing.
     /// </summary>
-    public class GridControl : Control, ISupportInitialize, IPrintable
+    public class GridControl : Control, ISupportInitialize, IPrintable, INavigatableControl
     {
         public const int InvalidRowHandle = int.MinValue;
         public const int NewItemRowHandle = int.MinValue + 1;
-        public const int AutoFilterRowHandle = int.MinValue + 2;
 
         private readonly InfoCollection availableViews = new InfoCollection();
         private readonly ViewRepositoryCollection viewCollection;
@@ -65,6 +82,7 @@ namespace DevExpress.XtraGrid
         private int initCount;
         private bool updatingScroll;
         private BaseEdit inplaceEditor;
+        private DevExpress.Utils.ToolTipController toolTipController;
 
         public GridControl()
         {
@@ -86,15 +104,22 @@ namespace DevExpress.XtraGrid
         public InfoCollection AvailableViews { get { return availableViews; } }
         public ViewRepositoryCollection ViewCollection { get { return viewCollection; } }
         public RepositoryItemCollection RepositoryItems { get { return repositoryItems; } }
-        public PersistentRepository ExternalRepository { get; set; }
         public UserLookAndFeel LookAndFeel { get { return lookAndFeel; } }
-        public bool UseEmbeddedNavigator { get; set; }
+        public ControlNavigator EmbeddedNavigator { get; } = new ControlNavigator();
+
+        /// <summary>Shows the tool tips its GetActiveObjectInfo handlers give for the point under the mouse.</summary>
+        public DevExpress.Utils.ToolTipController ToolTipController
+        {
+            get { return toolTipController; }
+            set { toolTipController = value; if (value != null) value.Hook(this); }
+        }
+
+        public void ForceInitialize() { OnEndInit(); }
         public bool ShowOnlyPredefinedDetails { get; set; }
         public GridLevelTree LevelTree { get; } = new GridLevelTree();
         public bool IsFocused { get { return ContainsFocus; } }
         public BaseView FocusedView { get { return mainView; } }
         public BaseView DefaultView { get { return mainView; } }
-        public BaseView KeyboardFocusView { get { return mainView; } }
         public bool IsLoading { get { return initCount > 0; } }
 
         public BaseView MainView
@@ -421,6 +446,25 @@ namespace DevExpress.XtraGrid
             if (mainView != null) { mainView.RaiseLostFocus(); mainView.Invalidate(); }
         }
         #endregion
+
+        /// <summary>Moves the focused row of the main view as a record navigator button asks.</summary>
+        public void DoAction(NavigatorButtonType type)
+        {
+            var gv = mainView as GridView;
+            if (gv == null || gv.RowCount == 0) return;
+            int h = gv.FocusedRowHandle, page = gv.VisibleRowCount;
+            switch (type)
+            {
+                case NavigatorButtonType.First: h = 0; break;
+                case NavigatorButtonType.PrevPage: h -= page; break;
+                case NavigatorButtonType.Prev: h -= 1; break;
+                case NavigatorButtonType.Next: h += 1; break;
+                case NavigatorButtonType.NextPage: h += page; break;
+                case NavigatorButtonType.Last: h = gv.RowCount - 1; break;
+                default: return;
+            }
+            gv.FocusedRowHandle = Math.Max(0, Math.Min(gv.RowCount - 1, h));
+        }
 
         #region Printing
         public PrintTable GetPrintTable()

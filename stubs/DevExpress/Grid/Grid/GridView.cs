@@ -55,6 +55,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public AppearanceObject FixedLine { get; } = new AppearanceObject();
         public AppearanceObject GroupButton { get; } = new AppearanceObject();
         public AppearanceObject CustomizationFormHint { get; } = new AppearanceObject();
+        public AppearanceObject FilterCloseButton { get; } = new AppearanceObject();
     }
 
     public class GridViewPrintAppearances
@@ -93,7 +94,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         private int topRowIndex, leftCoord;
         private GridState state = GridState.Normal;
         private GridHitInfo downHit;
-        private int downSelectedCount;
+        private bool downInMultiSelection;
         private bool downOnFocusedCell;
         private int sizingStartX, sizingStartWidth;
         private GridColumn sizingColumn;
@@ -110,7 +111,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public event EventHandler ColumnWidthChanged;
         public event EventHandler ColumnPositionChanged;
         public event EventHandler ColumnChanged;
-        public event EventHandler StartGrouping;
         public event EventHandler EndGrouping;
         public event EventHandler TopRowChanged;
         public event RowHeightEventHandler CalcRowHeight;
@@ -134,16 +134,16 @@ namespace DevExpress.XtraGrid.Views.Grid
         internal override BaseViewHandler CreateDefaultHandler() { return new GridHandler(this); }
 
         public GridOptionsView OptionsView { get { return optionsView; } }
-        public GridOptionsSelection OptionsSelection { get { return optionsSelection; } }
-        public GridOptionsBehavior OptionsBehavior { get { return optionsBehavior; } }
+        public new GridOptionsSelection OptionsSelection { get { return optionsSelection; } }
+        public new GridOptionsBehavior OptionsBehavior { get { return optionsBehavior; } }
         public GridOptionsCustomization OptionsCustomization { get { return optionsCustomization; } }
         public GridOptionsMenu OptionsMenu { get { return optionsMenu; } }
         public GridOptionsPrint OptionsPrint { get { return optionsPrint; } }
         public GridOptionsNavigation OptionsNavigation { get { return optionsNavigation; } }
         public GridOptionsDetail OptionsDetail { get { return optionsDetail; } }
         public new GridOptionsFilter OptionsFilter { get; } = new GridOptionsFilter();
-        public override ColumnViewOptionsBehavior OptionsBehaviorBase { get { return optionsBehavior; } }
-        public override ColumnViewOptionsSelection OptionsSelectionBase { get { return optionsSelection; } }
+        internal override ColumnViewOptionsBehavior OptionsBehaviorBase { get { return optionsBehavior; } }
+        internal override ColumnViewOptionsSelection OptionsSelectionBase { get { return optionsSelection; } }
         public GridViewAppearances Appearance { get { return appearance; } }
         public GridViewPrintAppearances AppearancePrint { get { return appearancePrint; } }
         public int RowHeight { get; set; }
@@ -152,12 +152,10 @@ namespace DevExpress.XtraGrid.Views.Grid
         public int GroupCount { get { return 0; } }
         public string GroupPanelText { get; set; }
         public GroupFooterShowMode GroupFooterShowMode { get; set; }
+        public ScrollStyleFlags ScrollStyle { get; set; } = ScrollStyleFlags.Default;
+        public ScrollVisibility VertScrollVisibility { get; set; } = ScrollVisibility.Auto;
         public DrawFocusRectStyle FocusRectStyle { get { return optionsView.FocusRectStyle; } set { optionsView.FocusRectStyle = value; } }
         public GridState State { get { return IsEditing ? GridState.Editing : state; } }
-        public bool IsGroupRow(int rowHandle) { return false; }
-        public void ExpandAllGroups() { }
-        public void CollapseAllGroups() { }
-        public bool IsCustomizationFormVisible { get { return customizationForm != null && customizationForm.Visible; } }
 
         internal GridViewInfo ViewInfo { get { return (GridViewInfo)BaseViewInfo; } }
         internal Font ViewFont { get { return GridControl != null ? GridControl.Font : Control.DefaultFont; } }
@@ -237,8 +235,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             return Math.Max(1, h);
         }
 
-        public int GetVisibleIndex(int rowHandle) { return IsValidRowHandle(rowHandle) ? rowHandle : -1; }
-        public int GetVisibleRowHandle(int visibleIndex) { return IsValidRowHandle(visibleIndex) ? visibleIndex : GridControl.InvalidRowHandle; }
 
         public GridHitInfo CalcHitInfo(Point pt)
         {
@@ -475,7 +471,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                     if (isFocused && column == FocusedColumn && ActiveEditor is CheckEdit) value = ActiveEditor.EditValue;
                     if (RowCellStyle != null) RowCellStyle(this, new RowCellStyleEventArgs(h, column, a, value));
                     RepositoryItem item = GetRowCellRepositoryItem(h, column);
-                    string text = GetDisplayText(column, value, GetDataSourceRowIndex(h), item);
+                    string text = GetDisplayText(column, value, h, item);
                     if (CustomDrawCell != null)
                     {
                         var e = new RowCellCustomDrawEventArgs(cache, cell, a, h, column, value, text);
@@ -579,7 +575,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (!hit.InRow) return;
 
             downOnFocusedCell = hit.RowHandle == FocusedRowHandle && hit.Column != null && hit.Column == FocusedColumn;
-            downSelectedCount = SelectedRowsCount;
+            downInMultiSelection = SelectedRowsCount > 1 && IsRowSelected(hit.RowHandle);
             if (IsEditing && !downOnFocusedCell && !CloseEditor()) return;
             Keys mods = Control.ModifierKeys;
             if (optionsSelection.MultiSelect && (mods & Keys.Control) != 0)
@@ -619,15 +615,15 @@ namespace DevExpress.XtraGrid.Views.Grid
             }
         }
 
-        /// <summary>Opens the cell editor for a click; a check box also takes the click unless several rows were selected.</summary>
+        /// <summary>Opens the cell editor for a click; a check box also takes the click unless it fell on a row of a multi-row selection.</summary>
         private void ShowEditorByMouse(MouseEventArgs e)
         {
             if (FocusedColumn != downHit.Column || FocusedRowHandle != downHit.RowHandle) return;
             bool wasOpen = IsEditing;
             ShowEditor();
             var check = ActiveEditor as CheckEdit;
-            if (check != null && (wasOpen || downSelectedCount <= 1)) check.SendMouse(Point.Empty, e.Button);
-            else if (!wasOpen && ActiveEditor != null && ActiveEditor.Visible)
+            if (check != null && (wasOpen || !downInMultiSelection)) check.SendMouse(Point.Empty, e.Button);
+            else if (check == null && !wasOpen && ActiveEditor != null && ActiveEditor.Parent == GridControl)
                 ActiveEditor.SendMouse(ActiveEditor.PointToClient(GridControl.PointToScreen(e.Location)), e.Button);
         }
 
@@ -875,7 +871,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                     GridColumn c = cols[i];
                     object value = GetRowCellValue(h, c);
                     RepositoryItem item = GetRowCellRepositoryItem(h, c);
-                    string display = GetDisplayText(c, value, GetDataSourceRowIndex(h), item);
+                    string display = GetDisplayText(c, value, h, item);
                     string text = display;
                     if (item != null)
                     {
@@ -1000,7 +996,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             }
         }
 
-        public void SaveLayoutToXml(string xmlFile) { using (var s = File.Create(xmlFile)) SaveLayoutToStream(s); }
 
         public void RestoreLayoutFromStream(Stream stream)
         {
@@ -1029,7 +1024,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             finally { EndUpdate(); }
         }
 
-        public void RestoreLayoutFromXml(string xmlFile) { using (var s = File.OpenRead(xmlFile)) RestoreLayoutFromStream(s); }
         #endregion
     }
 }
