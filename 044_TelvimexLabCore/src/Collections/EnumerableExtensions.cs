@@ -85,6 +85,15 @@ namespace Telvimex.LabCore.Collections
 
         #region ForEach Method
 
+        /// <summary>The elements with distinct keys; of elements with equal keys the first is kept.</summary>
+        public static IEnumerable<TSource> DistinctBy<TSource, TKey>(this IEnumerable<TSource> source, Func<TSource, TKey> keySelector)
+        {
+            Guard.ArgumentIsNotNull(source, () => source);
+            Guard.ArgumentIsNotNull(keySelector, () => keySelector);
+            var seen = new HashSet<TKey>();
+            return source.Where(element => seen.Add(keySelector(element)));
+        }
+
         public static void ForEach<T>(this IEnumerable<T> source, Action<T> action)
         {
             Guard.ArgumentIsNotNull(source, nameof(source));
