@@ -30,6 +30,23 @@ namespace Telvimex.LabCore.Tests
         }
 
         [Fact]
+        public void NothingToDoIsSkippedAndAResultActivityGivesItsResult()
+        {
+            var log = new List<string>();
+            ActivityContext result = null;
+            ActivityContext<bool> answer = null;
+
+            ActivityRunner.Execute(
+                new[] { Activity.DoNothing(), new ActionActivity(() => log.Add("ran")) }.AsCompositeActivity(),
+                context => result = context);
+            ActivityRunner.Execute(Activity.Result(true), context => answer = context);
+
+            Assert.True(result.IsSuccess);
+            Assert.Equal(new[] { "ran" }, log);
+            Assert.True(answer.Result);
+        }
+
+        [Fact]
         public void CancelStopsTheRun()
         {
             var log = new List<string>();

@@ -6,6 +6,7 @@ using Telvimex.LabCore.UI.Configuration;
 using Telvimex.LabCore.UI.Navigation;
 using Telvimex.LabCore.UI.Navigation.Controllers;
 using Telvimex.LabCore.UI.Navigation.Journaling;
+using Telvimex.LabCore.UI.Navigation.Routing;
 using Telvimex.LabCore.UI.Services;
 using Telvimex.LabCore.UI.Services.VirtualKeyboard;
 using Telvimex.LabCore.UI.Shell;
@@ -50,6 +51,13 @@ namespace Telvimex.LabCore.UI.Modularity
             var configuration = Container.IsRegistered<IConfigurationSource>() ? Container.Resolve<IConfigurationSource>() : null;
             var shellConfiguration = configuration == null ? null : configuration.GetSection<ShellConfiguration>(ShellConfiguration.SectionName);
             Container.RegisterInstance(shellConfiguration ?? new ShellConfiguration());
+
+            // The sitemap (the work area tabs and their resources) where the configuration gives one.
+            var sitemapSection = configuration == null ? null : configuration.GetSection<SitemapSection>(SitemapSection.SectionName);
+            if (sitemapSection != null)
+            {
+                Container.RegisterInstance<ISitemap>(sitemapSection.CreateSitemap());
+            }
         }
     }
 }
