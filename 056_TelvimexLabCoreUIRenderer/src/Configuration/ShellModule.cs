@@ -204,6 +204,7 @@ namespace Telvimex.LabCore.UI.Renderer.Configuration
         protected virtual void RegisterCalloutTypes()
         {
             Container.RegisterType<ICalloutRegistration, ShellCalloutRegistration>(ShellLifetimeManager.Create());
+            Container.RegisterType<ICalloutService, CalloutManager>(ShellLifetimeManager.Create());
         }
 
         /// <summary>
@@ -231,6 +232,7 @@ namespace Telvimex.LabCore.UI.Renderer.Configuration
             // one per shell lifetime.
             Container.RegisterType<IUserAccessOperationMode, UserAccessOperationMode>(LifetimeManagers.ContainerControlled);
             Container.RegisterType<IShellNotifier, ShellNotifier>(LifetimeManagers.ContainerControlled);
+            Container.RegisterType<IFocusManager, UI.Controls.Tools.FocusManagerForwarder>();
         }
 
         /// <summary>
@@ -239,6 +241,10 @@ namespace Telvimex.LabCore.UI.Renderer.Configuration
         protected virtual void RegisterVirtualKeyboardTypes()
         {
             Container.RegisterType<ISupportedKeyboardLayouts, SupportedKeyboardLayouts>(ShellLifetimeManager.Create());
+            Container.RegisterType<IInputLanguageMonitor, InputLanguageMonitor>(ShellLifetimeManager.Create());
+            Container.RegisterType<UI.Controls.Controls.VirtualKeyboard.ViewModels.IKeyboardInputSystem>(ShellLifetimeManager.Create(),
+                new InjectionFactory(c => new KeyboardInputSystem(c.Resolve<IInputLanguageMonitor>().CurrentKeyboardLayout)));
+            Container.RegisterType<UI.Controls.Controls.VirtualKeyboard.ViewModels.IDispatcherTimer, UI.Controls.Controls.VirtualKeyboard.ViewModels.WpfDispatcherTimer>();
 
             //Overriding of resolution of IVirtualKeyboardService is necessary to decide during runtime of getting SmallTouchVSM than IVKService or StandardVSM that exposes IVKService
             Container.RegisterType<IVirtualKeyboard>(ShellLifetimeManager.Create(),

@@ -46,6 +46,7 @@ namespace Telvimex.LabCore.UI.Modularity
             Container.RegisterType<IApplicationShortcuts, ApplicationShortcuts>(LifetimeManagers.ContainerControlled);
             Container.RegisterType<IExecutionEnvironment, ExecutionEnvironment>(LifetimeManagers.ContainerControlled);
             Container.RegisterType<IVirtualKeyboardService, VirtualKeyboardService>(LifetimeManagers.ContainerControlled);
+            Container.RegisterType<Telvimex.LabCore.Security.IPersonalSettingsManager, Telvimex.LabCore.Security.PersonalSettingsManager>(LifetimeManagers.ContainerControlled);
 
             // The shell settings come from the application configuration where it has them.
             var configuration = Container.IsRegistered<IConfigurationSource>() ? Container.Resolve<IConfigurationSource>() : null;
