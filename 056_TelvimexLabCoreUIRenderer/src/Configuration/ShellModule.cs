@@ -233,6 +233,10 @@ namespace Telvimex.LabCore.UI.Renderer.Configuration
             Container.RegisterType<IUserAccessOperationMode, UserAccessOperationMode>(LifetimeManagers.ContainerControlled);
             Container.RegisterType<IShellNotifier, ShellNotifier>(LifetimeManagers.ContainerControlled);
             Container.RegisterType<IFocusManager, UI.Controls.Tools.FocusManagerForwarder>();
+            // One global shortcut manager serves the shortcut registration and the callouts.
+            Container.RegisterType<Shortcuts.InvokingGlobalShortcutManager>(ShellLifetimeManager.Create());
+            Container.RegisterType<Shortcuts.IInvokingGlobalShortcutManager, Shortcuts.InvokingGlobalShortcutManager>();
+            Container.RegisterType<UI.Shortcuts.IGlobalShortcutManager, Shortcuts.InvokingGlobalShortcutManager>();
         }
 
         /// <summary>
