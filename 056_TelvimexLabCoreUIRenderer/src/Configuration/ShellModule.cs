@@ -126,9 +126,9 @@ namespace Telvimex.LabCore.UI.Renderer.Configuration
             registry.Register<AboutPortletHeaderViewModel, AboutPortletHeaderView>();
             registry.Register<AboutPortletCalloutViewModel, AboutPortletCalloutView>();
             registry.Register<ToggleVirtualKeyboardViewModel, ToggleVirtualKeyboardView>();
-            registry.Register<Controls.ViewModels.TelvimexFilterConfigureColumnsViewModel, TelvimexFilterConfigureColumnView>();
+            registry.Register<UI.Controls.ViewModels.TelvimexFilterConfigureColumnsViewModel, TelvimexFilterConfigureColumnView>();
             // Both column view models map to the same view type.
-            registry.Register<Controls.ViewModels.TelvimexConfigureColumnViewModel, TelvimexFilterConfigureColumnView>();
+            registry.Register<UI.Controls.ViewModels.TelvimexConfigureColumnViewModel, TelvimexFilterConfigureColumnView>();
         }
 
         /// <summary>
@@ -204,6 +204,7 @@ namespace Telvimex.LabCore.UI.Renderer.Configuration
         protected virtual void RegisterCalloutTypes()
         {
             Container.RegisterType<ICalloutRegistration, ShellCalloutRegistration>(ShellLifetimeManager.Create());
+            Container.RegisterType<ICalloutService, CalloutManager>(ShellLifetimeManager.Create());
         }
 
         /// <summary>
@@ -231,6 +232,11 @@ namespace Telvimex.LabCore.UI.Renderer.Configuration
             // one per shell lifetime.
             Container.RegisterType<IUserAccessOperationMode, UserAccessOperationMode>(LifetimeManagers.ContainerControlled);
             Container.RegisterType<IShellNotifier, ShellNotifier>(LifetimeManagers.ContainerControlled);
+            Container.RegisterType<IFocusManager, UI.Controls.Tools.FocusManagerForwarder>();
+            // One global shortcut manager serves the shortcut registration and the callouts.
+            Container.RegisterType<Shortcuts.InvokingGlobalShortcutManager>(ShellLifetimeManager.Create());
+            Container.RegisterType<Shortcuts.IInvokingGlobalShortcutManager, Shortcuts.InvokingGlobalShortcutManager>();
+            Container.RegisterType<UI.Shortcuts.IGlobalShortcutManager, Shortcuts.InvokingGlobalShortcutManager>();
         }
 
         /// <summary>
@@ -239,6 +245,10 @@ namespace Telvimex.LabCore.UI.Renderer.Configuration
         protected virtual void RegisterVirtualKeyboardTypes()
         {
             Container.RegisterType<ISupportedKeyboardLayouts, SupportedKeyboardLayouts>(ShellLifetimeManager.Create());
+            Container.RegisterType<IInputLanguageMonitor, InputLanguageMonitor>(ShellLifetimeManager.Create());
+            Container.RegisterType<UI.Controls.Controls.VirtualKeyboard.ViewModels.IKeyboardInputSystem>(ShellLifetimeManager.Create(),
+                new InjectionFactory(c => new KeyboardInputSystem(c.Resolve<IInputLanguageMonitor>().CurrentKeyboardLayout)));
+            Container.RegisterType<UI.Controls.Controls.VirtualKeyboard.ViewModels.IDispatcherTimer, UI.Controls.Controls.VirtualKeyboard.ViewModels.WpfDispatcherTimer>();
 
             //Overriding of resolution of IVirtualKeyboardService is necessary to decide during runtime of getting SmallTouchVSM than IVKService or StandardVSM that exposes IVKService
             Container.RegisterType<IVirtualKeyboard>(ShellLifetimeManager.Create(),

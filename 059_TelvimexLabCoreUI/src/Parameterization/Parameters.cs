@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Reflection;
 
-namespace Telvimex.LabCore.UI.Parameterization
+namespace Telvimex.LabCore.UI
 {
     /// <summary>Where a parameter is meant to be seen.</summary>
     public enum ParameterScope
@@ -31,7 +31,7 @@ namespace Telvimex.LabCore.UI.Parameterization
 
         object Value { get; set; }
 
-        Type ParameterType { get; }
+        Type ValueType { get; }
 
         bool IsPersistent { get; set; }
 
@@ -60,16 +60,6 @@ namespace Telvimex.LabCore.UI.Parameterization
         public object Value { get; set; }
 
         public Type ValueType { get; private set; }
-
-        Type IParameter.ParameterType
-        {
-            get { return ValueType; }
-        }
-
-        public Type ParameterType
-        {
-            get { return ValueType; }
-        }
 
         public bool IsPersistent { get; set; }
 
@@ -113,6 +103,20 @@ namespace Telvimex.LabCore.UI.Parameterization
         public bool Contains(string name, ParameterScope scope)
         {
             return this.Any(p => NameEquals(p, name) && p.Scope == scope);
+        }
+
+        /// <summary>Adds the parameter; with <paramref name="replaceExisting"/> the parameters of its name and scope are removed first.</summary>
+        public void Add(IParameter parameter, bool replaceExisting)
+        {
+            Guard.ArgumentIsNotNull(parameter, () => parameter);
+            if (replaceExisting)
+            {
+                foreach (var existing in this.Where(p => NameEquals(p, parameter.Name) && p.Scope == parameter.Scope).ToList())
+                {
+                    Remove(existing);
+                }
+            }
+            Add(parameter);
         }
 
         /// <summary>Removes every parameter of that name; true if one was removed.</summary>
@@ -178,6 +182,13 @@ namespace Telvimex.LabCore.UI.Parameterization
         }
 
         public string Name { get; set; }
+
+        /// <summary>The name of the parameter (the same as <see cref="Name"/>).</summary>
+        public string Key
+        {
+            get { return Name; }
+            set { Name = value; }
+        }
 
         public ParameterBindingMode Mode { get; set; }
 
