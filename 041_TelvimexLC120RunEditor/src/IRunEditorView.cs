@@ -16,8 +16,8 @@ namespace Telvimex.LC120.RunEditor
     {
         #region Accessors
         bool RunEditorModificationDisabled { get; }
-        ExperimentDefinition.Step SelectedStep { get; }
-        ExperimentDefinition.Program SelectedProgram { get; }
+        Interface.ExperimentDefinition.Step SelectedStep { get; }
+        Interface.ExperimentDefinition.Program SelectedProgram { get; }
         #endregion
 
         #region Methods
@@ -25,14 +25,14 @@ namespace Telvimex.LC120.RunEditor
         void EnableStepDetailPropertiesControls(bool enable);
         void SelectProgram(int programIndex);
         void SelectStep(int stepIndex);
-        void SetAcquisitionMode(Constants.AcquisitionMode acquisitionMode);
+        void SetAcquisitionMode(Infrastructure.Interface.Constants.AcquisitionMode acquisitionMode);
         void SetAddRemoveProgramMode(bool addEnabled, bool removeEnabled);
         void SetAddRemoveStepMode(bool addEnabled, bool removeEnabled);
         /// <summary>
         /// Takes the current detection format and returns a channel definition, so the caller gets
         /// the result back rather than reading it from another member.
         /// </summary>
-        RunEditorConfiguration.ChannelDefinition SetDetectionFormat(RunEditorConfiguration.ChannelDefinition currentDetectionFormat);
+        Interface.RunEditorConfiguration.ChannelDefinition SetDetectionFormat(Interface.RunEditorConfiguration.ChannelDefinition currentDetectionFormat);
         /// <summary>
         /// Each Set...Config call passes the upper limit first, then the lower limit, then the step
         /// size for that input.

@@ -253,7 +253,7 @@ namespace Telvimex.LC120.RunEditor
         /// </summary>
         /// <param name="currentDetectionFormat">Current selected dyes.</param>
         /// <returns>Updated dye selection. Null if cancelled.</returns>
-        public RunEditorConfiguration.ChannelDefinition SetDetectionFormat(RunEditorConfiguration.ChannelDefinition currentDetectionFormat)
+        public Interface.RunEditorConfiguration.ChannelDefinition SetDetectionFormat(Interface.RunEditorConfiguration.ChannelDefinition currentDetectionFormat)
         {
             DetectionFormatDialog detectionFormatDialog = new DetectionFormatDialog(Presenter.RunEditorPredefinedThermalProfiles, 
                 Presenter.RunEditorConstraintsConfiguration);

@@ -31,6 +31,7 @@ using Telvimex.LC120.RunEditor.Interface.ExperimentDefinition;
 using Telvimex.LC120.RunEditor.Interface.RunEditorConfiguration;
 
 using ExperimentDefinition = Telvimex.LC120.RunEditor.Interface.ExperimentDefinition;
+using Step = Telvimex.LC120.RunEditor.Interface.ExperimentDefinition.Step;
 
 #endregion Using Directives
 

@@ -4,7 +4,7 @@ using DevExpress.Utils;
 using Telvimex.DMCore.CUI;
 using DevExpress.XtraEditors;
 using Telvimex.LC120.ControlKit;
-using Telvimex.LC120.ControlKit.Charting;
+using Telvimex.LC120.ControlKit.Charts;
 using System.ComponentModel;
 
 namespace Telvimex.LC120.RunEditor.Controls

@@ -3,7 +3,7 @@ using DevExpress.XtraEditors;
 using DevExpress.Utils;
 using Telvimex.LC120.ControlKit;
 using ChartFX.WinForms;
-using Telvimex.LC120.ControlKit.Charting;
+using Telvimex.LC120.ControlKit.Charts;
 
 namespace Telvimex.LC120.RunEditor.Controls
 {

@@ -29,9 +29,9 @@ namespace Telvimex.LC120.RunEditor.Interface.ExperimentDefinition
         TouchDown = 2,
         Touchdown = TouchDown,
         /// <summary>
-        /// A temperature gradient over time: no step of the run editor has it, and the timing
-        /// calculation gives it no target temperature.
+        /// The name the timing calculation uses for a touchdown step: its temperature moves from
+        /// cycle to cycle towards the landing temperature.
         /// </summary>
-        TemperatureGradient = 3
+        TemperatureGradient = TouchDown
     }
 }

@@ -110,6 +110,16 @@ namespace Telvimex.LC120.RunEditor.Interface.RunEditorConfiguration
             /// MeasuringModManual.
             /// </summary>
             Manual = 2,
+
+            /// <summary>
+            /// The name the chart calculation uses for the manual mode: the integration time is fixed.
+            /// </summary>
+            MeasurementFixed = Manual,
+
+            /// <summary>
+            /// The name the run editor report uses for the manual mode: it shows the integration time.
+            /// </summary>
+            Endpoint = Manual,
         }
 
         #region ICloneable Members
