@@ -33,7 +33,7 @@ namespace Telvimex.LC120.ExperimentEditor
         public string ReportFileName { get { return "basic_info.html"; } }
         
         [EventSubscription("topic://ExperimentClosing")]
-		public void ExperimentClosingHandler(object sender, EventArgs<string> e)
+		public void ExperimentClosingHandler(object sender, Infrastructure.Interface.EventArgs<string> e)
 		{
 			if (e == null)
 			{
@@ -60,7 +60,7 @@ namespace Telvimex.LC120.ExperimentEditor
 		}
 
         [EventSubscription("topic://ExperimentOpening")]
-		public void ExperimentOpeningHandler(object sender, EventArgs<string> e)
+		public void ExperimentOpeningHandler(object sender, Infrastructure.Interface.EventArgs<string> e)
 		{
 			if (e == null)
 			{
