@@ -596,8 +596,16 @@ namespace Telvimex.LC120.RunEditor
             rdGrpMeasuringMode.EditValue = measuringMode;
         }
 
+        /// <summary>
+        /// Refuses a new value outside the editor's limits; the editor keeps its old value.
+        /// </summary>
         private void ValueLimitationCheck(ChangingEventArgs e, decimal maxValue, decimal minValue)
         {
+            decimal newValue;
+            if (e.NewValue != null && decimal.TryParse(Convert.ToString(e.NewValue, System.Globalization.CultureInfo.CurrentCulture), System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.CurrentCulture, out newValue))
+            {
+                e.Cancel = newValue > maxValue || newValue < minValue;
+            }
         }
 
         /// <summary>
