@@ -1180,7 +1180,7 @@ namespace Telvimex.LC120.RunEditor
 			//init step detail instance
 			this.stepDetailPropertiesBindingSource = new BindingSource();
 			this.stepDetailPropertiesBindingSource.DataSource = typeof(Step);
-			base.View.SetStepDetailPropertiesBindingSource(this.stepListBindingSource);
+			base.View.SetStepDetailPropertiesBindingSource(this.stepDetailPropertiesBindingSource);
 		}
 
 		/// <summary>
