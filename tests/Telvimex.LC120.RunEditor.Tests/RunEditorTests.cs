@@ -98,5 +98,83 @@ namespace Telvimex.LC120.RunEditor.Tests
                 Assert.StartsWith("Melting Curve x1: ", edited[3]);
             });
         }
-    }
+    
+        [Fact]
+        public void ProgrammeKeepsOnlyTheStepModesItCanRun()
+        {
+            TestApplication.Run((root, shell) =>
+            {
+                var ui = new UiScript();
+                ui.Run(() =>
+                {
+                    RunEditorView view = RunEditor(shell, shell.Open(root.Services.Get<IDefaultModelFactoryService>().CreateDefaultModel()));
+                    RunEditorViewPresenter presenter = view.Presenter;
+
+                    // one cycle: no touchdown
+                    view.SelectProgram(0);
+                    view.SelectedStep.StepMode = StepMode.TouchDown;
+                    Assert.Equal(StepMode.Normal, view.SelectedStep.StepMode);
+
+                    // one measuring step per programme
+                    view.SelectProgram(1);
+                    view.SelectStep(0);
+                    view.SelectedStep.AcquisitionMode = AcquisitionMode.Single;
+                    presenter.StepAcquisitionModeHandling(AcquisitionMode.Single);
+                    Assert.Equal(new[] { AcquisitionMode.Single, AcquisitionMode.None, AcquisitionMode.None }, view.SelectedProgram.Steps.Select(x => x.AcquisitionMode).ToArray());
+
+                    // a step that measures in every cycle is no touchdown step
+                    view.SelectStep(0);
+                    view.SelectedStep.StepMode = StepMode.TouchDown;
+                    Assert.Equal(StepMode.Normal, view.SelectedStep.StepMode);
+
+                    // no touchdown beside a gradient step
+                    view.SelectStep(1);
+                    view.SelectedStep.StepMode = StepMode.Gradient;
+                    view.SelectStep(2);
+                    view.SelectedStep.StepMode = StepMode.TouchDown;
+                    Assert.Equal(new[] { StepMode.Normal, StepMode.Gradient, StepMode.Normal }, view.SelectedProgram.Steps.Select(x => x.StepMode).ToArray());
+                });
+
+                const string NotWithMeasurementOrGradient = "Touchdown is not available for a step that measures in every cycle or in a program with a gradient step.";
+                Assert.Equal(new[] { "Touch down is not available for this step.", NotWithMeasurementOrGradient, NotWithMeasurementOrGradient }, ui.Messages);
+            });
+        }
+
+        [Fact]
+        public void GradientDetailsShowEachColumnWithinTheAllowedSpread()
+        {
+            TestApplication.Run((root, shell) =>
+            {
+                string columns = null, temperatures = null;
+                var ui = new UiScript().On<Controls.GradientDetails>(details =>
+                {
+                    columns = details.lblColumn.Text;
+                    temperatures = details.lblTemperature.Text;
+                    details.Close();
+                });
+                ui.Run(() =>
+                {
+                    RunEditorView view = RunEditor(shell, shell.Open(root.Services.Get<IDefaultModelFactoryService>().CreateDefaultModel()));
+                    view.SelectProgram(1);
+                    view.SelectStep(1);
+                    Step step = view.SelectedStep;
+
+                    // a gradient starts at the target temperature, 10 °C wide
+                    step.StepMode = StepMode.Gradient;
+                    Assert.Equal(new[] { 60m, 70m }, new[] { step.GradientTempFirstColumn, step.GradientTempLastColumn });
+
+                    // widened beyond the allowed 10 °C at its last column, its first column follows
+                    step.GradientTempLastColumn = 85;
+                    Assert.Equal(75m, step.GradientTempFirstColumn);
+
+                    UiScript.Controls<DevExpress.XtraEditors.SimpleButton>(view).Single(b => b.Name == "btnGradientDetails").PerformClick();
+                });
+
+                Assert.Equal(Enumerable.Range(1, 12).Select(c => "Column " + c + ":"), columns.Split(new[] { Environment.NewLine }, StringSplitOptions.None));
+                string[] lines = temperatures.Split(new[] { Environment.NewLine }, StringSplitOptions.None);
+                Assert.Equal(new[] { "75.0 °C", "85.0 °C" }, new[] { lines.First(), lines.Last() });
+                Assert.Empty(ui.Messages);
+            });
+        }
+}
 }
