@@ -42,6 +42,16 @@ namespace Telvimex.LC120.RunEditor.Tests
             this.RootWorkItem.Services.Add<IShellInformationProviderService>(this.shell);
         }
 
+        /// <summary>
+        /// The shell registers its menu commands before the modules are loaded, so the handlers
+        /// modules declare join the shell's commands.
+        /// </summary>
+        protected override void AfterShellCreated()
+        {
+            base.AfterShellCreated();
+            this.shell.Menu = this.RootWorkItem.Commands["ExperimentPropertiesCommand"];
+        }
+
         protected override void Start()
         {
             try
@@ -75,6 +85,9 @@ namespace Telvimex.LC120.RunEditor.Tests
         public WorkItem RootWorkItem { get; set; }
 
         public string ActiveExperimentId { get; private set; }
+
+        /// <summary>The experiment properties command of the shell's menu.</summary>
+        public Command Menu { get; set; }
 
         public Size ShellFormSize
         {
