@@ -945,7 +945,13 @@ namespace Telvimex.LC120.RunEditor
 						if (step.AcquisitionMode == AcquisitionMode.Continuous)
 						{
 							var rampRate = (Decimal)calc.CalculateRampRate(step);
-							step.RampRate = rampRate;
+							// Set only when it changes: the change of the selected step comes back here
+							// through StepDetailPropertiesBindingSourceListChanged (Mono's BindingSource
+							// passes on the item change raised while it reports one).
+							if (step.RampRate != rampRate)
+							{
+								step.RampRate = rampRate;
+							}
 						}
 						else if (step.TargetTemperature < lastTemperature && step.RampRate > this.constraintsConfig.StepMaxRampRateDown)
 						{
@@ -1426,6 +1432,10 @@ namespace Telvimex.LC120.RunEditor
 				this.CalculateThermalProfileChart();
 				this.isDirty = true;
 				this.SetDirtyStateOfRunEditor(true);
+
+				// Mono's bindings follow a reset of the source but not an item change: the detail
+				// editors show the values validation wrote only after this reset.
+				this.stepDetailPropertiesBindingSource.ResetBindings(false);
 			}
 		}
 

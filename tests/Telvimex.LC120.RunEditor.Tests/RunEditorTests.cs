@@ -176,5 +176,32 @@ namespace Telvimex.LC120.RunEditor.Tests
                 Assert.Empty(ui.Messages);
             });
         }
+
+        [Fact]
+        public void ContinuousStepRampsAsFastAsItsAcquisitionsAllow()
+        {
+            TestApplication.Run((root, shell) =>
+            {
+                var ui = new UiScript();
+                ui.Run(() =>
+                {
+                    RunEditorView view = RunEditor(shell, shell.Open(root.Services.Get<IDefaultModelFactoryService>().CreateDefaultModel()));
+                    view.SelectProgram(1);
+                    view.Presenter.AddPredefinedProgram(2);
+                    view.SelectStep(2);
+                    Step melting = view.SelectedStep;
+
+                    // one FAM acquisition of 1 s, 5 acquisitions per °C: 0.2 °C/s
+                    Assert.Equal(AcquisitionMode.Continuous, melting.AcquisitionMode);
+                    Assert.Equal(0.2m, melting.RampRate);
+
+                    melting.AcquisitionInterval = 10;
+                    Assert.Equal(0.1m, melting.RampRate);
+                    Assert.Equal(0.1m, UiScript.Controls<DevExpress.XtraEditors.SpinEdit>(view).Single(c => c.Name == "spinEditStepRamp").Value);
+                });
+
+                Assert.Empty(ui.Messages);
+            });
+        }
 }
 }
