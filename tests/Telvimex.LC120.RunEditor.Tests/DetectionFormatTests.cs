@@ -15,6 +15,16 @@ namespace Telvimex.LC120.RunEditor.Tests
             return (GridView)UiScript.Controls<GridControl>(dialog).Single(g => g.Name == name).MainView;
         }
 
+        /// <summary>Ticks the row's check box as a click in the grid does (through its in-place editor).</summary>
+        private static void Tick(GridView view, int row)
+        {
+            view.FocusedRowHandle = row;
+            view.FocusedColumn = view.Columns["Selected"];
+            view.ShowEditor();
+            view.ActiveEditor.EditValue = true;
+            view.CloseEditor();
+        }
+
         [Fact]
         public void DyesPerChannelAndIntegrationTimeWithinLimitsReachTheExperiment()
         {
@@ -25,8 +35,8 @@ namespace Telvimex.LC120.RunEditor.Tests
                 {
                     // channel 2: VIC, then HEX of the same wave length in its place
                     GridView channel2 = Grid(dialog, "gridChannel2");
-                    channel2.SetRowCellValue(0, "Selected", true);
-                    channel2.SetRowCellValue(1, "Selected", true);
+                    Tick(channel2, 0);
+                    Tick(channel2, 1);
 
                     // manual integration time: 20 s is beyond the limit of 10 s, 2.5 s is taken
                     UiScript.Controls<RadioGroup>(dialog).Single().EditValue = 2;
