@@ -6,6 +6,8 @@ using Telvimex.LC120.Infrastructure.Interface.Constants;
 using Telvimex.LC120.Infrastructure.Interface.DomainModel;
 using Telvimex.LC120.Infrastructure.Interface.Services;
 using Telvimex.LC120.RunEditor.Interface.ExperimentDefinition;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Grid;
 using Xunit;
 using Step = Telvimex.LC120.RunEditor.Interface.ExperimentDefinition.Step;
 
@@ -133,10 +135,24 @@ namespace Telvimex.LC120.RunEditor.Tests
                     view.SelectStep(2);
                     view.SelectedStep.StepMode = StepMode.TouchDown;
                     Assert.Equal(new[] { StepMode.Normal, StepMode.Gradient, StepMode.Normal }, view.SelectedProgram.Steps.Select(x => x.StepMode).ToArray());
+
+                    // the loop taken down to one cycle in the programme grid: no gradient, no
+                    // measurement in every cycle
+                    var programs = (GridView)UiScript.Controls<GridControl>(view).Single(g => g.Name == "gridProgram").MainView;
+                    programs.FocusedColumn = programs.Columns["NumberOfCycles"];
+                    programs.ShowEditor();
+                    programs.ActiveEditor.EditValue = 1;
+                    programs.CloseEditor();
+                    Assert.Equal(1, view.SelectedProgram.NumberOfCycles);
+                    Assert.All(view.SelectedProgram.Steps, x => Assert.Equal(StepMode.Normal, x.StepMode));
+                    Assert.All(view.SelectedProgram.Steps, x => Assert.Equal(AcquisitionMode.None, x.AcquisitionMode));
+                    Assert.True(shell.Experiment(shell.ActiveExperimentId).IsDirty);
                 });
 
                 const string NotWithMeasurementOrGradient = "Touchdown is not available for a step that measures in every cycle or in a program with a gradient step.";
-                Assert.Equal(new[] { "Touch down is not available for this step.", NotWithMeasurementOrGradient, NotWithMeasurementOrGradient }, ui.Messages);
+                var limits = root.Services.Get<IGlobalConfigurationService>().GetGlobalConfiguration().RunEditorConstraintConfiguration;
+                string oneCycle = limits.NotificationMeasurementChangedSingleToNone + Environment.NewLine + limits.NotificationGradientDisabled;
+                Assert.Equal(new[] { limits.NotificationTouchDownDisabled, NotWithMeasurementOrGradient, NotWithMeasurementOrGradient, oneCycle }, ui.Messages);
             });
         }
 
