@@ -15,7 +15,6 @@ using Microsoft.Practices.CompositeUI.SmartParts;
 using Microsoft.Practices.ObjectBuilder;
 using Telvimex.DMCore.CUI;
 using Telvimex.LC120.Analysis.BatchExporter.DataModel;
-using Telvimex.LC120.Analysis.BatchExporter.Exceptions;
 using Telvimex.LC120.Analysis.BatchExporter.Interface;
 using Telvimex.LC120.Analysis.BatchExporter.Views.BatchExportWizard;
 using Telvimex.LC120.Analysis.BatchExporter.Properties;
@@ -375,6 +374,9 @@ namespace Telvimex.LC120.Analysis.BatchExporter
                 {
                     this.analysisInformationList.AddRange(value);
                 }
+
+                // The bound list is changed in place, so the list box is told to read it again.
+                this.analysisInformationBindingSource.ResetBindings(false);
 
                 // Every analysis starts out checked, so by default the export includes all of
                 // them; no row is left selected.
