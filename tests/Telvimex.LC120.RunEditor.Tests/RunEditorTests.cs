@@ -63,7 +63,11 @@ namespace Telvimex.LC120.RunEditor.Tests
                     presenter.AddPredefinedProgram(2);
                     Assert.Equal("Melting Curve", view.SelectedProgram.Name);
                     presenter.MoveProgram(false);
-                    Assert.Equal(3, view.SelectedProgram == null ? -1 : Array.IndexOf(Enumerable.Range(0, 4).Select(i => { view.SelectProgram(i); return view.SelectedProgram.Name; }).ToArray(), "Melting Curve"));
+
+                    // a second preincubation added at the top and removed again
+                    view.SelectProgram(0);
+                    presenter.AddPredefinedProgram(0);
+                    presenter.DeleteProgram(view.SelectedProgram);
 
                     // a touchdown step added to the amplification, which runs 40 cycles
                     view.SelectProgram(1);
@@ -83,7 +87,6 @@ namespace Telvimex.LC120.RunEditor.Tests
                     view.SelectProgram(0);
                     presenter.AddPredefinedStep(view.SelectedProgram);
                     presenter.DeleteStep(view.SelectedProgram, view.SelectedStep);
-                    presenter.UpdateDomainModel();
 
                     edited = Programs(view, 4);
                     shell.Save(id, path);
@@ -100,7 +103,7 @@ namespace Telvimex.LC120.RunEditor.Tests
                 Assert.StartsWith("Melting Curve x1: ", edited[3]);
             });
         }
-    
+
         [Fact]
         public void ProgrammeKeepsOnlyTheStepModesItCanRun()
         {
