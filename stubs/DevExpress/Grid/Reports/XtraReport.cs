@@ -118,6 +118,7 @@ namespace DevExpress.XtraReports.UI
         private ReportUnit reportUnit;
         private float? dpi;
         private float pageWidth, pageHeight;
+        private bool landscape;
         private bool documentCreated;
 
         public XtraReport()
@@ -133,7 +134,16 @@ namespace DevExpress.XtraReports.UI
         public List<Page> Pages { get { return printingSystem.Pages; } }
         public Margins Margins { get; set; }
         public PaperKind PaperKind { get; set; }
-        public bool Landscape { get; set; }
+        /// <summary>Turning the page turns an explicit page size with it.</summary>
+        public bool Landscape
+        {
+            get { return landscape; }
+            set
+            {
+                if (value != landscape && pageWidth > 0 && pageHeight > 0) { float w = pageWidth; pageWidth = pageHeight; pageHeight = w; }
+                landscape = value;
+            }
+        }
         public string Version { get; set; }
         public string DisplayName { get; set; }
         public string ScriptsSource { get; set; }
