@@ -684,6 +684,7 @@ namespace DevExpress.XtraEditors.Repository
             ITypedList typed = DataSource as ITypedList;
             if (typed != null) props = typed.GetItemProperties(null);
             else if (rows.Count > 0) props = TypeDescriptor.GetProperties(rows[0]);
+            else if (DataSource != null) props = ListBindingHelper.GetListItemProperties(DataSource);
             if (props == null) return;
             foreach (PropertyDescriptor pd in props)
                 if (pd.IsBrowsable) columns.Add(new LookUpColumnInfo(pd.Name, pd.DisplayName));
