@@ -442,6 +442,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 if (optionsView.EnableAppearanceOddRow && even) Apply(row, appearance.OddRow);
                 bool isFocused = h == FocusedRowHandle;
                 bool isSelected = IsRowSelected(h);
+                Color normalBack = row.BackColor, normalFore = row.ForeColor;
                 if (isSelected && (!isFocused || !optionsSelection.EnableAppearanceFocusedRow))
                 {
                     if (focused || !optionsSelection.EnableAppearanceHideSelection) { row.BackColor = Color.FromArgb(206, 225, 247); row.ForeColor = Color.Black; Apply(row, appearance.SelectedRow); }
@@ -453,6 +454,8 @@ namespace DevExpress.XtraGrid.Views.Grid
                     row.ForeColor = Color.White;
                     Apply(row, appearance.FocusedRow);
                 }
+                // A transparent focused or selected row keeps its normal colours.
+                if (row.BackColor.A == 0) { row.BackColor = normalBack; row.ForeColor = normalFore; }
                 if (RowStyle != null) RowStyle(this, new RowStyleEventArgs(h, row));
 
                 if (vi.IndicatorWidth > 0)
