@@ -288,7 +288,8 @@ namespace DevExpress.XtraGrid
         {
             inplaceEditor = editor;
             editor.KeyDown += InplaceKeyDown;
-            if (!visible) return;
+            // An editor that is not drawn (the check box) is still the grid's child, hidden.
+            if (!visible) { editor.Visible = false; Controls.Add(editor); return; }
             editor.Bounds = bounds;
             Controls.Add(editor);
             editor.BringToFront();
