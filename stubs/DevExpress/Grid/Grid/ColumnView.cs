@@ -680,6 +680,9 @@ namespace DevExpress.XtraGrid.Views.Base
                 PropertyDescriptor p = GetDescriptor(column.FieldName);
                 if (p == null || p.IsReadOnly) return;
                 p.SetValue(row, ConvertTo(value, p.PropertyType));
+                // .NET's BindingSource reports a change of its current item by itself; Mono's does not.
+                var source = DataSource as BindingSource;
+                if (source != null) source.ResetItem(index);
             }
             rowModified = true;
             SyncEditorValue(rowHandle, column);
@@ -764,6 +767,10 @@ namespace DevExpress.XtraGrid.Views.Base
             focusedRow = hasFocusedRow ? GetRow(rowHandle) : null;
             focusedHandle = rowHandle;
             if (select && hasFocusedRow) SelectOnly(rowHandle);
+            // The grid keeps a bound BindingSource's current item on the focused row (not while the
+            // source's own position is still that of a list it has just replaced).
+            var source = DataSource as BindingSource;
+            if (source != null && hasFocusedRow && source.Position < source.Count && source.Position != GetDataSourceRowIndex(rowHandle)) source.Position = GetDataSourceRowIndex(rowHandle);
             MakeRowVisible(rowHandle);
             if (FocusedRowChanged != null) FocusedRowChanged(this, new FocusedRowChangedEventArgs(prev, FocusedRowHandle));
             Invalidate();
