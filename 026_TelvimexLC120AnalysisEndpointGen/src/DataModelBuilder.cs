@@ -16,7 +16,6 @@ namespace Telvimex.LC120.Analysis.EndpointGenotyping
     using Telvimex.LC120.Analysis.EndpointGenotyping.Services;
     using Telvimex.LC120.Infrastructure.Common.Analysis;
     using Telvimex.LC120.Infrastructure.Common.AnalysisModel;
-    using Telvimex.LC120.Infrastructure.Common.Charting;
     using Telvimex.LC120.Infrastructure.Common.Controls.Charts;
     using Telvimex.LC120.Infrastructure.Common.Controls.Grids;
     using Telvimex.LC120.Infrastructure.Common.Controls.Grids.ResultGridBase;

@@ -7,7 +7,6 @@ using log4net;
 using Telvimex.LC120.Analysis.EndpointGenotyping.Controls;
 using Telvimex.LC120.Analysis.EndpointGenotyping.Services;
 using Telvimex.LC120.ControlKit;
-using Telvimex.LC120.Infrastructure.Common.BusinessEntities.Serialization;
 using Telvimex.LC120.Infrastructure.Common.Controls.Grids;
 using Telvimex.LC120.Infrastructure.Common.Controls.LayoutView;
 using Telvimex.LC120.Infrastructure.Interface.BusinessEntities;
@@ -30,7 +29,7 @@ namespace Telvimex.LC120.Analysis.EndpointGenotyping
 	/// The SmartPart rendering an Endpoint Genotyping analysis.
 	/// </summary>
 	[SmartPart]
-	public class EndpointGenotypingView : XtraUserControl, IEndpointGenotypingView
+	public class EndpointGenotypingView : XtraUserControl, IEndpointGenotypingView, INotificationsReceiver
 	{
 		private static readonly ILog log = LogManager.GetLogger(typeof(EndpointGenotypingView));
 		

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Microsoft.Practices.CompositeUI;
 using Telvimex.LC120.Analysis.BatchExporter.Interface;
 using Telvimex.LC120.Analysis.EndpointGenotyping.Controls;
 using Telvimex.LC120.Analysis.EndpointGenotyping.DataModel;
@@ -12,11 +13,8 @@ using Telvimex.LC120.Analysis.EndpointGenotyping.Views.AmpFluorescCycleView;
 using Telvimex.LC120.Analysis.Interface.Services;
 using Telvimex.LC120.ControlKit;
 using Telvimex.LC120.Core;
-using Telvimex.LC120.DomainModel.Analysis;
 using Telvimex.LC120.Infrastructure.Common.Analysis;
 using Telvimex.LC120.Infrastructure.Common.AnalysisModel;
-using Telvimex.LC120.Infrastructure.Common.BusinessEntities.Serialization;
-using Telvimex.LC120.Infrastructure.Common.Commands.Results.Storing.Analysis;
 using Telvimex.LC120.Infrastructure.Common.Controls.Charts;
 using Telvimex.LC120.Infrastructure.Common.Controls.HeatMap;
 using Telvimex.LC120.Infrastructure.Common.Controls.LayoutView;
@@ -25,7 +23,6 @@ using Telvimex.LC120.Infrastructure.Common.DataModel;
 using Telvimex.LC120.Infrastructure.Interface;
 using Telvimex.LC120.Infrastructure.Interface.BusinessEntities;
 using Telvimex.LC120.Infrastructure.Interface.Services;
-using Telvimex.LC120.Infrastructure.Interface.Tasks;
 using Telvimex.LC120.Reports.Interface;
 
 namespace Telvimex.LC120.Analysis.EndpointGenotyping
@@ -261,7 +258,7 @@ namespace Telvimex.LC120.Analysis.EndpointGenotyping
 			var fluorescenceCalculator = WorkItem.Services.Get<IEndpointFluorescenceCalculator>();
 
 			var dataModelBuilder = new DataModelBuilder(ExperimentWorkItem.Controller.GetDomainModelContainer(), mathService, experimentInfoService, epgDataModelDeserializer,
-					dirtyStateManager, colorResolvers, WorkItem.Controller, globalConfigurationService, fluorescenceCalculator, AnalysisName);
+					dirtyStateManager, colorResolvers, ((ControlledWorkItem<EndpointGenotypingWorkItemController>)WorkItem).Controller, globalConfigurationService, fluorescenceCalculator, AnalysisName);
 
 			// Preset dyes are only applied to a fresh analysis. When ModuleInstanceData exists,
 			// the builder takes the dyes from the restored data.
@@ -280,7 +277,7 @@ namespace Telvimex.LC120.Analysis.EndpointGenotyping
 		{
 			// Publishes the data model in the work item state under the analysis instance key,
 			// where other parts of the work item can read it.
-			WorkItem.State[WorkItemStateKeys.AnalysisInstanceState] = DataModel;
+			WorkItem.State[Constants.WorkItemStateKeys.AnalysisInstanceState] = DataModel;
 		}
 
 		/// <summary>
@@ -288,7 +285,7 @@ namespace Telvimex.LC120.Analysis.EndpointGenotyping
 		/// </summary>
 		protected override void InitializeView()
 		{
-			var controller = WorkItem.Controller;
+			var controller = ((ControlledWorkItem<EndpointGenotypingWorkItemController>)WorkItem).Controller;
 			// This must be set before any report export, because HtmlReport passes this field to
 			// its heat map.
 			this.colorResolvers = WorkItem.Services.Get<IColorResolvers>();

@@ -6,7 +6,6 @@ using Telvimex.LC120.Analysis.EndpointGenotyping.DataModel;
 using CABDevExpress.SmartPartInfos;
 using log4net;
 using Telvimex.LC120.Analysis.Interface;
-using Telvimex.LC120.Infrastructure.Common.Constants;
 using Telvimex.LC120.Infrastructure.Common.Services;
 using Telvimex.LC120.Infrastructure.Interface;
 using Telvimex.LC120.Infrastructure.Interface.BusinessEntities;

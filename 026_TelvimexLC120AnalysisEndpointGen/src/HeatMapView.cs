@@ -8,7 +8,6 @@ using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.SmartParts;
 using Microsoft.Practices.ObjectBuilder;
 using Telvimex.LC120.Analysis.EndpointGenotyping.Services;
-using Telvimex.LC120.Infrastructure.Common.Commands.Results.Heatmap;
 using Telvimex.LC120.Infrastructure.Common.Controls.HeatMap;
 using Telvimex.LC120.Infrastructure.Common.Controls.LayoutView;
 using Telvimex.LC120.Infrastructure.Common.Controls.LayoutView.Settings;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Telvimex.LC120.Infrastructure.Interface.Parsing;
 using Telvimex.LC120.Infrastructure.Interface.Constants;
 using Telvimex.LC120.Analysis.EndpointGenotyping.DataModel.Schemas.EpgGeneral;
 using Telvimex.LC120.Analysis.EndpointGenotyping.DataModel.Schemas.EpgCalculated;

@@ -8,7 +8,6 @@ using Microsoft.Practices.ObjectBuilder;
 using Telvimex.LC120.Analysis.EndpointGenotyping.DataModel.Schemas.EpgCalculated;
 using Telvimex.LC120.Analysis.EndpointGenotyping.DataModel.Schemas.EpgGeneral;
 using Telvimex.LC120.Analysis.EndpointGenotyping.DataModel.SchemasV1;
-using Telvimex.LC120.Analysis.EndpointGenotyping.DataModel.Sections;
 using Telvimex.LC120.Infrastructure.Common.Analysis;
 using Telvimex.LC120.Infrastructure.Common.AnalysisModel;
 using Telvimex.LC120.Infrastructure.Common.Controls.Charts;

@@ -28,67 +28,67 @@ namespace Telvimex.LC120.Analysis.EndpointGenotyping.Services
             new List<SchemaAssemblyInfo>
             {
                 new SchemaAssemblyInfo(
-                "http://www.telvimex.example/LC96EpgGeneralDataModel",
+                "http://www.telvimex.ch/LC96EpgGeneralDataModel",
                 "Telvimex.LC120.Analysis.EndpointGenotyping.dll",
                 "Telvimex.LC120.Analysis.EndpointGenotyping.DataModel.Schemas.EpgDataModelGeneral.xsd"),
                 new SchemaAssemblyInfo(
-                "http://www.telvimex.example/LC96EpgGeneralDataModel",
+                "http://www.telvimex.ch/LC96EpgGeneralDataModel",
                 "Telvimex.LC120.Analysis.EndpointGenotyping.dll",
                 "Telvimex.LC120.Analysis.EndpointGenotyping.DataModel.Schemas.EpgDataSourceGeneral.xsd"),
                 new SchemaAssemblyInfo(
-                "http://www.telvimex.example/LC96EpgGeneralDataModel",
+                "http://www.telvimex.ch/LC96EpgGeneralDataModel",
                 "Telvimex.LC120.Analysis.EndpointGenotyping.dll",
                 "Telvimex.LC120.Analysis.EndpointGenotyping.DataModel.Schemas.EpgGeneGeneral.xsd"),
                 new SchemaAssemblyInfo(
-                "http://www.telvimex.example/LC96EpgGeneralDataModel",
+                "http://www.telvimex.ch/LC96EpgGeneralDataModel",
                 "Telvimex.LC120.Analysis.EndpointGenotyping.dll",
                 "Telvimex.LC120.Analysis.EndpointGenotyping.DataModel.Schemas.EpgSampleGeneral.xsd"),
                 new SchemaAssemblyInfo(
-                "http://www.telvimex.example/LC96EpgGeneralDataModel",
+                "http://www.telvimex.ch/LC96EpgGeneralDataModel",
                 "Telvimex.LC120.Analysis.EndpointGenotyping.dll",
                 "Telvimex.LC120.Analysis.EndpointGenotyping.DataModel.Schemas.EpgSettingsGeneral.xsd"),
                 new SchemaAssemblyInfo(
-                "http://www.telvimex.example/LC96EpgGeneralDataModel",
+                "http://www.telvimex.ch/LC96EpgGeneralDataModel",
                 "Telvimex.LC120.Analysis.EndpointGenotyping.dll",
                 "Telvimex.LC120.Analysis.EndpointGenotyping.DataModel.Schemas.Base.General.EpgDataModelBaseGeneral.xsd"),
                 new SchemaAssemblyInfo(
-                "http://www.telvimex.example/LC96EpgGeneralDataModel",
+                "http://www.telvimex.ch/LC96EpgGeneralDataModel",
                 "Telvimex.LC120.Analysis.EndpointGenotyping.dll",
                 "Telvimex.LC120.Analysis.EndpointGenotyping.DataModel.Schemas.Base.General.AnalysisDataModelGeneral.xsd"),
                 new SchemaAssemblyInfo(
-                "http://www.telvimex.example/LC96EpgGeneralDataModel",
+                "http://www.telvimex.ch/LC96EpgGeneralDataModel",
                 "Telvimex.LC120.Analysis.EndpointGenotyping.dll",
                 "Telvimex.LC120.Analysis.EndpointGenotyping.DataModel.Schemas.Base.General.AnalysisSettingsGeneral.xsd"),
                 new SchemaAssemblyInfo(
-                "http://www.telvimex.example/LC96EpgGeneralDataModel",
+                "http://www.telvimex.ch/LC96EpgGeneralDataModel",
                 "Telvimex.LC120.Infrastructure.Common.dll",
                 "Telvimex.LC120.Infrastructure.Common.AnalysisModel.Schemas.General.AnalysisDataSource.xsd"),
                 new SchemaAssemblyInfo(
-                "http://www.telvimex.example/LC96EpgGeneralDataModel",
+                "http://www.telvimex.ch/LC96EpgGeneralDataModel",
                 "Telvimex.LC120.Infrastructure.Common.dll",
                 "Telvimex.LC120.Infrastructure.Common.AnalysisModel.Schemas.General.DataModelBaseGeneral.xsd"),
                 new SchemaAssemblyInfo(
-                "http://www.telvimex.example/LC96EpgGeneralDataModel",
+                "http://www.telvimex.ch/LC96EpgGeneralDataModel",
                 "Telvimex.LC120.Infrastructure.Common.dll",
                 "Telvimex.LC120.Infrastructure.Common.AnalysisModel.Schemas.General.DataSourceBase.xsd"),
                 new SchemaAssemblyInfo(
-                "http://www.telvimex.example/LC96EpgGeneralDataModel",
+                "http://www.telvimex.ch/LC96EpgGeneralDataModel",
                 "Telvimex.LC120.Infrastructure.Common.dll",
                 "Telvimex.LC120.Infrastructure.Common.AnalysisModel.Schemas.General.GeneSettingsGeneral.xsd"),
                 new SchemaAssemblyInfo(
-                "http://www.telvimex.example/LC96EpgGeneralDataModel",
+                "http://www.telvimex.ch/LC96EpgGeneralDataModel",
                 "Telvimex.LC120.Infrastructure.Common.dll",
                 "Telvimex.LC120.Infrastructure.Common.AnalysisModel.Schemas.General.ResultRowBase.xsd"),
                 new SchemaAssemblyInfo(
-                "http://www.telvimex.example/LC96EpgGeneralDataModel",
+                "http://www.telvimex.ch/LC96EpgGeneralDataModel",
                 "Telvimex.LC120.Infrastructure.Common.dll",
                 "Telvimex.LC120.Infrastructure.Common.AnalysisModel.Schemas.General.SampleSettings.xsd"),
                 new SchemaAssemblyInfo(
-                "http://www.telvimex.example/LC96EpgGeneralDataModel",
+                "http://www.telvimex.ch/LC96EpgGeneralDataModel",
                 "Telvimex.LC120.Infrastructure.Common.dll",
                 "Telvimex.LC120.Infrastructure.Common.AnalysisModel.Schemas.CommonTypes.xsd"),
                 new SchemaAssemblyInfo(
-                "http://www.telvimex.example/LC96EpgGeneralDataModel",
+                "http://www.telvimex.ch/LC96EpgGeneralDataModel",
                 "Telvimex.LC120.Infrastructure.Common.dll",
                 "Telvimex.LC120.Infrastructure.Common.AnalysisModel.Schemas.LayoutUserConfiguration.xsd")
             };
@@ -102,27 +102,27 @@ namespace Telvimex.LC120.Analysis.EndpointGenotyping.Services
             new List<SchemaAssemblyInfo>
             {
                 new SchemaAssemblyInfo(
-                "http://www.telvimex.example/LC96EpgCalculatedDataModel",
+                "http://www.telvimex.ch/LC96EpgCalculatedDataModel",
                 "Telvimex.LC120.Analysis.EndpointGenotyping.dll",
                 "Telvimex.LC120.Analysis.EndpointGenotyping.DataModel.Schemas.EpgDataModelCalculated.xsd"),
                 new SchemaAssemblyInfo(
-                "http://www.telvimex.example/LC96EpgCalculatedDataModel",
+                "http://www.telvimex.ch/LC96EpgCalculatedDataModel",
                 "Telvimex.LC120.Analysis.EndpointGenotyping.dll",
                 "Telvimex.LC120.Analysis.EndpointGenotyping.DataModel.Schemas.EpgDataSourceCalculated.xsd"),
                 new SchemaAssemblyInfo(
-                "http://www.telvimex.example/LC96EpgCalculatedDataModel",
+                "http://www.telvimex.ch/LC96EpgCalculatedDataModel",
                 "Telvimex.LC120.Analysis.EndpointGenotyping.dll",
                 "Telvimex.LC120.Analysis.EndpointGenotyping.DataModel.Schemas.EpgSampleCalculated.xsd"),
                 new SchemaAssemblyInfo(
-                "http://www.telvimex.example/LC96EpgCalculatedDataModel",
+                "http://www.telvimex.ch/LC96EpgCalculatedDataModel",
                 "Telvimex.LC120.Analysis.EndpointGenotyping.dll",
                 "Telvimex.LC120.Analysis.EndpointGenotyping.DataModel.Schemas.Base.Calculated.EpgDataModelBaseCalculated.xsd"),
                 new SchemaAssemblyInfo(
-                "http://www.telvimex.example/LC96EpgCalculatedDataModel",
+                "http://www.telvimex.ch/LC96EpgCalculatedDataModel",
                 "Telvimex.LC120.Analysis.EndpointGenotyping.dll",
                 "Telvimex.LC120.Analysis.EndpointGenotyping.DataModel.Schemas.Base.Calculated.AnalysisDataModelCalculated.xsd"),
                 new SchemaAssemblyInfo(
-                "http://www.telvimex.example/LC96EpgCalculatedDataModel",
+                "http://www.telvimex.ch/LC96EpgCalculatedDataModel",
                 "Telvimex.LC120.Infrastructure.Common.dll",
                 "Telvimex.LC120.Infrastructure.Common.AnalysisModel.Schemas.CommonTypes.xsd")
             };
