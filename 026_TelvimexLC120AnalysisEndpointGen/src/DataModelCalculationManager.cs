@@ -136,11 +136,13 @@ namespace Telvimex.LC120.Analysis.EndpointGenotyping
                     }
                     else if (angle < gene.MarkArea2Angle1 && angle > gene.UnknownArea1)
                     {
-                        currentGroupType = GroupType.Genotype2;
+                        // Between the two unknown areas both dyes give light: the mixed genotype
+                        // (heterozygote); beyond the second one dye 2 alone (genotype 2).
+                        currentGroupType = GroupType.MixedGenotype;
                     }
                     else if (angle > gene.UnknownArea2)
                     {
-                        currentGroupType = GroupType.MixedGenotype;
+                        currentGroupType = GroupType.Genotype2;
                     }
                     else
                     {
@@ -233,11 +235,11 @@ namespace Telvimex.LC120.Analysis.EndpointGenotyping
                     }
                     else if (angle < gene.MarkArea2Angle1 && angle > gene.UnknownArea1)
                     {
-                        currentGroupType = GroupType.Genotype2;
+                        currentGroupType = GroupType.MixedGenotype;
                     }
                     else if (angle > gene.UnknownArea2)
                     {
-                        currentGroupType = GroupType.MixedGenotype;
+                        currentGroupType = GroupType.Genotype2;
                     }
                     else
                     {

@@ -63,7 +63,7 @@ namespace Telvimex.LC120.Analysis.EndpointGenotyping.Properties {
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("1000")]
+        [global::System.Configuration.DefaultSettingValueAttribute("3000")]
         public double InitialThreshold {
             get {
                 return ((double)(this["InitialThreshold"]));
