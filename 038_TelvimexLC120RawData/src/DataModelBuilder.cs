@@ -324,7 +324,7 @@ namespace Telvimex.LC120.RawData
         {
             log.Debug("Building experiment Raw Data model.");
 
-            DataModelInitializationType initializationType = DataModelInitializationType.None;
+            DataModelInitializationType initializationType = DataModelInitializationType.New;
             if (instanceData != null)
             {
                 initializationType = DataModelInitializationType.Load;

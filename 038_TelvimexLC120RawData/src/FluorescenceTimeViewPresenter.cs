@@ -1,7 +1,6 @@
 using Microsoft.Practices.CompositeUI.Commands;
 using Telvimex.LC120.Infrastructure.Common.Utils;
 using Telvimex.LC120.Infrastructure.Interface;
-using Telvimex.LC120.Infrastructure.Common.Commands;
 using Telvimex.LC120.Core;
 using Telvimex.LC120.Infrastructure.Interface.BusinessEntities;
 

@@ -12,7 +12,6 @@ using Telvimex.LC120.Reports.Interface;
 using Telvimex.LC120.Infrastructure.Interface;
 using System.Xml;
 using Telvimex.LC120.Infrastructure.Interface.FileConversion;
-using Telvimex.LC120.Infrastructure.Interface.ComponentLibrary;
 
 namespace Telvimex.LC120.RawData
 {

@@ -6,6 +6,7 @@ using System.Xml.Serialization;
 using Telvimex.LC120.Infrastructure.Common.DataModel;
 using Telvimex.LC120.Infrastructure.Interface.DomainModel;
 using Telvimex.LC120.Core;
+using SampleTypeEnum = Telvimex.LC120.RawData.SampleTypes;
 
 namespace Telvimex.LC120.RawData
 {

@@ -8,7 +8,6 @@ using Telvimex.DMCore.CUI;
 
 namespace Telvimex.LC120.RawData
 {
-    using Telvimex.LC120.Infrastructure.Common.Controls.Bars;
     using Telvimex.LC120.RawData.Properties;
 
     /// <summary>

@@ -7,7 +7,6 @@ using Telvimex.LC120.Infrastructure.Interface;
 using Telvimex.LC120.Infrastructure.Interface.BusinessEntities;
 using log4net;
 using System.Drawing;
-using Telvimex.LC120.RawData.Views.ExperimentConfigurationView;
 using Telvimex.LC120.Core;
 using Telvimex.LC120.Infrastructure.Interface.DomainModel;
 using Telvimex.LC120.Infrastructure.Interface.Services;
@@ -234,7 +233,7 @@ namespace Telvimex.LC120.RawData
         /// <param name="e">
         /// The <see cref="EventArgs{T}"/> instance containing the event data.
         /// </param>
-        public void ExperimentSavingHandler(object sender, EventArgs<string> e)
+        public void ExperimentSavingHandler(object sender, Infrastructure.Interface.EventArgs<string> e)
         {
             if (rawDataModel != null)
             {
@@ -270,7 +269,7 @@ namespace Telvimex.LC120.RawData
         {
             switch (e.InitializationType)
             {
-                case DataModelInitializationType.FromModuleData:
+                case DataModelInitializationType.Load:
                     // Module data existed but held no usable layout settings: the default layout
                     // is shown and the user is warned.
                     if (rawDataModel.LayoutManagerUserSettings != null)
@@ -289,7 +288,7 @@ namespace Telvimex.LC120.RawData
                     break;
                 // Without module data the default views are shown silently; other initialization
                 // types leave the layout as it is.
-                case DataModelInitializationType.None:
+                case DataModelInitializationType.New:
                     View.LayoutViewManager.ShowDefaultViews(viewFactory);
                     break;
             }
@@ -340,7 +339,7 @@ namespace Telvimex.LC120.RawData
                 if (rawDataModel.DataSource != null && rawDataModel.DataSource.Any())
                 {
                     ampChart.Chart.DyeOrderDefinition = rawDataModel.DyeOrderDefinition;
-                    ampChart.SetData(rawDataModel.DataSource, new BasicAnalysisSeriesDataCreator<RawDataSource>(AnalysisChartLinesType.AmplificationCurve));
+                    ampChart.SetData(rawDataModel.DataSource, new BasicAnalysisSeriesDataCreator<RawDataSource>(AnalysisChartLinesType.Amplification));
                 }
                 ampChart.Chart.PlotAreaMargin.Bottom = 65;
 
