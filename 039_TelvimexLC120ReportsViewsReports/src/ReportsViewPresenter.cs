@@ -263,6 +263,7 @@ namespace Telvimex.LC120.Reports.Views.ReportsView
             }
 
             List<INavigationItem> navigation = new List<INavigationItem>();
+            List<string> failedPages = new List<string>();
 
             try
             {
@@ -271,9 +272,23 @@ namespace Telvimex.LC120.Reports.Views.ReportsView
                 this.View.SetGenerationProgressMaximum(this.reportModules.Count() + 8);
                 foreach (var reportModule in this.reportModules)
                 {
-                    // ReportResourcesFolderName is appended straight to FullName, so this works
-                    // only because FullName ends with a backslash.
-                    navigation.Add(reportModule.CreateReportHtml(this.shellInformationProviderService.ActiveExperimentId, reportFilesFolder.FullName + ReportResourcesFolderName, reportModule.ReportFileName));
+                    // A module's page that fails is left out of the navigation and reported once the
+                    // other pages are written; a module without a page (null) is left out too.
+                    try
+                    {
+                        // ReportResourcesFolderName is appended straight to FullName, so this works
+                        // only because FullName ends with a backslash.
+                        INavigationItem navigationItem = reportModule.CreateReportHtml(this.shellInformationProviderService.ActiveExperimentId, reportFilesFolder.FullName + ReportResourcesFolderName, reportModule.ReportFileName);
+                        if (navigationItem != null)
+                        {
+                            navigation.Add(navigationItem);
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        log.Error(string.Format(CultureInfo.InvariantCulture, ReportsViewResource.ReportGenerationFailed, reportModule.ReportFileName), ex);
+                        failedPages.Add(string.Format(CultureInfo.InvariantCulture, ReportsViewResource.ReportGenerationFailed, reportModule.ReportFileName) + " (" + ex.Message + ")");
+                    }
                     this.View.PerformProgressStep();
                 }
 
@@ -310,6 +325,11 @@ namespace Telvimex.LC120.Reports.Views.ReportsView
                 this.View.HandleReportDefinitionState();
                 this.windowsProviderServiceProvider.ShowDetailedErrorMessage(string.Format(CultureInfo.InvariantCulture, ReportsViewResource.ReportGenerationFailed, reportFilesFolder.FullName), ex.Message, ReportsViewResource.ReportDirectoryDialogsCaption);
                 return;
+            }
+
+            if (failedPages.Count > 0)
+            {
+                this.windowsProviderServiceProvider.ShowDetailedErrorMessage(ReportsViewResource.GeneratingReportError, string.Join(Environment.NewLine, failedPages.ToArray()), ReportsViewResource.ReportDirectoryDialogsCaption);
             }
 
             this.View.HandleReportGeneratioCompletedState();

@@ -7,7 +7,10 @@ namespace Telvimex.LC120.Reports.Interface.Constants
     /// </summary>
     public class CommandNames : Infrastructure.Interface.Constants.CommandNames
     {
-
+        /// <summary>
+        /// Makes the report of the active experiment.
+        /// </summary>
+        public const string CreateReportCommand = "CreateReportCommand";
 
     }
 }
