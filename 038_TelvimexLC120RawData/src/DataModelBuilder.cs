@@ -214,8 +214,8 @@ namespace Telvimex.LC120.RawData
                 dataSource.Excluded = false;
             }
 
-            // Concentration
-            if (factGraph.DimReaction.DimCategory.Name == SampleType.Sample.GetDescription())
+            // Concentration, known for the standards
+            if (factGraph.DimReaction.DimCategory.Name == SampleType.Standard.GetDescription())
             {
                 dataSource.Concentration = factGraph.GeneConcentration;
             }

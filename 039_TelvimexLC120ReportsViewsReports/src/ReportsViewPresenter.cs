@@ -308,15 +308,17 @@ namespace Telvimex.LC120.Reports.Views.ReportsView
                 scriptWriter.Write(Resources.ReportScript);
                 scriptWriter.Close();
                 this.View.PerformProgressStep();
-                Resources.logo.Save(reportFilesFolder.FullName + @"report_resources\images\logo.png");
+                // The images are written by the native image library, which takes the path as it
+                // is: it is built with the system's separator.
+                Resources.logo.Save(Path.Combine(reportFilesFolder.FullName, ReportResourcesFolderName, ImagesFolderName, "logo.png"));
                 this.View.PerformProgressStep();
-                Resources.rochelogo.Save(reportFilesFolder.FullName + @"report_resources\images\rochelogo.jpg");
+                Resources.rochelogo.Save(Path.Combine(reportFilesFolder.FullName, ReportResourcesFolderName, ImagesFolderName, "rochelogo.jpg"));
                 this.View.PerformProgressStep();
-                Resources.collapse_icon.Save(reportFilesFolder.FullName + @"report_resources\images\collapse_icon.png");
+                Resources.collapse_icon.Save(Path.Combine(reportFilesFolder.FullName, ReportResourcesFolderName, ImagesFolderName, "collapse_icon.png"));
                 this.View.PerformProgressStep();
-                Resources.expand_icon.Save(reportFilesFolder.FullName + @"report_resources\images\expand_icon.png");
+                Resources.expand_icon.Save(Path.Combine(reportFilesFolder.FullName, ReportResourcesFolderName, ImagesFolderName, "expand_icon.png"));
                 this.View.PerformProgressStep();
-                Resources.hr.Save(reportFilesFolder.FullName + @"report_resources\images\hr.png");
+                Resources.hr.Save(Path.Combine(reportFilesFolder.FullName, ReportResourcesFolderName, ImagesFolderName, "hr.png"));
                 this.View.PerformProgressStep();
             }
             catch (Exception ex)
