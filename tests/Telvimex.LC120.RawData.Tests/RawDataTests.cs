@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -143,7 +144,15 @@ namespace Telvimex.LC120.RawData.Tests
                     Assert.Contains(">" + text + "<", html);
                 }
                 // The plate and the three charts as images beside the page.
-                Assert.Equal(4, Directory.GetFiles(Path.Combine(this.folder, "raw_data_files"), "*.png").Length);
+                string[] images = Directory.GetFiles(Path.Combine(this.folder, "raw_data_files"), "*.png");
+                Assert.Equal(4, images.Length);
+                foreach (string image in images)
+                {
+                    using (Image bitmap = Image.FromFile(image))
+                    {
+                        Assert.InRange(bitmap.Width, 500, 800);
+                    }
+                }
             });
         }
     }

@@ -134,7 +134,7 @@ namespace Telvimex.LC120.RawData.Controls
             AddLabel(title, "headLine2", ref verticalOffset);
             var pictureBox = new XRPictureBox();
             pictureBox.Image = image;
-            pictureBox.Sizing = ImageSizeMode.AutoSize;
+            pictureBox.Sizing = ImageSizeMode.ZoomImage;
             pictureBox.Size = image.Size;
             pictureBox.Location = new Point(0, verticalOffset);
             reportHeader.Controls.Add(pictureBox);
