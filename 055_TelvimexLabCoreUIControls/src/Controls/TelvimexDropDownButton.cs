@@ -13,12 +13,11 @@ using System.Windows.Input;
 using System.Windows.Markup;
 using System.Windows.Media;
 using Telvimex.LabCore;
-using Telvimex.LabCore.Extension;
-using Telvimex.LabCore.Logging;
 using Telvimex.LabCore.UI.Controls.CalloutService;
 using Telvimex.LabCore.UI.Controls.Extensions;
 using Telvimex.LabCore.UI.Controls.Tools;
 using Telvimex.LabCore.UI.Parameterization.Mapping;
+using Popup = System.Windows.Controls.Primitives.Popup;
 
 namespace Telvimex.LabCore.UI.Controls.Controls
 {
