@@ -65,7 +65,7 @@ namespace Telvimex.LC120.RawData
 
             if (data != null)
             {
-                chartControl.SetData(data, new BasicAnalysisSeriesDataCreator<RawDataSource>(AnalysisChartLinesType.Amplification));
+                chartControl.SetData(data, new BasicAnalysisSeriesDataCreator<RawDataSource>());
             }
 		}
 
