@@ -59,6 +59,12 @@ namespace Telvimex.LC120.RawData
 
         public INavigationItem ReportAsHtml(string path, string name)
         {
+            // The view builds its data model when it is first shown: a report asked for before
+            // the Raw Data tab was ever opened shows the view first.
+            if (rawDataView.Presenter.DataModel == null)
+            {
+                workspace.Show(rawDataView);
+            }
             return rawDataView.Presenter.HtmlReport(path, name);
         }
 

@@ -86,7 +86,9 @@ namespace Telvimex.LC120.RawData.Tests
 
                 string report = Path.Combine(reports, "Run 7");
                 string html = File.ReadAllText(Path.Combine(report, "report.html"));
-                Assert.Contains("href=\"report_resources/raw_data.html\" target=\"report_page\">RawData</a>", html);
+                // The samples page first (index 2), then the raw data page (index 3), which the
+                // user has not opened before.
+                Assert.Matches("report_resources/sample_editor.html\" target=\"report_page\">Samples</a>(.|\n)*report_resources/raw_data.html\" target=\"report_page\">RawData</a>", html);
                 Assert.Contains("openItem('main_nav_item_0', 'main_nav_list')", html);
                 Assert.Contains(">Std 1E+7<", File.ReadAllText(Path.Combine(report, "report_resources", "raw_data.html")));
                 foreach (string file in new[] { "report_style.css", "scripts/clmenu.js", "images/logo.png", "images/rochelogo.jpg", "images/expand_icon.png", "images/collapse_icon.png", "images/hr.png" })

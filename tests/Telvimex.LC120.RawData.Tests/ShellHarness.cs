@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using CABDevExpress.Workspaces;
+using DevExpress.XtraTab;
 using log4net;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.Services;
@@ -19,8 +20,9 @@ namespace Telvimex.LC120.RawData.Tests
 {
     /// <summary>
     /// Starts the real shell application (services, main window and presenter as at a real start,
-    /// without the splash screen) with the raw data and reports modules loaded, and runs a test
-    /// body with the shown window in place of the message loop.
+    /// without the splash screen) with the sample editor, raw data and reports modules loaded in
+    /// the catalog's order (the raw data tab is not the first one), and runs a test body with the
+    /// shown window in place of the message loop.
     /// </summary>
     internal sealed class ShellHarness : LC120ShellApplication
     {
@@ -91,10 +93,14 @@ namespace Telvimex.LC120.RawData.Tests
             return this.RootWorkItem.WorkItems.Get<ControlledWorkItem<ExperimentWorkItemController>>(experimentId).Controller;
         }
 
-        /// <summary>The raw data view in the experiment's tab.</summary>
+        /// <summary>The raw data view in the experiment's tab, after the user has opened its tab.</summary>
         public RawDataView RawDataView(string experimentId)
         {
-            return ((XtraTabWorkspace)this.Presenter.GetMainWorkspaceForExperiment(experimentId)).SmartParts.OfType<RawDataView>().Single();
+            XtraTabWorkspace workspace = (XtraTabWorkspace)this.Presenter.GetMainWorkspaceForExperiment(experimentId);
+            RawDataView view = workspace.SmartParts.OfType<RawDataView>().Single();
+            workspace.SelectedTabPage = (XtraTabPage)view.Parent;
+            Application.DoEvents();
+            return view;
         }
 
         /// <summary>All controls of the type below the parent, depth first.</summary>
@@ -183,6 +189,7 @@ namespace Telvimex.LC120.RawData.Tests
             string folder = AppDomain.CurrentDomain.BaseDirectory;
             this.RootWorkItem.Services.Get<IModuleLoaderService>(true).Load(
                 this.RootWorkItem,
+                new ModuleInfo(Path.Combine(folder, "Telvimex.LC120.SampleEditor.dll")),
                 new ModuleInfo(Path.Combine(folder, "Telvimex.LC120.RawData.dll")),
                 new ModuleInfo(Path.Combine(folder, "Telvimex.LC120.Reports.dll")));
         }
