@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Telvimex.DMCore.Publication.Interfaces;
 using Telvimex.LC120.Analysis.AbsQuant.DataModel;
 using Telvimex.LC120.Analysis.AbsQuant.Services;
 using Telvimex.LC120.Infrastructure.Common.Analysis.Quant;
@@ -211,7 +210,7 @@ namespace Telvimex.LC120.Analysis.AbsQuant
             if (DataModel.GeneSettings.Any(gene => (gene.TrendLinePoints == null || gene.TrendLinePoints.Length == 0)))
             {
                 // Sample type is compared as the enum's description string, not as the enum value.
-                return DataModel.DataSource.Any(x => x.SampleType == Constants.SampleType.StandardSample.GetDescription());
+                return DataModel.DataSource.Any(x => x.SampleType == Infrastructure.Interface.Constants.SampleType.StandardSample.GetDescription());
             }
 
             return false;

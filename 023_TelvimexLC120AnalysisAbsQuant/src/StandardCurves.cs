@@ -7,13 +7,13 @@ namespace Telvimex.LC120.Analysis.AbsQuant
 
     using DevExpress.XtraEditors;
 
+    using Microsoft.Practices.CompositeUI;
     using Microsoft.Practices.CompositeUI.SmartParts;
     using Microsoft.Practices.ObjectBuilder;
 
     using Telvimex.LC120.Analysis.AbsQuant.DataModel;
     using Telvimex.LC120.ControlKit;
     using Telvimex.LC120.Core;
-    using Telvimex.LC120.Infrastructure.Common.Analysis.ViewsCommunication;
     using Telvimex.LC120.Infrastructure.Common.Controls.Charts;
     using Telvimex.LC120.Infrastructure.Common.Controls.LayoutView.Settings;
     using Telvimex.LC120.Infrastructure.Common.Controls.StandardCurves;

@@ -9,7 +9,6 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraReports.UI;
-using Telvimex.LC120.Analysis.AbsQuant.Extensions;
 using System.Windows.Forms;
 using DevExpress.XtraGrid;
 

@@ -1,5 +1,4 @@
 using Telvimex.LC120.Infrastructure.Common.AnalysisModel.Quant;
-using Telvimex.LC120.Infrastructure.Exchange;
 using Telvimex.LC120.Analysis.AbsQuant.DataModel.Schemas.AbsQuantGeneral;
 using Telvimex.LC120.Analysis.AbsQuant.DataModel.Schemas.AbsQuantCalculated;
 

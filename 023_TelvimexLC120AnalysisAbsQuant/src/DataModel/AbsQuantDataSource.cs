@@ -2,6 +2,7 @@ using System;
 using System.Xml.Serialization;
 using Telvimex.LC120.Analysis.AbsQuant.DataModel.Schemas.AbsQuantCalculated;
 using Telvimex.LC120.Infrastructure.Common.AnalysisModel.Quant;
+using Telvimex.LC120.Infrastructure.Common.Controls.HeatMap;
 using Telvimex.LC120.Infrastructure.Common.DataModel;
 using Telvimex.LC120.Infrastructure.Interface;
 using Telvimex.LC120.Infrastructure.Interface.DomainModel;
@@ -11,7 +12,7 @@ namespace Telvimex.LC120.Analysis.AbsQuant.DataModel
     /// <summary>
     /// Represents AbsQuant data item.
     /// </summary>
-    public class AbsQuantDataSource : QuantDataSource<AbsQuantGeneSettings, AbsQuantSampleSettings>, IConcentrationProvider
+    public class AbsQuantDataSource : QuantDataSource<AbsQuantGeneSettings, AbsQuantSampleSettings>, IConcentrationProvider, IHeatMapItem
     {
         /// <summary>
         /// All three are null until assigned. The parameterless constructor leaves them null.

@@ -9,7 +9,6 @@ using System.ComponentModel;
 using System.Xml.Serialization;
 using System.Xml;
 using Telvimex.LC120.Core;
-using Telvimex.LC120.Core.Commands;
 using Telvimex.LC120.Infrastructure.Interface.FileConversion;
 
 using CallEnum = Telvimex.LC120.Infrastructure.Interface.Constants.CallValues;
@@ -33,7 +32,6 @@ using
 using SchemasV1 = Telvimex.LC120.Analysis.AbsQuant.DataModel.SchemasV1;
 using Telvimex.LC120.Analysis.AbsQuant.DataModel.Schemas;
 using Telvimex.LC120.Infrastructure.Interface.BusinessEntities;
-using Telvimex.LC120.Infrastructure.Interface.Analysis.AbsQuant.AnalysisDataModel;
 
 namespace Telvimex.LC120.Analysis.AbsQuant.Services
 {
