@@ -28,9 +28,10 @@ namespace Telvimex.LC120.Analysis.AbsQuant.Services
         /// <summary>
         /// Calculates the concentration of each sample of the replicate group that is not a standard
         /// from its Cq and the standard curve of its gene (Cq = slope * log10(concentration) + y
-        /// intercept), and the mean and error (sample standard deviation) of the concentrations of
-        /// the included samples. The group's Cq and concentration statistics are handed on to the
-        /// samples that have a Cq, as they are when a saved analysis is read.
+        /// intercept), and the mean and error (sample standard deviation; none for a single value)
+        /// of the concentrations of the included samples. The group's Cq and concentration
+        /// statistics are handed on to the samples that have a Cq, as they are when a saved
+        /// analysis is read.
         /// </summary>
         /// <param name="statisticalRow">The statistical row.</param>
         public void CalculateConcentration(AbsQuantStatisticalRow statisticalRow)
@@ -53,7 +54,7 @@ namespace Telvimex.LC120.Analysis.AbsQuant.Services
             if (concentrations.Count > 0)
             {
                 statisticalRow.ConcentrationMean = MathService.ArithmeticMean(concentrations.ToArray());
-                statisticalRow.ConcentrationError = MathService.StandardDeviationForSample(concentrations);
+                statisticalRow.ConcentrationError = concentrations.Count > 1 ? MathService.StandardDeviationForSample(concentrations) : (double?)null;
             }
             else
             {
