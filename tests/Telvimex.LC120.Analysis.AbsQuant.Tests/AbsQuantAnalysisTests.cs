@@ -86,7 +86,6 @@ namespace Telvimex.LC120.Analysis.AbsQuant.Tests
                 }));
 
                 AbsQuantView analysis = Created(app, id);
-                Ui.Screenshot("created");
                 Assert.Equal(192, analysis.Presenter.DataModel.DataSource.Count);
                 Assert.Equal(meltingSteps[1], analysis.Presenter.DataModel.MeltingStepNumber);
                 Assert.Equal(
@@ -128,7 +127,6 @@ namespace Telvimex.LC120.Analysis.AbsQuant.Tests
                 var bars = Ui.Field<Telvimex.LC120.ControlKit.Charts.GroupBarChart>(Ui.Field<object>(cqBars, "chartControl"), "groupBarChart").BarData;
                 Assert.Equal(model.StatisticalDataSource.Count, bars.Count());
                 Assert.IsType<MeltingPeaksView>(AbsQuantHarness.ShowView<MeltingPeaksView>(analysis, "MeltingPeaksView"));
-                Ui.Screenshot("views");
             });
         }
 

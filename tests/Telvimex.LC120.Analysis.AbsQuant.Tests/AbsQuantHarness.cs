@@ -300,24 +300,5 @@ namespace Telvimex.LC120.Analysis.AbsQuant.Tests
             }
             Application.DoEvents();
         }
-
-        /// <summary>Saves a picture of the screen for a reader of the test run (when ABSQ_SCREENS names a folder).</summary>
-        public static void Screenshot(string name)
-        {
-            string folder = Environment.GetEnvironmentVariable("ABSQ_SCREENS");
-            if (string.IsNullOrEmpty(folder))
-            {
-                return;
-            }
-            for (int i = 0; i < 20; i++)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(10);
-            }
-            using (var import = System.Diagnostics.Process.Start("import", "-window root \"" + Path.Combine(folder, name + ".png") + "\""))
-            {
-                import.WaitForExit();
-            }
-        }
     }
 }
