@@ -10,7 +10,6 @@ namespace Telvimex.LabCore.UI.Renderer
     using System.Windows.Input;
     using System.Windows.Media.Animation;
     using Telvimex.LabCore.UI.Parameterization.Mapping;
-    using static Telvimex.LabCore.ComponentModel.CodeContract;
 
     /// <summary>
     /// Class MainPanelControl
@@ -123,7 +122,7 @@ namespace Telvimex.LabCore.UI.Renderer
 
             // In standard interaction mode there is no collapsed tab header band; otherwise it is
             // three Svs units plus one Y unit high.
-            this.tabHeaderHeightCollapsed = InteractionModeMapping.Instance.InteractionMode == Configuration.InteractionModeKind.Standard
+            this.tabHeaderHeightCollapsed = InteractionModeMapping.Instance.InteractionMode == UI.Configuration.InteractionModeKind.Standard
                 ? 0
                 : (3 * VsgParameterMapping.Instance.Svs) + VsgParameterMapping.Instance.Y;
             this.collapsedHeight = VsgParameterMapping.Instance.Ga;

@@ -6,21 +6,15 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using Microsoft.Practices.Unity;
-using Telvimex.LabCore.Globalization;
 using Telvimex.LabCore.Activities;
 using Telvimex.LabCore.Collections;
 using Telvimex.LabCore.UI.Configuration;
 using Telvimex.LabCore.UI.Renderer.ContentTargetArea;
 using Telvimex.LabCore.UI.Renderer.Kiosk;
-using Telvimex.LabCore.UI.Renderer.Notification;
 using Telvimex.LabCore.UI.Renderer.NavigationMenu;
 using Telvimex.LabCore.UI.Renderer.PanelConduction;
 using Telvimex.LabCore.UI.Renderer.PositiveFeedbackIndicator;
-using Telvimex.LabCore.UI.Renderer.Status;
-using Telvimex.LabCore.Extensions;
-using Telvimex.LabCore.Services;
 using Telvimex.LabCore.Tracing;
-using Telvimex.LabCore.UI.Actions;
 using Telvimex.LabCore.UI.ActionRequesters;
 using Telvimex.LabCore.UI.Controls.Controls;
 using Telvimex.LabCore.UI.Controls.Hotspots;
@@ -237,7 +231,7 @@ namespace Telvimex.LabCore.UI.Renderer
         /// <returns>Enumerator.</returns>
         private IEnumerable<IActivity> ResetActivities()
         {
-            const Telvimex.LabCore.UI.ActionRequesters.ActionRequester requester = Telvimex.LabCore.UI.ActionRequesters.ActionRequester.Unknown;
+            Telvimex.LabCore.UI.ActionRequesters.ActionRequester requester = Telvimex.LabCore.UI.ActionRequesters.ActionRequester.Unknown;
             IActivity<bool> editingActivity = editingService.EnsureNotEditingActivity(requester);
 
             // Yielding lets the runner finish the editing activity before its Result is read
@@ -379,7 +373,7 @@ namespace Telvimex.LabCore.UI.Renderer
             var requestOrigin = ActionRequester.Unknown;
             // The close dialog is shown only after the pending-action check succeeds. Both
             // outcomes are handled in LogOffErrorHandling.
-            ActivityRunner.Execute(pendingActionService.EnsureNoPendingActionActivity(requestOrigin), LogOffErrorHandling);
+            ActivityRunner.Execute((IActivity)pendingActionService.EnsureNoPendingActionActivity(requestOrigin), LogOffErrorHandling);
         }
 
         private void LogOffErrorHandling(ActivityContext context)

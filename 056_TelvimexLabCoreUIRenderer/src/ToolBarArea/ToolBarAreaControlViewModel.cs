@@ -6,7 +6,6 @@ namespace Telvimex.LabCore.UI.Renderer.ToolBarArea
     using System.Linq;
 
     using ComponentModel;
-    using UI.Controls.ToolBarArea;
     using Telvimex.LabCore.UI.Renderer.Branding;
     using Telvimex.LabCore.UI.Renderer.UserAssistance;
 
@@ -105,7 +104,7 @@ namespace Telvimex.LabCore.UI.Renderer.ToolBarArea
             this.ToolBarItems = toolBarModel.Items.ToList();
             // The branding item is added only outside multi-workspace mode. Because it is lazy, it
             // is created only in that case.
-            if (shellService.InteractionMode != Configuration.InteractionModeKind.MultiWorkspace)
+            if (shellService.InteractionMode != UI.Configuration.InteractionModeKind.MultiWorkspace)
             {
                 this.ToolBarItems.Add(brandingToolBarItem.Value);
             }

@@ -247,6 +247,8 @@ namespace DevExpress.XtraGrid
             updatingScroll = true;
             try
             {
+                // Measured from no bars, so bars that are no longer needed go away.
+                vScroll.Visible = hScroll.Visible = false;
                 for (int pass = 0; pass < 2; pass++)
                 {
                     int max = gv.MaxTopRowIndex;
@@ -286,7 +288,8 @@ namespace DevExpress.XtraGrid
         {
             inplaceEditor = editor;
             editor.KeyDown += InplaceKeyDown;
-            if (!visible) return;
+            // An editor that is not drawn (the check box) is still the grid's child, hidden.
+            if (!visible) { editor.Visible = false; Controls.Add(editor); return; }
             editor.Bounds = bounds;
             Controls.Add(editor);
             editor.BringToFront();
