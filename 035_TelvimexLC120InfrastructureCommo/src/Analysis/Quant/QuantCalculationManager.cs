@@ -162,8 +162,8 @@ namespace Telvimex.LC120.Infrastructure.Common.Analysis.Quant
                 }
             }
 
-            // A NaN CqError fails this comparison, so groups without a computed error are not
-            // flagged.
+            // A missing or NaN CqError fails this comparison, so groups without a computed error are
+            // not flagged.
             if (failureSettings.MaxCqErrorForReplicateGroup < statisticalRow.CqError)
             {
                 failures |= FailureType.MaxCqErrorForReplicateGroup;

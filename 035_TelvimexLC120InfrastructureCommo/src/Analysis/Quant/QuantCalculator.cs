@@ -64,7 +64,8 @@ namespace Telvimex.LC120.Infrastructure.Common.Analysis.Quant
             if (cqValues.Length > 0)
             {
                 statisticalRow.CqMean = this.mathService.ArithmeticMean(cqValues);
-                statisticalRow.CqError = this.mathService.StandardDeviationForSample(cqValues);
+                // One Cq has no spread: its error stays empty (not NaN, which charts cannot scale to).
+                statisticalRow.CqError = cqValues.Length > 1 ? this.mathService.StandardDeviationForSample(cqValues) : (double?)null;
             }
             else
             {

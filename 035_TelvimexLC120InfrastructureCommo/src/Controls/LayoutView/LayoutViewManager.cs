@@ -202,12 +202,15 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.LayoutView
         }
 
         /// <summary>
-        /// Releases the resources used by the manager; the shown views are closed.
+        /// Releases the resources used by the manager; the shown views are disposed with it.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
             if (disposing)
             {
+                // The analysis presenters dispose the view factory when they close, before their
+                // view's controls go: the shown views go with their positions here.
+                viewFactory = null;
                 RemoveViews();
             }
 

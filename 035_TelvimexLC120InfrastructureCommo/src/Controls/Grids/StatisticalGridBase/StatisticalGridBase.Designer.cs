@@ -159,7 +159,7 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.Grids.StatisticalGridBas
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Gene Name.
+        ///   Looks up a localized string similar to GeneName.
         /// </summary>
         internal static string GeneNameColumnField {
             get {
@@ -186,7 +186,7 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.Grids.StatisticalGridBas
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Master replicate.
+        ///   Looks up a localized string similar to MasterReplicate.
         /// </summary>
         internal static string MasterReplicateColumnField {
             get {
@@ -222,7 +222,7 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.Grids.StatisticalGridBas
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Replicate positions.
+        ///   Looks up a localized string similar to ReplicatePositions.
         /// </summary>
         internal static string ReplicatePositionsColumnField {
             get {
@@ -249,7 +249,7 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.Grids.StatisticalGridBas
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Sample Name.
+        ///   Looks up a localized string similar to SampleName.
         /// </summary>
         internal static string SampleNameColumnField {
             get {
@@ -267,7 +267,7 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.Grids.StatisticalGridBas
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Sample Type.
+        ///   Looks up a localized string similar to SampleType.
         /// </summary>
         internal static string SampleTypeColumnField {
             get {
