@@ -17,11 +17,11 @@ namespace DevExpress.XtraEditors
         {
             // A derived control's BackColor override may touch its own child controls, which do not
             // exist yet while the base constructor or its InitializeComponent (setting Appearance)
-            // runs; the colour itself is already set by then.
+            // runs, before the control is created; the colour itself is already set by then.
             EventHandler apply = (s, e) =>
             {
                 try { LookAndFeelColors.Apply(control, lookAndFeel, appearance, backName, foreName); }
-                catch (NullReferenceException) { }
+                catch (NullReferenceException) { if (control.Created) throw; }
             };
             if (appearance != null) appearance.Changed += apply;
             if (lookAndFeel != null)

@@ -581,7 +581,8 @@ namespace DevExpress.XtraVerticalGrid
         /// <summary>Writes an edited cell back into its record's property.</summary>
         private void ViewCellEndEdit(object sender, DataGridViewCellEventArgs e)
         {
-            if (filling || e.RowIndex < 0) return;
+            // A read-only row (a grid that is not editable) never writes back what its cell holds.
+            if (filling || e.RowIndex < 0 || view.Rows[e.RowIndex].ReadOnly) return;
             BaseRow row = view.Rows[e.RowIndex].Tag as BaseRow;
             IList records = Records;
             if (row == null || e.ColumnIndex >= records.Count) return;
