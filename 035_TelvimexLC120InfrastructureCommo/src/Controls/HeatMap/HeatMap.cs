@@ -1406,6 +1406,35 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.HeatMap
             pnPlate.Controls.Add(this.plate);
             this.plate.BringToFront();
             base.DrawToBitmap(bitmap, targetBounds);
+
+            // Mono draws a control without its child controls: the panels are drawn over it.
+            using (Graphics graphics = Graphics.FromImage(bitmap))
+            {
+                graphics.SetClip(targetBounds);
+                DrawChildControls(graphics, this, targetBounds.Location);
+            }
+        }
+
+        private static void DrawChildControls(Graphics graphics, Control parent, Point location)
+        {
+            // Back to front: the last control of the collection is the bottom one.
+            for (int i = parent.Controls.Count - 1; i >= 0; i--)
+            {
+                Control child = parent.Controls[i];
+                if (!child.Visible || child.Width <= 0 || child.Height <= 0)
+                {
+                    continue;
+                }
+
+                var childLocation = new Point(location.X + child.Left, location.Y + child.Top);
+                using (var image = new Bitmap(child.Width, child.Height))
+                {
+                    child.DrawToBitmap(image, new Rectangle(Point.Empty, child.Size));
+                    graphics.DrawImage(image, childLocation);
+                }
+
+                DrawChildControls(graphics, child, childLocation);
+            }
         }
 
         #endregion

@@ -1,0 +1,94 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using DevExpress.XtraPrinting;
+using Telvimex.LC120.Infrastructure.Common.Controls.HeatMap;
+using Telvimex.LC120.Infrastructure.Common.DataModel;
+using Telvimex.LC120.Infrastructure.Library.Services;
+using Xunit;
+
+namespace Telvimex.LC120.Infrastructure.Common.Tests
+{
+    public class HeatMapTests
+    {
+        /// <summary>A well with a Cq, as the analysis modules put on the heat map.</summary>
+        public class Well : IHeatMapItem, ICqProvider
+        {
+            public event PropertyChangedEventHandler PropertyChanged;
+
+            public int ColumnIndex { get; set; }
+
+            public int RowIndex { get; set; }
+
+            public double? Cq { get; set; }
+
+            public string Dye { get { return "FAM"; } }
+
+            public string GeneName { get { return "Gene"; } }
+
+            public Guid GraphId { get; } = Guid.NewGuid();
+
+            public int NumberOfCycles { get { return 40; } }
+
+            public string Position { get { return "ABCDEFGH"[RowIndex] + (ColumnIndex + 1).ToString(); } }
+
+            public string SampleName { get { return "Sample"; } }
+
+            public string ConditionName { get { return null; } }
+
+            public bool Excluded { get { return false; } }
+
+            public bool RemovedBySettings { get { return false; } }
+
+            public void DrawItem(Graphics graphic, Rectangle drawingArea, Font font, bool isSelected)
+            {
+            }
+
+            public void PrintItem(IGraphics graphic, RectangleF drawingArea, Font font)
+            {
+            }
+        }
+
+        [Fact]
+        public void ReportPictureShowsTheWellsInTheirCqColours()
+        {
+            var colorResolvers = new ColorResolvers();
+            var wells = new BindingList<Well>();
+            for (int row = 0; row < 8; row++)
+            {
+                for (int column = 0; column < 12; column++)
+                {
+                    wells.Add(new Well { RowIndex = row, ColumnIndex = column, Cq = 20 + row });
+                }
+            }
+
+            using (var heatMap = new HeatMap<Well>(HeatMapType.Cq, colorResolvers, null) { Size = new Size(600, 400) })
+            using (var picture = new Bitmap(600, 400))
+            {
+                heatMap.PlateSize = new Size(12, 8);
+                heatMap.SetPlateDataSource(wells);
+                heatMap.DyeValueSelector.SelectedDye = "FAM";
+
+                // as the analysis reports take it: the control without its bottom strip
+                heatMap.DrawToBitmap(picture, new Rectangle(0, 0, 600, 365));
+
+                var colours = new System.Collections.Generic.HashSet<Color>();
+                for (int x = 0; x < picture.Width; x += 2)
+                {
+                    for (int y = 0; y < picture.Height; y += 2)
+                    {
+                        colours.Add(picture.GetPixel(x, y));
+                    }
+                }
+
+                foreach (double cq in new[] { 20.0, 27.0 })
+                {
+                    using (var brush = (SolidBrush)colorResolvers.GetCqColor(cq, 20, 27))
+                    {
+                        Assert.Contains(Color.FromArgb(brush.Color.ToArgb()), colours);
+                    }
+                }
+            }
+        }
+    }
+}
