@@ -1226,7 +1226,7 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>A track bar; EditValue and Value are its position.</summary>
-    public class TrackBarControl : BaseEdit
+    public class TrackBarControl : BaseEdit, System.ComponentModel.ISupportInitialize
     {
         private readonly TrackBar bar = new TrackBar { Dock = DockStyle.Fill, AutoSize = false };
         private bool syncing;
@@ -1242,6 +1242,8 @@ namespace DevExpress.XtraEditors
         }
 
         public override string EditorTypeName { get { return "TrackBarControl"; } }
+        public void BeginInit() { }
+        public void EndInit() { ApplyRange(); }
         public new RepositoryItemTrackBar Properties { get { return (RepositoryItemTrackBar)base.Properties; } }
         public event EventHandler ValueChanged;
 
