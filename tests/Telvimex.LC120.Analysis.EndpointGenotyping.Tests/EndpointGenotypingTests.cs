@@ -1,0 +1,152 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Telvimex.LC120.Analysis.EndpointGenotyping.Controls;
+using Telvimex.LC120.Infrastructure.Common.Controls.Charts;
+using Telvimex.LC120.Infrastructure.Interface.Constants;
+using Telvimex.LC120.Infrastructure.Interface.DomainModel;
+using Telvimex.LC120.Infrastructure.Interface.Services;
+using Telvimex.LC120.Infrastructure.Shell.Demo;
+using Xunit;
+
+namespace Telvimex.LC120.Analysis.EndpointGenotyping.Tests
+{
+    /// <summary>
+    /// The Endpoint Genotyping analysis in the program, on the demo genotyping experiment: wells of
+    /// one SNP assay with the allele 1 probe on FAM and the allele 2 probe on VIC; homozygous 1,
+    /// heterozygous and homozygous 2 samples ((index * 7) % 3 = 0, 1, 2), no-template controls in
+    /// the last four wells.
+    /// </summary>
+    public class EndpointGenotypingTests : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "lc120-epg-" + Guid.NewGuid().ToString("N"));
+
+        public EndpointGenotypingTests()
+        {
+            Directory.CreateDirectory(this.folder);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(this.folder, true);
+        }
+
+        /// <summary>The demo genotyping experiment, both allele probes on one target (one SNP assay).</summary>
+        private static DomainModelContainer Demo(EpgHarness app)
+        {
+            DomainModelContainer experiment = DemoExperimentGenerator.CreateGenotyping(app.RootWorkItem.Services.Get<IDefaultModelFactoryService>());
+            foreach (DimGene gene in experiment.Experiment.DimProject.DimGene)
+            {
+                gene.TargetId = "SNP 1";
+            }
+
+            return experiment;
+        }
+
+        private static EndpointGenotypingView Created(EpgHarness app, string experimentId)
+        {
+            EndpointGenotypingView analysis = app.EpgViews(experimentId).Last();
+            Ui.WaitUntil(() => analysis.Presenter.DataModel != null && analysis.Presenter.DataModel.IsInitialized);
+            return analysis;
+        }
+
+        /// <summary>The demo's genotype of a well: 0 allele 1 (FAM) only, 1 both, 2 allele 2 (VIC) only; -1 no template.</summary>
+        private static int DemoGenotype(string position)
+        {
+            int index = (position[0] - 'A') * 12 + int.Parse(position.Substring(1)) - 1;
+            return index >= 92 ? -1 : (index * 7) % 3;
+        }
+
+        /// <summary>Presses the left button at a point of the scatter plot (in data units), moves to another and lets go.</summary>
+        private static void Drag(ScatterPlot scatterPlot, PointF from, PointF to)
+        {
+            ScatterPlotChart plot = Ui.Field<ScatterPlotChart>(scatterPlot, "chart");
+            ChartFX.WinForms.Chart chart = Ui.Field<ChartFX.WinForms.Chart>(plot, "chart");
+            Func<PointF, Point> pixel = p => new Point(chart.AxisX.ValueToPixel(p.X), chart.AxisY.ValueToPixel(p.Y));
+            Action<string, Point, MouseButtons> mouse = (name, point, button) => typeof(Control)
+                .GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(chart, new object[] { new MouseEventArgs(button, 1, point.X, point.Y, 0) });
+            mouse("OnMouseDown", pixel(from), MouseButtons.Left);
+            mouse("OnMouseMove", pixel(to), MouseButtons.Left);
+            mouse("OnMouseUp", pixel(to), MouseButtons.Left);
+            Application.DoEvents();
+        }
+
+        private static PointF AtAngle(double degrees, double distance)
+        {
+            return new PointF((float)(distance * Math.Cos(degrees * Math.PI / 180)), (float)(distance * Math.Sin(degrees * Math.PI / 180)));
+        }
+
+        [Fact]
+        public void AnalysisIsCreatedForTwoDyes()
+        {
+            EpgHarness.Run(app =>
+            {
+                string id = app.Open(Demo(app), Path.Combine(this.folder, "genotyping.lc96p"));
+                app.AddAnalysis(id, "Genotyping");
+                EndpointGenotypingView analysis = Created(app, id);
+                EndpointGenotypingDataModel model = analysis.Presenter.DataModel;
+                Assert.Equal(new[] { "FAM", "VIC" }, model.DyesUsedInAnalysis);
+                Assert.Equal(192, model.DataSource.Count);
+                Assert.Equal(96, model.EndpointGenotypingSamples.Count);
+                Assert.Equal(
+                    new[] { typeof(AmplificationFluorescenceCycleView), typeof(EndpointFluorescenceView), typeof(HeatMapView), typeof(ResultTableView) },
+                    EpgHarness.ShownViews(analysis).Select(v => v.GetType()));
+            });
+        }
+
+        [Fact]
+        public void WellsAreGenotypedOnTheScatterPlotByAngleAndDistanceAndGenotypesRenamed()
+        {
+            EpgHarness.Run(app =>
+            {
+                string id = app.Open(Demo(app), Path.Combine(this.folder, "genotyping.lc96p"));
+                app.AddAnalysis(id, "Genotyping");
+                EndpointGenotypingView analysis = Created(app, id);
+                EndpointGenotypingDataModel model = analysis.Presenter.DataModel;
+                string[] names = { "Homozygote FAM", "Heterozygote", "Homozygote VIC" };
+                Func<EndpointGenotypingDataSource, string> expected = d => DemoGenotype(d.Position) < 0 ? "Negative" : names[DemoGenotype(d.Position)];
+                Assert.All(model.DataSource, d => Assert.Equal(expected(d), d.Genotype));
+
+                // Each point of the scatter plot: the endpoint fluorescence of FAM (x) and VIC (y) of a well.
+                EndpointGenotypingSample a1 = model.EndpointGenotypingSamples.Single(s => s.Tooltip == "A1");
+                Assert.Equal(model.DataSource.Single(d => d.Position == "A1" && d.Dye == "FAM").EPFCalculated, a1.EPF1);
+                Assert.Equal(model.DataSource.Single(d => d.Position == "A1" && d.Dye == "VIC").EPFCalculated, a1.EPF2);
+
+                // The threshold circle dragged beyond the heterozygous wells (distance about 15700 from the
+                // origin), the first unknown area's lower edge below the FAM wells (about 3 degrees).
+                ScatterPlot scatterPlot = Ui.Field<ScatterPlot>(EpgHarness.ShownViews(analysis).OfType<EndpointFluorescenceView>().Single(), "chart");
+                EndpointGenotypingGene gene = model.EndpointGenotypingGenes.Single();
+                Console.WriteLine("T0 " + DateTime.Now.ToString("HH:mm:ss.fff"));
+                Drag(scatterPlot, AtAngle(45, gene.ThresholdValue), AtAngle(45, 18000));
+                Console.WriteLine("T1 " + DateTime.Now.ToString("HH:mm:ss.fff"));
+                Assert.InRange(gene.ThresholdValue, 17000, 19000);
+                Drag(scatterPlot, AtAngle(26, 21000), AtAngle(2, 21000));
+                Console.WriteLine("T2 " + DateTime.Now.ToString("HH:mm:ss.fff"));
+                Assert.InRange(gene.MarkArea1Angle1, 1, 2.5);
+                names = new[] { "Unknown", "Negative", "Homozygote VIC" };
+                Assert.All(model.DataSource, d => Assert.Equal(expected(d), d.Genotype));
+
+                // The genotype renamed in the result table: all wells of its group take the name.
+                ResultTableView table = EpgHarness.ShownViews(analysis).OfType<ResultTableView>().Single();
+                var grid = Ui.Field<Telvimex.LC120.Infrastructure.Common.Controls.Grids.ResultGridBase.ResultGridView>(table, "resultGridView");
+                grid.FocusedRowHandle = grid.GetRowHandle(model.DataSource.IndexOf(model.DataSource.First(d => d.Genotype == "Homozygote VIC")));
+                grid.FocusedColumn = grid.Columns["Genotype"];
+                grid.ShowEditor();
+                new Ui().On<GenotypeEditor>(editor =>
+                {
+                    Ui.Controls<DevExpress.XtraEditors.TextEdit>(editor).Single().Text = "T/T";
+                    Ui.Field<DevExpress.XtraEditors.SimpleButton>(editor, "btnOk").PerformClick();
+                }).Run(() => grid.ActiveEditor.EditValue = Ui.Field<DevExpress.XtraEditors.Repository.RepositoryItemComboBox>(table, "repItemComboBoxGenotype").Items[0]);
+                grid.CloseEditor();
+                Assert.Equal("T/T", model.HomozygoteBDisplayName);
+                names = new[] { "Unknown", "Negative", "T/T" };
+                Assert.All(model.DataSource, d => Assert.Equal(expected(d), d.Genotype));
+            });
+        }
+    }
+}
