@@ -170,6 +170,7 @@ namespace Telvimex.LC120.Infrastructure.Library.Services
                     Repeat = cycles - 1,
                     ThermalProfile = profile,
                     DimCategory = AcquisitionCategory(categories, AcquisitionMode.None),
+                    TouchDown = null,
                 });
             }
             return program;
@@ -186,6 +187,7 @@ namespace Telvimex.LC120.Infrastructure.Library.Services
                 Duration = duration,
                 Ramp = ramp,
                 CreationDate = DateTime.Now,
+                TouchDown = null,
             };
         }
 

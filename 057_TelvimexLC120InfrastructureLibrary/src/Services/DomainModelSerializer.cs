@@ -124,6 +124,11 @@ namespace Telvimex.LC120.Infrastructure.Library.Services
                     }
                     property.SetValue(entity, complexValue, null);
                 }
+                foreach (PropertyInfo property in description.Complexes.Where(p => !element.Elements("complex").Any(c => (string)c.Attribute("name") == p.Name)))
+                {
+                    // Written only when it was set: a complex value the file does not hold was null.
+                    property.SetValue(entity, null, null);
+                }
                 entities.Add((int)element.Attribute("id"), entity);
                 elements.Add(new KeyValuePair<EntityObject, XElement>(entity, element));
             }
