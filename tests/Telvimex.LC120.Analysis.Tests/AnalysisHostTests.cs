@@ -117,12 +117,11 @@ namespace Telvimex.LC120.Analysis.Tests
                     + "</analysisData>");
                 experiment.WriteModuleData(experiment.Experiment.ExperimentId, "Analysis", new ModuleData { GeneralData = new[] { document.DocumentElement } });
 
-                string id = null;
+                AnalysisView view = null;
                 new UiScript()
                     .Answer("Error", "OK")
-                    .Run(() => id = app.Open(experiment, Path.Combine(this.folder, "damaged.lc96p")));
+                    .Run(() => view = app.AnalysisView(app.Open(experiment, Path.Combine(this.folder, "damaged.lc96p"))));
 
-                AnalysisView view = app.AnalysisView(id);
                 Assert.Equal("Kept", view.AnalysisWorkspace.TabPages.Cast<DevExpress.XtraTab.XtraTabPage>().Single().Text);
                 Assert.Equal(ViewsCount.TwoViews, ((ProbeView)view.AnalysisWorkspace.ActiveSmartPart).ViewsCount);
             });

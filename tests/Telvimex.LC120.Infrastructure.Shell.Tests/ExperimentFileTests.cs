@@ -46,6 +46,7 @@ namespace Telvimex.LC120.Infrastructure.Shell.Tests
                 DomainModelContainer saved = DemoExperimentGenerator.CreateQuantification(root.Services.Get<IDefaultModelFactoryService>());
                 string experimentId = saved.Experiment.ExperimentId;
                 saved.WriteModuleData(experimentId, "Analysis", new ModuleData { GeneralData = Elements("<analysisData><instance name='Abs Quant' /></analysisData>"), CalculatedData = new XmlElement[0] });
+                saved.Experiment.DimRun.Single().ThermalProfile.Step.First(s => s.Repeat == null).TouchDown = new TouchDownProperties { TemperatureChange = 0.5, SecondaryTargetTemperature = 55, Delay = 3 };
                 string path = Path.Combine(this.folder, "run 1.lc96p");
 
                 files.SaveFile(path, saved);
@@ -207,7 +208,7 @@ namespace Telvimex.LC120.Infrastructure.Shell.Tests
             StringBuilder text = new StringBuilder();
             foreach (Step step in experiment.DimRun.SelectMany(r => r.ThermalProfile.Step).OrderBy(s => s.Number))
             {
-                text.AppendLine(string.Join(" ", step.Type, step.Temperature, step.Duration, step.DataAcquisitionFromCategory, step.GotoCycleNumber, step.Repeat));
+                text.AppendLine(string.Join(" ", step.Type, step.Temperature, step.Duration, step.DataAcquisitionFromCategory, step.GotoCycleNumber, step.Repeat, step.TouchDown == null ? "-" : step.TouchDown.TemperatureChange + "/" + step.TouchDown.SecondaryTargetTemperature + "/" + step.TouchDown.Delay));
             }
             text.AppendLine(string.Join(",", experiment.FactDetectionFormat.Select(f => f.DimCategory.Name + "/" + f.DimCategory.Qualifier).OrderBy(n => n)));
             foreach (DimReaction reaction in experiment.DimReaction.OrderBy(r => int.Parse(r.DimPosition.Name)))
