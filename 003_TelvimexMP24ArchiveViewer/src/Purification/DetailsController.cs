@@ -4,6 +4,7 @@ namespace Telvimex.MP24.ArchiveViewer.Purification
 
     using Telvimex.LabCore;
     using Telvimex.LabCore.ArchiveViewer.DataProcessor.EntityProvider;
+    using Telvimex.LabCore.ArchiveViewer.DataProcessor.Mapper;
     using Telvimex.LabCore.ArchiveViewer.DataProcessor.UI;
     using Telvimex.LabCore.ArchiveViewer.DataProcessor.Wrappers;
     using Telvimex.LabCore.UI.Controls.CalloutService;

@@ -7,6 +7,7 @@ using Telvimex.LabCore.ArchiveViewer.UI.ViewModels;
 using Telvimex.LabCore.ArchiveViewer.UI.Views;
 using Telvimex.LabCore.Modularity;
 using Telvimex.LabCore.UI;
+using Telvimex.LabCore.UI.AboutCallout;
 using Telvimex.LabCore.UI.Renderer;
 using Telvimex.LabCore.Unity;
 
@@ -22,6 +23,11 @@ namespace Telvimex.LabCore.ArchiveViewer.UI.Configuration
         /// The custom tab instance name
         /// </summary>
         internal const string CustomTabInstanceName = "CustomAboutTab";
+
+        /// <summary>
+        /// The storage tab instance name
+        /// </summary>
+        internal const string StorageTabInstanceName = "StorageTab";
 
         /// <summary>
         /// Initializes a new instance of the <see cref="ArchiveViewerUIModule"/> class.
@@ -52,6 +58,9 @@ namespace Telvimex.LabCore.ArchiveViewer.UI.Configuration
             Container.RegisterType<IOpenFileService, OpenFileService>();
             //// AboutTab new resiger
             Container.RegisterType<AboutTabViewModel>(ShellLifetimeManager.Create());
+            //// The tabs the about callout shows
+            Container.RegisterType<IAboutTab, AboutTab>(CustomTabInstanceName);
+            Container.RegisterType<IAboutTab, StorageTab>(StorageTabInstanceName);
             //// Confirmation callout manager
             Container.RegisterType<IConfirmationCalloutStatusManager, ConfirmationCalloutStatusManager>(LifetimeManagers.ContainerControlled);
 

@@ -14,6 +14,7 @@ namespace Telvimex.LabCore.ArchiveViewer.UI.ViewModels
     using Telvimex.LabCore.ArchiveViewer.UI.Services;
     using Telvimex.LabCore.Collections;
     using Telvimex.LabCore.Dispatching;
+    using Telvimex.LabCore.Security;
     using Telvimex.LabCore.Tracing;
     using Telvimex.LabCore.UI;
     using Telvimex.LabCore.UI.Controls.CalloutService;

@@ -1,0 +1,15 @@
+namespace Telvimex.LabCore.ArchiveViewer.UI.Portlets
+{
+    using System.Windows.Controls;
+
+    /// <summary>
+    /// Interaction logic for HomePortletHeaderView.xaml
+    /// </summary>
+    public partial class HomePortletHeaderView : UserControl
+    {
+        public HomePortletHeaderView()
+        {
+            InitializeComponent();
+        }
+    }
+}
