@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using Microsoft.Practices.Unity;
 using Telvimex.LabCore.ArchiveViewer.Contracts;
+using Telvimex.LabCore.ArchiveViewer.Contracts.DataProcessor;
 using Telvimex.LabCore.ArchiveViewer.Contracts.Filter;
 using Telvimex.LabCore.ArchiveViewer.Contracts.Reporting;
 using Telvimex.LabCore.ArchiveViewer.DataProcessor.Configuration;
@@ -66,6 +67,34 @@ namespace Telvimex.LabCore.ArchiveViewer.Tests
             processor.ExportAllEntities(loader.GetLoadedArchives(), fixture.Reports, true, ReportPageOrientation.Landscape);
             Assert.Single(Directory.GetFiles(fixture.Reports, "Purification_Overview_*.pdf"));
             Assert.Equal(3, Directory.GetFiles(fixture.Reports, "Purification_Details_*_part*.pdf").Length);
+        }
+
+        /// <summary>
+        /// The overview shows one page of the matches (each archive's index read up to the page
+        /// size, the merged rows cut back to it) and counts all of them.
+        /// </summary>
+        [Fact]
+        public void OverviewShowsOnePageAndCountsAllMatches()
+        {
+            var first = Enumerable.Range(1, 6000).Select(i => new TestResult("A-" + i, i % 3 == 0 ? "Failed" : "Done", new DateTime(2024, 1, 1).AddMinutes(i)));
+            var second = Enumerable.Range(1, 6000).Select(i => new TestResult("B-" + i, "Done", new DateTime(2024, 2, 1).AddMinutes(i)));
+            var loader = fixture.Container.Resolve<IArchiveLoader>();
+            loader.UpdateArchives(fixture.Container.Resolve<IArchiveFileSearcher>().GetArchivePackagesFromPaths(new[]
+            {
+                fixture.WriteArchive(fixture.Storage, "First", new DateTime(2024, 1, 31), first),
+                fixture.WriteArchive(Path.Combine(fixture.Storage, "b"), "Second", new DateTime(2024, 2, 29), second),
+            }));
+            var processor = fixture.Container.Resolve<IDataProcessorRegistry>().GetDataProcessor("Purification");
+            Assert.Equal(DataProcessorCharacteristics.DefaultPageSize, processor.GetCharacteristics().ViewPageSize);
+
+            var all = processor.GetEntityIndexes(loader.GetLoadedArchives(), new ArchiveViewerFilter(new FilterCriteria()));
+            Assert.Equal(12000, all.NumberOfEntities);
+            Assert.Equal(DataProcessorCharacteristics.DefaultPageSize, all.Entities.Rows.Count);
+
+            var state = new FieldMetadata(new FieldDescription(typeof(object), typeof(string), "Sample state", "Sample state"));
+            var failed = processor.GetEntityIndexes(loader.GetLoadedArchives(), new ArchiveViewerFilter(new FilterCriteria(new BinaryOperation(state, "Failed", new EqualOperator()))));
+            Assert.Equal(2000, failed.NumberOfEntities);
+            Assert.Equal(2000, failed.Entities.Rows.Count);
         }
     }
 }
