@@ -60,6 +60,12 @@ namespace Telvimex.LabCore.ArchiveViewer.Contracts
                 return false;
             }
 
+            // A package whose metadata could not be read has no name to compare; it equals only itself.
+            if (target.Metadata == null || Metadata == null)
+            {
+                return ReferenceEquals(this, target);
+            }
+
             // Comparison is based on location folder and archive name (equivalent to lookupId) 
             return string.Equals(Path.Combine(target.LocationFolder, target.Metadata.ArchiveName, ".archive"), Path.Combine(LocationFolder, Metadata.ArchiveName, ".archive"));
         }

@@ -22,8 +22,8 @@ namespace Telvimex.LabCore.ArchiveViewer.Tests
         }
 
         /// <summary>
-        /// A too-old and a tampered archive are refused with their reasons and stay out of the
-        /// list; a good archive passes validation and reaches the signature check, which under Mono
+        /// A too-old, a tampered and an unreadable archive are refused with their reasons and stay
+        /// out of the list; a good archive passes validation and reaches the signature check, which under Mono
         /// cannot run (its PackageDigitalSignatureManager is not implemented) and elsewhere finds
         /// the unsigned archive NotSigned. Loaded archives are listed and unloaded.
         /// </summary>
@@ -34,11 +34,13 @@ namespace Telvimex.LabCore.ArchiveViewer.Tests
             var good = fixture.WriteArchive(fixture.Storage, "Good", DateTime.Now.AddDays(-1), results);
             var old = fixture.WriteArchive(fixture.Storage, "Old", DateTime.Now.AddYears(-20), results);
             var tampered = fixture.WriteArchive(fixture.Storage, "Tampered", DateTime.Now.AddDays(-1), results, totalParts: 2);
+            var broken = Path.Combine(fixture.Storage, "Broken.archive");
+            File.WriteAllText(broken, "not a package");
             var loader = fixture.Container.Resolve<IArchiveLoader>();
 
-            var refused = loader.LoadArchivesAsync(new[] { old, tampered }).Result.ToList();
+            var refused = loader.LoadArchivesAsync(new[] { old, tampered, broken }).Result.ToList();
 
-            Assert.Equal(new[] { ArchiveValidationResult.InvalidArchiveAge, ArchiveValidationResult.InvalidParts }, refused.Select(p => p.ArchiveValidationResult).ToArray());
+            Assert.Equal(new[] { ArchiveValidationResult.InvalidArchiveAge, ArchiveValidationResult.InvalidParts, ArchiveValidationResult.MetadataIsNotValid }, refused.Select(p => p.ArchiveValidationResult).ToArray());
             Assert.Empty(loader.GetLoadedArchives());
 
             var package = fixture.Container.Resolve<IArchiveFileSearcher>().GetArchivePackagesFromPaths(new[] { good }).Single();
