@@ -66,7 +66,10 @@ namespace Telvimex.LabCore.ArchiveViewer.Tests
 
             processor.ExportAllEntities(loader.GetLoadedArchives(), fixture.Reports, true, ReportPageOrientation.Landscape);
             Assert.Single(Directory.GetFiles(fixture.Reports, "Purification_Overview_*.pdf"));
-            Assert.Equal(3, Directory.GetFiles(fixture.Reports, "Purification_Details_*_part*.pdf").Length);
+            var details = Directory.GetFiles(fixture.Reports, "Purification_Details_*_part*.pdf");
+            Assert.Equal(3, details.Length);
+            // One detail report per result, with its consumables and flags.
+            Assert.Single(details, f => File.ReadAllText(f).Contains("C-S-2") && File.ReadAllText(f).Contains("Flag of S-2"));
         }
 
         /// <summary>
