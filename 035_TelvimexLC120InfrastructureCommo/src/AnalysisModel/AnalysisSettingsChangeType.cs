@@ -18,6 +18,16 @@ namespace Telvimex.LC120.Infrastructure.Common.AnalysisModel
         /// <summary>
         /// All settings may have changed.
         /// </summary>
-        AllChanged
+        AllChanged,
+
+        // Other names the analysis modules use for the same changes: nothing said (Endpoint
+        // Genotyping), a threshold dragged in the amplification chart (Qual Detection, Rel Quant),
+        // the settings dialog applied (Qual Detection, Rel Quant, Tm Calling).
+        NotSpecified = Default,
+        ThresholdsEdited = GeneSettings,
+        AnalysisStyleChanged = GeneSettings,
+        Removed = AllChanged,
+        SettingsChanged = AllChanged,
+        Any = AllChanged
     }
 }

@@ -23,6 +23,11 @@ namespace Telvimex.LC120.Infrastructure.Common.DataModel
         /// <summary>
         /// Data model built again after the experiment changed (as the Abs Quant analysis names an update).
         /// </summary>
-        General = Update
+        General = Update,
+
+        // The same, as the Qual Detection, Rel Quant and Tm Calling analyses name it.
+        StaticStructure = Update,
+        Updating = Update,
+        RequestNewAnalysisDataFromListeners = Update
     }
 }

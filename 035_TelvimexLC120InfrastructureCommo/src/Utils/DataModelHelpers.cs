@@ -17,7 +17,7 @@ namespace Telvimex.LC120.Infrastructure.Common.Utils
         /// <param name="doublePoints">Points to filter.</param>
         /// <param name="pointsToLeaveOut">Number of points to leave out.</param>
         /// <returns>Filtered collection of points.</returns>
-        public static IEnumerable<DoublePoint> FilterDataPoints(IEnumerable<DoublePoint> doublePoints, int pointsToLeaveOut)
+        public static IEnumerable<DoublePoint> FilterDataPoints(this IEnumerable<DoublePoint> doublePoints, int pointsToLeaveOut)
         {
             IEnumerable<DoublePoint> filteredDataPoints;
             // A null input is returned as null, and zero returns the same sequence without copying

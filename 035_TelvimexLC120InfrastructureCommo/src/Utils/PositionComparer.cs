@@ -27,6 +27,15 @@ namespace Telvimex.LC120.Infrastructure.Common.Utils
             this.type = type;
         }
 
+        /// <summary>
+        /// Initializes a new instance of the PositionComparer class that compares as the user set
+        /// (as the Rel Quant analysis orders its replicate groups).
+        /// </summary>
+        public PositionComparer()
+            : this(ComparingUtils.PositionCompareType.ByUserSetting)
+        {
+        }
+
         #endregion Constructors
 
         #region Methods

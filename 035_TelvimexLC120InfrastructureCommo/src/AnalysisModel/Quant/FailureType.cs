@@ -116,6 +116,32 @@ namespace Telvimex.LC120.Infrastructure.Common.AnalysisModel.Quant
         BaselineFailed = 1L << 39,
         NoCurve = 1L << 40,
         NoFit = 1L << 41,
-        MaxCtForBackground = 1L << 42
+        MaxCtForBackground = 1L << 42,
+
+        // The curve failures as the Rel Quant analysis stores them.
+        IPCInconsistent = 1L << 43,
+        BigEPF = 1L << 44,
+        LowMBL22TargetInModelLog = 1L << 45,
+        MultipleMeltIssues = 1L << 46,
+        ModelingFailedPrism = 1L << 47,
+        MeltingCurveProblem = 1L << 48,
+        CtMax = 1L << 49,
+        BasePairZero = 1L << 50,
+        NTC = 1L << 51,
+        BadSlopePrism = 1L << 52,
+        BadLinearRegressionPrism = 1L << 53,
+        EPFFailedPrism = 1L << 54,
+        IllegalSigmoidModel = 1L << 55,
+        BadSigmoid = 1L << 56,
+        NegativeSlopePrism = 1L << 57,
+        ThresholdProblem = 1L << 58,
+        HighMBL22TargetInModelLog = 1L << 59,
+
+        // The names the Rel Quant analysis gives the reference and calibrator failures above.
+        NoPositiveRef = NegativeReferenceGene,
+        NoReference = ReferenceGeneNotDefined,
+        NoPositiveRunCalibrator = NegativeRunCalibrator,
+        NoPositiveStudyCalibrator = NegativeStudyCalibrator,
+        PositiveRef = PositiveNegativeControlReferenceGene
     }
 }

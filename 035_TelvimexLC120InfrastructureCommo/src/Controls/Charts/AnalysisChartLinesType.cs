@@ -28,6 +28,16 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.Charts
         /// <summary>
         /// The melting peaks, drawn as a smoothed curve (as the Abs Quant melting peaks view names them).
         /// </summary>
-        Curve = MeltingPeaks
+        Curve = MeltingPeaks,
+
+        // Other names the analysis modules use for the same lines: the amplification curves
+        // (Endpoint Genotyping, Qual Detection), the melting peaks (Rel Quant, Tm Calling) and the
+        // melting curves (Tm Calling).
+        Baseline = Amplification,
+        None = Amplification,
+        MeltingPeakTemperatureCurve = MeltingPeaks,
+        MeltingChartLinesType = MeltingPeaks,
+        SplineLine = MeltingPeaks,
+        TimeLine = Melting
     }
 }

@@ -83,6 +83,60 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.HeatMap
         AllQuantResults = Concentration,
 
         [Description("Concentration")]
-        AllNaturalDecimalLogarithms = Concentration
+        AllNaturalDecimalLogarithms = Concentration,
+
+        // The heat maps of the other analysis modules, on the values their data sources provide,
+        // and the names their serializers store them under.
+        // Endpoint Genotyping: genotype groups, endpoint fluorescence.
+        [Description("Group")]
+        GenotypingCall = Group,
+
+        [Description("Epf")]
+        Value = Epf,
+
+        // Qual Detection.
+        [Description("Cq")]
+        AmpBase = Cq,
+
+        [Description("Call")]
+        AmpMelt = Call,
+
+        [Description("Epf")]
+        MeltBase = Epf,
+
+        [Description("Failure")]
+        SNR = Failure,
+
+        [Description("Combined Call")]
+        Cp = CombinedCall,
+
+        [Description("Combined Call")]
+        CombinedCallQualityResult = CombinedCall,
+
+        [Description("Group")]
+        ClusterGroup = Group,
+
+        // Rel Quant.
+        [Description("Cq")]
+        Ratio = Cq,
+
+        [Description("Call")]
+        TargetReplicates = Call,
+
+        [Description("Epf")]
+        Efficiency = Epf,
+
+        [Description("Failure")]
+        MeltingPeakTemperature = Failure,
+
+        [Description("Tm Count")]
+        RltqGroupCount = TmCount,
+
+        [Description("Custom")]
+        Custom1 = Custom,
+
+        // Tm Calling.
+        [Description("Tm Count")]
+        DyeValue = TmCount
     }
 }
