@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using Microsoft.Practices.CompositeUI;
 using log4net;
 using Telvimex.LC120.Analysis.BatchExporter.Interface;
-using Telvimex.LC120.Analysis.EndpointGenotyping.DataModel;
 using Telvimex.LC120.Analysis.Interface;
 using Telvimex.LC120.Analysis.QualDetection.BatchExport;
 using Telvimex.LC120.Analysis.QualDetection.Services;

@@ -5,7 +5,6 @@ using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.Collections;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using Microsoft.Practices.CompositeUI.SmartParts;
-using Telvimex.LC120.Analysis.EndpointGenotyping.DataModel;
 using Telvimex.LC120.Analysis.Interface;
 using Telvimex.LC120.Analysis.QualDetection.DataModel;
 using Telvimex.LC120.Infrastructure.Common.Controls.LayoutView.Settings;

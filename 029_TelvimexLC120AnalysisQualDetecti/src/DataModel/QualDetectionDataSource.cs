@@ -1,6 +1,7 @@
 using System;
 using System.Xml.Serialization;
 using Telvimex.LC120.Infrastructure.Common.AnalysisModel;
+using Telvimex.LC120.Infrastructure.Common.Controls.HeatMap;
 using Telvimex.LC120.Infrastructure.Common.DataModel;
 using Telvimex.LC120.Infrastructure.Interface.Constants;
 using Telvimex.LC120.Infrastructure.Interface.DomainModel;
@@ -15,6 +16,7 @@ namespace Telvimex.LC120.Analysis.QualDetection.DataModel
         ,ICombinedCallProvider
         ,IRemovableItem
         ,IFailureProvider
+        ,IHeatMapItem
     {
         #region data sources
 

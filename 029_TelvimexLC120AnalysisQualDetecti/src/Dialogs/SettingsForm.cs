@@ -22,6 +22,7 @@ using Telvimex.LC120.Analysis.QualDetection.Properties;
 using Telvimex.LC120.Infrastructure.Common.AnalysisModel;
 using Telvimex.LC120.Infrastructure.Common.AnalysisModel.Quant;
 using Telvimex.LC120.Infrastructure.Common.Controls.Grids;
+using ResultGridBase = Telvimex.LC120.Infrastructure.Common.Controls.Grids.ResultGridBase;
 using Telvimex.LC120.Infrastructure.Interface.Services;
 
 namespace Telvimex.LC120.Analysis.QualDetection.Dialogs

@@ -1,6 +1,6 @@
 using Telvimex.LC120.Infrastructure.Common.AnalysisModel;
 
-namespace Telvimex.LC120.Analysis.EndpointGenotyping.DataModel
+namespace Telvimex.LC120.Analysis.QualDetection.DataModel
 {
     /// <summary>
     /// Defines qual detection analysis specific parameters for analysis creation.
