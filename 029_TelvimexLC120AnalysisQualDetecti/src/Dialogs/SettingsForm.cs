@@ -372,9 +372,8 @@ namespace Telvimex.LC120.Analysis.QualDetection.Dialogs
 
         private void RepItemSpinEditEpfMinValidating(object sender, CancelEventArgs e)
         {
-            // The focused row is cast to QuantGeneSettings; any row that is not one skips
-            // validation entirely.
-            QuantGeneSettings gene = gridViewGenes.GetFocusedRow() as QuantGeneSettings;
+            // The focused row is the gene settings row being edited.
+            QualDetectionGeneSettings gene = gridViewGenes.GetFocusedRow() as QualDetectionGeneSettings;
             SpinEdit editor = sender as SpinEdit;
 
             if (gene == null || editor == null)
