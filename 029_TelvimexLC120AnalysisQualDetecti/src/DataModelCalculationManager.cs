@@ -38,10 +38,6 @@ namespace Telvimex.LC120.Analysis.QualDetection
         /// </summary>
         public override void Update()
         {
-            // The dye is cleared before each update. While it is empty, CalculateGeneType and the
-            // internal-control lookups pair genes through their gene settings instead of matching
-            // by dye.
-            DataModel.InternalControlDye = null;
             base.Update();
 
         }
