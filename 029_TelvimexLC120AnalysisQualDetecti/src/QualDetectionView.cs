@@ -26,7 +26,7 @@ namespace Telvimex.LC120.Analysis.QualDetection
     /// detection analysis.
     /// </summary>
     [SmartPart]
-    public class QualDetectionView : UserControl, IQualDetectionView
+    public class QualDetectionView : UserControl, IQualDetectionView, INotificationsReceiver
     {
         private QualDetectionViewPresenter _presenter;
         private IContainer components = null;

@@ -3,11 +3,10 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Globalization;
 using System.Linq;
-using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraReports.UI;
 using Telvimex.LC120.Analysis.QualDetection.Constants;
 using Telvimex.LC120.Analysis.QualDetection.DataModel;
-using Telvimex.LC120.Infrastructure.Common.Controls.Grids.ResultGridBase;
+using Telvimex.LC120.Infrastructure.Interface;
 using Telvimex.LC120.Infrastructure.Common.Controls.Reports;
 using Telvimex.LC120.Reports.Interface;
 
@@ -15,8 +14,8 @@ namespace Telvimex.LC120.Analysis.QualDetection.Controls
 {
     /// <summary>
     /// Report page of a Qual Detection analysis: the result table with the calls, the combined
-    /// results and the failures, then the pictures of the views, one under the other in the order
-    /// they are set.
+    /// results and the failures (the wells not removed by the settings), then the pictures of the
+    /// views, one under the other in the order they are set.
     /// </summary>
     public class QualDetectionReport : ReportBase
     {
@@ -25,7 +24,6 @@ namespace Telvimex.LC120.Analysis.QualDetection.Controls
         private const float HeadlineHeight = 30F;
 
         private readonly DetailBand detail;
-        private readonly List<IDisposable> ownedControls = new List<IDisposable>();
         private float top;
 
         /// <summary>
@@ -55,16 +53,26 @@ namespace Telvimex.LC120.Analysis.QualDetection.Controls
             }
 
             this.AddHeadline(QualDetectionViews.ResultTable, "headLine2");
-            var resultGridView = new ResultGridView();
-            var resultGrid = new ResultGridControl { MainView = resultGridView };
-            resultGridView.GridControl = resultGrid;
-            resultGridView.Columns.AddRange(new[]
-                {
-                    Column("GeneTypeDescription", "Gene Type", null), Column("Cq", "Cq", "n2"), Column("Call", "Call", null),
-                    Column("CombinedResult", "Combined Result", null), Column("Failure", "Failure", null), Column("Replicate", "Replicate Group", null)
-                });
-            resultGrid.DataSource = dataModel.DataSource;
-            this.AddGrid(resultGrid);
+            var table = new XRTable { LocationFloat = new DevExpress.Utils.PointFloat(0F, this.top), WidthF = ContentWidth };
+            table.Rows.Add(Row("tableRowHeader", "Position", "Sample Name", "Gene Name", "Dye", "Gene Type", "Cq", "Call", "Combined Result", "Failure"));
+            foreach (QualDetectionDataSource dataSource in dataModel.DataSource.Where(d => !d.RemovedBySettings))
+            {
+                table.Rows.Add(Row(
+                    table.Rows.Count % 2 == 0 ? "tableRowOdd" : "tableRowEven",
+                    dataSource.Position,
+                    dataSource.SampleName,
+                    dataSource.GeneName,
+                    dataSource.Dye,
+                    dataSource.GeneTypeDescription,
+                    dataSource.Cq.HasValue ? dataSource.Cq.Value.ToString("n2", CultureInfo.CurrentCulture) : string.Empty,
+                    dataSource.Call.HasValue ? dataSource.Call.GetDescription() : string.Empty,
+                    dataSource.CombinedResult.HasValue ? dataSource.CombinedResult.GetDescription() : string.Empty,
+                    dataSource.Failure));
+            }
+
+            table.AdjustSize();
+            this.detail.Controls.Add(table);
+            this.top += table.HeightF + Gap;
         }
 
         /// <summary>
@@ -92,44 +100,15 @@ namespace Telvimex.LC120.Analysis.QualDetection.Controls
             }
         }
 
-        protected override void Dispose(bool disposing)
+        private static XRTableRow Row(string styleName, params string[] texts)
         {
-            if (disposing)
+            var row = new XRTableRow { StyleName = styleName, HeightF = 25F };
+            foreach (string text in texts)
             {
-                foreach (IDisposable control in this.ownedControls)
-                {
-                    control.Dispose();
-                }
-
-                this.ownedControls.Clear();
+                row.Cells.Add(new XRTableCell { Text = text, StyleName = styleName, Padding = new DevExpress.XtraPrinting.PaddingInfo(4, 4, 0, 0, 100F) });
             }
 
-            base.Dispose(disposing);
-        }
-
-        private static GridColumn Column(string fieldName, string caption, string format)
-        {
-            var column = new GridColumn { FieldName = fieldName, Caption = caption, Visible = true };
-            if (format != null)
-            {
-                column.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
-                column.DisplayFormat.FormatString = format;
-            }
-
-            return column;
-        }
-
-        private void AddGrid(System.Windows.Forms.Control grid)
-        {
-            this.ownedControls.Add(grid);
-            var container = new WinControlContainer
-                {
-                    WinControl = grid,
-                    LocationFloat = new DevExpress.Utils.PointFloat(0F, this.top),
-                    SizeF = new SizeF(ContentWidth, 50F)
-                };
-            this.detail.Controls.Add(container);
-            this.top += container.HeightF + Gap;
+            return row;
         }
 
         private void AddHeadline(string text, string styleName)
