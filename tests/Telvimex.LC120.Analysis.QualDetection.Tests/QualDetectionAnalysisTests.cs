@@ -212,6 +212,8 @@ namespace Telvimex.LC120.Analysis.QualDetection.Tests
                 Assert.Contains("Qual Detection", html);
                 Assert.Contains("Internal control dye: VIC", html);
                 Assert.Contains("Combined Result", html);
+                // The amplification curves and five heat maps of each dye (the four of the heat map view and the combined results).
+                Assert.Equal(1 + 2 * 5, Directory.GetFiles(Path.Combine(this.folder, "report_files"), "*.png").Length);
                 Assert.Equal(new Uri(Path.Combine(this.folder, "report.html")), page.Uri);
 
                 // Saved with the experiment, with a threshold, and read back as it was.
