@@ -11,8 +11,8 @@ namespace Telvimex.LC120.Infrastructure.Common.Tests
 {
     public class HeatMapTests
     {
-        /// <summary>A well with a Cq, as the analysis modules put on the heat map.</summary>
-        public class Well : IHeatMapItem, ICqProvider
+        /// <summary>A well with a Cq and an end point fluorescence, as the analysis modules put on the heat map.</summary>
+        public class Well : IHeatMapItem, ICqProvider, IEPFProvider
         {
             public event PropertyChangedEventHandler PropertyChanged;
 
@@ -21,6 +21,8 @@ namespace Telvimex.LC120.Infrastructure.Common.Tests
             public int RowIndex { get; set; }
 
             public double? Cq { get; set; }
+
+            public double? EPF { get; set; }
 
             public string Dye { get { return "FAM"; } }
 
@@ -50,7 +52,7 @@ namespace Telvimex.LC120.Infrastructure.Common.Tests
         }
 
         [Fact]
-        public void ReportPictureShowsTheWellsInTheirCqColours()
+        public void ReportPictureShowsTheChosenValuesOfTheWells()
         {
             var colorResolvers = new ColorResolvers();
             var wells = new BindingList<Well>();
@@ -58,22 +60,26 @@ namespace Telvimex.LC120.Infrastructure.Common.Tests
             {
                 for (int column = 0; column < 12; column++)
                 {
-                    wells.Add(new Well { RowIndex = row, ColumnIndex = column, Cq = 20 + row });
+                    wells.Add(new Well { RowIndex = row, ColumnIndex = column, Cq = 20 + row, EPF = row < 4 ? 5 : 10 });
                 }
             }
 
-            using (var heatMap = new HeatMap<Well>(HeatMapType.Cq, colorResolvers, null) { Size = new Size(600, 400) })
+            // built and switched under the names an analysis report gives its pictures
+            using (var heatMap = new HeatMap<Well>(HeatMapType.AllFluorescenceValues | HeatMapType.AllCqValues, colorResolvers, null) { Size = new Size(600, 400) })
             using (var picture = new Bitmap(600, 400))
             {
                 heatMap.PlateSize = new Size(12, 8);
                 heatMap.SetPlateDataSource(wells);
                 heatMap.DyeValueSelector.SelectedDye = "FAM";
+                heatMap.DyeValueSelector.SelectedHeatMapType = HeatMapType.AllCqValues;
+                heatMap.DyeValueSelector.SelectedHeatMapType = HeatMapType.AllFluorescenceValues;
 
                 // as the analysis reports take it: the control without its bottom strip
                 heatMap.DrawToBitmap(picture, new Rectangle(0, 0, 600, 365));
 
+                // the plate (the legend on the right shows the whole colour scale)
                 var colours = new System.Collections.Generic.HashSet<Color>();
-                for (int x = 0; x < picture.Width; x += 2)
+                for (int x = 0; x < 400; x += 2)
                 {
                     for (int y = 0; y < picture.Height; y += 2)
                     {
@@ -81,12 +87,17 @@ namespace Telvimex.LC120.Infrastructure.Common.Tests
                     }
                 }
 
-                foreach (double cq in new[] { 20.0, 27.0 })
+                foreach (double epf in new[] { 5.0, 10.0 })
                 {
-                    using (var brush = (SolidBrush)colorResolvers.GetCqColor(cq, 20, 27))
+                    using (var brush = (SolidBrush)colorResolvers.GetEpfColor(epf, 5, 10))
                     {
                         Assert.Contains(Color.FromArgb(brush.Color.ToArgb()), colours);
                     }
+                }
+
+                using (var brush = (SolidBrush)colorResolvers.GetCqColor(23, 20, 27))
+                {
+                    Assert.DoesNotContain(Color.FromArgb(brush.Color.ToArgb()), colours);
                 }
             }
         }

@@ -517,7 +517,7 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.HeatMap
         set
         {
             // checked only those radio buttons are allowed for check which are available in the heatmap selection panel.
-            switch (value)
+            switch (value.Kind())
             {
                 // A type whose button is hidden is ignored silently, and the current selection is
                 // kept. Values that combine several flags match no case and are ignored as well.

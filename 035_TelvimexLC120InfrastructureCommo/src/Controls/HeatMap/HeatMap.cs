@@ -65,6 +65,8 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.HeatMap
             // The provider is passed to the selector before HeatMapType, in case setting the type
             // needs it to build the custom entry.
             dyeValueSelector.CustomHeatMapDataProvider = this.customDataProvider;
+            // The callers' own names of the heat maps (report captions) draw as the built-in ones.
+            heatMapType = heatMapType.Kind();
             dyeValueSelector.HeatMapType = heatMapType;
 
             displayedDetailsSelector.chkbSampleName.CheckedChanged += (sender, args) => plate.Refresh();

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 namespace Telvimex.LC120.Infrastructure.Common.Controls.HeatMap
 {
@@ -69,46 +70,49 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.HeatMap
         [Description("Combined Call")]
         CombinedCallInternal = CombinedCall,
 
-        // The heat maps of the analysis reports (the values of all wells of a dye).
+        // The heat maps of the analysis reports (the values of all wells of a dye). Names whose
+        // text the callers show (a report picture's caption) have values of their own; each
+        // stands for the built-in heat map it draws (HeatMapTypeKinds).
         [Description("Epf")]
-        AllFluorescenceValues = Epf,
+        AllFluorescenceValues = 1 << 9,
 
         [Description("Epf")]
-        AllPeakHeights = Epf,
+        AllPeakHeights = 1 << 10,
 
         [Description("Cq")]
-        AllCqValues = Cq,
+        AllCqValues = 1 << 11,
 
         [Description("Concentration")]
-        AllQuantResults = Concentration,
+        AllQuantResults = 1 << 12,
 
         [Description("Concentration")]
-        AllNaturalDecimalLogarithms = Concentration,
+        AllNaturalDecimalLogarithms = 1 << 13,
 
-        // The heat maps of the other analysis modules, on the values their data sources provide,
-        // and the names their serializers store them under.
+        // The heat maps of the other analysis modules, on the values their data sources provide
+        // (report captions: values of their own, as above), and the names their serializers
+        // store them under (the same values).
         // Endpoint Genotyping: genotype groups, endpoint fluorescence.
         [Description("Group")]
-        GenotypingCall = Group,
+        GenotypingCall = 1 << 14,
 
         [Description("Epf")]
-        Value = Epf,
+        Value = 1 << 15,
 
         // Qual Detection.
         [Description("Cq")]
-        AmpBase = Cq,
+        AmpBase = 1 << 16,
 
         [Description("Call")]
-        AmpMelt = Call,
+        AmpMelt = 1 << 17,
 
         [Description("Epf")]
-        MeltBase = Epf,
+        MeltBase = 1 << 18,
 
         [Description("Failure")]
-        SNR = Failure,
+        SNR = 1 << 19,
 
         [Description("Combined Call")]
-        Cp = CombinedCall,
+        Cp = 1 << 20,
 
         [Description("Combined Call")]
         CombinedCallQualityResult = CombinedCall,
@@ -138,5 +142,42 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.HeatMap
         // Tm Calling.
         [Description("Tm Count")]
         DyeValue = TmCount
+    }
+
+    /// <summary>
+    /// The built-in heat maps the callers' own names for them stand for.
+    /// </summary>
+    internal static class HeatMapTypeKinds
+    {
+        private static readonly Dictionary<HeatMapType, HeatMapType> Kinds = new Dictionary<HeatMapType, HeatMapType>
+        {
+            { HeatMapType.AllFluorescenceValues, HeatMapType.Epf },
+            { HeatMapType.AllPeakHeights, HeatMapType.Epf },
+            { HeatMapType.AllCqValues, HeatMapType.Cq },
+            { HeatMapType.AllQuantResults, HeatMapType.Concentration },
+            { HeatMapType.AllNaturalDecimalLogarithms, HeatMapType.Concentration },
+            { HeatMapType.GenotypingCall, HeatMapType.Group },
+            { HeatMapType.Value, HeatMapType.Epf },
+            { HeatMapType.AmpBase, HeatMapType.Cq },
+            { HeatMapType.AmpMelt, HeatMapType.Call },
+            { HeatMapType.MeltBase, HeatMapType.Epf },
+            { HeatMapType.SNR, HeatMapType.Failure },
+            { HeatMapType.Cp, HeatMapType.CombinedCall },
+        };
+
+        internal static HeatMapType Kind(this HeatMapType type)
+        {
+            HeatMapType kind = type & (HeatMapType.Cq | HeatMapType.Call | HeatMapType.Concentration | HeatMapType.Epf | HeatMapType.Group
+                | HeatMapType.TmCount | HeatMapType.Failure | HeatMapType.CombinedCall | HeatMapType.Custom);
+            foreach (KeyValuePair<HeatMapType, HeatMapType> name in Kinds)
+            {
+                if ((type & name.Key) == name.Key)
+                {
+                    kind |= name.Value;
+                }
+            }
+
+            return kind;
+        }
     }
 }
