@@ -86,7 +86,9 @@ namespace Telvimex.LC120.Analysis.TmCalling
 		/// <param name="finishInitialization">whether to finish the initialization or not</param>
 		protected override void ManageBaseCalculation(bool finishInitialization)
 		{
-			
+			// The Tm and CTm values follow the current melting derivatives (new after a
+			// recalculation of the experiment) and the current peak areas.
+			RecalculatePeaks();
 		}
 
 		/// <summary>

@@ -2,7 +2,6 @@ namespace Telvimex.LC120.Analysis.TmCalling
 {
     using Telvimex.LC120.Analysis.Interface;
     using Telvimex.LC120.Analysis.TmCalling.DataModel;
-    using Telvimex.LC120.Core.UI.Patterns;
     using Telvimex.LC120.Infrastructure.Common.Analysis.Views;
     using Telvimex.LC120.Infrastructure.Common.Controls.LayoutView;
     using Telvimex.LC120.Infrastructure.Interface.Services;

@@ -5,8 +5,6 @@ using Telvimex.LC120.Analysis.TmCalling.DataModel;
 using Telvimex.LC120.Infrastructure.Common.DataModel;
 using Telvimex.LC120.Infrastructure.Interface;
 using Telvimex.LC120.Infrastructure.Interface.BusinessEntities;
-using Telvimex.LC120.Infrastructure.Interface.BusinessEntities.CommandParameters;
-using Telvimex.LC120.Infrastructure.Interface.Commands;
 namespace Telvimex.LC120.Analysis.TmCalling
 {
     /// <summary>

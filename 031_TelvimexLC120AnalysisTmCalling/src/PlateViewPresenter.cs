@@ -2,7 +2,6 @@ using System.Linq;
 using Microsoft.Practices.CompositeUI.Commands;
 using Telvimex.LC120.Analysis.TmCalling.DataModel;
 using Telvimex.LC120.Infrastructure.Interface;
-using Telvimex.LC120.Infrastructure.Interface.BusinessEntities.CommandParameters;
 
 namespace Telvimex.LC120.Analysis.TmCalling
 {

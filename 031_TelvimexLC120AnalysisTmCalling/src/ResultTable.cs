@@ -9,7 +9,6 @@ using Microsoft.Practices.CompositeUI.SmartParts;
 using Microsoft.Practices.ObjectBuilder;
 using Telvimex.LC120.Analysis.TmCalling.DataModel;
 using Telvimex.LC120.Analysis.TmCalling.Properties;
-using Telvimex.LC120.Infrastructure.Common.Controls.Grids.ResultGrid;
 using Telvimex.LC120.Infrastructure.Common.Controls.LayoutView.Settings;
 using Telvimex.LC120.Infrastructure.Interface.BusinessEntities;
 using Telvimex.LC120.Infrastructure.Interface.Services;

@@ -5,7 +5,6 @@ using Microsoft.Practices.CompositeUI.EventBroker;
 using Telvimex.LC120.Analysis.TmCalling.DataModel;
 using Telvimex.LC120.Infrastructure.Interface;
 using Telvimex.LC120.Infrastructure.Interface.BusinessEntities;
-using Telvimex.LC120.Infrastructure.Interface.BusinessEntities.CommandParameters;
 
 namespace Telvimex.LC120.Analysis.TmCalling
 {

@@ -17,7 +17,6 @@ using Telvimex.LC120.Infrastructure.Common.Controls.HeatMap;
 using Telvimex.LC120.Infrastructure.Common.Controls.Reports;
 using Telvimex.LC120.Infrastructure.Common.Controls.LayoutView;
 using Telvimex.LC120.Infrastructure.Common.Resources;
-using Telvimex.LC120.Infrastructure.Common.UserSettings;
 using Telvimex.LC120.Infrastructure.Common.Utils;
 using Telvimex.LC120.Infrastructure.Interface.Services;
 using Telvimex.LC120.Core;
@@ -35,7 +34,7 @@ using Telvimex.LC120.Analysis.Interface;
 namespace Telvimex.LC120.Analysis.TmCalling
 {
     [SmartPart]
-    public class TmCallingView : UserControl, ITmCallingView
+    public class TmCallingView : UserControl, ITmCallingView, INotificationsReceiver
     {
         private TmCallingDataModel model;
 

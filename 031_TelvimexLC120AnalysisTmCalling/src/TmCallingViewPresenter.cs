@@ -13,7 +13,6 @@ using Telvimex.LC120.Infrastructure.Common.AnalysisModel;
 using Telvimex.LC120.Infrastructure.Common.Controls.Grids;
 using Telvimex.LC120.Infrastructure.Common.Controls.HeatMap;
 using Telvimex.LC120.Infrastructure.Common.Controls.Reports;
-using Telvimex.LC120.Infrastructure.Common.UserSettings;
 using Telvimex.LC120.Infrastructure.Common.Utils;
 using Telvimex.LC120.Infrastructure.Common.Controls.LayoutView;
 

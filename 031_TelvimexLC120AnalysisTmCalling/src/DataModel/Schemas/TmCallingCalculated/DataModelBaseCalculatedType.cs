@@ -11,7 +11,7 @@ namespace Telvimex.LC120.Analysis.TmCalling.DataModel.Schemas.TmCallingCalculate
     [Serializable]
     [DebuggerStepThrough]
     [DesignerCategory("code")]
-    [XmlType(Namespace="http://www.vendor.example/LC96TmCalculatedDataModel")]
+    [XmlType(Namespace="http://www.telvimex.ch/LC96TmCalculatedDataModel")]
     [XmlInclude(typeof(analysisDataModelCalculatedType))]
     [XmlInclude(typeof(tmDataModelCalculatedType))]
     public class dataModelBaseCalculatedType {

@@ -11,8 +11,8 @@ namespace Telvimex.LC120.Analysis.TmCalling.DataModel.Schemas.TmCallingCalculate
     [Serializable]
     [DebuggerStepThrough]
     [DesignerCategory("code")]
-    [XmlType(Namespace="http://www.vendor.example/LC96TmCalculatedDataModel")]
-    [XmlRoot("tmCallingDataModel", Namespace="http://www.vendor.example/LC96TmCalculatedDataModel", IsNullable=false)]
+    [XmlType(Namespace="http://www.telvimex.ch/LC96TmCalculatedDataModel")]
+    [XmlRoot("tmCallingDataModel", Namespace="http://www.telvimex.ch/LC96TmCalculatedDataModel", IsNullable=false)]
     public class tmDataModelCalculatedType : analysisDataModelCalculatedType {
     }
 }
