@@ -55,13 +55,13 @@ namespace Telvimex.LC120.Analysis.TmCalling.Controls
             resultGridView.GridControl = resultGrid;
             resultGridView.Columns.AddRange(new[]
                 {
-                    Column("Tm1", "TM1 (°C)"), Column("Tm2", "TM2 (°C)"), Column("Tm3", "TM3 (°C)"),
-                    Column("Tm4", "TM4 (°C)"), Column("Tm5", "TM5 (°C)")
+                    Column("Tm1", "TM1 (°C)", 10), Column("Tm2", "TM2 (°C)", 11), Column("Tm3", "TM3 (°C)", 12),
+                    Column("Tm4", "TM4 (°C)", 13), Column("Tm5", "TM5 (°C)", 14)
                 });
             // The calibrator Tm is reported only where the result table shows it.
             if (Settings.Default.ShowMeltingPeakCalibratorView)
             {
-                resultGridView.Columns.Add(Column("CTm", "CTM (°C)"));
+                resultGridView.Columns.Add(Column("CTm", "CTM (°C)", 15));
             }
 
             resultGrid.DyeOrderDefinition = dataModel.DyeOrderDefinition;
@@ -125,9 +125,10 @@ namespace Telvimex.LC120.Analysis.TmCalling.Controls
             base.Dispose(disposing);
         }
 
-        private static GridColumn Column(string fieldName, string caption)
+        /// <summary>A column after the result grid's own ones, as the result table view lays them out.</summary>
+        private static GridColumn Column(string fieldName, string caption, int visibleIndex)
         {
-            var column = new GridColumn { FieldName = fieldName, Caption = caption, Visible = true };
+            var column = new GridColumn { FieldName = fieldName, Caption = caption, VisibleIndex = visibleIndex };
             column.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
             column.DisplayFormat.FormatString = "#.00";
             return column;
