@@ -86,13 +86,7 @@ namespace Telvimex.LC120.Analysis.TmCalling
 		/// <param name="finishInitialization">whether to finish the initialization or not</param>
 		protected override void ManageBaseCalculation(bool finishInitialization)
 		{
-			// After an import the Tm and CTm values follow the melting derivatives (new after a
-			// recalculation of the experiment) and the peak areas; the other changes recalculate
-			// the peaks after the base calculation themselves.
-			if (finishInitialization)
-			{
-				RecalculatePeaks();
-			}
+			
 		}
 
 		/// <summary>

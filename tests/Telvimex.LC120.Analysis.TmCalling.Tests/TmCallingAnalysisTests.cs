@@ -185,6 +185,25 @@ namespace Telvimex.LC120.Analysis.TmCalling.Tests
                 Assert.Equal(new[] { 82.0, 87.0, 200.0, highest }, new[] { model.PeakAreas.Single().XMin, model.PeakAreas.Single().XMax, model.PeakAreas.Single().YMin, model.PeakAreas.Single().YMax });
                 Assert.True(model.Settings.SampleSettings.Single(s => s.SampleName == "NTC").Removed);
                 Assert.All(model.DataSource, d => Assert.Equal(tms[d.GraphId], d.Tm3));
+
+                // The experiment recalculated on opening (one well's melting curve 1 °C higher, no
+                // calculated values in the file): the saved Tm values follow.
+                string path = Path.Combine(this.folder, "saved.lc96p");
+                Guid shifted = model.DataSource.First(d => d.Dye == "FAM" && HasProduct(d)).GraphId;
+                app.Presenter.CloseExperiment(false);
+                IFileHandlerService files = app.RootWorkItem.Services.Get<IFileHandlerService>();
+                DomainModelContainer file = files.LoadFile(path, null, false);
+                foreach (FactMeltingValue value in file.Experiment.DimReaction.SelectMany(r => r.FactGraph).Single(g => g.ID == shifted).FactMeltingValue)
+                {
+                    value.Temperature += 1;
+                }
+                file.CalculationPerformed = false;
+                files.SaveFile(path, file);
+                id = app.Open(path);
+
+                model = Created(app, id).Presenter.DataModel;
+                Assert.Equal(tms[shifted] + 1, model.DataSource.Single(d => d.GraphId == shifted).Tm3);
+                Assert.All(model.DataSource.Where(d => d.GraphId != shifted), d => Assert.Equal(tms[d.GraphId], d.Tm3));
             });
         }
 
