@@ -53,16 +53,18 @@ namespace Telvimex.LC120.Analysis.Tests
             {
                 string id = app.Open(DemoExperimentGenerator.CreateQuantification(app.RootWorkItem.Services.Get<IDefaultModelFactoryService>()), Path.Combine(this.folder, "run.lc96p"));
                 AnalysisView view = app.AnalysisView(id);
-                ProbeAnalysisModule probe = (ProbeAnalysisModule)app.RootWorkItem.WorkItems.Get("0B5D4600-F075-42C3-9E50-AE3DA3196744")
-                    .Services.Get<Interface.Services.IAnalysisModuleRegistration>().GetRegisteredAnalysisModules().First();
+                ProbeAnalysisModule probe = app.RootWorkItem.WorkItems.Get("0B5D4600-F075-42C3-9E50-AE3DA3196744")
+                    .Services.Get<Interface.Services.IAnalysisModuleRegistration>().GetRegisteredAnalysisModules().OfType<ProbeAnalysisModule>().Single(m => m.Id == "Probe");
 
                 new UiScript()
                     .On<ChooseAnalysis>(dialog =>
                     {
+                        // The program's own analysis modules are offered beside the probes.
                         var choices = UiScript.Controls<RadioButton>(dialog).ToDictionary(r => r.Text, r => r.Enabled);
-                        Assert.Equal(new[] { "Absent Analysis", "Probe Analysis" }, choices.Keys.OrderBy(k => k));
                         Assert.False(choices["Absent Analysis"]);
                         Assert.True(choices["Probe Analysis"]);
+                        Assert.Equal(choices.Where(c => c.Value).Select(c => c.Key).OrderBy(k => k).First(), dialog.TabName);
+                        UiScript.Controls<RadioButton>(dialog).Single(r => r.Text == "Probe Analysis").Checked = true;
                         Assert.Equal("Probe Analysis", dialog.TabName);
                         UiScript.Controls<TextBox>(dialog).Single().Text = "Run 1";
                         UiScript.Field<Button>(dialog, "btnOk").PerformClick();

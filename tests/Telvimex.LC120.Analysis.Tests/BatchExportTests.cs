@@ -57,8 +57,8 @@ namespace Telvimex.LC120.Analysis.Tests
                         wizard = form;
                         RadioGroup types = UiScript.Field<RadioGroup>(wizard, "analysisTypesRadioGroup");
                         var items = types.Properties.Items.Cast<DevExpress.XtraEditors.Controls.RadioGroupItem>().ToArray();
-                        Assert.Equal(new[] { "Absent Analysis Results", "Probe Analysis Results" }, items.Select(i => i.Description));
-                        types.EditValue = items[1].Value;
+                        Assert.Contains("Absent Analysis Results", items.Select(i => i.Description));
+                        types.EditValue = items.Single(i => i.Description == "Probe Analysis Results").Value;
                         Next(wizard);
                     })
                     .When(() => UiScript.Controls<FileBrowser>(wizard).Any(), () => UiScript.Controls<FileBrowser>(wizard).Single().SelectedDirectory = this.folder)

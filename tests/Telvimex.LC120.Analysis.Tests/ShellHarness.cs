@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using CABDevExpress.Workspaces;
@@ -18,9 +17,9 @@ namespace Telvimex.LC120.Analysis.Tests
 {
     /// <summary>
     /// Starts the real shell application (services, main window and presenter as at a real start,
-    /// without the splash screen) with the analysis modules loaded as the program's catalog names
-    /// them (the analysis host first, then the batch export), then the test's analysis modules,
-    /// and runs a test body with the shown window in place of the message loop.
+    /// without the splash screen) with every module of the program's catalog (the analysis host,
+    /// the batch export and the program's analysis modules among them), then the test's probe
+    /// analysis modules, and runs a test body with the shown window in place of the message loop.
     /// </summary>
     internal sealed class ShellHarness : LC120ShellApplication
     {
@@ -94,8 +93,6 @@ namespace Telvimex.LC120.Analysis.Tests
         {
             base.LoadModules();
             IModuleLoaderService loader = this.RootWorkItem.Services.Get<IModuleLoaderService>(true);
-            string folder = AppDomain.CurrentDomain.BaseDirectory;
-            loader.Load(this.RootWorkItem, new ModuleInfo(Path.Combine(folder, "Telvimex.LC120.Analysis.dll")), new ModuleInfo(Path.Combine(folder, "Telvimex.LC120.Analysis.BatchExporter.dll")));
             loader.Load(this.RootWorkItem, typeof(ProbeModule).Assembly);
         }
 

@@ -294,7 +294,8 @@ namespace DevExpress.XtraGrid.Views.Base
         #region Columns
         internal void OnColumnAdded(GridColumn c)
         {
-            if (c.Visible || c.pendingVisibleIndex >= 0) SetColumnVisibleIndex(c, c.pendingVisibleIndex >= 0 ? c.pendingVisibleIndex : int.MaxValue);
+            // Visible or VisibleIndex set before the column joined the view.
+            if (c.visible || c.pendingVisibleIndex >= 0) SetColumnVisibleIndex(c, c.pendingVisibleIndex >= 0 ? c.pendingVisibleIndex : int.MaxValue);
             if (c.SortOrder != ColumnSortOrder.None) OnColumnSortChanged(c);
             if (c.ColumnEdit != null && GridControl != null) GridControl.RepositoryItems.Add(c.ColumnEdit);
             LayoutChanged();

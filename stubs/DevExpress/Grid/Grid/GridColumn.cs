@@ -28,7 +28,7 @@ namespace DevExpress.XtraGrid.Columns
         private readonly FormatInfo displayFormat = new FormatInfo();
         private readonly AppearanceObject appearanceCell = new AppearanceObject(), appearanceHeader = new AppearanceObject();
         private string fieldName = string.Empty, caption = string.Empty, name = string.Empty;
-        private bool visible;
+        internal bool visible;
         internal int pendingVisibleIndex = -1;
         private int width = 75;
         private ColumnSortOrder sortOrder;
