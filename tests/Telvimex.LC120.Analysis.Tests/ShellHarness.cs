@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using CABDevExpress.Workspaces;
@@ -18,9 +17,9 @@ namespace Telvimex.LC120.Analysis.Tests
 {
     /// <summary>
     /// Starts the real shell application (services, main window and presenter as at a real start,
-    /// without the splash screen) with the analysis modules loaded as the program's catalog names
-    /// them (the analysis host first, then the batch export), then the test's analysis modules,
-    /// and runs a test body with the shown window in place of the message loop.
+    /// without the splash screen) with every module of the program's catalog (the analysis host,
+    /// the batch export and the program's analysis modules among them), then the test's probe
+    /// analysis modules, and runs a test body with the shown window in place of the message loop.
     /// </summary>
     internal sealed class ShellHarness : LC120ShellApplication
     {
@@ -56,10 +55,17 @@ namespace Telvimex.LC120.Analysis.Tests
             return this.RootWorkItem.WorkItems.Get<ControlledWorkItem<ExperimentWorkItemController>>(experimentId).Controller;
         }
 
-        /// <summary>The analysis host's view in the experiment's tab.</summary>
+        /// <summary>
+        /// The analysis host's view in the experiment's tab, brought to the front as a click on
+        /// its tab does (the view reads its experiment when it is first shown).
+        /// </summary>
         public AnalysisView AnalysisView(string experimentId)
         {
-            return ((XtraTabWorkspace)this.Presenter.GetMainWorkspaceForExperiment(experimentId)).SmartParts.OfType<AnalysisView>().Single();
+            XtraTabWorkspace workspace = (XtraTabWorkspace)this.Presenter.GetMainWorkspaceForExperiment(experimentId);
+            AnalysisView view = workspace.SmartParts.OfType<AnalysisView>().Single();
+            workspace.Activate(view);
+            Application.DoEvents();
+            return view;
         }
 
         /// <summary>The captions of the main tool bar's buttons (their tool tips).</summary>
@@ -87,8 +93,6 @@ namespace Telvimex.LC120.Analysis.Tests
         {
             base.LoadModules();
             IModuleLoaderService loader = this.RootWorkItem.Services.Get<IModuleLoaderService>(true);
-            string folder = AppDomain.CurrentDomain.BaseDirectory;
-            loader.Load(this.RootWorkItem, new ModuleInfo(Path.Combine(folder, "Telvimex.LC120.Analysis.dll")), new ModuleInfo(Path.Combine(folder, "Telvimex.LC120.Analysis.BatchExporter.dll")));
             loader.Load(this.RootWorkItem, typeof(ProbeModule).Assembly);
         }
 
