@@ -46,9 +46,9 @@ namespace ChartFX.WinForms
 
         public int ImageIndex { get { return imageIndex; } set { imageIndex = value; OnChanged(); } }
 
-        public bool Enabled { get { return enabled; } set { enabled = value; OnChanged(); } }
+        public bool Enabled { get { return enabled; } set { if (enabled != value) { enabled = value; OnChanged(); } } }
 
-        public bool Checked { get { return isChecked; } set { isChecked = value; OnChanged(); } }
+        public bool Checked { get { return isChecked; } set { if (isChecked != value) { isChecked = value; OnChanged(); } } }
 
         public SubCommandCollection SubCommands { get; private set; }
 
