@@ -11,6 +11,9 @@ using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Registrator;
 using DevExpress.XtraEditors.Repository;
 
+// The grid stand-in loads the cell value into an in-place editor without change events (LoadEditValue).
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("DevExpress.Grid")]
+
 namespace DevExpress.XtraEditors
 {
     /// <summary>
@@ -22,6 +25,7 @@ namespace DevExpress.XtraEditors
         private readonly RepositoryItem properties;
         private object editValue;
         private bool inSetValue;
+        private bool loadingValue;
         private Timer bufferTimer;
         private string errorText;
         private DevExpress.Utils.ToolTipController toolTipController;
@@ -90,7 +94,7 @@ namespace DevExpress.XtraEditors
         {
             if (Equals(editValue, value) || inSetValue) return true;
             ChangingEventArgs ce = new ChangingEventArgs(editValue, value);
-            OnEditValueChanging(ce);
+            if (!loadingValue) OnEditValueChanging(ce);
             if (ce.Cancel) { UpdateDisplay(); return false; }
             inSetValue = true;
             try
@@ -111,8 +115,16 @@ namespace DevExpress.XtraEditors
                 bufferTimer.Stop();
                 bufferTimer.Start();
             }
-            else OnEditValueChanged();
+            else if (!loadingValue) OnEditValueChanged();
             return true;
+        }
+
+        /// <summary>Takes a value as the starting value (an in-place editor opened on a cell): no change events.</summary>
+        internal void LoadEditValue(object value)
+        {
+            loadingValue = true;
+            try { EditValue = value; }
+            finally { loadingValue = false; }
         }
 
         protected virtual void OnEditValueChanging(ChangingEventArgs e)

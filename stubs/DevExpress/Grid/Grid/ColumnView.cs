@@ -946,7 +946,7 @@ namespace DevExpress.XtraGrid.Views.Base
             editor.InplaceType = true;
             if (OptionsBehaviorBase.ReadOnly || focusedColumn.OptionsColumn.ReadOnly) editor.Properties.ReadOnly = true;
             syncingEditor = true;
-            try { editor.EditValue = GetListSourceRowCellValue(GetDataSourceRowIndex(h), focusedColumn); }
+            try { editor.LoadEditValue(GetListSourceRowCellValue(GetDataSourceRowIndex(h), focusedColumn)); }
             finally { syncingEditor = false; }
             editor.IsModified = false;
             activeEditor = editor;
