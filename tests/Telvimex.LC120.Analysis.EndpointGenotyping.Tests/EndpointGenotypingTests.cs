@@ -1,16 +1,21 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Telvimex.LC120.Analysis.BatchExporter.Interface;
 using Telvimex.LC120.Analysis.EndpointGenotyping.Controls;
+using Telvimex.LC120.Analysis.Interface;
+using Telvimex.LC120.Analysis.Interface.Services;
 using Telvimex.LC120.Infrastructure.Common.Controls.Charts;
 using Telvimex.LC120.Infrastructure.Interface.Constants;
 using Telvimex.LC120.Infrastructure.Interface.DomainModel;
 using Telvimex.LC120.Infrastructure.Interface.Services;
 using Telvimex.LC120.Infrastructure.Shell.Demo;
+using Telvimex.LC120.Reports.Interface;
 using Xunit;
 
 namespace Telvimex.LC120.Analysis.EndpointGenotyping.Tests
@@ -121,12 +126,9 @@ namespace Telvimex.LC120.Analysis.EndpointGenotyping.Tests
                 // origin), the first unknown area's lower edge below the FAM wells (about 3 degrees).
                 ScatterPlot scatterPlot = Ui.Field<ScatterPlot>(EpgHarness.ShownViews(analysis).OfType<EndpointFluorescenceView>().Single(), "chart");
                 EndpointGenotypingGene gene = model.EndpointGenotypingGenes.Single();
-                Console.WriteLine("T0 " + DateTime.Now.ToString("HH:mm:ss.fff"));
                 Drag(scatterPlot, AtAngle(45, gene.ThresholdValue), AtAngle(45, 18000));
-                Console.WriteLine("T1 " + DateTime.Now.ToString("HH:mm:ss.fff"));
                 Assert.InRange(gene.ThresholdValue, 17000, 19000);
                 Drag(scatterPlot, AtAngle(26, 21000), AtAngle(2, 21000));
-                Console.WriteLine("T2 " + DateTime.Now.ToString("HH:mm:ss.fff"));
                 Assert.InRange(gene.MarkArea1Angle1, 1, 2.5);
                 names = new[] { "Unknown", "Negative", "Homozygote VIC" };
                 Assert.All(model.DataSource, d => Assert.Equal(expected(d), d.Genotype));
@@ -146,6 +148,57 @@ namespace Telvimex.LC120.Analysis.EndpointGenotyping.Tests
                 Assert.Equal("T/T", model.HomozygoteBDisplayName);
                 names = new[] { "Unknown", "Negative", "T/T" };
                 Assert.All(model.DataSource, d => Assert.Equal(expected(d), d.Genotype));
+            });
+        }
+
+        [Fact]
+        public void ResultsAreSavedWithTheExperimentAndShownInHeatMapBatchExportAndReport()
+        {
+            EpgHarness.Run(app =>
+            {
+                string path = Path.Combine(this.folder, "saved.lc96p");
+                string id = app.Open(Demo(app), path);
+                app.AddAnalysis(id, "Genotyping");
+                EndpointGenotypingView analysis = Created(app, id);
+                EndpointGenotypingDataModel model = analysis.Presenter.DataModel;
+
+                // The threshold circle dragged beyond the heterozygous wells: they become negative.
+                ScatterPlot scatterPlot = Ui.Field<ScatterPlot>(EpgHarness.ShownViews(analysis).OfType<EndpointFluorescenceView>().Single(), "chart");
+                Drag(scatterPlot, AtAngle(45, model.EndpointGenotypingGenes.Single().ThresholdValue), AtAngle(45, 18000));
+                Assert.All(model.DataSource.Where(d => DemoGenotype(d.Position) == 1), d => Assert.Equal("Negative", d.Genotype));
+                double threshold = model.EndpointGenotypingGenes.Single().ThresholdValue;
+                Dictionary<string, string> genotypes = model.DataSource.ToDictionary(d => d.Position + d.Dye, d => d.Genotype);
+
+                app.Presenter.Save();
+                app.Presenter.CloseExperiment(false);
+                id = app.Open(path);
+                EndpointGenotypingView restored = Created(app, id);
+                model = restored.Presenter.DataModel;
+                Assert.Equal("Genotyping", app.AnalysisView(id).AnalysisWorkspace.SelectedTabPage.Text);
+                Assert.Equal(threshold, model.EndpointGenotypingGenes.Single().ThresholdValue, 6);
+                Assert.All(model.DataSource, d => Assert.Equal(genotypes[d.Position + d.Dye], d.Genotype));
+
+                // Batch export of the saved analysis data: the genotype of each well and dye.
+                IAnalysisModule module = app.RootWorkItem.WorkItems.Get("0B5D4600-F075-42C3-9E50-AE3DA3196744")
+                    .Services.Get<IAnalysisModuleRegistration>().GetRegisteredAnalysisModules().Single(m => m.Id == "EndpointGenotyping");
+                IAnalysisInstance instance = module.GetAnalysisInstances(id).Single();
+                IBatchExportable exportable = (IBatchExportable)module;
+                IBatchResultType type = exportable.GetSupportedBatchResultTypes().Single();
+                var data = new DataTable();
+                exportable.UpdateResultTableDefinition(type, data);
+                var errors = new List<string>();
+                int count = exportable.Export(app.Experiment(id).GetDomainModelContainer(), "Genotyping", instance.GetSerializedData(), type, data, app.RootWorkItem.Services.Get<IGlobalConfigurationService>(), errors);
+                Assert.Empty(errors);
+                Assert.Equal(192, count);
+                Assert.All(data.Rows.Cast<DataRow>(), r => Assert.Equal(genotypes[(string)r["Position"] + (string)r["Dye"]] ?? string.Empty, r["Genotype"].ToString()));
+
+                // Report page: the result table and the pictures of the views (scatter plot, curves, heat maps).
+                INavigationItem page = ((IReportProvider)instance).ReportAsHtml(this.folder, "report.html");
+                string html = File.ReadAllText(Path.Combine(this.folder, "report.html"));
+                Assert.Contains("Endpoint Genotyping", html);
+                Assert.Contains("Homozygote VIC", html);
+                Assert.True(Directory.GetFiles(Path.Combine(this.folder, "report_files"), "*.png").Length >= 3);
+                Assert.Equal(new Uri(Path.Combine(this.folder, "report.html")), page.Uri);
             });
         }
     }
