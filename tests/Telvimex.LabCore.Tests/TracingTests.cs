@@ -53,9 +53,9 @@ namespace Telvimex.LabCore.Tests
                 component.Tracer.Debug("not written below INFO");
 
                 var memory = log4net.LogManager.GetRepository(typeof(Tracer).Assembly).GetAppenders().OfType<MemoryAppender>().Single();
-                var events = memory.GetEvents();
+                // Other tests of this assembly log to the same repository meanwhile.
+                var events = memory.GetEvents().Where(e => e.LoggerName == typeof(TracedComponent).FullName);
                 var written = Assert.Single(events);
-                Assert.Equal(typeof(TracedComponent).FullName, written.LoggerName);
                 Assert.Equal(log4net.Core.Level.Warn, written.Level);
                 Assert.Equal("Disk C is full", written.RenderedMessage);
                 Assert.False(component.Tracer.IsCategoryEnabled(Category.Debug));
