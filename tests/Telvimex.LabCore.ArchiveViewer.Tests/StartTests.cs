@@ -1,16 +1,19 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
-using System.Reflection;
 using Microsoft.Practices.Unity;
 using Telvimex.LabCore.ArchiveViewer.Configuration;
 using Telvimex.LabCore.ArchiveViewer.Contracts;
 using Telvimex.LabCore.ArchiveViewer.UI.Portlets;
 using Telvimex.LabCore.ArchiveViewer.UI.Portlets.Tabs;
 using Telvimex.LabCore.Configuration.Sources;
+using Telvimex.LabCore.Configuration.Unity;
 using Telvimex.LabCore.IoC;
 using Telvimex.LabCore.Modularity;
 using Telvimex.LabCore.Modularity.Configuration;
+using Telvimex.LabCore.Modularity.Unity;
+using Telvimex.LabCore.Unity;
 using Telvimex.LabCore.UI.Modularity;
 using Telvimex.LabCore.UI.Navigation;
 using Telvimex.LabCore.UI.Navigation.Controllers;
@@ -36,36 +39,45 @@ namespace Telvimex.LabCore.ArchiveViewer.Tests
         }
 
         /// <summary>
-        /// The configuration lists the six modules, its sitemap starts on the purification tab
-        /// and every segment of it is served by a controller of the modules.
+        /// The start's module loading (the UI module, then the six modules the configuration
+        /// lists) leaves the sitemap, which starts on the purification tab, served in every
+        /// segment by the controllers of the loaded modules.
         /// </summary>
         [Fact]
         public void ConfigurationNamesTheModulesAndASitemapTheirControllersServe()
         {
             var configuration = new SystemConfigurationSource();
-            var modules = new ConfigurationModuleCatalog(configuration.GetSection<ModularitySection>("telvimex.labcore.modularity"));
-            Assert.Equal(
-                new[] { "ArchiveViewerModule", "DataProcessorModule", "ArchiveViewerUIModule", "ArchiveViewerAuditTrailModule", "ArchiveViewerUserMessageModule", "PurificationModule" },
-                modules.RetrieveCatalogItems().Select(m => m.ModuleType.Name).ToArray());
-
-            var container = new UnityContainer();
-            container.RegisterInstance<IConfigurationSource>(configuration);
-            new UnityServiceContainer(container);
-            new UIModule(container).Configure();
-            Assert.Equal("SampleTab", container.Resolve<INavigationService>().InitialRoute.Path);
-
-            var controllers = new ControllerFactory();
-            foreach (var type in modules.RetrieveCatalogItems().SelectMany(m => LoadableTypes(m.ModuleType.Assembly)))
+            using (var container = new UnityContainer().RegisterDefaultExtensions())
             {
-                if (!type.IsAbstract && Attribute.IsDefined(type, typeof(ControllerAttribute), false))
+                // As the bootstrapper starts: configuration, then the modules the UI bootstrapper
+                // collects (its UI module and the configured ones; its shell module needs WPF).
+                new UnityServiceContainer(container);
+                container.ConfigureConfiguration(configuration);
+                container.ConfigureModularity(new ComposableModuleCatalog()
+                    .Add(new StaticModuleCatalog().Add(new ModuleCatalogItem(typeof(UIModule))))
+                    .Add(new ConfigurationModuleCatalog(configuration.GetSection<ModularitySection>("telvimex.labcore.modularity"))));
+                var manager = container.Resolve<IModuleManager>();
+                try
                 {
-                    controllers.RegisterController(type);
+                    manager.Run();
                 }
-            }
+                catch (ModularityException e) when (((AggregateException)e.InnerException).InnerExceptions.All(MissesWpf))
+                {
+                    // Mono has no WPF, so the modules that register views fail to configure and the
+                    // manager stops before post-configuring; the UI module's step runs as it would.
+                    manager.GetLoadedModule<UIModule>().PostConfigure();
+                }
 
-            var sitemap = container.Resolve<ISitemap>();
-            var unserved = Nodes(sitemap.RootNode).Where(n => controllers.CreateController(new Route(new[] { new RouteNode(n.Segment, n) })) == null).Select(n => n.Segment);
-            Assert.Empty(unserved);
+                Assert.Equal(
+                    new[] { "UIModule", "ArchiveViewerModule", "DataProcessorModule", "ArchiveViewerUIModule", "ArchiveViewerAuditTrailModule", "ArchiveViewerUserMessageModule", "PurificationModule" },
+                    manager.LoadedModuleDescriptions.Select(m => m.ModuleType.Name).ToArray());
+                Assert.Equal("SampleTab", container.Resolve<INavigationService>().InitialRoute.Path);
+
+                var controllers = container.Resolve<IControllerFactory>();
+                var sitemap = container.Resolve<ISitemap>();
+                var unserved = Nodes(sitemap.RootNode).Where(n => controllers.CreateController(new Route(new[] { new RouteNode(n.Segment, n) })) == null).Select(n => n.Segment);
+                Assert.Empty(unserved);
+            }
         }
 
         /// <summary>
@@ -105,19 +117,10 @@ namespace Telvimex.LabCore.ArchiveViewer.Tests
             }
         }
 
-        /// <summary>
-        /// The types of the assembly that load here (its views need WPF, which Mono lacks).
-        /// </summary>
-        private static IEnumerable<Type> LoadableTypes(Assembly assembly)
+        private static bool MissesWpf(Exception e)
         {
-            try
-            {
-                return assembly.GetTypes();
-            }
-            catch (ReflectionTypeLoadException e)
-            {
-                return e.Types.Where(t => t != null);
-            }
+            var missing = e as FileNotFoundException;
+            return missing != null && missing.FileName.StartsWith("PresentationFramework", StringComparison.Ordinal);
         }
 
         private static IEnumerable<ISitemapNode> Nodes(ISitemapNode node)

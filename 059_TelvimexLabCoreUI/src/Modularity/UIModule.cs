@@ -60,5 +60,15 @@ namespace Telvimex.LabCore.UI.Modularity
                 Container.RegisterInstance<ISitemap>(sitemapSection.CreateSitemap());
             }
         }
+
+        /// <summary>Registers the controllers of the loaded modules' assemblies, which serve the sitemap's segments.</summary>
+        public override void PostConfigure()
+        {
+            var controllerFactory = (ControllerFactory)Container.Resolve<IControllerFactory>();
+            foreach (var module in Container.Resolve<IModuleManager>().LoadedModuleDescriptions)
+            {
+                controllerFactory.RegisterControllers(module.ModuleType.Assembly);
+            }
+        }
     }
 }

@@ -397,7 +397,18 @@ namespace Telvimex.LabCore.UI.Navigation.Controllers
         public void RegisterControllers(Assembly assembly)
         {
             Guard.ArgumentIsNotNull(assembly, () => assembly);
-            foreach (var type in assembly.GetTypes().Where(t => !t.IsAbstract && Attribute.IsDefined(t, typeof(ControllerAttribute), false)))
+            Type[] types;
+            try
+            {
+                types = assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException ex)
+            {
+                // Types that cannot be loaded (e.g. views whose framework assemblies are missing)
+                // are left out; the others are still registered.
+                types = ex.Types.Where(t => t != null).ToArray();
+            }
+            foreach (var type in types.Where(t => !t.IsAbstract && Attribute.IsDefined(t, typeof(ControllerAttribute), false)))
             {
                 RegisterController(type);
             }
