@@ -201,5 +201,37 @@ namespace Telvimex.LC120.Analysis.EndpointGenotyping.Tests
                 Assert.Equal(new Uri(Path.Combine(this.folder, "report.html")), page.Uri);
             });
         }
+
+        [Fact]
+        public void AnEarlierCycleRegroupsTheScatterPlotOnlyAndAWellExcludedOnOneDyeIsExcludedOnBoth()
+        {
+            EpgHarness.Run(app =>
+            {
+                string id = app.Open(Demo(app), Path.Combine(this.folder, "rules.lc96p"));
+                app.AddAnalysis(id, "Genotyping");
+                EndpointGenotypingView analysis = Created(app, id);
+                EndpointGenotypingDataModel model = analysis.Presenter.DataModel;
+                Dictionary<string, string> genotypes = model.DataSource.ToDictionary(d => d.Position + d.Dye, d => d.Genotype);
+
+                // Cycle 15, before any well amplifies: the points at that cycle lie within the
+                // threshold circle; the wells keep their endpoint genotypes.
+                ScatterPlot scatterPlot = Ui.Field<ScatterPlot>(EpgHarness.ShownViews(analysis).OfType<EndpointFluorescenceView>().Single(), "chart");
+                CycleSelector cycleSelector = Ui.Field<CycleSelector>(scatterPlot, "cycleSelector");
+                Ui.Field<DevExpress.XtraEditors.TrackBarControl>(cycleSelector, "trackBarControl").Value = 15;
+                EndpointGenotypingGene gene = model.EndpointGenotypingGenes.Single();
+                Ui.WaitUntil(() => gene.SelectedCycle == 15);
+                Assert.All(model.EndpointGenotypingSamples, s => Assert.Equal(GroupType.NegativeControl, s.GroupType));
+                Assert.All(model.EndpointGenotypingSamples.Where(s => DemoGenotype(s.Tooltip) >= 0), s => Assert.True(s.EPF1 < s.EPF1Calculated || s.EPF2 < s.EPF2Calculated));
+                Assert.All(model.DataSource, d => Assert.Equal(genotypes[d.Position + d.Dye], d.Genotype));
+
+                // The FAM graph of A1 excluded (as the result table's check box does): both graphs of
+                // the well and its point are excluded and show no genotype.
+                model.DataSource.Single(d => d.Position == "A1" && d.Dye == "FAM").Excluded = true;
+                Application.DoEvents();
+                Assert.All(model.DataSource.Where(d => d.Position == "A1"), d => { Assert.True(d.Excluded); Assert.Null(d.Genotype); Assert.Null(d.EPF); });
+                Assert.True(model.EndpointGenotypingSamples.Single(s => s.Tooltip == "A1").Excluded);
+                Assert.All(model.DataSource.Where(d => d.Position != "A1"), d => Assert.Equal(genotypes[d.Position + d.Dye], d.Genotype));
+            });
+        }
     }
 }
