@@ -14,7 +14,7 @@ namespace Telvimex.LC120.Analysis.Hrm
     /// </summary>
     public class HrmChartSeriesCreator : ISeriesDataCreator<HrmDataSource>
     {
-        public HrmChartSeriesCreator(HrmSeriesType seriesType, HrmSettings hrmSettings, int leftOutPointsCount)
+        public HrmChartSeriesCreator(HrmSeriesType seriesType, HrmSettings hrmSettings, int leftOutPointsCount = 0)
         {
             if (hrmSettings == null)
             {

@@ -9,17 +9,12 @@ using Telvimex.LC120.Analysis.Hrm.DataModel;
 using Telvimex.LC120.Analysis.Hrm.Interop;
 using Telvimex.LC120.Analysis.Interface;
 using Telvimex.LC120.Analysis.Interface.Services;
-using Telvimex.LC120.Analysis.Services;
-using Telvimex.LC120.Infrastructure.Common.Controls.LayoutView.Filter;
 using Telvimex.LC120.Infrastructure.Common.Controls.LayoutView.Settings;
 using Telvimex.LC120.Infrastructure.Common.DataModel;
 using Telvimex.LC120.Infrastructure.Common.Services;
-using Telvimex.LC120.Infrastructure.Common.ViewModel;
 using Telvimex.LC120.Infrastructure.Interface;
 using Telvimex.LC120.Infrastructure.Interface.BusinessEntities;
-using Telvimex.LC120.Infrastructure.Interface.Presenter.DataModel;
 using Telvimex.LC120.Infrastructure.Interface.Services;
-using Telvimex.LC120.Infrastructure.Interface.ViewModel;
 using Telvimex.LC120.Reports.Interface;
 
 namespace Telvimex.LC120.Analysis.Hrm

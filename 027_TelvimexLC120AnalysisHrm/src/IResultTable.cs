@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using Telvimex.LC120.Analysis.Hrm.DataModel;
-using Telvimex.LC120.Infrastructure.Common.Verifyable.Validation;
 using Telvimex.LC120.Infrastructure.Interface;
 using Telvimex.LC120.Infrastructure.Common.Controls.Grids;
 

@@ -223,7 +223,7 @@ namespace Telvimex.LC120.Analysis.Hrm
             }
         }
 
-        private void MeltingRegionSliderValueChanged(object sender, EventArgs<double> eventArgs)
+        private void MeltingRegionSliderValueChanged(object sender, ControlKit.EventArgs<double> eventArgs)
         {
             this.Presenter.UpdateMeltingRegions();
         }
@@ -232,7 +232,7 @@ namespace Telvimex.LC120.Analysis.Hrm
         /// A committed threshold change also switches the slider to manual display before the
         /// presenter is updated.
         /// </summary>
-        private void PositiveThresholdSliderValueChanged(object sender, EventArgs<double> eventArgs)
+        private void PositiveThresholdSliderValueChanged(object sender, ControlKit.EventArgs<double> eventArgs)
         {
             this.UpdatePositiveNegativeSlider(true);
             this.Presenter.UpdatePositiveThreshold();

@@ -8,7 +8,6 @@ using Microsoft.Practices.ObjectBuilder;
 using Telvimex.LC120.Analysis.Hrm.DataModel;
 using Telvimex.LC120.Analysis.Hrm.Properties;
 using Telvimex.LC120.ControlKit;
-using Telvimex.LC120.ControlKit.ChartExtensions;
 using Telvimex.LC120.Core;
 using Telvimex.LC120.Infrastructure.Common.Controls.Charts;
 using Telvimex.LC120.Infrastructure.Common.Controls.LayoutView.Settings;

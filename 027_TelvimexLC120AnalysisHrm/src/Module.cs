@@ -4,22 +4,14 @@ using Microsoft.Practices.CompositeUI.Commands;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using Microsoft.Practices.CompositeUI.Utility;
 using Microsoft.Practices.ObjectBuilder;
-using Telvimex.LC120.Analysis.Hrm.Commands;
 using Telvimex.LC120.Analysis.Hrm.Interop;
 using Telvimex.LC120.Analysis.Interface;
 using Telvimex.LC120.Analysis.Interface.Services;
-using Telvimex.LC120.Analysis.Services;
 using Telvimex.LC120.Core;
-using Telvimex.LC120.Infrastructure.Common.Controls.LayoutFileManager.Services;
-using Telvimex.LC120.Infrastructure.Common.ToolStrip;
 using Telvimex.LC120.Infrastructure.Common.Utils;
 using Telvimex.LC120.Infrastructure.Interface;
 using Telvimex.LC120.Infrastructure.Interface.BusinessEntities;
-using Telvimex.LC120.Infrastructure.Interface.Controls.GraphLayout.Services;
-using Telvimex.LC120.Infrastructure.Interface.Presenter.Application;
-using Telvimex.LC120.Infrastructure.Interface.Presenter.DataModel;
 using Telvimex.LC120.Infrastructure.Interface.Services;
-using Telvimex.LC120.Infrastructure.Interface.Services.Configuration;
 
 namespace Telvimex.LC120.Analysis.Hrm
 {

@@ -10,14 +10,9 @@ using Microsoft.Practices.CompositeUI.Utility;
 using Microsoft.Practices.CompositeUI.WinForms;
 
 using Telvimex.LC120.Analysis.Interface;
-using Telvimex.LC120.Analysis.Interface.DataType;
-using Telvimex.LC120.Analysis.Interface.ReadOnlyTools;
 using Telvimex.LC120.Analysis.Interface.Services;
-using Telvimex.LC120.Analysis.Interface.Topics;
 using Telvimex.LC120.Infrastructure.Common.Data;
 using Telvimex.LC120.Infrastructure.Interface.Constants;
-using Telvimex.LC120.Infrastructure.Interface.ExtensionSites;
-using Telvimex.LC120.Infrastructure.Interface.Parameters;
 using Telvimex.LC120.Infrastructure.Interface.Services;
 using Telvimex.LC120.Infrastructure.Interface;
 
@@ -25,9 +20,7 @@ using Telvimex.LC120.Reports.Interface;
 using Telvimex.LC120.Analysis.Hrm.Services;
 using Telvimex.LC120.Analysis.Hrm.Interop;
 using Telvimex.LC120.Analysis.Hrm.Constants;
-using Telvimex.LC120.Analysis.Hrm.Exceptions;
 using Telvimex.LC120.Analysis.Hrm.DataModel;
-using Telvimex.LC120.Analysis.Hrm.Presenter;
 using Telvimex.LC120.Infrastructure.Interface.DomainModel;
 
 using Telvimex.LC120.ControlKit;

@@ -6,7 +6,6 @@ using Telvimex.LC120.Analysis.Hrm.DataModel;
 using Telvimex.LC120.Analysis.Hrm.Services;
 using Telvimex.LC120.Infrastructure.Interface;
 using Telvimex.LC120.Infrastructure.Interface.BusinessEntities;
-using Telvimex.LC120.Infrastructure.Common.Verifyable.Validation;
 using Telvimex.LC120.Infrastructure.Common.AnalysisModel;
 using Telvimex.LC120.Infrastructure.Common.Resources;
 using Telvimex.LC120.Infrastructure.Interface.Services;

@@ -9,7 +9,6 @@ using Microsoft.Practices.ObjectBuilder;
 using Telvimex.LC120.Analysis.Hrm.DataModel;
 using Telvimex.LC120.Analysis.Hrm.Properties;
 using Telvimex.LC120.Infrastructure.Common.Controls.LayoutView.Settings;
-using Telvimex.LC120.Infrastructure.Common.Verifyable;
 using Telvimex.LC120.Infrastructure.Common.Controls.Charts;
 using Telvimex.LC120.Core;
 

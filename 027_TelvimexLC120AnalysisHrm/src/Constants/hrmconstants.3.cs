@@ -1,4 +1,3 @@
-using Telvimex.LC120.Analysis.Hrm.UI;
 using Microsoft.Practices.CompositeUI.SmartParts;
 
 namespace Telvimex.LC120.Analysis.Hrm.Constants

@@ -474,7 +474,7 @@ namespace Telvimex.LC120.Analysis.Hrm.Dialogs
 
                 // The heat map highlight is set here, because ProccessSelectionChange only updates
                 // settings, curves and check boxes.
-                this.heatMapControl.SelectSeriesRange(this, new EventArgs<Guid[]>(referenceSamples));
+                this.heatMapControl.SelectSeriesRange(this, new Infrastructure.Interface.EventArgs<Guid[]>(referenceSamples));
                 this.ProccessSelectionChange(referenceSamples);
             }
         }
