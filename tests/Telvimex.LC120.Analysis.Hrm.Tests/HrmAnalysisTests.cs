@@ -1,9 +1,15 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using DevExpress.XtraEditors;
+using Telvimex.LC120.Analysis.Hrm.Controls;
 using Telvimex.LC120.Analysis.Hrm.DataModel;
 using Telvimex.LC120.Analysis.Hrm.Dialogs;
+using Telvimex.LC120.Analysis.Hrm.Interop;
+using Telvimex.LC120.Core;
+using Telvimex.LC120.Infrastructure.Common;
 using Telvimex.LC120.Infrastructure.Interface.DomainModel;
 using Telvimex.LC120.Infrastructure.Interface.Services;
 using Xunit;
@@ -11,7 +17,9 @@ using Xunit;
 namespace Telvimex.LC120.Analysis.Hrm.Tests
 {
     /// <summary>
-    /// The HRM analysis in the program, on the experiment of <see cref="HrmExperiment"/>.
+    /// The HRM analysis in the program, on the experiment of <see cref="HrmExperiment"/>: two
+    /// genotypes melting at 80.0 °C (odd columns) and 81.5 °C (even columns), no-template controls
+    /// in columns 11 and 12.
     /// </summary>
     public class HrmAnalysisTests : IDisposable
     {
@@ -27,21 +35,47 @@ namespace Telvimex.LC120.Analysis.Hrm.Tests
             Directory.Delete(this.folder, true);
         }
 
-        private static HrmView Created(HrmHarness app, string experimentId)
+        private static int Column(HrmDataSource dataSource)
         {
+            return int.Parse(dataSource.Position.Substring(1));
+        }
+
+        private static double Tm(HrmDataSource dataSource)
+        {
+            return Column(dataSource) % 2 == 1 ? HrmExperiment.Genotype1Tm : HrmExperiment.Genotype2Tm;
+        }
+
+        private static double Peak(IEnumerable<DoublePoint> curve)
+        {
+            return curve.OrderByDescending(p => p.Y).First().X;
+        }
+
+        private static double Y(IEnumerable<DoublePoint> curve, double x)
+        {
+            return curve.OrderBy(p => Math.Abs(p.X - x)).First().Y;
+        }
+
+        private static double LargestDifference(HrmDataSource dataSource)
+        {
+            return dataSource.DifferenceMeltingPoints.Max(p => Math.Abs(p.Y));
+        }
+
+        private string OpenExperiment(HrmHarness app, string name)
+        {
+            return app.Open(HrmExperiment.Create(app.RootWorkItem.Services.Get<IDefaultModelFactoryService>()), Path.Combine(this.folder, name));
+        }
+
+        /// <summary>Adds an HRM analysis on the gene (the gene picker answered), returns it once calculated.</summary>
+        private static HrmView AddAnalysis(HrmHarness app, string experimentId, string name)
+        {
+            app.AddAnalysis(experimentId, name, new Ui().On<GenePickerForm>(picker =>
+            {
+                Ui.Field<RadioGroup>(picker, "genesRadioGroup").EditValue = HrmExperiment.Gene;
+                Ui.Field<SimpleButton>(picker, "btnOk").PerformClick();
+            }));
             HrmView analysis = app.HrmViews(experimentId).Last();
             Ui.WaitUntil(() => analysis.Presenter.DataModel != null && analysis.Presenter.DataModel.IsInitialized);
             return analysis;
-        }
-
-        private static Ui PickGene(string gene)
-        {
-            return new Ui().On<GenePickerForm>(picker =>
-            {
-                RadioGroup genes = Ui.Field<RadioGroup>(picker, "genesRadioGroup");
-                genes.EditValue = gene;
-                Ui.Field<SimpleButton>(picker, "btnOk").PerformClick();
-            });
         }
 
         [Fact]
@@ -49,18 +83,64 @@ namespace Telvimex.LC120.Analysis.Hrm.Tests
         {
             HrmHarness.Run(app =>
             {
-                string id = app.Open(HrmExperiment.Create(app.RootWorkItem.Services.Get<IDefaultModelFactoryService>()), Path.Combine(this.folder, "hrm.lc96p"));
-                app.AddAnalysis(id, "HRM 1", PickGene(HrmExperiment.Gene));
-                HrmView analysis = Created(app, id);
+                string id = this.OpenExperiment(app, "hrm.lc96p");
+                app.AddAnalysis(id, "Cancelled", new Ui().On<GenePickerForm>(picker => Ui.Field<SimpleButton>(picker, "cancelButton").PerformClick()));
+                Assert.Empty(app.HrmViews(id));
+
+                HrmView analysis = AddAnalysis(app, id, "HRM");
                 HrmDataModel model = analysis.Presenter.DataModel;
                 Assert.Equal(96, model.DataSource.Count);
                 Assert.Equal(HrmExperiment.Gene, model.GeneName);
-                foreach (HrmDataSource d in model.DataSource.Take(14))
+                int meltingStep = app.Experiment(id).GetDomainModel().DimProject.Single().DimExperiment.Single().GetMeltingSteps().Single().Number.Value;
+                Assert.Equal(meltingStep, model.MeltingStepNumber);
+                Assert.Equal(
+                    new[] { typeof(MeltingFluorescence), typeof(NormalizedMeltingFluorescence), typeof(ShiftedDerivatives), typeof(ResultTable) },
+                    HrmHarness.ShownViews(analysis).Select(v => v.GetType()));
+            });
+        }
+
+        [Fact]
+        public void CurvesAreNormalizedShiftedAndComparedWithTheReferenceSamples()
+        {
+            HrmHarness.Run(app =>
+            {
+                string id = this.OpenExperiment(app, "hrm.lc96p");
+                HrmView analysis = AddAnalysis(app, id, "HRM");
+                HrmDataModel model = analysis.Presenter.DataModel;
+                HrmSettings settings = model.Settings;
+                HrmDataSource[] samples = model.DataSource.Where(d => Column(d) <= 10).ToArray();
+
+                // Normalized between the pre- and post-melt regions: 100 % before, 0 % after the melting.
+                Assert.All(samples, d => Assert.InRange(Y(d.NormalizedMeltingSeriesPoints, settings.PreMeltingRegionStart), 97, 103));
+                Assert.All(samples, d => Assert.InRange(Y(d.NormalizedMeltingSeriesPoints, settings.PostMeltingRegionEnd), -3, 3));
+                // Not shifted (the default): the melting peaks stand at each genotype's Tm.
+                Assert.Equal(TemperatureShiftType.NoShift, settings.TemperatureShiftType);
+                Assert.All(samples, d => Assert.InRange(Peak(d.ShiftedMeltingFirstDerivativePoints), Tm(d) - 0.25, Tm(d) + 0.25));
+
+                // The difference plot's references are the largest group at first (a tie: the first genotype).
+                Assert.Equal(samples.Where(d => Tm(d) == HrmExperiment.Genotype1Tm).Select(d => d.Position).OrderBy(p => p), settings.ReferenceSamplePositions.OrderBy(p => p));
+                Assert.All(samples, d => Assert.InRange(LargestDifference(d), Tm(d) == HrmExperiment.Genotype1Tm ? 0 : 20, Tm(d) == HrmExperiment.Genotype1Tm ? 2 : 100));
+
+                // The user takes the second genotype's group as references instead.
+                DifferencePlot plot = HrmHarness.ShowView<DifferencePlot>(analysis, "DifferencePlot");
+                new Ui().On<ReferenceSamplesSelectorForm>(dialog =>
                 {
-                    Console.WriteLine("{0} {1} {2} inv={3} n={4}", d.Position, d.SampleName, d.GroupName, d.IsInvalid, d.NormalizedMeltingSeriesPoints == null ? -1 : d.NormalizedMeltingSeriesPoints.Count());
-                }
-                Console.WriteLine("T {0} {1} {2} {3} thr {4}", model.Settings.PreMeltingRegionStart, model.Settings.ActiveMeltingRegionStart, model.Settings.ActiveMeltingRegionEnd, model.Settings.PostMeltingRegionEnd, model.Settings.PositiveThreshold);
-                Console.WriteLine(string.Join(",", HrmHarness.ShownViews(analysis).Select(v => v == null ? "-" : v.GetType().Name)));
+                    GroupCheckBox[] groups = Ui.Controls<GroupCheckBox>(dialog).ToArray();
+                    groups.Single(g => g.GroupName == "Group1").Checked = false;
+                    groups.Single(g => g.GroupName == "Group2").Checked = true;
+                    Ui.Field<SimpleButton>(dialog, "btnOk").PerformClick();
+                }).Run(() => Ui.Field<SimpleButton>(plot, "referenceSamplesButton").PerformClick());
+                Assert.Equal(samples.Where(d => Tm(d) == HrmExperiment.Genotype2Tm).Select(d => d.Position).OrderBy(p => p), settings.ReferenceSamplePositions.OrderBy(p => p));
+                Assert.All(samples, d => Assert.InRange(LargestDifference(d), Tm(d) == HrmExperiment.Genotype2Tm ? 0 : 20, Tm(d) == HrmExperiment.Genotype2Tm ? 2 : 100));
+
+                // A manual temperature shift moves every curve to cross the shift level (5 %) at one temperature.
+                NormalizedMeltingFluorescence normalized = HrmHarness.ShowView<NormalizedMeltingFluorescence>(analysis, "NormalizedMeltingCurves");
+                Ui.Field<LookUpEdit>(normalized, "shiftTypeLookUpEdit").EditValue = TemperatureShiftType.ManualShift;
+                Assert.Equal(TemperatureShiftType.ManualShift, settings.TemperatureShiftType);
+                double[] crossings = samples.Select(d => d.ShiftedMeltingPoints.First(p => p.Y < settings.ManualShiftPercentage).X).ToArray();
+                Console.WriteLine("crossings {0}..{1} shifts {2}", crossings.Min(), crossings.Max(), string.Join(",", samples.Take(4).Select(d => d.DeltaTemperature)));
+                Assert.InRange(crossings.Max() - crossings.Min(), 0, 0.5);
+                Assert.All(samples, d => Assert.InRange(Peak(d.ShiftedMeltingFirstDerivativePoints), Tm(d) + d.DeltaTemperature - 0.25, Tm(d) + d.DeltaTemperature + 0.25));
             });
         }
     }
