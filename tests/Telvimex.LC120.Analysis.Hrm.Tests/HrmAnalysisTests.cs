@@ -143,5 +143,61 @@ namespace Telvimex.LC120.Analysis.Hrm.Tests
                 Assert.All(samples, d => Assert.InRange(Peak(d.ShiftedMeltingFirstDerivativePoints), Tm(d) + d.DeltaTemperature - 0.25, Tm(d) + d.DeltaTemperature + 0.25));
             });
         }
+
+        [Fact]
+        public void GroupsSeparateTheGenotypesLeaveTheNegativesOutAndAreAssignedAndRenamedByHand()
+        {
+            HrmHarness.Run(app =>
+            {
+                string id = this.OpenExperiment(app, "hrm.lc96p");
+                HrmView analysis = AddAnalysis(app, id, "HRM");
+                HrmDataModel model = analysis.Presenter.DataModel;
+                Func<string, HrmDataSource> at = position => model.DataSource.Single(d => d.Position == position);
+
+                // One group per genotype; the no-template controls are negative: out of the groups.
+                HrmDataSource[] negatives = model.DataSource.Where(d => Column(d) > 10).ToArray();
+                HrmDataSource[] samples = model.DataSource.Except(negatives).ToArray();
+                Assert.All(negatives, d => Assert.True(d.IsInvalid));
+                Assert.All(negatives, d => Assert.Equal(GroupingEnum.Unknown, d.Group.GroupType));
+                Assert.All(samples, d => Assert.False(d.IsInvalid));
+                Assert.Equal(2, samples.Select(d => d.Group).Distinct().Count());
+                Assert.All(samples, d => Assert.Same(at("A" + (2 - Column(d) % 2)).Group, d.Group));
+                Assert.Equal(new[] { "Group1", "Group2", "Unknown" }, model.GroupsUsed.Select(g => g.GroupName));
+
+                // Two wells of the first genotype picked (on the plate) and put into the second's group.
+                HrmWorkItemController controller = ((Telvimex.LC120.Infrastructure.Interface.ControlledWorkItem<HrmWorkItemController>)analysis.Presenter.WorkItem).Controller;
+                controller.ChangeSelection(this, new[] { at("A1").GraphId, at("B1").GraphId });
+                NormalizedMeltingFluorescence normalized = HrmHarness.ShownViews(analysis).OfType<NormalizedMeltingFluorescence>().Single();
+                new Ui().On<GroupAssignmentForm>(dialog =>
+                {
+                    LookUpEdit groups = Ui.Field<LookUpEdit>(dialog, "groupLookUpEdit");
+                    groups.EditValue = model.GroupsAvailable.Single(g => g.GroupName == "Group2");
+                    Ui.Field<SimpleButton>(dialog, "btnOk").PerformClick();
+                }).Run(() => normalized.Presenter.AssignGroup());
+                Assert.Equal("Group2", at("A1").GroupName);
+                Assert.Equal("Group2", at("B1").GroupName);
+                Assert.Equal("Group1", at("C1").GroupName);
+                Assert.Equal(HrmDataModel.GetGroupColor(GroupingEnum.Group2), at("A1").Color);
+
+                // The first genotype's group renamed in the settings.
+                new Ui().On<SettingsForm>(dialog =>
+                {
+                    Ui.Field<DevExpress.XtraTab.XtraTabControl>(dialog, "tabControl").SelectedTabPageIndex = 2;
+                    DevExpress.XtraGrid.Views.Grid.GridView groups = Ui.Field<DevExpress.XtraGrid.Views.Grid.GridView>(dialog, "gridViewGroups");
+                    groups.FocusedRowHandle = Enumerable.Range(0, groups.RowCount).Single(r => ((SettingsGroup)groups.GetRow(r)).Name == "Group1");
+                    groups.ClearSelection();
+                    groups.SelectRow(groups.FocusedRowHandle);
+                    Ui.Field<SimpleButton>(dialog, "renameGroupButton").PerformClick();
+                }).On<GroupNameSelectorForm>(dialog =>
+                {
+                    Ui.Field<TextEdit>(dialog, "groupNameTextEdit").EditValue = "Wild type";
+                    Ui.Field<SimpleButton>(dialog, "btnOk").PerformClick();
+                }).On<SettingsForm>(dialog => Ui.Field<SimpleButton>(dialog, "btnOk").PerformClick())
+                .Run(() => analysis.Presenter.WorkItem.Commands["OpenAnalysisSettings"].Execute());
+                Assert.Equal("Wild type", at("C1").GroupName);
+                Assert.Equal("Group2", at("A1").GroupName);
+                Assert.Equal(new[] { "Wild type", "Group2", "Unknown" }, model.GroupsUsed.Select(g => g.GroupName));
+            });
+        }
     }
 }
