@@ -36,6 +36,22 @@ namespace DevExpress.XtraEditors
             SetStyle(ControlStyles.SupportsTransparentBackColor, true);
         }
 
+        /// <summary>
+        /// An empty editor bound to a Nullable property writes null there, as .NET's binding does;
+        /// Mono's binding would write its DataSourceNullValue (DBNull), which such a property refuses.
+        /// </summary>
+        private void NullableDataSourceNullValue()
+        {
+            foreach (Binding binding in DataBindings)
+            {
+                PropertyDescriptor property = ListBindingHelper.GetListItemProperties(binding.DataSource).Find(binding.BindingMemberInfo.BindingField, true);
+                if (property != null && Nullable.GetUnderlyingType(property.PropertyType) != null)
+                {
+                    binding.DataSourceNullValue = null;
+                }
+            }
+        }
+
         public virtual string EditorTypeName { get { return "BaseEdit"; } }
 
         /// <summary>True for editors with a text box (window colours); others show their parent's background.</summary>
@@ -123,6 +139,7 @@ namespace DevExpress.XtraEditors
 
         protected virtual void OnEditValueChanged()
         {
+            if (editValue == null) NullableDataSourceNullValue();
             if (EditValueChanged != null) EditValueChanged(this, EventArgs.Empty);
             properties.RaiseEditValueChanged(this, EventArgs.Empty);
         }
@@ -1226,7 +1243,7 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>A track bar; EditValue and Value are its position.</summary>
-    public class TrackBarControl : BaseEdit
+    public class TrackBarControl : BaseEdit, ISupportInitialize
     {
         private readonly TrackBar bar = new TrackBar { Dock = DockStyle.Fill, AutoSize = false };
         private bool syncing;
@@ -1242,6 +1259,8 @@ namespace DevExpress.XtraEditors
         }
 
         public override string EditorTypeName { get { return "TrackBarControl"; } }
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
         public new RepositoryItemTrackBar Properties { get { return (RepositoryItemTrackBar)base.Properties; } }
         public event EventHandler ValueChanged;
 

@@ -603,6 +603,7 @@ namespace DevExpress.XtraEditors.Repository
         public string ValueMember { get { return valueMember; } set { valueMember = value ?? string.Empty; OnPropertiesChanged(); } }
         public int DropDownRows { get; set; } = 7;
         public int PopupWidth { get; set; }
+        public bool PopupSizeable { get; set; } = true;
         public SearchMode SearchMode { get; set; }
         public string NullValuePromptText { get; set; }
 
