@@ -28,6 +28,13 @@ namespace Telvimex.LC120.Infrastructure.Common.AnalysisModel
         AnalysisStyleChanged = GeneSettings,
         Removed = AllChanged,
         SettingsChanged = AllChanged,
-        Any = AllChanged
+        Any = AllChanged,
+
+        // The same, as the HRM analysis names it (its own change type says what changed); the
+        // value is never shown nor stored.
+        Updated = AllChanged,
+        AffectsResultsAndDiagram = AllChanged,
+        DataBasedSettings = AllChanged,
+        AnalysisDelegated = AllChanged
     }
 }

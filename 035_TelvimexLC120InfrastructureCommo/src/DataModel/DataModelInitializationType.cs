@@ -28,6 +28,9 @@ namespace Telvimex.LC120.Infrastructure.Common.DataModel
         // The same, as the Qual Detection, Rel Quant and Tm Calling analyses name it.
         StaticStructure = Update,
         Updating = Update,
-        RequestNewAnalysisDataFromListeners = Update
+        RequestNewAnalysisDataFromListeners = Update,
+
+        // The same, as the HRM analysis names it.
+        All = Update
     }
 }

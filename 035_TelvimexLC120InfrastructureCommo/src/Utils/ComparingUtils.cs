@@ -31,7 +31,12 @@ namespace Telvimex.LC120.Infrastructure.Common.Utils
             /// Position comparing in the order the user sees positions (by row: the program has no
             /// setting of its own for it).
             /// </summary>
-            ByUserSetting = ByRow
+            ByUserSetting = ByRow,
+
+            // The same orders, as the HRM analysis names them.
+            Horizontal = ByRow,
+
+            Vertical = ByColumn
         }
 
         #endregion Nested types

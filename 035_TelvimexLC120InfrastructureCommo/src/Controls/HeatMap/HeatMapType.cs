@@ -141,7 +141,15 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.HeatMap
 
         // Tm Calling.
         [Description("Tm Count")]
-        DyeValue = TmCount
+        DyeValue = TmCount,
+
+        // HRM: the heat maps of the analysis and of its reference samples dialog, coloured by
+        // sample group through the analysis's own (custom) data provider.
+        [Description("Custom")]
+        RotatedCoordinates = 1 << 21,
+
+        [Description("Custom")]
+        WellsOnly = 1 << 22
     }
 
     /// <summary>
@@ -163,6 +171,8 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.HeatMap
             { HeatMapType.MeltBase, HeatMapType.Epf },
             { HeatMapType.SNR, HeatMapType.Failure },
             { HeatMapType.Cp, HeatMapType.CombinedCall },
+            { HeatMapType.RotatedCoordinates, HeatMapType.Custom },
+            { HeatMapType.WellsOnly, HeatMapType.Custom },
         };
 
         internal static HeatMapType Kind(this HeatMapType type)
