@@ -187,12 +187,13 @@ namespace Telvimex.LC120.Analysis.Hrm.Tests
                     groups.FocusedRowHandle = Enumerable.Range(0, groups.RowCount).Single(r => ((SettingsGroup)groups.GetRow(r)).Name == "Group1");
                     groups.ClearSelection();
                     groups.SelectRow(groups.FocusedRowHandle);
-                    Ui.Field<SimpleButton>(dialog, "renameGroupButton").PerformClick();
+                    // Clicked once this step is over: the name dialog it opens is the next step's.
+                    dialog.BeginInvoke((Action)(() => Ui.Field<SimpleButton>(dialog, "renameGroupButton").PerformClick()));
                 }).On<GroupNameSelectorForm>(dialog =>
                 {
                     Ui.Field<TextEdit>(dialog, "groupNameTextEdit").EditValue = "Wild type";
                     Ui.Field<SimpleButton>(dialog, "btnOk").PerformClick();
-                }).On<SettingsForm>(dialog => Ui.Field<SimpleButton>(dialog, "btnOk").PerformClick())
+                }).When(() => Ui.Find<GroupNameSelectorForm>() == null, () => Ui.Field<SimpleButton>(Ui.Find<SettingsForm>(), "btnOk").PerformClick())
                 .Run(() => analysis.Presenter.WorkItem.Commands["OpenAnalysisSettings"].Execute());
                 Assert.Equal("Wild type", at("C1").GroupName);
                 Assert.Equal("Group2", at("A1").GroupName);
