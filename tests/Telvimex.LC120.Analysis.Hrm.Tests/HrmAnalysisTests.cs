@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -7,11 +9,15 @@ using DevExpress.XtraEditors;
 using Telvimex.LC120.Analysis.Hrm.Controls;
 using Telvimex.LC120.Analysis.Hrm.DataModel;
 using Telvimex.LC120.Analysis.Hrm.Dialogs;
+using Telvimex.LC120.Analysis.BatchExporter.Interface;
 using Telvimex.LC120.Analysis.Hrm.Interop;
+using Telvimex.LC120.Analysis.Interface;
+using Telvimex.LC120.Analysis.Interface.Services;
 using Telvimex.LC120.Core;
 using Telvimex.LC120.Infrastructure.Common;
 using Telvimex.LC120.Infrastructure.Interface.DomainModel;
 using Telvimex.LC120.Infrastructure.Interface.Services;
+using Telvimex.LC120.Reports.Interface;
 using Xunit;
 
 namespace Telvimex.LC120.Analysis.Hrm.Tests
@@ -96,6 +102,25 @@ namespace Telvimex.LC120.Analysis.Hrm.Tests
                 Assert.Equal(
                     new[] { typeof(MeltingFluorescence), typeof(NormalizedMeltingFluorescence), typeof(ShiftedDerivatives), typeof(ResultTable) },
                     HrmHarness.ShownViews(analysis).Select(v => v.GetType()));
+            });
+        }
+
+        [Fact]
+        public void AnalysisIsRefusedForAPlateBeyondTheLibrarysLimits()
+        {
+            HrmHarness.Run(app =>
+            {
+                DomainModelContainer experiment = HrmExperiment.Create(app.RootWorkItem.Services.Get<IDefaultModelFactoryService>());
+                experiment.Experiment.DimRun.First().PlateColumnsCount = 25;
+                experiment.Experiment.DimRun.First().PlateRowsCount = 16;
+                string id = app.Open(experiment, Path.Combine(this.folder, "large.lc96p"));
+                bool offered = true;
+                new Ui().On<ChooseAnalysis>(dialog =>
+                {
+                    offered = Ui.Controls<RadioButton>(dialog).Single(r => r.Text == "HRM").Enabled;
+                    Ui.Field<SimpleButton>(dialog, "btnCancel").PerformClick();
+                }).Run(() => app.AnalysisView(id).Presenter.WorkItem.Commands["OpenNewAnalysisCommand"].Execute());
+                Assert.False(offered);
             });
         }
 
@@ -198,6 +223,77 @@ namespace Telvimex.LC120.Analysis.Hrm.Tests
                 Assert.Equal("Wild type", at("C1").GroupName);
                 Assert.Equal("Group2", at("A1").GroupName);
                 Assert.Equal(new[] { "Wild type", "Group2", "Unknown" }, model.GroupsUsed.Select(g => g.GroupName));
+            });
+        }
+
+        [Fact]
+        public void ResultsAreShownExportedReportedAndSavedWithTheExperiment()
+        {
+            HrmHarness.Run(app =>
+            {
+                string id = this.OpenExperiment(app, "saved.lc96p");
+                HrmView analysis = AddAnalysis(app, id, "HRM");
+                HrmDataModel model = analysis.Presenter.DataModel;
+                Dictionary<string, string> groups = model.DataSource.ToDictionary(d => d.Position, d => d.GroupName);
+
+                // Heat map: the wells in the colours of their groups.
+                var colors = new HashSet<int>();
+                using (Bitmap map = HrmHarness.ShowView<HeatMap>(analysis, "HeatMap").CreateHeatMapBitmap())
+                {
+                    for (int x = 0; x < map.Width; x += 2)
+                    {
+                        for (int y = 0; y < map.Height; y += 2)
+                        {
+                            colors.Add(map.GetPixel(x, y).ToArgb());
+                        }
+                    }
+                }
+                Assert.Contains(HrmDataModel.GetGroupColor(GroupingEnum.Group1).ToArgb(), colors);
+                Assert.Contains(HrmDataModel.GetGroupColor(GroupingEnum.Group2).ToArgb(), colors);
+
+                // Result table: its context menu's Export, into the file the save dialog is given.
+                string exported = Path.Combine(this.folder, "results.txt");
+                ResultTable table = HrmHarness.ShownViews(analysis).OfType<ResultTable>().Single();
+                object grid = Ui.Field<object>(table, "resultGridControl");
+                typeof(Telvimex.LC120.Infrastructure.Common.Controls.Grids.ResultGridBase.ResultGridControl).GetMethod("CreatePopupMenu", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(grid, null);
+                var export = Ui.Field<DevExpress.XtraBars.BarManager>(grid, "barManager").Items.Cast<DevExpress.XtraBars.BarItem>().Single(i => i.Name == "exportButtonItem");
+                new Ui().When(app.SaveDialogShown, () => app.SaveAs(exported)).Run(() => export.PerformClick());
+                string[][] lines = File.ReadAllLines(exported).Select(l => l.Split('\t')).ToArray();
+                Assert.Equal(1 + 96, lines.Length);
+                int group = Array.IndexOf(lines[0], "Group");
+                Assert.Equal("Group2", lines.Single(l => l.Contains("A2"))[group]);
+
+                // Batch export of the saved analysis data.
+                IAnalysisModule module = app.RootWorkItem.WorkItems.Get("0B5D4600-F075-42C3-9E50-AE3DA3196744")
+                    .Services.Get<IAnalysisModuleRegistration>().GetRegisteredAnalysisModules().Single(m => m.Id == "HRM");
+                IAnalysisInstance instance = module.GetAnalysisInstances(id).Single();
+                IBatchExportable exportable = (IBatchExportable)module;
+                IBatchResultType type = exportable.GetSupportedBatchResultTypes().Single();
+                var data = new DataTable();
+                exportable.UpdateResultTableDefinition(type, data);
+                var errors = new List<string>();
+                Assert.Equal(96, exportable.Export(app.Experiment(id).GetDomainModelContainer(), "HRM", instance.GetSerializedData(), type, data, app.RootWorkItem.Services.Get<IGlobalConfigurationService>(), errors));
+                Assert.Empty(errors);
+                Assert.All(data.Rows.Cast<DataRow>(), r => Assert.Equal(groups[(string)r["PositionColumn"]], r["GroupColumn"]));
+
+                // Report page: the results, the groups and the pictures of the views.
+                INavigationItem page = ((IReportProvider)instance).ReportAsHtml(this.folder, "report.html");
+                string html = File.ReadAllText(Path.Combine(this.folder, "report.html"));
+                Assert.Contains(HrmExperiment.Gene, html);
+                Assert.Contains("Group2", html);
+                Assert.True(Directory.GetFiles(Path.Combine(this.folder, "report_files"), "*.png").Length >= 5);
+                Assert.Equal(new Uri(Path.Combine(this.folder, "report.html")), page.Uri);
+
+                // Saved with the experiment (a setting changed first) and restored from it.
+                NormalizedMeltingFluorescence normalized = HrmHarness.ShowView<NormalizedMeltingFluorescence>(analysis, "NormalizedMeltingCurves");
+                Ui.Field<LookUpEdit>(normalized, "shiftTypeLookUpEdit").EditValue = TemperatureShiftType.ManualShift;
+                app.Presenter.Save();
+                app.Presenter.CloseExperiment(false);
+                id = app.Open(Path.Combine(this.folder, "saved.lc96p"));
+                HrmView restored = app.HrmViews(id).Single();
+                Ui.WaitUntil(() => restored.Presenter.DataModel != null && restored.Presenter.DataModel.IsInitialized);
+                Assert.Equal(TemperatureShiftType.ManualShift, restored.Presenter.DataModel.Settings.TemperatureShiftType);
+                Assert.Equal(groups, restored.Presenter.DataModel.DataSource.ToDictionary(d => d.Position, d => d.GroupName));
             });
         }
     }
