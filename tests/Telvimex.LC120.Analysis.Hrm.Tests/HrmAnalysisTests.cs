@@ -66,6 +66,12 @@ namespace Telvimex.LC120.Analysis.Hrm.Tests
             return dataSource.DifferenceMeltingPoints.Max(p => Math.Abs(p.Y));
         }
 
+        /// <summary>The shown message box of the group name dialog (the same caption as the dialog).</summary>
+        private static Form ErrorBox()
+        {
+            return Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.Text == "Group Name" && !(f is GroupNameSelectorForm));
+        }
+
         private string OpenExperiment(HrmHarness app, string name)
         {
             return app.Open(HrmExperiment.Create(app.RootWorkItem.Services.Get<IDefaultModelFactoryService>()), Path.Combine(this.folder, name));
@@ -223,6 +229,40 @@ namespace Telvimex.LC120.Analysis.Hrm.Tests
                 Assert.Equal("Wild type", at("C1").GroupName);
                 Assert.Equal("Group2", at("A1").GroupName);
                 Assert.Equal(new[] { "Wild type", "Group2", "Unknown" }, model.GroupsUsed.Select(g => g.GroupName));
+            });
+        }
+
+        [Fact]
+        public void GroupIsNotRenamedToTheNameOfAnotherGroup()
+        {
+            HrmHarness.Run(app =>
+            {
+                string id = this.OpenExperiment(app, "hrm.lc96p");
+                HrmView analysis = AddAnalysis(app, id, "HRM");
+                string error = null;
+                new Ui().On<SettingsForm>(dialog =>
+                {
+                    Ui.Field<DevExpress.XtraTab.XtraTabControl>(dialog, "tabControl").SelectedTabPageIndex = 2;
+                    DevExpress.XtraGrid.Views.Grid.GridView groups = Ui.Field<DevExpress.XtraGrid.Views.Grid.GridView>(dialog, "gridViewGroups");
+                    groups.FocusedRowHandle = Enumerable.Range(0, groups.RowCount).Single(r => ((SettingsGroup)groups.GetRow(r)).Name == "Group1");
+                    groups.ClearSelection();
+                    groups.SelectRow(groups.FocusedRowHandle);
+                    dialog.BeginInvoke((Action)(() => Ui.Field<SimpleButton>(dialog, "renameGroupButton").PerformClick()));
+                }).On<GroupNameSelectorForm>(dialog =>
+                {
+                    Ui.Field<TextEdit>(dialog, "groupNameTextEdit").EditValue = "Group2";
+                    dialog.BeginInvoke((Action)(() => Ui.Field<SimpleButton>(dialog, "btnOk").PerformClick()));
+                }).When(() => ErrorBox() != null, () => Ui.Controls<Button>(ErrorBox()).Single(b => b.Text.Replace("&", "") == "OK").PerformClick())
+                .When(() => ErrorBox() == null, () =>
+                {
+                    GroupNameSelectorForm dialog = Ui.Find<GroupNameSelectorForm>();
+                    error = Ui.Field<TextEdit>(dialog, "groupNameTextEdit").ErrorText;
+                    Ui.Field<SimpleButton>(dialog, "btnCancel").PerformClick();
+                })
+                .When(() => Ui.Find<GroupNameSelectorForm>() == null, () => Ui.Field<SimpleButton>(Ui.Find<SettingsForm>(), "btnOk").PerformClick())
+                .Run(() => analysis.Presenter.WorkItem.Commands["OpenAnalysisSettings"].Execute());
+                Assert.Equal("The group name is already used or reserved.", error);
+                Assert.Equal(new[] { "Group1", "Group2", "Unknown" }, analysis.Presenter.DataModel.GroupsUsed.Select(g => g.GroupName));
             });
         }
 
