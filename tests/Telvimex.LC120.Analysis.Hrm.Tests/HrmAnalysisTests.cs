@@ -116,8 +116,10 @@ namespace Telvimex.LC120.Analysis.Hrm.Tests
         {
             HrmHarness.Run(app =>
             {
+                // One column more than the library's parameter list allows (NumberOfColumnsMax).
                 DomainModelContainer experiment = HrmExperiment.Create(app.RootWorkItem.Services.Get<IDefaultModelFactoryService>());
-                experiment.Experiment.DimRun.First().PlateColumnsCount = 25;
+                int columns = (int)app.RootWorkItem.Services.Get<Services.IHrmCalculator>().CalculationParameters[CalculationParameterEnum.NumberOfColumnsMax];
+                experiment.Experiment.DimRun.First().PlateColumnsCount = columns + 1;
                 experiment.Experiment.DimRun.First().PlateRowsCount = 16;
                 string id = app.Open(experiment, Path.Combine(this.folder, "large.lc96p"));
                 bool offered = true;
