@@ -86,14 +86,15 @@ namespace Telvimex.LC120.Infrastructure.Shell.Demo
         }
 
         /// <summary>
-        /// Allele 1 (FAM) and allele 2 (VIC) probes: homozygous 1, heterozygous and homozygous 2
+        /// One SNP assay (target "SNP 1") with the allele 1 probe on FAM and the allele 2 probe on
+        /// VIC: homozygous 1, heterozygous and homozygous 2
         /// samples (end points in three clusters), no-template controls; the melting curves of the
         /// two alleles differ by their Tm.
         /// </summary>
         public static DomainModelContainer CreateGenotyping(IDefaultModelFactoryService factory)
         {
             Noise noise = new Noise(11);
-            DemoPlate plate = new DemoPlate(factory, "Allele 1", 82.0, "Allele 2", 79.5);
+            DemoPlate plate = new DemoPlate(factory, "SNP 1", 82.0, "SNP 1", 79.5);
             for (int position = 1; position <= 96; position++)
             {
                 int index = position - 1;

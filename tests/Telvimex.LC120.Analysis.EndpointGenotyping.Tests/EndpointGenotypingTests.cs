@@ -43,13 +43,7 @@ namespace Telvimex.LC120.Analysis.EndpointGenotyping.Tests
         /// <summary>The demo genotyping experiment, both allele probes on one target (one SNP assay).</summary>
         private static DomainModelContainer Demo(EpgHarness app)
         {
-            DomainModelContainer experiment = DemoExperimentGenerator.CreateGenotyping(app.RootWorkItem.Services.Get<IDefaultModelFactoryService>());
-            foreach (DimGene gene in experiment.Experiment.DimProject.DimGene)
-            {
-                gene.TargetId = "SNP 1";
-            }
-
-            return experiment;
+            return DemoExperimentGenerator.CreateGenotyping(app.RootWorkItem.Services.Get<IDefaultModelFactoryService>());
         }
 
         private static EndpointGenotypingView Created(EpgHarness app, string experimentId)

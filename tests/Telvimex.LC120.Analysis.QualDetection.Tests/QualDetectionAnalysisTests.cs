@@ -66,7 +66,14 @@ namespace Telvimex.LC120.Analysis.QualDetection.Tests
 
         private string OpenGenotyping(QualDetectionHarness app, string name)
         {
-            return app.Open(DemoExperimentGenerator.CreateGenotyping(app.RootWorkItem.Services.Get<IDefaultModelFactoryService>()), Path.Combine(this.folder, name));
+            // Each allele probe as a target of its own: "Allele 1" (FAM) and "Allele 2" (VIC).
+            DomainModelContainer experiment = DemoExperimentGenerator.CreateGenotyping(app.RootWorkItem.Services.Get<IDefaultModelFactoryService>());
+            foreach (DimGene gene in experiment.Experiment.DimProject.DimGene)
+            {
+                gene.TargetId = gene.DimCategory.Name == "FAM" ? "Allele 1" : "Allele 2";
+            }
+
+            return app.Open(experiment, Path.Combine(this.folder, name));
         }
 
         private static QualDetectionDataSource Well(QualDetectionDataModel model, string position, string dye)
