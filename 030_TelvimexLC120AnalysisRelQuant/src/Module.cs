@@ -2,7 +2,6 @@ using System.Diagnostics.CodeAnalysis;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.ObjectBuilder;
 using Telvimex.LC120.Analysis.Interface.Services;
-using Telvimex.LC120.Infrastructure.Common.ExceptionHandling;
 
 namespace Telvimex.LC120.Analysis.RelQuant
 {

@@ -16,12 +16,12 @@ namespace Telvimex.LC120.Analysis.RelQuant
 	using Telvimex.LC120.Analysis.RelQuant.DataModel;
 	using Telvimex.LC120.Analysis.RelQuant.Properties;
 	using Telvimex.LC120.Analysis.RelQuant.Services;
+	using Telvimex.LC120.Analysis.RelQuant.Views;
 	using Telvimex.LC120.Analysis.RelQuant.Views.RatioBarsView;
 	using Telvimex.LC120.Analysis.RelQuant.Views.RatioBarsView.DataModel;
 	using Telvimex.LC120.Core;
 	using Telvimex.LC120.Infrastructure.Common;
 	using Telvimex.LC120.Infrastructure.Common.Analysis;
-	using Telvimex.LC120.Infrastructure.Common.AnalysisModel.Melting;
 	using Telvimex.LC120.Infrastructure.Common.AnalysisModel.Quant;
 	using Telvimex.LC120.Infrastructure.Common.Controls;
 	using Telvimex.LC120.Infrastructure.Common.Controls.Charts;
@@ -29,11 +29,8 @@ namespace Telvimex.LC120.Analysis.RelQuant
 	using Telvimex.LC120.Infrastructure.Common.Controls.Reports;
 	using Telvimex.LC120.Infrastructure.Common.Controls.StandardCurves;
 	using Telvimex.LC120.Infrastructure.Common.DataModel;
-	using Telvimex.LC120.Infrastructure.Common.Exceptions;
 	using Telvimex.LC120.Infrastructure.Interface;
 	using Telvimex.LC120.Infrastructure.Interface.BusinessEntities;
-	using Telvimex.LC120.Infrastructure.Interface.Commands;
-	using Telvimex.LC120.Infrastructure.Interface.Resources;
 	using Telvimex.LC120.Infrastructure.Interface.Services;
 	using Telvimex.LC120.Reports.Interface;
 

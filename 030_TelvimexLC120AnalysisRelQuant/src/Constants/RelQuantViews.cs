@@ -1,6 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
 using Telvimex.DMCore.CUI;
-using Telvimex.LC120.Analysis.Interface.Views;
 
 namespace Telvimex.LC120.Analysis.RelQuant.Constants
 {

@@ -3,12 +3,9 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Xml.Serialization;
 using Telvimex.LC120.Analysis.RelQuant.Properties;
-using Telvimex.LC120.Core.BusinessServices;
-using Telvimex.LC120.Core.Reports;
 using Telvimex.LC120.Infrastructure.Common.AnalysisModel.Quant;
 using Telvimex.LC120.Infrastructure.Common.Controls.Grids;
 using Telvimex.LC120.Infrastructure.Common.Utils;
-using Telvimex.LC120.Infrastructure.Common.Utils.Logger;
 using Telvimex.LC120.Infrastructure.Interface.Constants;
 using Telvimex.LC120.Infrastructure.Interface.DomainModel;
 

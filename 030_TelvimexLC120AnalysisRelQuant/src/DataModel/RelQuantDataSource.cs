@@ -3,6 +3,7 @@ using System.Xml.Serialization;
 using System.Diagnostics.CodeAnalysis;
 using Telvimex.LC120.Analysis.RelQuant.Properties;
 using Telvimex.LC120.Infrastructure.Common.AnalysisModel.Quant;
+using Telvimex.LC120.Infrastructure.Common.Controls.HeatMap;
 using Telvimex.LC120.Infrastructure.Interface;
 using Telvimex.LC120.Infrastructure.Interface.Constants;
 using Telvimex.LC120.Infrastructure.Interface.DomainModel;
@@ -12,7 +13,7 @@ namespace Telvimex.LC120.Analysis.RelQuant.DataModel
     /// <summary>
     /// One result row of a relative quantification run, holding the three ratios and their errors.
     /// </summary>
-    public class RelQuantDataSource : QuantDataSource<RelQuantGeneSettings, RelQuantSampleSettings>
+    public class RelQuantDataSource : QuantDataSource<RelQuantGeneSettings, RelQuantSampleSettings>, IHeatMapItem
     {
         private RelQuantConditionSettings conditionSettings;
         private double? normalizedRatio;
@@ -52,7 +53,7 @@ namespace Telvimex.LC120.Analysis.RelQuant.DataModel
 
                 // GetSampleType is called up to twice; both calls must agree for the override to
                 // apply.
-                if (SampleType.Standard == this.GetSampleType() || SampleType.NonTemplateControl == this.GetSampleType())
+                if (Infrastructure.Interface.Constants.SampleType.Standard == this.GetSampleType() || Infrastructure.Interface.Constants.SampleType.NonTemplateControl == this.GetSampleType())
                 {
                     // For standards and no-template controls of target genes with insufficient
                     // sample quality, a ratio of 0 is shown instead of the computed value.

@@ -87,8 +87,8 @@ namespace Telvimex.LC120.Analysis.RelQuant.DataModel
                 var sampleType = this.GetSampleType();
                 // Only Unknown and Standard targets are overridden; other sample types and
                 // reference genes always show RelativeRatio unchanged.
-                if (sampleType == SampleType.Unknown ||
-                    sampleType == SampleType.Standard)
+                if (sampleType == Infrastructure.Interface.Constants.SampleType.Unknown ||
+                    sampleType == Infrastructure.Interface.Constants.SampleType.Standard)
                 {
                     if (!this.IsReference)
                     {

@@ -9,7 +9,6 @@ using Telvimex.LC120.Analysis.RelQuant.DataModel.Schemas.RelQuantGeneral;
 using Telvimex.LC120.Core;
 using Telvimex.LC120.Infrastructure.Common.Analysis;
 using Telvimex.LC120.Infrastructure.Common.AnalysisModel.Quant;
-using Telvimex.LC120.Infrastructure.Common.Common;
 using Telvimex.LC120.Infrastructure.Common.Controls.Charts;
 using Telvimex.LC120.Infrastructure.Common.Controls.Grids;
 using Telvimex.LC120.Infrastructure.Common.Controls.HeatMap;

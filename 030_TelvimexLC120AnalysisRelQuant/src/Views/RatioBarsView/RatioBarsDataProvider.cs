@@ -390,7 +390,7 @@ namespace Telvimex.LC120.Analysis.RelQuant.Views.RatioBarsView
 
 			foreach (var condition in conditionSamples)
 			{
-				string[] sampleTypes = condition.Select(s => s.SampleType).Distinct().Where(s => s == Constants.SampleType.RatioOfUnknownsName.GetDescription() || s == Constants.SampleType.StudyReferenceName.GetDescription()).ToArray();
+				string[] sampleTypes = condition.Select(s => s.SampleType).Distinct().Where(s => s == Infrastructure.Interface.Constants.SampleType.RatioOfUnknownsName.GetDescription() || s == Infrastructure.Interface.Constants.SampleType.StudyReferenceName.GetDescription()).ToArray();
 
 				if (sampleTypes.Count() > 0)
 				{
@@ -490,7 +490,7 @@ namespace Telvimex.LC120.Analysis.RelQuant.Views.RatioBarsView
 
 			foreach (var sample in sampleConditions)
 			{
-				string[] sampleTypes = sample.Select(s => s.SampleType).Distinct().Where(s => s == Constants.SampleType.RatioOfUnknownsName.GetDescription() || s == Constants.SampleType.StudyReferenceName.GetDescription()).ToArray();
+				string[] sampleTypes = sample.Select(s => s.SampleType).Distinct().Where(s => s == Infrastructure.Interface.Constants.SampleType.RatioOfUnknownsName.GetDescription() || s == Infrastructure.Interface.Constants.SampleType.StudyReferenceName.GetDescription()).ToArray();
 
 				if (sampleTypes.Count() > 0)
 				{
