@@ -14,7 +14,7 @@ namespace Telvimex.LC120.Infrastructure.Library.Services
     /// E = 10^(-1/slope): 2 for a doubling per cycle (slope -3.32), as the analyses use it
     /// (E^Cq in the relative quantification, 2 as their default efficiency).
     /// A mean of no values throws ArgumentException; values that do not define a result (a
-    /// variance of one value, a line through points of one x) give NaN or infinity.
+    /// line through points of one x) give NaN or infinity.
     /// </summary>
     public class MathService : IMathService
     {
@@ -130,10 +130,14 @@ namespace Telvimex.LC120.Infrastructure.Library.Services
             return SumOfSquaredDeviations(values) / values.Length;
         }
 
+        /// <summary>
+        /// The sample variance; fewer than two values show no spread: 0 (the relative
+        /// quantification asks it of a single well and of a replicate group without ratios).
+        /// </summary>
         public double VarianceForSample(IEnumerable<double> data)
         {
             double[] values = Values(data);
-            return SumOfSquaredDeviations(values) / (values.Length - 1);
+            return values.Length < 2 ? 0 : SumOfSquaredDeviations(values) / (values.Length - 1);
         }
 
         public double XPredicted(IEnumerable<DoublePoint> inputPoints, double yValue)
