@@ -1286,7 +1286,7 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>A list box with Appearance and LookAndFeel.</summary>
-    public class ListBoxControl : ListBox
+    public class ListBoxControl : ListBox, ISupportInitialize
     {
         private readonly AppearanceObject appearance = new AppearanceObject();
         private readonly UserLookAndFeel lookAndFeel;
@@ -1300,6 +1300,8 @@ namespace DevExpress.XtraEditors
         public UserLookAndFeel LookAndFeel { get { return lookAndFeel; } }
         public DevExpress.Utils.ToolTipController ToolTipController { get; set; }
         public bool HotTrackItems { get; set; }
+        public void BeginInit() { }
+        public void EndInit() { }
     }
 
     /// <summary>A list of check boxes; ItemCheck reports the index and its new state.</summary>
