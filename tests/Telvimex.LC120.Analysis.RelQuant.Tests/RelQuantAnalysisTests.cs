@@ -5,6 +5,10 @@ using System.Linq;
 using DevExpress.XtraEditors;
 using Telvimex.LC120.Analysis.RelQuant.DataModel;
 using Telvimex.LC120.Analysis.RelQuant.Dialogs;
+using Telvimex.LC120.Analysis.RelQuant.Views;
+using Telvimex.LC120.Analysis.RelQuant.Views.RatioBarsView.DataModel;
+using Telvimex.LC120.Analysis.RelQuant.Views.RatioBarsView.Dialogs;
+using Telvimex.LC120.Infrastructure.Common.Controls.Charts;
 using Telvimex.LC120.Infrastructure.Interface.DomainModel;
 using Telvimex.LC120.Infrastructure.Interface.Services;
 using Telvimex.LC120.Infrastructure.Shell.Demo;
@@ -88,6 +92,99 @@ namespace Telvimex.LC120.Analysis.RelQuant.Tests
                 Assert.True(model.Settings.SampleSettings.Single(s => s.SampleName == "Calibrator").IsRunCalibrator);
                 Assert.Equal(new[] { "Control", "Treated" }, model.Settings.ConditionSettings.Select(c => c.ConditionName).OrderBy(c => c));
                 Assert.True(model.Settings.ConditionSettings.Single(c => c.ConditionName == "Control").IsStudyCalibrator);
+            });
+        }
+
+        /// <summary>The wells of a gene in a sample and condition.</summary>
+        private static RelQuantDataSource[] Wells(RelQuantDataModel model, string gene, string sample, string condition)
+        {
+            return model.DataSource.Where(d => d.GeneName == gene && d.SampleName == sample && d.ConditionName == condition).ToArray();
+        }
+
+        /// <summary>The bars the ratio bars chart draws (the values of its points).</summary>
+        private static double[] Bars(RatioBarsView view)
+        {
+            ThreeDimChart threeDimChart = Ui.Controls<ThreeDimChart>(view).Single();
+            ChartFX.WinForms.Chart chart = Ui.Field<ChartFX.WinForms.Chart>(threeDimChart, "chart");
+            var bars = new List<double>();
+            for (int series = 0; series < chart.Data.Series; series++)
+            {
+                for (int point = 0; point < chart.Data.Points; point++)
+                {
+                    if (!double.IsNaN(chart.Data[series, point]))
+                    {
+                        bars.Add(chart.Data[series, point]);
+                    }
+                }
+            }
+            return bars.OrderBy(b => b).ToArray();
+        }
+
+        [Fact]
+        public void RatiosFollowFromTheCqValuesAndTheViewsShowThem()
+        {
+            RelQuantHarness.Run(app =>
+            {
+                string id = this.Open(app, "ratios.lc96p");
+                RelQuantView analysis = Create(app, id);
+                RelQuantDataModel model = analysis.Presenter.DataModel;
+
+                // Ratio = E_ref^Cq_ref / E_target^Cq_target: gene A's efficiency from its standard curve,
+                // gene B's the default, 2; the reference Cq is the mean of the sample's reference wells.
+                double targetE = model.GeneSettings.Single(g => g.GeneName == "Gene A").Efficiency;
+                Assert.InRange(targetE, 1.95, 2.05);
+                Assert.Equal(2, model.GeneSettings.Single(g => g.GeneName == "Gene B").Efficiency);
+                Func<string, string, double> referenceCq = (sample, condition) => Wells(model, "Gene B", sample, condition).Average(d => d.Cq.Value);
+                Func<string, string, double> groupRatio = (sample, condition) =>
+                    Math.Pow(2, referenceCq(sample, condition)) / Math.Pow(targetE, Wells(model, "Gene A", sample, condition).Average(d => d.Cq.Value));
+                Func<RelQuantStatisticalRow> treated = () => model.StatisticalDataSource.Single(r => r.GeneName == "Gene A" && r.SampleName == "Liver" && r.Condition == "Treated");
+
+                RelQuantStatisticalRow row = treated();
+                double[] targetCqs = row.DataSources.Select(d => d.Cq.Value).ToArray();
+                double[] referenceCqs = Wells(model, "Gene B", "Liver", "Treated").Select(d => d.Cq.Value).ToArray();
+                Func<double[], double> variance = values => values.Sum(v => Math.Pow(v - values.Average(), 2)) / (values.Length - 1);
+                Assert.Equal(groupRatio("Liver", "Treated"), row.RelativeRatio.Value, 9);
+                Assert.Equal(row.RelativeRatio.Value * Math.Sqrt(Math.Pow(Math.Log(targetE), 2) * variance(targetCqs) + Math.Pow(Math.Log(2), 2) * variance(referenceCqs)), row.RelativeRatioError.Value, 9);
+                Assert.All(row.DataSources, d => Assert.Equal(Math.Pow(2, referenceCq("Liver", "Treated")) / Math.Pow(targetE, d.Cq.Value), d.RelativeRatio.Value, 9));
+                // Normalized to the run calibrator, scaled to the same sample in the study calibrator condition.
+                Assert.Equal(groupRatio("Liver", "Treated") / groupRatio("Calibrator", "Control"), row.NormalizedRatio.Value, 9);
+                Assert.Equal(row.DataSources.Average(d => d.RelativeRatio.Value) / Wells(model, "Gene A", "Liver", "Control").Average(d => d.RelativeRatio.Value), row.ScaledRatio.Value, 9);
+                Assert.All(model.StatisticalDataSource.Where(r => r.GeneName == "Gene B"), r => Assert.Null(r.RelativeRatio));
+
+                Assert.Equal(
+                    new[] { typeof(AmplificationFluorescenceCycleView), typeof(RatioBarsView), typeof(HeatMapView), typeof(ResultTable) },
+                    RelQuantHarness.ShownViews(analysis).Select(v => v.GetType()));
+
+                // Ratio bars: normalized ratios through the visualization dialog, samples reordered through its data order dialog.
+                RatioBarsView ratioBars = RelQuantHarness.ShownViews(analysis).OfType<RatioBarsView>().Single();
+                Assert.Equal(model.StatisticalDataSource.Where(r => r.RelativeRatio.HasValue).Select(r => r.RelativeRatio.Value).OrderBy(v => v), Bars(ratioBars));
+                DataVisualizationSettings settings = ratioBars.Presenter.DataVisualizationSettings;
+                int liver = settings.SampleOrder.IndexOf("Liver");
+                new Ui()
+                    .On<DataVisualizationForm>(dialog =>
+                    {
+                        Ui.Field<RadioGroup>(dialog, "rgDisplayRatio").EditValue = DataVisualizationSettings.DisplayRatioType.Normalized;
+                        // Opened after this step, from the dialog's own message loop (a step runs in a timer tick).
+                        dialog.BeginInvoke(new Action(Ui.Field<SimpleButton>(dialog, "dataOrderButton").PerformClick));
+                    })
+                    .On<DataOrderForm>(dialog =>
+                    {
+                        Ui.Field<ListBoxControl>(dialog, "lbSamples").SelectedIndex = liver;
+                        Ui.Field<SimpleButton>(dialog, "btnMoveSampleUp").PerformClick();
+                        Ui.Field<SimpleButton>(dialog, "btnOk").PerformClick();
+                    })
+                    .On<DataVisualizationForm>(dialog => Ui.Field<SimpleButton>(dialog, "btnOk").PerformClick())
+                    .Run(() => Ui.Controls<System.Windows.Forms.ToolStrip>(ratioBars).SelectMany(t => t.Items.OfType<System.Windows.Forms.ToolStripItem>()).Single(i => i.Text == "Data Visualization...").PerformClick());
+                Assert.Equal(DataVisualizationSettings.DisplayRatioType.Normalized, settings.DisplayRatio);
+                Assert.Equal(liver - 1, settings.SampleOrder.IndexOf("Liver"));
+                Assert.Equal(model.StatisticalDataSource.Where(r => r.NormalizedRatio.HasValue && !r.IsCalibrator).Select(r => r.NormalizedRatio.Value).OrderBy(v => v), Bars(ratioBars));
+
+                // The other views of the analysis.
+                CqBarView cqBars = RelQuantHarness.ShowView<CqBarView>(analysis, "CqBars");
+                var groups = Ui.Field<Telvimex.LC120.ControlKit.Charts.GroupBarChart>(Ui.Field<object>(cqBars, "chartControl"), "groupBarChart").BarData;
+                Assert.Equal(model.StatisticalDataSource.Count, groups.Count());
+                Assert.IsType<StandardCurves>(RelQuantHarness.ShowView<StandardCurves>(analysis, "StandardCurvesView"));
+                Assert.IsType<MeltingPeaksView>(RelQuantHarness.ShowView<MeltingPeaksView>(analysis, "MeltingPeaksView"));
             });
         }
     }
