@@ -342,7 +342,7 @@ namespace Telvimex.LC120.Analysis.RelQuant.Services
 
         /// <summary>
         /// A null failure gives an empty string, while a set value with none of the listed flags
-        /// gives "NoFailureDetected", so the two cases stay distinct when stored.
+        /// gives "None", so the two cases stay distinct when stored.
         /// </summary>
         private string MapFailures(FailureType? failure)
         {
@@ -442,7 +442,7 @@ namespace Telvimex.LC120.Analysis.RelQuant.Services
                 // empty string.
                 if (!failures.Any())
                 {
-                    failures.Add(FailureType.NoFailureDetected.ToString());
+                    failures.Add(FailureType.None.ToString());
                 }
             }
 
