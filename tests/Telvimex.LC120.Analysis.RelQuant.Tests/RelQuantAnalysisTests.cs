@@ -1,8 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Linq;
 using DevExpress.XtraEditors;
+using Telvimex.LC120.Analysis.BatchExporter.Interface;
+using Telvimex.LC120.Analysis.Interface;
+using Telvimex.LC120.Analysis.Interface.Services;
 using Telvimex.LC120.Analysis.RelQuant.DataModel;
 using Telvimex.LC120.Analysis.RelQuant.Dialogs;
 using Telvimex.LC120.Analysis.RelQuant.Views;
@@ -12,6 +16,7 @@ using Telvimex.LC120.Infrastructure.Common.Controls.Charts;
 using Telvimex.LC120.Infrastructure.Interface.DomainModel;
 using Telvimex.LC120.Infrastructure.Interface.Services;
 using Telvimex.LC120.Infrastructure.Shell.Demo;
+using Telvimex.LC120.Reports.Interface;
 using Xunit;
 
 namespace Telvimex.LC120.Analysis.RelQuant.Tests
@@ -164,6 +169,8 @@ namespace Telvimex.LC120.Analysis.RelQuant.Tests
                     .On<DataVisualizationForm>(dialog =>
                     {
                         Ui.Field<RadioGroup>(dialog, "rgDisplayRatio").EditValue = DataVisualizationSettings.DisplayRatioType.Normalized;
+                        // As the focus leaving the radio group does: its binding writes the choice.
+                        dialog.ValidateChildren();
                         // Opened after this step, from the dialog's own message loop (a step runs in a timer tick).
                         dialog.BeginInvoke(new Action(Ui.Field<SimpleButton>(dialog, "dataOrderButton").PerformClick));
                     })
@@ -185,6 +192,70 @@ namespace Telvimex.LC120.Analysis.RelQuant.Tests
                 Assert.Equal(model.StatisticalDataSource.Count, groups.Count());
                 Assert.IsType<StandardCurves>(RelQuantHarness.ShowView<StandardCurves>(analysis, "StandardCurvesView"));
                 Assert.IsType<MeltingPeaksView>(RelQuantHarness.ShowView<MeltingPeaksView>(analysis, "MeltingPeaksView"));
+            });
+        }
+
+        /// <summary>Exports the grid through its context menu's Export into the file; returns the lines written.</summary>
+        private static string[] Export(RelQuantHarness app, object grid, string path)
+        {
+            grid.GetType().GetMethod("CreatePopupMenu", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(grid, null);
+            var export = Ui.Field<DevExpress.XtraBars.BarManager>(grid, "barManager").Items.Cast<DevExpress.XtraBars.BarItem>().Single(i => i.Name == "exportButtonItem");
+            new Ui().When(app.SaveDialogShown, () => app.SaveAs(path)).Run(() => export.PerformClick());
+            return File.ReadAllLines(path);
+        }
+
+        [Fact]
+        public void ResultsAreSavedWithTheExperimentExportedBatchExportedAndReported()
+        {
+            RelQuantHarness.Run(app =>
+            {
+                string id = this.Open(app, "saved.lc96p");
+                RelQuantView analysis = Create(app, id);
+                RelQuantDataModel model = analysis.Presenter.DataModel;
+                Dictionary<string, double?> ratios = model.StatisticalDataSource.ToDictionary(r => r.GeneName + r.SampleName + r.Condition, r => r.NormalizedRatio);
+
+                // Result table: the sample rows and the statistical rows, each through its grid's Export.
+                ResultTable table = RelQuantHarness.ShownViews(analysis).OfType<ResultTable>().Single();
+                Assert.Equal(1 + model.DataSource.Count, Export(app, Ui.Field<object>(table, "grdResult"), Path.Combine(this.folder, "samples.txt")).Length);
+                Assert.Equal(1 + model.StatisticalDataSource.Count, Export(app, Ui.Field<object>(table, "grdStatistical"), Path.Combine(this.folder, "statistics.txt")).Length);
+
+                // Batch export of the saved analysis data, per sample and statistical.
+                IAnalysisModule module = app.RootWorkItem.WorkItems.Get("0B5D4600-F075-42C3-9E50-AE3DA3196744")
+                    .Services.Get<IAnalysisModuleRegistration>().GetRegisteredAnalysisModules().Single(m => m.Id == "RelQuant");
+                IAnalysisInstance instance = module.GetAnalysisInstances(id).Single();
+                IBatchExportable exportable = (IBatchExportable)module;
+                var rows = new Dictionary<string, DataTable>();
+                foreach (IBatchResultType type in exportable.GetSupportedBatchResultTypes())
+                {
+                    var data = new DataTable();
+                    exportable.UpdateResultTableDefinition(type, data);
+                    var errors = new List<string>();
+                    int count = exportable.Export(app.Experiment(id).GetDomainModelContainer(), "Expression", instance.GetSerializedData(), type, data, app.RootWorkItem.Services.Get<IGlobalConfigurationService>(), errors);
+                    Assert.Empty(errors);
+                    Assert.Equal(data.Rows.Count, count);
+                    rows.Add(type.Name, data);
+                }
+                Assert.Equal(model.DataSource.Count, rows["Relative Quantification (All Data)"].Rows.Count);
+                RelQuantStatisticalRow treated = model.StatisticalDataSource.Single(r => r.GeneName == "Gene A" && r.SampleName == "Liver" && r.Condition == "Treated");
+                DataRow group = rows["Relative Quantification (Statistics Data)"].Rows.Cast<DataRow>().Single(r => (string)r["GeneName"] == "Gene A" && (string)r["SampleName"] == "Liver" && (string)r["ConditionName"] == "Treated");
+                Assert.Equal(treated.NormalizedRatio.Value.ToString(), group["NormalizedRatio"]);
+
+                // Report page.
+                INavigationItem page = ((IReportProvider)instance).ReportAsHtml(this.folder, "report.html");
+                Assert.Equal(new Uri(Path.Combine(this.folder, "report.html")), page.Uri);
+                Assert.Contains("Liver", File.ReadAllText(Path.Combine(this.folder, "report.html")));
+
+                // Saved with the experiment and restored on opening it again.
+                app.Presenter.Save();
+                app.Presenter.CloseExperiment(false);
+                id = app.Open(Path.Combine(this.folder, "saved.lc96p"));
+                RelQuantView restored = app.RelQuantViews(id).Single();
+                Ui.WaitUntil(() => restored.Presenter.DataModel != null && restored.Presenter.DataModel.IsInitialized);
+                model = restored.Presenter.DataModel;
+                Assert.True(model.GeneSettings.Single(g => g.GeneName == "Gene B").IsReference);
+                Assert.True(model.Settings.SampleSettings.Single(s => s.SampleName == "Calibrator").IsRunCalibrator);
+                Assert.True(model.Settings.ConditionSettings.Single(c => c.ConditionName == "Control").IsStudyCalibrator);
+                Assert.All(model.StatisticalDataSource, r => Assert.Equal(ratios[r.GeneName + r.SampleName + r.Condition], r.NormalizedRatio));
             });
         }
     }

@@ -61,10 +61,17 @@ namespace Telvimex.LC120.Analysis.RelQuant.Tests
             return this.RootWorkItem.WorkItems.Get<ControlledWorkItem<ExperimentWorkItemController>>(experimentId).Controller;
         }
 
-        /// <summary>The analysis host's view in the experiment's tab.</summary>
+        /// <summary>
+        /// The analysis host's view in the experiment's tab, brought to the front as a click on
+        /// its tab does (the view reads its experiment when it is first shown).
+        /// </summary>
         public AnalysisView AnalysisView(string experimentId)
         {
-            return ((XtraTabWorkspace)this.Presenter.GetMainWorkspaceForExperiment(experimentId)).SmartParts.OfType<AnalysisView>().Single();
+            XtraTabWorkspace workspace = (XtraTabWorkspace)this.Presenter.GetMainWorkspaceForExperiment(experimentId);
+            AnalysisView view = workspace.SmartParts.OfType<AnalysisView>().Single();
+            workspace.Activate(view);
+            Application.DoEvents();
+            return view;
         }
 
         /// <summary>The Rel Quant analyses of the experiment, in tab order.</summary>

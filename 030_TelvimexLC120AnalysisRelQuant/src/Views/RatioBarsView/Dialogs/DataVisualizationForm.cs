@@ -78,6 +78,11 @@ namespace Telvimex.LC120.Analysis.RelQuant.Views.RatioBarsView.Dialogs
             this.dataVisualizationSettingsBindingSource.DataSource =
                 settings.Clone();
 
+            // The dimension order list is read again from the settings now bound: Mono's
+            // BindingSource, given its data member during initialization, lists the parent's
+            // settings object instead of its DimensionOrder.
+            this.dimensionOrderBindingSource.DataMember = "DimensionOrder";
+
             // Each item's value is the enum member itself, so the EditValue binding to
             // AxisYScaling matches an item. The caption comes from the member's description.
             this.rgYAxisScaling.Properties.Items.AddRange(
