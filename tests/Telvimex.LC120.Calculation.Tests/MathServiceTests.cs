@@ -58,7 +58,7 @@ namespace Telvimex.LC120.Calculation.Tests
                 Assert.True(double.IsInfinity(math.Slope(oneQuantity)));
                 Assert.Empty(math.TrendLine(oneQuantity));
                 Assert.True(double.IsNaN(math.StandardErrorOfEstimate(Points(1, 30, 2, 27))));
-                Assert.True(double.IsNaN(math.VarianceForSample(new[] { 21.0 })));
+                Assert.Equal(0, math.VarianceForSample(new[] { 21.0 }));
                 Assert.Throws<ArgumentException>(() => math.ArithmeticMean(new double[0]));
             });
         }
