@@ -12,6 +12,7 @@ using Telvimex.LC120.Analysis.RelQuant.Dialogs;
 using Telvimex.LC120.Analysis.RelQuant.Views;
 using Telvimex.LC120.Analysis.RelQuant.Views.RatioBarsView.DataModel;
 using Telvimex.LC120.Analysis.RelQuant.Views.RatioBarsView.Dialogs;
+using Telvimex.LC120.Infrastructure.Common.AnalysisModel.Quant;
 using Telvimex.LC120.Infrastructure.Common.Controls.Charts;
 using Telvimex.LC120.Infrastructure.Interface.DomainModel;
 using Telvimex.LC120.Infrastructure.Interface.Services;
@@ -97,6 +98,22 @@ namespace Telvimex.LC120.Analysis.RelQuant.Tests
                 Assert.True(model.Settings.SampleSettings.Single(s => s.SampleName == "Calibrator").IsRunCalibrator);
                 Assert.Equal(new[] { "Control", "Treated" }, model.Settings.ConditionSettings.Select(c => c.ConditionName).OrderBy(c => c));
                 Assert.True(model.Settings.ConditionSettings.Single(c => c.ConditionName == "Control").IsStudyCalibrator);
+            });
+        }
+
+        [Fact]
+        public void WithoutAReferenceGeneTheTargetsFailAndGetNoRatio()
+        {
+            RelQuantHarness.Run(app =>
+            {
+                string id = this.Open(app, "noreference.lc96p");
+                app.AddAnalysis(id, "Expression", new Ui().On<SettingsForm>(dialog => Ui.Field<SimpleButton>(dialog, "btnOk").PerformClick()));
+                RelQuantView analysis = app.RelQuantViews(id).Last();
+                Ui.WaitUntil(() => analysis.Presenter.DataModel != null && analysis.Presenter.DataModel.IsInitialized);
+                RelQuantDataSource[] unknowns = Wells(analysis.Presenter.DataModel, "Gene A", "Liver", "Treated");
+                Assert.NotEmpty(unknowns);
+                Assert.All(unknowns, d => Assert.True(d.FailureType.Value.HasFlag(FailureType.NoReference)));
+                Assert.All(unknowns, d => Assert.Null(d.RelativeRatio));
             });
         }
 
