@@ -9,7 +9,6 @@ using Telvimex.LC120.Analysis.RelQuant.DataModel.Schemas.RelQuantGeneral;
 using Telvimex.LC120.Core;
 using Telvimex.LC120.Infrastructure.Common.Analysis;
 using Telvimex.LC120.Infrastructure.Common.AnalysisModel.Quant;
-using Telvimex.LC120.Infrastructure.Common.Common;
 using Telvimex.LC120.Infrastructure.Common.Controls.Charts;
 using Telvimex.LC120.Infrastructure.Common.Controls.Grids;
 using Telvimex.LC120.Infrastructure.Common.Controls.HeatMap;
@@ -343,7 +342,7 @@ namespace Telvimex.LC120.Analysis.RelQuant.Services
 
         /// <summary>
         /// A null failure gives an empty string, while a set value with none of the listed flags
-        /// gives "NoFailureDetected", so the two cases stay distinct when stored.
+        /// gives "None", so the two cases stay distinct when stored.
         /// </summary>
         private string MapFailures(FailureType? failure)
         {
@@ -443,7 +442,7 @@ namespace Telvimex.LC120.Analysis.RelQuant.Services
                 // empty string.
                 if (!failures.Any())
                 {
-                    failures.Add(FailureType.NoFailureDetected.ToString());
+                    failures.Add(FailureType.None.ToString());
                 }
             }
 
