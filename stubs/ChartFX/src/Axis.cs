@@ -130,6 +130,9 @@ namespace ChartFX.WinForms
         private double? viewMin;
         private double? viewMax;
         private bool autoScale = true;
+        private int scalePass;
+        private double passMin;
+        private double passMax;
 
         protected Axis(bool vertical)
         {
@@ -340,6 +343,7 @@ namespace ChartFX.WinForms
         {
             if (Chart != null)
             {
+                Chart.OnScaleChanged();
                 Chart.Invalidate();
             }
         }
@@ -354,8 +358,28 @@ namespace ChartFX.WinForms
             return LogBase > 1 ? Math.Pow(LogBase, value) : value;
         }
 
-        /// <summary>The full scale: set limits, else the data's range rounded to whole steps.</summary>
+        /// <summary>The full scale; while the chart draws or hit-tests, worked out once for the pass, not for every point.</summary>
         private void GetScale(out double a, out double b)
+        {
+            if (Chart != null && Chart.Pass != 0 && scalePass == Chart.Pass)
+            {
+                a = passMin;
+                b = passMax;
+                return;
+            }
+
+            ComputeScale(out a, out b);
+
+            if (Chart != null && Chart.Pass != 0)
+            {
+                scalePass = Chart.Pass;
+                passMin = a;
+                passMax = b;
+            }
+        }
+
+        /// <summary>The full scale: set limits, else the data's range rounded to whole steps.</summary>
+        private void ComputeScale(out double a, out double b)
         {
             if (min.HasValue && max.HasValue)
             {

@@ -31,6 +31,8 @@ namespace ChartFX.WinForms
         private Annotations dragLayer;
         private bool exporting;
         private AnnotationObject dragObject;
+        private int passCount;
+        private Rectangle passPlot;
 
         public Chart()
         {
@@ -137,11 +139,20 @@ namespace ChartFX.WinForms
         {
             get
             {
+                if (Pass != 0)
+                {
+                    return passPlot;
+                }
+
                 Rectangle plot, legend;
                 ComputeLayout(ContentRectangle, out plot, out legend);
                 return plot;
             }
         }
+
+        /// <summary>Id of the drawing or hit-testing pass that runs (0: none). While it runs, the layout and the axes'
+        /// scales are worked out once, not again for every point the axes place.</summary>
+        internal int Pass { get; private set; }
 
         private Rectangle ContentRectangle
         {
@@ -234,6 +245,8 @@ namespace ChartFX.WinForms
 
         internal void OnDataChanged(bool cleared = false)
         {
+            OnScaleChanged();
+
             if (cleared)
             {
                 foreach (var axis in AxesX.Cast<Axis>().Concat(new Axis[] { AxisY }))
@@ -243,6 +256,15 @@ namespace ChartFX.WinForms
             }
 
             Invalidate();
+        }
+
+        /// <summary>A scale or the data changed: a pass that runs works the scales out again.</summary>
+        internal void OnScaleChanged()
+        {
+            if (Pass != 0)
+            {
+                Pass = ++passCount;
+            }
         }
 
         internal string OnGetAxisLabel(Axis axis, double value, string text)
@@ -488,6 +510,12 @@ namespace ChartFX.WinForms
             return hit;
         }
 
+        /// <summary>Starts a drawing or hit-testing pass over a plot area laid out once; disposing it ends the pass.</summary>
+        private IDisposable BeginPass(Rectangle plot)
+        {
+            return new PassScope(this, plot);
+        }
+
         /// <summary>The chart without its toolbars, at the control's size.</summary>
         private Bitmap RenderToBitmap()
         {
@@ -611,6 +639,15 @@ namespace ChartFX.WinForms
         {
             Rectangle plot, legend;
             ComputeLayout(content, out plot, out legend);
+
+            using (BeginPass(plot))
+            {
+                Render(g, content, plot, legend);
+            }
+        }
+
+        private void Render(Graphics g, Rectangle content, Rectangle plot, Rectangle legend)
+        {
             g.SmoothingMode = SmoothingMode.AntiAlias;
 
             if (Background != null)
@@ -1055,6 +1092,15 @@ namespace ChartFX.WinForms
         {
             Rectangle plot, legend;
             ComputeLayout(ContentRectangle, out plot, out legend);
+
+            using (BeginPass(plot))
+            {
+                return HitTest(x, y, button, plot, legend);
+            }
+        }
+
+        private HitTestEventArgs HitTest(int x, int y, MouseButtons button, Rectangle plot, Rectangle legend)
+        {
             var p = new Point(x, y);
 
             foreach (var axis in new Axis[] { AxisY }.Concat(AxesX))
@@ -1239,5 +1285,28 @@ namespace ChartFX.WinForms
         }
 
         #endregion
+
+        /// <summary>A pass of the chart (see <see cref="Pass"/>); ending it restores the pass it ran in, if any.</summary>
+        private sealed class PassScope : IDisposable
+        {
+            private readonly Chart chart;
+            private readonly int outerPass;
+            private readonly Rectangle outerPlot;
+
+            public PassScope(Chart chart, Rectangle plot)
+            {
+                this.chart = chart;
+                outerPass = chart.Pass;
+                outerPlot = chart.passPlot;
+                chart.passPlot = plot;
+                chart.Pass = ++chart.passCount;
+            }
+
+            public void Dispose()
+            {
+                chart.Pass = outerPass;
+                chart.passPlot = outerPlot;
+            }
+        }
     }
 }

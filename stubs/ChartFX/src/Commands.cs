@@ -158,6 +158,8 @@ namespace ChartFX.WinForms
         private readonly List<ToolBarItem> items = new List<ToolBarItem>();
         private readonly CommandCollection commands;
         private readonly Action<int> execute;
+        private readonly List<ToolStripItem> built = new List<ToolStripItem>();
+        private readonly List<int> builtIds = new List<int>();
         internal readonly ToolStrip Strip;
 
         internal ToolBar(CommandCollection commands, Action<int> execute)
@@ -193,34 +195,72 @@ namespace ChartFX.WinForms
 
         private void Rebuild()
         {
-            Strip.Items.Clear();
+            var shown = items.Where(i => i.CommandId < 0 || commands.Find(i.CommandId) != null).Select(i => i.CommandId).ToList();
 
-            foreach (var item in items)
+            if (shown.SequenceEqual(builtIds) && Strip.Items.Count == built.Count && built.Select((b, i) => Strip.Items[i] == b).All(same => same))
             {
-                if (item.CommandId < 0)
+                // The same buttons: a changed command updates its button in place.
+                for (int i = 0; i < built.Count; i++)
                 {
-                    Strip.Items.Add(new ToolStripSeparator());
-                    continue;
+                    var button = built[i] as ToolStripButton;
+
+                    if (button != null)
+                    {
+                        Update(button, commands.Find(builtIds[i]));
+                    }
                 }
 
-                var command = commands.Find(item.CommandId);
+                return;
+            }
 
-                if (command == null)
+            Strip.Items.Clear();
+            built.Clear();
+            builtIds.Clear();
+
+            foreach (int id in shown)
+            {
+                ToolStripItem item;
+
+                if (id < 0)
                 {
-                    continue;
+                    item = new ToolStripSeparator();
+                }
+                else
+                {
+                    var button = new ToolStripButton();
+                    Update(button, commands.Find(id));
+                    button.Click += (s, e) => execute(id);
+                    item = button;
                 }
 
-                var image = commands.ImageOf(command);
-                var button = new ToolStripButton(command.Text, image)
-                {
-                    ToolTipText = command.Text,
-                    Enabled = command.Enabled,
-                    Checked = command.Checked,
-                    DisplayStyle = image == null ? ToolStripItemDisplayStyle.Text : ToolStripItemDisplayStyle.ImageAndText,
-                };
-                int id = command.ID;
-                button.Click += (s, e) => execute(id);
-                Strip.Items.Add(button);
+                Strip.Items.Add(item);
+                built.Add(item);
+                builtIds.Add(id);
+            }
+        }
+
+        private void Update(ToolStripButton button, Command command)
+        {
+            var image = commands.ImageOf(command);
+            var displayStyle = image == null ? ToolStripItemDisplayStyle.Text : ToolStripItemDisplayStyle.ImageAndText;
+
+            if (button.Text != command.Text)
+            {
+                button.Text = command.Text;
+            }
+
+            if (button.Image != image)
+            {
+                button.Image = image;
+            }
+
+            button.ToolTipText = command.Text;
+            button.Enabled = command.Enabled;
+            button.Checked = command.Checked;
+
+            if (button.DisplayStyle != displayStyle)
+            {
+                button.DisplayStyle = displayStyle;
             }
         }
     }
