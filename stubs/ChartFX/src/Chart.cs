@@ -1286,7 +1286,8 @@ namespace ChartFX.WinForms
 
         #endregion
 
-        /// <summary>A pass of the chart (see <see cref="Pass"/>); ending it restores the pass it ran in, if any.</summary>
+        /// <summary>A pass of the chart (see <see cref="Pass"/>); ending it resumes the pass it ran in, if any, with its
+        /// scales worked out again (the inner pass may have changed them).</summary>
         private sealed class PassScope : IDisposable
         {
             private readonly Chart chart;
@@ -1304,7 +1305,7 @@ namespace ChartFX.WinForms
 
             public void Dispose()
             {
-                chart.Pass = outerPass;
+                chart.Pass = outerPass != 0 ? ++chart.passCount : 0;
                 chart.passPlot = outerPlot;
             }
         }
