@@ -11,6 +11,9 @@ using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Registrator;
 using DevExpress.XtraEditors.Repository;
 
+// The grid stand-in loads the cell value into an in-place editor without change events (LoadEditValue).
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("DevExpress.Grid")]
+
 namespace DevExpress.XtraEditors
 {
     /// <summary>
@@ -22,6 +25,7 @@ namespace DevExpress.XtraEditors
         private readonly RepositoryItem properties;
         private object editValue;
         private bool inSetValue;
+        private bool loadingValue;
         private Timer bufferTimer;
         private string errorText;
         private DevExpress.Utils.ToolTipController toolTipController;
@@ -34,6 +38,22 @@ namespace DevExpress.XtraEditors
             properties.LookAndFeel.StyleChanged += (s, e) => UpdateStateAppearance();
             Disposed += (s, e) => properties.LookAndFeel.Dispose();
             SetStyle(ControlStyles.SupportsTransparentBackColor, true);
+        }
+
+        /// <summary>
+        /// An empty editor bound to a Nullable property writes null there, as .NET's binding does;
+        /// Mono's binding would write its DataSourceNullValue (DBNull), which such a property refuses.
+        /// </summary>
+        private void NullableDataSourceNullValue()
+        {
+            foreach (Binding binding in DataBindings)
+            {
+                PropertyDescriptor property = ListBindingHelper.GetListItemProperties(binding.DataSource).Find(binding.BindingMemberInfo.BindingField, true);
+                if (property != null && Nullable.GetUnderlyingType(property.PropertyType) != null)
+                {
+                    binding.DataSourceNullValue = null;
+                }
+            }
         }
 
         public virtual string EditorTypeName { get { return "BaseEdit"; } }
@@ -90,7 +110,7 @@ namespace DevExpress.XtraEditors
         {
             if (Equals(editValue, value) || inSetValue) return true;
             ChangingEventArgs ce = new ChangingEventArgs(editValue, value);
-            OnEditValueChanging(ce);
+            if (!loadingValue) OnEditValueChanging(ce);
             if (ce.Cancel) { UpdateDisplay(); return false; }
             inSetValue = true;
             try
@@ -111,8 +131,16 @@ namespace DevExpress.XtraEditors
                 bufferTimer.Stop();
                 bufferTimer.Start();
             }
-            else OnEditValueChanged();
+            else if (!loadingValue) OnEditValueChanged();
             return true;
+        }
+
+        /// <summary>Takes a value as the starting value (an in-place editor opened on a cell): no change events.</summary>
+        internal void LoadEditValue(object value)
+        {
+            loadingValue = true;
+            try { EditValue = value; }
+            finally { loadingValue = false; }
         }
 
         protected virtual void OnEditValueChanging(ChangingEventArgs e)
@@ -123,6 +151,7 @@ namespace DevExpress.XtraEditors
 
         protected virtual void OnEditValueChanged()
         {
+            if (editValue == null) NullableDataSourceNullValue();
             if (EditValueChanged != null) EditValueChanged(this, EventArgs.Empty);
             properties.RaiseEditValueChanged(this, EventArgs.Empty);
         }
@@ -1226,7 +1255,7 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>A track bar; EditValue and Value are its position.</summary>
-    public class TrackBarControl : BaseEdit
+    public class TrackBarControl : BaseEdit, ISupportInitialize
     {
         private readonly TrackBar bar = new TrackBar { Dock = DockStyle.Fill, AutoSize = false };
         private bool syncing;
@@ -1242,6 +1271,8 @@ namespace DevExpress.XtraEditors
         }
 
         public override string EditorTypeName { get { return "TrackBarControl"; } }
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
         public new RepositoryItemTrackBar Properties { get { return (RepositoryItemTrackBar)base.Properties; } }
         public event EventHandler ValueChanged;
 
