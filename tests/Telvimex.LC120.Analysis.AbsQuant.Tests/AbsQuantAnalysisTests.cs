@@ -9,6 +9,7 @@ using Telvimex.LC120.Analysis.AbsQuant.Dialogs;
 using Telvimex.LC120.Analysis.BatchExporter.Interface;
 using Telvimex.LC120.Analysis.Interface;
 using Telvimex.LC120.Analysis.Interface.Services;
+using Telvimex.LC120.Analysis.ModuleTests;
 using Telvimex.LC120.Infrastructure.Common;
 using Telvimex.LC120.Infrastructure.Interface;
 using Telvimex.LC120.Infrastructure.Common.Controls.LayoutView;

@@ -13,6 +13,7 @@ using Telvimex.LC120.Analysis.BatchExporter.Interface;
 using Telvimex.LC120.Analysis.Hrm.Interop;
 using Telvimex.LC120.Analysis.Interface;
 using Telvimex.LC120.Analysis.Interface.Services;
+using Telvimex.LC120.Analysis.ModuleTests;
 using Telvimex.LC120.Core;
 using Telvimex.LC120.Infrastructure.Common;
 using Telvimex.LC120.Infrastructure.Interface.DomainModel;

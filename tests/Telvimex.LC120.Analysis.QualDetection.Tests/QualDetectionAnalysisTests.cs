@@ -8,6 +8,7 @@ using DevExpress.XtraEditors;
 using Telvimex.LC120.Analysis.BatchExporter.Interface;
 using Telvimex.LC120.Analysis.Interface;
 using Telvimex.LC120.Analysis.Interface.Services;
+using Telvimex.LC120.Analysis.ModuleTests;
 using Telvimex.LC120.Analysis.QualDetection.DataModel;
 using Telvimex.LC120.Analysis.QualDetection.Dialogs;
 using Telvimex.LC120.Infrastructure.Common.Controls.HeatMap;

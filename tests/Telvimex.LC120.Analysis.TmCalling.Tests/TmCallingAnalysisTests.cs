@@ -7,6 +7,7 @@ using DevExpress.XtraEditors;
 using Telvimex.LC120.Analysis.BatchExporter.Interface;
 using Telvimex.LC120.Analysis.Interface;
 using Telvimex.LC120.Analysis.Interface.Services;
+using Telvimex.LC120.Analysis.ModuleTests;
 using Telvimex.LC120.Analysis.TmCalling.DataModel;
 using Telvimex.LC120.Analysis.TmCalling.Dialogs;
 using Telvimex.LC120.ControlKit;
