@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using System.Xml;
 using Microsoft.Practices.CompositeUI;
 using Telvimex.LC120.Analysis.Dialogs;
+using Telvimex.LC120.Analysis.ModuleTests;
 using Telvimex.LC120.Infrastructure.Common.Controls.LayoutView;
 using Telvimex.LC120.Infrastructure.Interface.BusinessEntities;
 using Telvimex.LC120.Infrastructure.Interface.DomainModel;
@@ -31,12 +32,12 @@ namespace Telvimex.LC120.Analysis.Tests
         /// <summary>Adds an analysis of the module through the Add command and ChooseAnalysis.</summary>
         internal static void AddAnalysis(AnalysisView view, string moduleName, string tabName)
         {
-            new UiScript()
+            new Ui()
                 .On<ChooseAnalysis>(dialog =>
                 {
-                    UiScript.Controls<RadioButton>(dialog).Single(r => r.Text == moduleName).Checked = true;
-                    UiScript.Controls<TextBox>(dialog).Single().Text = tabName;
-                    UiScript.Field<Button>(dialog, "btnOk").PerformClick();
+                    Ui.Controls<RadioButton>(dialog).Single(r => r.Text == moduleName).Checked = true;
+                    Ui.Controls<TextBox>(dialog).Single().Text = tabName;
+                    Ui.Field<Button>(dialog, "btnOk").PerformClick();
                 })
                 .Run(() => view.Presenter.WorkItem.Commands["OpenNewAnalysisCommand"].Execute());
         }
@@ -56,18 +57,18 @@ namespace Telvimex.LC120.Analysis.Tests
                 ProbeAnalysisModule probe = app.RootWorkItem.WorkItems.Get("0B5D4600-F075-42C3-9E50-AE3DA3196744")
                     .Services.Get<Interface.Services.IAnalysisModuleRegistration>().GetRegisteredAnalysisModules().OfType<ProbeAnalysisModule>().Single(m => m.Id == "Probe");
 
-                new UiScript()
+                new Ui()
                     .On<ChooseAnalysis>(dialog =>
                     {
                         // The program's own analysis modules are offered beside the probes.
-                        var choices = UiScript.Controls<RadioButton>(dialog).ToDictionary(r => r.Text, r => r.Enabled);
+                        var choices = Ui.Controls<RadioButton>(dialog).ToDictionary(r => r.Text, r => r.Enabled);
                         Assert.False(choices["Absent Analysis"]);
                         Assert.True(choices["Probe Analysis"]);
                         Assert.Equal(choices.Where(c => c.Value).Select(c => c.Key).OrderBy(k => k).First(), dialog.TabName);
-                        UiScript.Controls<RadioButton>(dialog).Single(r => r.Text == "Probe Analysis").Checked = true;
+                        Ui.Controls<RadioButton>(dialog).Single(r => r.Text == "Probe Analysis").Checked = true;
                         Assert.Equal("Probe Analysis", dialog.TabName);
-                        UiScript.Controls<TextBox>(dialog).Single().Text = "Run 1";
-                        UiScript.Field<Button>(dialog, "btnOk").PerformClick();
+                        Ui.Controls<TextBox>(dialog).Single().Text = "Run 1";
+                        Ui.Field<Button>(dialog, "btnOk").PerformClick();
                     })
                     .Run(() => view.Presenter.WorkItem.Commands["OpenNewAnalysisCommand"].Execute());
 
@@ -78,25 +79,25 @@ namespace Telvimex.LC120.Analysis.Tests
                 Assert.True(app.Experiment(id).IsModuleDirty(analysis.AnalysisId));
                 Assert.Equal(new[] { "Add Analysis", "Probe", "Delete Analysis" }, app.ToolBar().Skip(app.ToolBar().Length - 3));
 
-                new UiScript()
+                new Ui()
                     .On<RenameDialog>(dialog =>
                     {
                         dialog.NewName = "Renamed";
-                        UiScript.Field<Button>(dialog, "btnOk").PerformClick();
+                        Ui.Field<Button>(dialog, "btnOk").PerformClick();
                     })
-                    .Run(() => UiScript.Field<ToolStripMenuItem>(view, "renameToolStripMenuItem").PerformClick());
+                    .Run(() => Ui.Field<ToolStripMenuItem>(view, "renameToolStripMenuItem").PerformClick());
                 Assert.Equal("Renamed", view.AnalysisWorkspace.SelectedTabPage.Text);
                 Assert.Equal("Renamed", Record(app, id).Name);
 
-                UiScript.Field<ToolStripMenuItem>(view, "fourSectionsToolStripMenuItem").PerformClick();
+                Ui.Field<ToolStripMenuItem>(view, "fourSectionsToolStripMenuItem").PerformClick();
                 Assert.Equal(ViewsCount.FourViews, analysis.ViewsCount);
-                UiScript.Field<ToolStripMenuItem>(view, "oneSectionToolStripMenuItem").PerformClick();
+                Ui.Field<ToolStripMenuItem>(view, "oneSectionToolStripMenuItem").PerformClick();
                 Assert.Equal(ViewsCount.OneView, analysis.ViewsCount);
 
-                UiScript.Field<ToolStripMenuItem>(view, "analysisSettings").PerformClick();
+                Ui.Field<ToolStripMenuItem>(view, "analysisSettings").PerformClick();
                 Assert.Equal(1, analysis.SettingsShown);
 
-                new UiScript()
+                new Ui()
                     .Answer("Close Analysis", "Yes")
                     .Run(() => view.Presenter.WorkItem.Commands["CloseAnalysisCommand"].Execute());
                 Assert.Empty(probe.Views);
@@ -120,7 +121,7 @@ namespace Telvimex.LC120.Analysis.Tests
                 experiment.WriteModuleData(experiment.Experiment.ExperimentId, "Analysis", new ModuleData { GeneralData = new[] { document.DocumentElement } });
 
                 AnalysisView view = null;
-                new UiScript()
+                new Ui()
                     .Answer("Error", "OK")
                     .Run(() => view = app.AnalysisView(app.Open(experiment, Path.Combine(this.folder, "damaged.lc96p"))));
 
@@ -138,7 +139,7 @@ namespace Telvimex.LC120.Analysis.Tests
                 string id = app.Open(DemoExperimentGenerator.CreateQuantification(app.RootWorkItem.Services.Get<IDefaultModelFactoryService>()), path);
                 AnalysisView view = app.AnalysisView(id);
                 AddAnalysis(view, "Probe Analysis", "Run 1");
-                UiScript.Field<ToolStripMenuItem>(view, "fourSectionsToolStripMenuItem").PerformClick();
+                Ui.Field<ToolStripMenuItem>(view, "fourSectionsToolStripMenuItem").PerformClick();
                 AddAnalysis(view, "Probe Analysis", "Run 2");
                 Guid[] ids = app.Experiment(id).GetDomainModel().DimProject.Single().DimAnalysis.Select(a => a.ID).ToArray();
 

@@ -7,6 +7,7 @@ using DevExpress.XtraWizard;
 using LogicNP.FileViewControl;
 using Telvimex.LC120.Analysis.BatchExporter;
 using Telvimex.LC120.Analysis.BatchExporter.DataModel;
+using Telvimex.LC120.Analysis.ModuleTests;
 using Telvimex.LC120.ControlKit;
 using Telvimex.LC120.Infrastructure.Interface.Services;
 using Telvimex.LC120.Infrastructure.Shell.Demo;
@@ -30,7 +31,7 @@ namespace Telvimex.LC120.Analysis.Tests
 
         private static void Next(Form wizard)
         {
-            UiScript.Controls<WizardButton>(wizard).Single(b => b.Visible && b.Text == "Next >").PerformClick();
+            Ui.Controls<WizardButton>(wizard).Single(b => b.Visible && b.Text == "Next >").PerformClick();
         }
 
         [Fact]
@@ -41,7 +42,7 @@ namespace Telvimex.LC120.Analysis.Tests
                 IDefaultModelFactoryService factory = app.RootWorkItem.Services.Get<IDefaultModelFactoryService>();
                 string id = app.Open(DemoExperimentGenerator.CreateQuantification(factory), Path.Combine(this.folder, "with probe.lc96p"));
                 AnalysisHostTests.AddAnalysis(app.AnalysisView(id), "Probe Analysis", "Run 1");
-                UiScript.Field<ToolStripMenuItem>(app.AnalysisView(id), "fourSectionsToolStripMenuItem").PerformClick();
+                Ui.Field<ToolStripMenuItem>(app.AnalysisView(id), "fourSectionsToolStripMenuItem").PerformClick();
                 app.Presenter.Save();
                 app.Presenter.CloseExperiment(false);
                 app.Open(DemoExperimentGenerator.CreateGenotyping(factory), Path.Combine(this.folder, "without.lc96p"));
@@ -51,35 +52,35 @@ namespace Telvimex.LC120.Analysis.Tests
 
                 Assert.True(app.StartPageLink("Batch export of analysis results").Visible);
                 BatchExportWizard wizard = null;
-                new UiScript()
+                new Ui()
                     .On<BatchExportWizard>(form =>
                     {
                         wizard = form;
-                        RadioGroup types = UiScript.Field<RadioGroup>(wizard, "analysisTypesRadioGroup");
+                        RadioGroup types = Ui.Field<RadioGroup>(wizard, "analysisTypesRadioGroup");
                         var items = types.Properties.Items.Cast<DevExpress.XtraEditors.Controls.RadioGroupItem>().ToArray();
                         Assert.Contains("Absent Analysis Results", items.Select(i => i.Description));
                         types.EditValue = items.Single(i => i.Description == "Probe Analysis Results").Value;
                         Next(wizard);
                     })
-                    .When(() => UiScript.Controls<FileBrowser>(wizard).Any(), () => UiScript.Controls<FileBrowser>(wizard).Single().SelectedDirectory = this.folder)
-                    .When(() => UiScript.Controls<FileView>(wizard).Any(v => v.Name != "filesToExportView" && v.ItemCount == 2), () =>
+                    .When(() => Ui.Controls<FileBrowser>(wizard).Any(), () => Ui.Controls<FileBrowser>(wizard).Single().SelectedDirectory = this.folder)
+                    .When(() => Ui.Controls<FileView>(wizard).Any(v => v.Name != "filesToExportView" && v.ItemCount == 2), () =>
                     {
-                        FileView browser = UiScript.Controls<FileView>(wizard).Single(v => v.Name != "filesToExportView");
+                        FileView browser = Ui.Controls<FileView>(wizard).Single(v => v.Name != "filesToExportView");
                         foreach (ListItem item in browser.Items)
                         {
                             item.Selected = true;
                         }
-                        UiScript.Field<SimpleButton>(wizard, "addFilesSimpleButton").PerformClick();
+                        Ui.Field<SimpleButton>(wizard, "addFilesSimpleButton").PerformClick();
                         Assert.Equal(new[] { "with probe.lc96p", "without.lc96p" }, wizard.FilesToExport.Select(f => f.Name).OrderBy(n => n));
                         Next(wizard);
                     })
-                    .When(() => UiScript.Field<CheckedListBoxControl>(wizard, "analysisCheckedListBoxControl").Enabled, () =>
+                    .When(() => Ui.Field<CheckedListBoxControl>(wizard, "analysisCheckedListBoxControl").Enabled, () =>
                     {
-                        CheckedListBoxControl analyses = UiScript.Field<CheckedListBoxControl>(wizard, "analysisCheckedListBoxControl");
+                        CheckedListBoxControl analyses = Ui.Field<CheckedListBoxControl>(wizard, "analysisCheckedListBoxControl");
                         Assert.Equal(new[] { "Run 1 (with probe.lc96p)" }, analyses.Items.Cast<AnalysisBatchInformation>().Select(a => a.Description));
                         Assert.True(analyses.GetItemChecked(0));
                         wizard.OutputFilePath = output;
-                        UiScript.Field<WizardButton>(wizard, "exportButton").PerformClick();
+                        Ui.Field<WizardButton>(wizard, "exportButton").PerformClick();
                     })
                     .Answer("Batch Export", "OK")
                     .When(() => true, () => wizard.Close())

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using CABDevExpress.Workspaces;
 using DevExpress.Utils;
 using DevExpress.XtraBars;
+using Telvimex.LC120.Analysis.ModuleTests;
 using log4net;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.Services;
@@ -71,18 +72,18 @@ namespace Telvimex.LC120.Analysis.Tests
         /// <summary>The captions of the main tool bar's buttons (their tool tips).</summary>
         public string[] ToolBar()
         {
-            Bar toolBar = UiScript.Field<Bar>(this.Shell, "mainToolBar");
+            Bar toolBar = Ui.Field<Bar>(this.Shell, "mainToolBar");
             return toolBar.ItemLinks.Cast<BarItemLink>().Select(l => l.Item.SuperTip == null ? l.Item.Caption : l.Item.SuperTip.Items.Cast<ToolTipItem>().Single().Text).ToArray();
         }
 
         public BarItem ToolsMenuItem(string caption)
         {
-            return UiScript.Field<BarSubItem>(this.Shell, "bsiTools").ItemLinks.Cast<BarItemLink>().Select(l => l.Item).Single(i => i.Caption == caption);
+            return Ui.Field<BarSubItem>(this.Shell, "bsiTools").ItemLinks.Cast<BarItemLink>().Select(l => l.Item).Single(i => i.Caption == caption);
         }
 
         public LinkLabel StartPageLink(string text)
         {
-            return UiScript.Controls<LinkLabel>(this.Shell).Single(l => l.Text == text);
+            return Ui.Controls<LinkLabel>(this.Shell).Single(l => l.Text == text);
         }
 
         protected override void BeforeShellCreated()

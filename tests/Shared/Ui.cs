@@ -4,31 +4,38 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 
-namespace Telvimex.LC120.Analysis.Tests
+namespace Telvimex.LC120.Analysis.ModuleTests
 {
     /// <summary>
     /// Acts as the user on the windows an action opens (modal dialogs, message boxes): each step
     /// waits until its condition holds, then runs once, in order, from a timer on the UI thread.
     /// A failing step or a timeout closes the open dialogs and is rethrown after the action.
     /// </summary>
-    internal sealed class UiScript
+    internal sealed class Ui
     {
         private readonly List<KeyValuePair<Func<bool>, Action>> steps = new List<KeyValuePair<Func<bool>, Action>>();
 
-        public UiScript When(Func<bool> condition, Action step)
+        public Ui When(Func<bool> condition, Action step)
         {
             this.steps.Add(new KeyValuePair<Func<bool>, Action>(condition, step));
             return this;
         }
 
         /// <summary>Waits for a visible form of the type, then runs the step on it.</summary>
-        public UiScript On<TForm>(Action<TForm> step) where TForm : Form
+        public Ui On<TForm>(Action<TForm> step) where TForm : Form
         {
             return this.When(() => Find<TForm>() != null, () => step(Find<TForm>()));
         }
 
+        /// <summary>As <see cref="On{TForm}"/>, put before the steps given so far.</summary>
+        public Ui First<TForm>(Action<TForm> step) where TForm : Form
+        {
+            this.steps.Insert(0, new KeyValuePair<Func<bool>, Action>(() => Find<TForm>() != null, () => step(Find<TForm>())));
+            return this;
+        }
+
         /// <summary>Waits for the message box with the caption and presses its button.</summary>
-        public UiScript Answer(string caption, string button)
+        public Ui Answer(string caption, string button)
         {
             return this.When(
                 () => Application.OpenForms.Cast<Form>().Any(f => f.Visible && f.Text == caption),
@@ -108,10 +115,34 @@ namespace Telvimex.LC120.Analysis.Tests
             }
         }
 
-        /// <summary>A control or component the form's designer code keeps in a field.</summary>
+        /// <summary>A control or component the designer code keeps in a field (of the class or a base class).</summary>
         public static T Field<T>(object owner, string name)
         {
-            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+            for (Type type = owner.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
+                if (field != null)
+                {
+                    return (T)field.GetValue(owner);
+                }
+            }
+            throw new MissingFieldException(owner.GetType().Name, name);
+        }
+
+        /// <summary>Lets the program run (its background work and messages) until the condition holds.</summary>
+        public static void WaitUntil(Func<bool> condition)
+        {
+            DateTime deadline = DateTime.Now.AddSeconds(60);
+            while (!condition())
+            {
+                if (DateTime.Now > deadline)
+                {
+                    throw new TimeoutException("The program did not get there in time.");
+                }
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+            Application.DoEvents();
         }
     }
 }
