@@ -73,17 +73,32 @@ namespace Telvimex.LC120.InstrumentManager.Tests
         private static readonly Lazy<SynchronizationContext> Context = new Lazy<SynchronizationContext>(() =>
         {
             SynchronizationContext context = null;
+            Exception error = null;
             var ready = new ManualResetEvent(false);
             var thread = new Thread(() =>
             {
-                context = new WindowsFormsSynchronizationContext();
-                SynchronizationContext.SetSynchronizationContext(context);
+                try
+                {
+                    context = new WindowsFormsSynchronizationContext();
+                    SynchronizationContext.SetSynchronizationContext(context);
+                }
+                catch (Exception ex)
+                {
+                    error = ex;
+                }
                 ready.Set();
-                Application.Run();
+                if (error == null)
+                {
+                    Application.Run();
+                }
             }) { IsBackground = true };
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
             ready.WaitOne();
+            if (error != null)
+            {
+                throw new Exception("The user interface thread did not start: " + error.Message, error);
+            }
             return context;
         });
 
