@@ -135,6 +135,14 @@ namespace Telvimex.LabCore.Filter
         /// </summary>
         [DataMember(Name = "Group")]
         public bool Group { get; set; }
+
+        /// <summary>
+        /// Returns the text shown for the field.
+        /// </summary>
+        public override string ToString()
+        {
+            return DisplayText;
+        }
     }
 
     /// <summary>

@@ -14,6 +14,7 @@ namespace Telvimex.LabCore.UI.Renderer
     /// <summary>
     /// Class MainPanelControl
     /// </summary>
+    [View("MainPanelControl")]
     public partial class MainPanelControl
     {
         /// <summary>

@@ -62,6 +62,8 @@ namespace Telvimex.LabCore.ArchiveViewer.Tests
             processor.ExportEntities(filtered.Entities, fixture.Reports, false, failed.GetFilterOperationsTextList());
             var overview = Directory.GetFiles(fixture.Reports, "Purification_Overview_*.pdf").Single();
             Assert.StartsWith("%PDF", File.ReadAllText(overview));
+            // The filter line names the field.
+            Assert.Contains("Filtered by: Sample state ", File.ReadAllText(overview));
             File.Delete(overview);
 
             processor.ExportAllEntities(loader.GetLoadedArchives(), fixture.Reports, true, ReportPageOrientation.Landscape);

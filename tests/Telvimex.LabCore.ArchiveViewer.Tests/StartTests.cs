@@ -2,6 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Reflection.Metadata;
+using System.Reflection.PortableExecutable;
 using Microsoft.Practices.Unity;
 using Telvimex.LabCore.ArchiveViewer.Configuration;
 using Telvimex.LabCore.ArchiveViewer.Contracts;
@@ -14,12 +17,14 @@ using Telvimex.LabCore.Modularity;
 using Telvimex.LabCore.Modularity.Configuration;
 using Telvimex.LabCore.Modularity.Unity;
 using Telvimex.LabCore.Unity;
+using Telvimex.LabCore.UI;
 using Telvimex.LabCore.UI.Modularity;
 using Telvimex.LabCore.UI.Navigation;
 using Telvimex.LabCore.UI.Navigation.Controllers;
 using Telvimex.LabCore.UI.Navigation.Routing;
 using Telvimex.LabCore.UI.Renderer.Branding;
 using Telvimex.LabCore.UI.Renderer.ToolBarArea;
+using Telvimex.LabCore.UI.Services;
 using Telvimex.LabCore.UI.ToolBarArea;
 using Xunit;
 
@@ -41,7 +46,8 @@ namespace Telvimex.LabCore.ArchiveViewer.Tests
         /// <summary>
         /// The start's module loading (the UI module, then the six modules the configuration
         /// lists) leaves the sitemap, which starts on the purification tab, served in every
-        /// segment by the controllers of the loaded modules.
+        /// segment by the controllers of the loaded modules, and the shell's main panel found by
+        /// its name.
         /// </summary>
         [Fact]
         public void ConfigurationNamesTheModulesAndASitemapTheirControllersServe()
@@ -77,6 +83,12 @@ namespace Telvimex.LabCore.ArchiveViewer.Tests
                 var sitemap = container.Resolve<ISitemap>();
                 var unserved = Nodes(sitemap.RootNode).Where(n => controllers.CreateController(new Route(new[] { new RouteNode(n.Segment, n) })) == null).Select(n => n.Segment);
                 Assert.Empty(unserved);
+
+                // The shell's main view shows the view and view model named "MainPanelControl".
+                var lookup = (MvvmLookupService)container.Resolve<IMvvmLookupService>();
+                var viewModel = lookup.FindViewModelType(MainView.MainPanelViewName);
+                Assert.NotNull(viewModel);
+                Assert.Contains(MainView.MainPanelViewName, ViewNames(viewModel.Assembly));
             }
         }
 
@@ -121,6 +133,35 @@ namespace Telvimex.LabCore.ArchiveViewer.Tests
         {
             var missing = e as FileNotFoundException;
             return missing != null && missing.FileName.StartsWith("PresentationFramework", StringComparison.Ordinal);
+        }
+
+        /// <summary>
+        /// The names the assembly's classes carry in their <see cref="ViewAttribute"/>, as the lookup
+        /// service finds views, read from the assembly's metadata: the view classes derive from WPF
+        /// controls, which Mono cannot load.
+        /// </summary>
+        private static List<string> ViewNames(Assembly assembly)
+        {
+            var names = new List<string>();
+            using (var file = new PEReader(File.OpenRead(assembly.Location)))
+            {
+                var metadata = file.GetMetadataReader();
+                foreach (var attribute in metadata.CustomAttributes.Select(metadata.GetCustomAttribute))
+                {
+                    if (attribute.Parent.Kind == HandleKind.TypeDefinition && attribute.Constructor.Kind == HandleKind.MemberReference)
+                    {
+                        var type = metadata.GetMemberReference((MemberReferenceHandle)attribute.Constructor).Parent;
+                        if (type.Kind == HandleKind.TypeReference && metadata.GetString(metadata.GetTypeReference((TypeReferenceHandle)type).Name) == nameof(ViewAttribute))
+                        {
+                            var value = metadata.GetBlobReader(attribute.Value);
+                            value.ReadUInt16(); // the blob's prolog
+                            names.Add(value.ReadSerializedString());
+                        }
+                    }
+                }
+            }
+
+            return names;
         }
 
         private static IEnumerable<ISitemapNode> Nodes(ISitemapNode node)
