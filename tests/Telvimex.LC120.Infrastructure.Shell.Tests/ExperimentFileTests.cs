@@ -152,6 +152,12 @@ namespace Telvimex.LC120.Infrastructure.Shell.Tests
                 Assert.Equal(Describe(saved), Describe(loaded));
                 Assert.Equal(15.25, loaded.Experiment.DimReaction.Single(r => r.DimPosition.Name == "1").FactGraph.Single(g => g.DimGene.DimCategory.Name == "FAM").QantificationCycle);
 
+                // One gene on two dyes keeps both.
+                DomainModelContainer genotyping = DemoExperimentGenerator.CreateGenotyping(root.Services.Get<IDefaultModelFactoryService>());
+                string genotypingPath = Path.Combine(this.folder, "genotyping.rdml");
+                files.SaveFile(genotypingPath, genotyping);
+                Assert.Equal(Describe(genotyping), Describe(files.LoadFile(genotypingPath, null, false)));
+
                 // A dye the program does not know is handed to the mapping resolver.
                 string foreignDye = Path.Combine(this.folder, "foreign dye.rdml");
                 using (ZipFile zip = ZipFile.Read(path))

@@ -174,9 +174,12 @@ namespace Telvimex.LC120.Infrastructure.Library.Services
                 {
                     throw new FileConversionException("The target \"" + (string)target.Attribute("id") + "\" names no dye of the RDML file.");
                 }
+                // The gene's name is the target id without the "dye@" the export puts before it.
+                string targetId = (string)target.Attribute("id");
+                string prefix = dyeId + DimGene.IdSeparator;
                 DimGene gene = new DimGene
                 {
-                    TargetId = (string)target.Attribute("id"),
+                    TargetId = targetId != null && targetId.StartsWith(prefix, StringComparison.Ordinal) ? targetId.Substring(prefix.Length) : targetId,
                     Description = Text(target, "description"),
                     AmplificationEfficiency = Number(Text(target, "amplificationEfficiency")),
                     IsDefined = true,
@@ -185,7 +188,7 @@ namespace Telvimex.LC120.Infrastructure.Library.Services
                     LastEditDate = now,
                 };
                 project.DimGene.Add(gene);
-                targets[gene.TargetId] = gene;
+                targets[targetId] = gene;
             }
 
             Dictionary<string, XElement> samples = Children(root, "sample").ToDictionary(s => (string)s.Attribute("id"));

@@ -64,9 +64,10 @@ namespace Telvimex.LC120.Infrastructure.Library.Services
                 }
                 root.Add(sample);
             }
+            // A target per gene and dye ("dye@gene"): a gene measured on two dyes gives two targets.
             foreach (DimGene gene in genes)
             {
-                root.Add(new XElement(Rdml + "target", new XAttribute("id", gene.TargetId ?? string.Empty),
+                root.Add(new XElement(Rdml + "target", new XAttribute("id", gene.QualifiedTargedId),
                     Element("description", gene.Description),
                     Element("type", "toi"),
                     Element("amplificationEfficiency", Number(gene.AmplificationEfficiency)),
@@ -94,7 +95,7 @@ namespace Telvimex.LC120.Infrastructure.Library.Services
                 foreach (FactGraph graph in reaction.FactGraph.Where(g => g.DimGene != null))
                 {
                     react.Add(new XElement(Rdml + "data",
-                        new XElement(Rdml + "tar", new XAttribute("id", graph.DimGene.TargetId ?? string.Empty)),
+                        new XElement(Rdml + "tar", new XAttribute("id", graph.DimGene.QualifiedTargedId)),
                         Element("cq", Number(graph.QantificationCycle)),
                         graph.IsExcluded == true ? Element("excl", graph.ExcludingReason ?? string.Empty) : null,
                         graph.FactAmplificationValue.OrderBy(v => v.Cycle).Select(v => new XElement(Rdml + "adp", Element("cyc", Number(v.Cycle)), Element("tmp", Number(v.Temperature)), Element("fluor", Number(v.Fluorescence)))),
