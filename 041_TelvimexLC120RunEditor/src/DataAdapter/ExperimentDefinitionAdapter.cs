@@ -79,10 +79,10 @@ namespace Telvimex.LC120.RunEditor.DataAdapter {
 		/// Loads the experiment definition.
 		/// </summary>
 		public void LoadExperimentDefinition() {
-			// Each run contributes the program of every step in its thermal profile; Distinct
-			// keeps one entry per program, so several steps of the same program give a single
-			// editor program.
-			var programs = experiment.DimRun.SelectMany(run => run.ThermalProfile.Step, (run, step) => step.ThermalProgram).Distinct().ToArray();
+			// Each run contributes the program of every step in its thermal profile, in step number
+			// order (the entity collections keep no order); Distinct keeps one entry per program, so
+			// several steps of the same program give a single editor program.
+			var programs = experiment.DimRun.SelectMany(run => run.ThermalProfile.Step.OrderBy(step => step.Number), (run, step) => step.ThermalProgram).Distinct().ToArray();
 			// With no stored steps the predefined programs already in the definition are kept
 			// instead of being replaced by an empty list.
 			if (programs.Length > 0) {
@@ -254,7 +254,7 @@ namespace Telvimex.LC120.RunEditor.DataAdapter {
 		private Program ConvertProgram(ThermalProgram thermalProgram) {
 			var program = new Program {
 			                          	Name = thermalProgram.Name,
-			                          	Steps = ConvertSteps(thermalProgram.Step.ToArray())
+			                          	Steps = ConvertSteps(thermalProgram.Step.OrderBy(step => step.Number).ToArray())
 			                          };
 
 			// If single program in thermal profile check if inner cycle property exists
