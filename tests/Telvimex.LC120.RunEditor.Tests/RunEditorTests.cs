@@ -92,7 +92,10 @@ namespace Telvimex.LC120.RunEditor.Tests
                     shell.Save(id, path);
                     shell.Close(id);
 
-                    string reopened = shell.Open(root.Services.Get<IFileHandlerService>().LoadFile(path, null, false), path);
+                    DomainModelContainer file = root.Services.Get<IFileHandlerService>().LoadFile(path, null, false);
+                    // the file holds the run once: no step an earlier edit replaced
+                    Assert.All(file.AvailableCategories.SelectMany(c => c.Step), s => Assert.NotNull(s.ThermalProfile));
+                    string reopened = shell.Open(file, path);
                     Assert.Equal(edited, Programs(RunEditor(shell, reopened), 4));
                 });
 

@@ -200,7 +200,9 @@ namespace Telvimex.LC120.Infrastructure.Library.Services
         /// <summary>
         /// Every entity of the model: breadth first from the study and the categories, each
         /// collection in its order, so children are listed in the order of their parent's
-        /// collection.
+        /// collection. A category's collections are not followed: they hold whatever links to the
+        /// category, also what the experiment no longer holds (steps the run editor replaced,
+        /// removed dyes).
         /// </summary>
         private static List<EntityObject> Collect(DomainModelContainer container)
         {
@@ -232,7 +234,7 @@ namespace Telvimex.LC120.Infrastructure.Library.Services
                 {
                     enqueue((EntityObject)reference.GetValue(entity, null));
                 }
-                foreach (PropertyInfo collection in description.Collections)
+                foreach (PropertyInfo collection in entity is DimCategory ? new PropertyInfo[0] : description.Collections)
                 {
                     foreach (EntityObject item in (IEnumerable)collection.GetValue(entity, null))
                     {
