@@ -169,6 +169,24 @@ namespace Telvimex.LC120.Analysis.AbsQuant.Tests
         }
 
         [Fact]
+        public void AnAnalysisOrTheExperimentClosedWithAMaximizedViewClosesCleanly()
+        {
+            AbsQuantHarness.Run(app =>
+            {
+                string id = this.OpenDemo(app, "maximized.lc96p");
+                app.AddAnalysis(id, "Closed");
+                Ui.Controls<CheckButton>(Created(app, id)).First(b => b.Name == "cbToggle").PerformClick();
+                new Ui().Answer("Close Analysis", "Yes").Run(() => app.AnalysisView(id).Presenter.WorkItem.Commands["CloseAnalysisCommand"].Execute());
+                Assert.Empty(app.AbsQuantViews(id));
+
+                app.AddAnalysis(id, "Left maximized");
+                Ui.Controls<CheckButton>(Created(app, id)).First(b => b.Name == "cbToggle").PerformClick();
+                Assert.True(app.Presenter.CloseExperiment(false));
+                Assert.Null(app.RootWorkItem.WorkItems.Get(id));
+            });
+        }
+
+        [Fact]
         public void ResultTableIsExportedAndTheAnalysisBatchExportedAndReported()
         {
             AbsQuantHarness.Run(app =>

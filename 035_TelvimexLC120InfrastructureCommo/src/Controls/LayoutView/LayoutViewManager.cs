@@ -209,8 +209,10 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.LayoutView
             if (disposing)
             {
                 // The analysis presenters dispose the view factory when they close, before their
-                // view's controls go: the shown views go with their positions here.
+                // view's controls go: the shown views go with their positions here. A maximized
+                // view goes from where it is: its panel, put back in, has no window handle now.
                 viewFactory = null;
+                maximizedView = null;
                 RemoveViews();
             }
 
