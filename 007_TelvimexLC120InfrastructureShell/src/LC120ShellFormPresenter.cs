@@ -283,7 +283,11 @@ namespace Telvimex.LC120.Infrastructure.Shell
 				}
 				else
 				{
-					openedExperiments[experimentId].ExperimentWorkItem.FireEventInDescendants("topic://ExperimentSaving", this, new Telvimex.LC120.Infrastructure.Interface.EventArgs<string>(experimentId));
+					// The analysis host (its analyses are work items under it) is sent ExperimentSaving
+					// after the editors: an editor writes its edits into the model on saving and announces
+					// them, the analyses rebuild on that, and only then are their data collected.
+					foreach (var childWorkItem in openedExperiments[experimentId].ExperimentWorkItem.WorkItems.OrderBy(w => w.Value.WorkItems.Count > 0))
+						childWorkItem.Value.FireEventInDescendants("topic://ExperimentSaving", this, new Telvimex.LC120.Infrastructure.Interface.EventArgs<string>(experimentId));
 				}
 
 				result = openedExperiments[experimentId].ExperimentWorkItem.Controller.GetDomainModelContainer();

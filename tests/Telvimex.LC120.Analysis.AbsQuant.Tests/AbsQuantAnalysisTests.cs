@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using CABDevExpress.Workspaces;
 using DevExpress.XtraEditors;
 using Telvimex.LC120.Analysis.AbsQuant.DataModel;
 using Telvimex.LC120.Analysis.AbsQuant.Dialogs;
@@ -20,6 +21,7 @@ using Telvimex.LC120.Infrastructure.Interface.Services;
 using Telvimex.LC120.Infrastructure.Library.Services;
 using Telvimex.LC120.Infrastructure.Shell.Demo;
 using Telvimex.LC120.Reports.Interface;
+using Telvimex.LC120.SampleEditor;
 using Xunit;
 
 namespace Telvimex.LC120.Analysis.AbsQuant.Tests
@@ -165,6 +167,33 @@ namespace Telvimex.LC120.Analysis.AbsQuant.Tests
                 Assert.True(model.Settings.SampleSettings.Single(s => s.SampleName == "Std 1E+7").Removed);
                 Assert.Equal(slope, model.GeneSettings.Single(g => g.GeneName == "Gene A").Slope, 9);
                 Assert.All(model.DataSource, d => Assert.Equal(concentrations[d.Position + d.Dye], d.Concentration));
+            });
+        }
+
+        [Fact]
+        public void StandardsChangedInTheSampleEditorAreFollowedByTheSavedAnalysis()
+        {
+            AbsQuantHarness.Run(app =>
+            {
+                string path = Path.Combine(this.folder, "restandardized.lc96p");
+                string id = this.OpenDemo(app, "restandardized.lc96p");
+                app.AddAnalysis(id, "Quantification");
+                Assert.InRange(Created(app, id).Presenter.DataModel.GeneSettings.Single(g => g.GeneName == "Gene A").Slope, -3.31, -3.30);
+
+                // The standards A1-A3 go from 1E+7 to 5E+6 in the Sample Editor; saved from there.
+                XtraTabWorkspace workspace = (XtraTabWorkspace)app.Presenter.GetMainWorkspaceForExperiment(id);
+                SampleView samples = workspace.SmartParts.OfType<SampleView>().Single();
+                workspace.Activate(samples);
+                samples.SelectSamples(samples.MyPresenter.Samples.Where(s => s.RowIndex == 0 && s.ColumnIndex < 3));
+                Ui.Controls<SamplePropertyEditor>(samples).Single().Samples.SetCommonGeneConcentration(samples.MyPresenter.DetectionFormat.Single(d => d.Name == "FAM"), 5E+6);
+                app.Presenter.Save();
+                app.Presenter.CloseExperiment(false);
+
+                AbsQuantDataModel model = Created(app, app.Open(path)).Presenter.DataModel;
+                AbsQuantGeneSettings geneA = model.GeneSettings.Single(g => g.GeneName == "Gene A");
+                Assert.InRange(geneA.Slope, -3.42, -3.40);
+                Assert.InRange(geneA.YIntercept, 37.85, 37.9);
+                Assert.Contains(geneA.StandardPoints, p => Math.Abs(p.Value.X - Math.Log10(5E+6)) < 1E-9);
             });
         }
 
