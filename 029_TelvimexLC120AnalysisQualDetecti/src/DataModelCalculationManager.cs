@@ -418,7 +418,7 @@ namespace Telvimex.LC120.Analysis.QualDetection
                             }
                             else
                             {
-                                combinedResult = CombinedResult.InterpretationPositive;
+                                combinedResult = CombinedResult.Positive;
                             }
                         }
                         else if (graph.Call == CallValues.Negative)
@@ -428,11 +428,11 @@ namespace Telvimex.LC120.Analysis.QualDetection
                             // without a call leaves the result null.
                             if (relatedInternelControl.Call == CallValues.Positive)
                             {
-                                combinedResult = CombinedResult.InterpretationNegative;
+                                combinedResult = CombinedResult.Negative;
                             }
                             else if (relatedInternelControl.Call == CallValues.Negative)
                             {
-                                combinedResult = CombinedResult.InValid;
+                                combinedResult = CombinedResult.Invalid;
                             }
                         }
                     }
@@ -442,7 +442,7 @@ namespace Telvimex.LC120.Analysis.QualDetection
                         // positive. If any control lacks a call, the result stays null.
                         if (internelControls.All(x => x.Call == CallValues.Positive || x.Call == CallValues.Negative))
                         {
-                            combinedResult = CombinedResult.InterpretationPositive;
+                            combinedResult = CombinedResult.Positive;
                         }
                     }
                     else if (graph.Call == CallValues.Negative)
@@ -452,11 +452,11 @@ namespace Telvimex.LC120.Analysis.QualDetection
                         // control without a call, also counts as invalid.
                         if (internelControls.All(x => x.Call == CallValues.Positive))
                         {
-                            combinedResult = CombinedResult.InterpretationNegative;
+                            combinedResult = CombinedResult.Negative;
                         }
                         else if (internelControls.All(x => x.Call == CallValues.Negative))
                         {
-                            combinedResult = CombinedResult.InValid;
+                            combinedResult = CombinedResult.Invalid;
                         }
                         else
                         {
@@ -491,22 +491,22 @@ namespace Telvimex.LC120.Analysis.QualDetection
                         {
                             // All targets positive gives a positive result as long as at least one
                             // internal control has a call. For example, targets {P,P} with
-                            // controls {N, null} give InterpretationPositive.
+                            // controls {N, null} give Positive.
                             if (internelControls.Any(x => x.Call == CallValues.Positive)
                                 || internelControls.Any(x => x.Call == CallValues.Negative))
                             {
-                                combinedResult = CombinedResult.InterpretationPositive;
+                                combinedResult = CombinedResult.Positive;
                             }
                         }
                         else if (graphs.All(x => x.Call == CallValues.Negative))
                         {
                             if (internelControls.All(x => x.Call == CallValues.Positive))
                             {
-                                combinedResult = CombinedResult.InterpretationNegative;
+                                combinedResult = CombinedResult.Negative;
                             }
                             else if (internelControls.All(x => x.Call == CallValues.Negative))
                             {
-                                combinedResult = CombinedResult.InValid;
+                                combinedResult = CombinedResult.Invalid;
                             }
                             else if (internelControls.Any(x => x.Call == CallValues.Positive))
                             {

@@ -325,7 +325,7 @@ namespace Telvimex.LC120.Analysis.RelQuant
 					// All() is true for an empty sequence, so the Any() guard above keeps this
 					// flag away from rows that have no references. Those rows get NoReference
 					// instead.
-					if (statisticalRow.ReferenceDataSources.All(d => d.Call == CallValues.False))
+					if (statisticalRow.ReferenceDataSources.All(d => d.Call == CallValues.Negative))
 					{
 						if (statisticalRow.ReferenceDataSources.Any(d => (d.GetSampleType() != SampleType.RefGene)))
 						{
@@ -345,7 +345,7 @@ namespace Telvimex.LC120.Analysis.RelQuant
 				// Calibrator rows are not checked against their own run calibrator.
 				if (!dataSource.IsReference && !dataSource.IsCalibrator && (statisticalRow.RunCalibratorStatisticalRow != null))
 				{
-					if (statisticalRow.RunCalibratorStatisticalRow.DataSources.All(d => d.Call == CallValues.False))
+					if (statisticalRow.RunCalibratorStatisticalRow.DataSources.All(d => d.Call == CallValues.Negative))
 					{
 						failure = failure | FailureType.NoPositiveRunCalibrator;
 					}
@@ -353,7 +353,7 @@ namespace Telvimex.LC120.Analysis.RelQuant
 
 				if (!dataSource.IsReference && !dataSource.IsStudyCalibrator && (statisticalRow.StudyCalibratorStatisticalRow != null))
 				{
-					if (statisticalRow.StudyCalibratorStatisticalRow.DataSources.All(d => d.Call == CallValues.False))
+					if (statisticalRow.StudyCalibratorStatisticalRow.DataSources.All(d => d.Call == CallValues.Negative))
 					{
 						failure = failure | FailureType.NoPositiveStudyCalibrator;
 					}
@@ -365,7 +365,7 @@ namespace Telvimex.LC120.Analysis.RelQuant
 			if (!dataSource.IsReference && (statisticalRow.ReferenceDataSources != null) &&
 			    statisticalRow.ReferenceDataSources.Any() && (statisticalRow.GetSampleType() == SampleType.RefGene))
 			{
-				if (statisticalRow.ReferenceDataSources.All(d => d.Call == CallValues.True))
+				if (statisticalRow.ReferenceDataSources.All(d => d.Call == CallValues.Positive))
 				{
 					failure = failure | FailureType.PositiveRef;
 				}

@@ -14,9 +14,7 @@ using Telvimex.LabCore.Filter;
 namespace Telvimex.LabCore.ArchiveViewer.Contracts
 {
     /// <summary>
-    /// Result of checking an archive before it is loaded. The validator, the loader, the repository
-    /// and the UI name the same results differently; each of those names is kept as an alias of
-    /// one value, so what the validator sets is what the others read.
+    /// Result of checking an archive before it is loaded.
     /// </summary>
     public enum ArchiveValidationResult
     {
@@ -40,25 +38,7 @@ namespace Telvimex.LabCore.ArchiveViewer.Contracts
         SignerValidationWarning,
         SignerCertificateChainWarning,
         IntegrityNotValidated,
-        IntegrityCheckFailed,
-
-        /// <summary>Every check passed (validator: Passed, loader: Valid, UI: Success / ValidSignature).</summary>
-        Passed = Supported,
-        Valid = Supported,
-        Success = Supported,
-        ValidSignature = Supported,
-        InvalidLocationPath = InvalidArchiveLocationFolder,
-        InvalidVersion = InvalidArchiveVersion,
-        ArchiveMetadataIndexInvalid = IndexFileNameDoesNotMatch,
-        PartNumberMetadataInvalid = InvalidParts,
-        MaxPartNumberExceeded = MaximumParts,
-        MoreThan99Parts = MaximumParts,
-        MinimumPartNumbersNotReached = MinimumParts,
-        MinimumPartsAllowed = MinimumParts,
-        AmountOfEntitiesOverflow = MaximumEntities,
-        ArchiveTotalNumberOfEntitiesMaximumExceeded = MaximumEntities,
-        MetadataIsNotValid = InvalidPackage,
-        InvalidArchivePackage = InvalidPackage
+        IntegrityCheckFailed
     }
 
     public enum IndexDataType

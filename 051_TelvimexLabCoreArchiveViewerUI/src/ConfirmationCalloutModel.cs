@@ -30,7 +30,7 @@ namespace Telvimex.LabCore.ArchiveViewer.UI
         {
             // InvalidSignature is grouped with Success because the package itself loaded; its
             // status then comes from the verification result.
-            if (validation == ArchiveValidationResult.Success ||
+            if (validation == ArchiveValidationResult.Supported ||
                 validation == ArchiveValidationResult.InvalidSignature)
             {
                 // A verification value not listed here leaves StatusResult unchanged from any
@@ -66,13 +66,13 @@ namespace Telvimex.LabCore.ArchiveViewer.UI
                     case ArchiveValidationResult.MaximumEntities:
                         this.StatusResult = VerificationUnifiedResult.MaximumEntities;
                         break;
-                    case ArchiveValidationResult.InvalidArchivePackage:
+                    case ArchiveValidationResult.InvalidPackage:
                         this.StatusResult = VerificationUnifiedResult.InvalidPackage;
                         break;
                     case ArchiveValidationResult.MinimumParts:
                         this.StatusResult = VerificationUnifiedResult.MinimumParts;
                         break;
-                    case ArchiveValidationResult.InvalidVersion:
+                    case ArchiveValidationResult.InvalidArchiveVersion:
                         this.StatusResult = VerificationUnifiedResult.InvalidVersion;
                         break;
                     default:

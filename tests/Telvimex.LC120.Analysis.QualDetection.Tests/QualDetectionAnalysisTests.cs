@@ -197,7 +197,8 @@ namespace Telvimex.LC120.Analysis.QualDetection.Tests
                 new Ui().When(app.SaveDialogShown, () => app.SaveAs(exported)).Run(() => export.PerformClick());
                 string[] lines = File.ReadAllLines(exported);
                 Assert.Equal(1 + 192, lines.Length);
-                Assert.Contains("Combined Result", lines[0].Split('\t'));
+                int combined = Array.IndexOf(lines[0].Split('\t'), "Combined Result");
+                Assert.Equal(new[] { "N/A", "Negative", "Positive" }, lines.Skip(1).Select(l => l.Split('\t')[combined]).Distinct().OrderBy(t => t));
 
                 // Batch export of the saved analysis data.
                 IBatchExportable exportable = (IBatchExportable)module;

@@ -9,8 +9,7 @@ namespace Telvimex.LC120.Infrastructure.Interface.Tests
     public class ConstantsTests
     {
         /// <summary>
-        /// The heat map's call legend lists every call once with its text, although the callers
-        /// name some calls in several ways.
+        /// The heat map's call legend lists every call once with its text.
         /// </summary>
         [Fact]
         public void CallLegendListsEachCallOnceWithItsText()
@@ -18,8 +17,6 @@ namespace Telvimex.LC120.Infrastructure.Interface.Tests
             var items = typeof(CallValues).ToList().Cast<KeyValuePair<Enum, string>>().ToList();
 
             Assert.Equal(new[] { "Positive", "Negative", "Invalid", "N/A" }, items.Select(i => i.Value));
-            Assert.Equal("N/A", CallValues.NRC.GetDescription());
-            Assert.Equal(CallValues.Negative, CallValues.False);
         }
 
         /// <summary>

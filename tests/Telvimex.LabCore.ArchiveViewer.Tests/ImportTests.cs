@@ -40,12 +40,12 @@ namespace Telvimex.LabCore.ArchiveViewer.Tests
 
             var refused = loader.LoadArchivesAsync(new[] { old, tampered, broken }).Result.ToList();
 
-            Assert.Equal(new[] { ArchiveValidationResult.InvalidArchiveAge, ArchiveValidationResult.InvalidParts, ArchiveValidationResult.MetadataIsNotValid }, refused.Select(p => p.ArchiveValidationResult).ToArray());
+            Assert.Equal(new[] { ArchiveValidationResult.InvalidArchiveAge, ArchiveValidationResult.InvalidParts, ArchiveValidationResult.InvalidPackage }, refused.Select(p => p.ArchiveValidationResult).ToArray());
             Assert.Empty(loader.GetLoadedArchives());
 
             var package = fixture.Container.Resolve<IArchiveFileSearcher>().GetArchivePackagesFromPaths(new[] { good }).Single();
             var signatureCheck = Record.Exception(() => fixture.Container.Resolve<IArchiveValidator>().VerifyArchive(package, new EntityInformation[0]));
-            Assert.Equal(ArchiveValidationResult.Valid, package.ArchiveValidationResult);
+            Assert.Equal(ArchiveValidationResult.Supported, package.ArchiveValidationResult);
             Assert.True(signatureCheck is NotImplementedException || (signatureCheck == null && package.ArchiveVerificationResult == VerifyResult.NotSigned));
 
             // What the confirmation callout hands on once the user loads the archive.
@@ -69,7 +69,7 @@ namespace Telvimex.LabCore.ArchiveViewer.Tests
 
             var version = searcher.GetArchivePackagesFromPaths(new[] { fixture.WriteArchive(fixture.Storage, "Version", DateTime.Now, results, version: "1.9") }).Single();
             validator.VerifyArchive(version, none);
-            Assert.Equal(ArchiveValidationResult.InvalidVersion, version.ArchiveValidationResult);
+            Assert.Equal(ArchiveValidationResult.InvalidArchiveVersion, version.ArchiveValidationResult);
 
             var partsPath = fixture.WriteArchive(Path.Combine(fixture.Storage, "parts"), "Parts", DateTime.Now, results, totalParts: 100);
             for (var part = 2; part <= 100; part++)

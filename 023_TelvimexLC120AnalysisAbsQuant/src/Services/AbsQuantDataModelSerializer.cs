@@ -270,9 +270,7 @@ namespace Telvimex.LC120.Analysis.AbsQuant.Services
                 case CallValues.Negative:
                     return callType.Negative;
 
-                // UndefinedBySetting is stored under the schema name Invalid. Loading code must
-                // map Invalid back to UndefinedBySetting.
-                case CallValues.UndefinedBySetting:
+                case CallValues.Invalid:
                     return callType.Invalid;
 
                 case CallValues.NotAvailable:

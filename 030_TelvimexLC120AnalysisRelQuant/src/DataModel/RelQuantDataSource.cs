@@ -57,7 +57,7 @@ namespace Telvimex.LC120.Analysis.RelQuant.DataModel
                 {
                     // For standards and no-template controls of target genes with insufficient
                     // sample quality, a ratio of 0 is shown instead of the computed value.
-                    if (!IsReference && CallValues.Insufficient_Sample_Quality == Call)
+                    if (!IsReference && CallValues.Invalid == Call)
                     {
                         result = 0;
                     }

@@ -93,7 +93,7 @@ namespace Telvimex.LC120.Analysis.RelQuant.DataModel
                     if (!this.IsReference)
                     {
 						// Display a target's value as 0 if all data sources were called valid.
-                        if (this.DataSources.All(d => d.Call == CallValues.Valid))
+                        if (this.DataSources.All(d => d.Call == CallValues.Invalid))
                         {
                             result = 0d;
                         }

@@ -106,29 +106,29 @@ namespace Telvimex.LC120.Infrastructure.Common.Analysis
             base.InitializeDataSource(dataSource, factGraph, number);
 
             CallValues calculatedCall;
-            // An unparsable or empty stored call string falls back to NRC instead of throwing, so
+            // An unparsable or empty stored call string falls back to NotAvailable instead of throwing, so
             // a damaged record still loads.
             if (!Enum.TryParse(factGraph.CalculatedCall, out calculatedCall))
             {
-                calculatedCall = CallValues.NRC;
+                calculatedCall = CallValues.NotAvailable;
             }
 
             // Only standards carry an original concentration; every other sample type gets null,
             // even if the fact graph holds a concentration.
             dataSource.StandardOriginal = dataSource.SampleType == SampleType.Standard.GetDescription() ? factGraph.GeneConcentration : (double?) null;
             // The calculated values come from the stored graph, while the user-facing values are
-            // reset to null or NRC, so they must be derived again after loading.
+            // reset to null or NotAvailable, so they must be derived again after loading.
             dataSource.Standard = null;
             dataSource.CallCalculated = calculatedCall;
             dataSource.CqCalculated = factGraph.QantificationCycle;
             dataSource.EPFCalculated = factGraph.EndPointFluorescence;
             dataSource.SlopeCalculated = factGraph.Slope;
-            // Cq, EPF and Slope start as null and Call starts as NRC, whatever the calculated
+            // Cq, EPF and Slope start as null and Call starts as NotAvailable, whatever the calculated
             // values are.
             dataSource.Cq = null;
             dataSource.EPF = null;
             dataSource.Slope = null;
-            dataSource.Call = CallValues.NRC;
+            dataSource.Call = CallValues.NotAvailable;
         }
         #endregion
     }

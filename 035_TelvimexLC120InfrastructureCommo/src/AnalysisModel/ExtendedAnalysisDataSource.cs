@@ -20,16 +20,16 @@ namespace Telvimex.LC120.Infrastructure.Common.AnalysisModel
         #region fields
 
         /// <summary>
-        /// Starts as NotRelevant rather than null; null here is a separate state that callers can
+        /// Starts as NotAvailable rather than null; null here is a separate state that callers can
         /// set explicitly.
         /// </summary>
-        private CallValues? call = CallValues.NotRelevant;
+        private CallValues? call = CallValues.NotAvailable;
 
         /// <summary>
         /// Not nullable, unlike Call: the calculated value always holds a CallValues member and
-        /// starts as NotRelevant.
+        /// starts as NotAvailable.
         /// </summary>
-        private CallValues callCalculated = CallValues.NotRelevant;
+        private CallValues callCalculated = CallValues.NotAvailable;
 
         private double? cq;
 

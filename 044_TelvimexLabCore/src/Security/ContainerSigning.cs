@@ -70,7 +70,7 @@ namespace Telvimex.LabCore.Security
                         X509Certificate signerCertificate = digitalSignatureManager.Signatures[0].Signer;
                         bool isCertificateTrusted = this.IsCertificateTrusted(signerCertificate);
 
-                        return isCertificateTrusted ? VerifyResult.Success : VerifyResult.Warning;
+                        return isCertificateTrusted ? VerifyResult.Success : VerifyResult.CertificateNotTrusted;
 
                     default:
                         tracer.Warning("Container ({0}) signature verifyResult = {1}", containerPath, verifyResult);

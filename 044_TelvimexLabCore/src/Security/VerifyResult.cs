@@ -26,36 +26,6 @@ namespace Telvimex.LabCore.Security {
         /// <summary>
         /// The signer certificate does not match the certificate the other parts of the content were signed with.
         /// </summary>
-        Revoked,
-
-        /// <summary>
-        /// Same as <see cref="NotSigned"/>.
-        /// </summary>
-        NoSignature = NotSigned,
-
-        /// <summary>
-        /// Same as <see cref="Success"/>.
-        /// </summary>
-        ValidSignature = Success,
-
-        /// <summary>
-        /// Same as <see cref="CertificateNotTrusted"/>: the signature is valid, the signer unknown.
-        /// </summary>
-        Warning = CertificateNotTrusted,
-
-        /// <summary>
-        /// Same as <see cref="CertificateNotTrusted"/>.
-        /// </summary>
-        NotTrusted = CertificateNotTrusted,
-
-        /// <summary>
-        /// Same as <see cref="Invalid"/>.
-        /// </summary>
-        InvalidSignature = Invalid,
-
-        /// <summary>
-        /// Same as <see cref="Invalid"/>: the content no longer matches its signature.
-        /// </summary>
-        Corrupted = Invalid
+        Revoked
     }
 }

@@ -126,10 +126,10 @@ namespace Telvimex.LabCore.ArchiveViewer.Loading
                 {
                     // Besides Valid, several exceeded-limit, missing-file and low-disk results
                     // still count as loadable here; the path-based overload accepts only Valid.
-                    if (archivePackage.ArchiveValidationResult == ArchiveValidationResult.Valid ||
+                    if (archivePackage.ArchiveValidationResult == ArchiveValidationResult.Supported ||
                         archivePackage.ArchiveValidationResult == ArchiveValidationResult.ArchiveFileSizeMaximumExceeded ||
                         archivePackage.ArchiveValidationResult == ArchiveValidationResult.TicketTotalNumberOfEntitiesMaximumExceeded ||
-                        archivePackage.ArchiveValidationResult == ArchiveValidationResult.ArchiveTotalNumberOfEntitiesMaximumExceeded ||
+                        archivePackage.ArchiveValidationResult == ArchiveValidationResult.MaximumEntities ||
                         archivePackage.ArchiveValidationResult == ArchiveValidationResult.MissingArchiveFile ||
                         archivePackage.ArchiveValidationResult == ArchiveValidationResult.LowDiskSpace)
                     {
@@ -171,7 +171,7 @@ namespace Telvimex.LabCore.ArchiveViewer.Loading
                 // including archives added earlier in this loop.
                 this.archiveValidator.VerifyArchive(archivePackage, this.archivePackageRepository.GetAmountOfEntities());
 
-                if (archivePackage.ArchiveValidationResult == ArchiveValidationResult.Valid)
+                if (archivePackage.ArchiveValidationResult == ArchiveValidationResult.Supported)
                 {
                     if (supportedArchives < MaximumLoadedArchives)
                     {

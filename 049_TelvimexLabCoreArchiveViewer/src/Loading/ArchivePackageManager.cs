@@ -29,7 +29,7 @@ namespace Telvimex.LabCore.ArchiveViewer.Loading {
             this.xmlSerialization = xmlSerialization;
         }
         /// <summary>
-        /// Metadata read errors of any kind are caught and only recorded as MetadataIsNotValid, so
+        /// Metadata read errors of any kind are caught and only recorded as InvalidPackage, so
         /// callers always get a package back, with Metadata left unset when the read fails.
         /// </summary>
         public ArchivePackage GetArchivePackage(string archivePath) {
@@ -39,7 +39,7 @@ namespace Telvimex.LabCore.ArchiveViewer.Loading {
             try {
                 archivePackage.Metadata = LoadMetadataPackage(archivePath);
             } catch (Exception) {
-                archivePackage.ArchiveValidationResult = ArchiveValidationResult.MetadataIsNotValid;
+                archivePackage.ArchiveValidationResult = ArchiveValidationResult.InvalidPackage;
             }
             return archivePackage;
         }

@@ -84,7 +84,7 @@ namespace Telvimex.LabCore.ArchiveViewer.Loading {
         /// the new archive gives 500.
         /// </summary>
         private void AddAmmountOfEntitiesFromArchive(IEnumerable<EntityInformation> listOfEntityInformations, ArchiveValidationResult archiveValidationResult) {
-            if (archiveValidationResult == ArchiveValidationResult.AmountOfEntitiesOverflow) {
+            if (archiveValidationResult == ArchiveValidationResult.MaximumEntities) {
                 return;
             }
 

@@ -54,7 +54,7 @@ namespace Telvimex.LabCore.ArchiveViewer.Loading {
 
             CountAmmountOfEntitiesInArchive();
 
-            if (this.archivePackage.ArchiveValidationResult == ArchiveValidationResult.Passed) {
+            if (this.archivePackage.ArchiveValidationResult == ArchiveValidationResult.Supported) {
                 VerifyArchiveContainer();
             }
         }
@@ -65,7 +65,7 @@ namespace Telvimex.LabCore.ArchiveViewer.Loading {
             // empty or missing folder.
             this.numberOfArchiveParts = this.fileSystemAdapter.GetFiles(this.archivePackage.LocationFolder, this.archivePackage.Metadata.ArchiveName + ArchivePartFileFilter).Count();
             if (!CheckArchiveLocation()) {
-                this.archivePackage.ArchiveValidationResult = ArchiveValidationResult.InvalidLocationPath;
+                this.archivePackage.ArchiveValidationResult = ArchiveValidationResult.InvalidArchiveLocationFolder;
                 return;
             }
             if (!CheckArchiveVersion()) {
@@ -79,29 +79,29 @@ namespace Telvimex.LabCore.ArchiveViewer.Loading {
                 return;
             }
             if (!CheckArchiveIndex()) {
-                this.archivePackage.ArchiveValidationResult = ArchiveValidationResult.ArchiveMetadataIndexInvalid;
+                this.archivePackage.ArchiveValidationResult = ArchiveValidationResult.IndexFileNameDoesNotMatch;
                 TraceErrorWithArchiveFullPath("The archive package index is not equal with the metadata file.");
                 return;
             }
             if (!CheckArchivePartsMetadata()) {
-                this.archivePackage.ArchiveValidationResult = ArchiveValidationResult.PartNumberMetadataInvalid;
+                this.archivePackage.ArchiveValidationResult = ArchiveValidationResult.InvalidParts;
                 TraceErrorWithArchiveFullPath("The archive package number of parts does not match metadata parts.");
                 return;
             }
             // The part count must be from 1 to 99 and must also equal TotalParts in the metadata,
             // which is checked first.
             if (!CheckArchivePartsLessThanMaximum()) {
-                this.archivePackage.ArchiveValidationResult = ArchiveValidationResult.MaxPartNumberExceeded;
+                this.archivePackage.ArchiveValidationResult = ArchiveValidationResult.MaximumParts;
                 TraceErrorWithArchiveFullPath("The archive package has more part files than the maximum accepted number {0}.", NumberOfMaxParts);
                 return;
             }
             if (!CheckArchivePartsMoreThanMinimum()) {
-                this.archivePackage.ArchiveValidationResult = ArchiveValidationResult.MinimumPartNumbersNotReached;
+                this.archivePackage.ArchiveValidationResult = ArchiveValidationResult.MinimumParts;
                 TraceErrorWithArchiveFullPath("The archive package has less part files than the minimum accepted number {0}.", MinimumNumberOfParts);
                 return;
             }
 
-            this.archivePackage.ArchiveValidationResult = ArchiveValidationResult.Passed;
+            this.archivePackage.ArchiveValidationResult = ArchiveValidationResult.Supported;
             return;
         }
         private void TraceErrorWithArchiveFullPath([Localizable(false)]string message, params Object[] arguments) {
@@ -186,7 +186,7 @@ namespace Telvimex.LabCore.ArchiveViewer.Loading {
                 // checked against the limit, even when one archive alone is over 1,000,000; for
                 // example, 999,000 held plus 2,000 new gives 1,001,000, which overflows.
                 if (amountOfEntities != null && (amountOfEntities.EntityCount + entityInformation.EntityCount) > MaximumAmountOfEntities) {
-                    this.archivePackage.ArchiveValidationResult = ArchiveValidationResult.AmountOfEntitiesOverflow;
+                    this.archivePackage.ArchiveValidationResult = ArchiveValidationResult.MaximumEntities;
                     TraceErrorWithArchiveFullPath("The archive package has more entities than the the maximum accepted number {0}.", MaximumAmountOfEntities);
                     return;
                 }
@@ -198,7 +198,7 @@ namespace Telvimex.LabCore.ArchiveViewer.Loading {
         }
 
         /// <summary>
-        /// The precedence is NotSigned over Revoked over Corrupted over a certificate mismatch. A
+        /// The precedence is NotSigned over Revoked over Invalid over a certificate mismatch. A
         /// part signed with a different certificate is reported as Revoked and clears the
         /// certificate, so the other parts are no longer verified.
         /// </summary>
@@ -211,8 +211,8 @@ namespace Telvimex.LabCore.ArchiveViewer.Loading {
                 globalVerification.VerifyResult = VerifyResult.Revoked;
                 return;
             }
-            if (globalVerification.VerifyResult == VerifyResult.Corrupted || partVerification.VerifyResult == VerifyResult.Corrupted) {
-                globalVerification.VerifyResult = VerifyResult.Corrupted;
+            if (globalVerification.VerifyResult == VerifyResult.Invalid || partVerification.VerifyResult == VerifyResult.Invalid) {
+                globalVerification.VerifyResult = VerifyResult.Invalid;
                 return;
             }
             if (!globalVerification.Certificate.Equals(partVerification.Certificate)) {

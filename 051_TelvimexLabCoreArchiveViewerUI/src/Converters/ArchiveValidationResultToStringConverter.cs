@@ -47,9 +47,9 @@ namespace Telvimex.LabCore.ArchiveViewer.UI.Converters
                     return Labels.InvalidParts_String;
                 case ArchiveValidationResult.Supported:
                     return Labels.Supported_String;
-                case ArchiveValidationResult.MoreThan99Parts:
+                case ArchiveValidationResult.MaximumParts:
                     return Labels.MoreThan99Parts_String;
-                case ArchiveValidationResult.MinimumPartsAllowed:
+                case ArchiveValidationResult.MinimumParts:
                     return Labels.MinimumPartsAllowed_String;
                 // Each new ArchiveValidationResult member needs a case here, or the binding throws
                 // instead of showing text.

@@ -31,13 +31,13 @@ namespace Telvimex.LabCore.ArchiveViewer.UI.Converters
                 case VerifyResult.Success:
                     result = Labels.Success_String;
                     break;
-                case VerifyResult.NoSignature:
+                case VerifyResult.NotSigned:
                     result = Labels.NoSignature_String;
                     break;
-                case VerifyResult.InvalidSignature:
+                case VerifyResult.Invalid:
                     result = Labels.InvalidSignature_String;
                     break;
-                case VerifyResult.NotTrusted:
+                case VerifyResult.CertificateNotTrusted:
                     result = Labels.NotTrusted_String;
                     break;
                 // Unlike the archive validation converter, an unexpected value yields an empty

@@ -281,7 +281,7 @@ namespace Telvimex.LabCore.ArchiveViewer.UI.ViewModels
             {
                 // The quiet path is taken only when every new package both validated and verified;
                 // anything else asks the user.
-                if (this.ArchivePackages.All(ap => ap.ArchiveValidationResult == ArchiveValidationResult.Success) && this.ArchivePackages.All(ap => ap.ArchiveVerificationResult == VerifyResult.Success))
+                if (this.ArchivePackages.All(ap => ap.ArchiveValidationResult == ArchiveValidationResult.Supported) && this.ArchivePackages.All(ap => ap.ArchiveVerificationResult == VerifyResult.Success))
                 {
                     // Merging must come before the refresh, because the refresh replaces
                     // ArchivePackages with the loader's list.
@@ -448,7 +448,7 @@ namespace Telvimex.LabCore.ArchiveViewer.UI.ViewModels
             // Only packages that validated are kept; verification failures the user accepted stay
             // loaded.
             this.ArchivePackages =
-                this.ArchivePackages.Where(ap => ap.ArchiveValidationResult.Equals(ArchiveValidationResult.Success))
+                this.ArchivePackages.Where(ap => ap.ArchiveValidationResult.Equals(ArchiveValidationResult.Supported))
                 .ToList();
 
             this.MergeArchivesToLoadToArchivePackage();

@@ -68,8 +68,8 @@ namespace Telvimex.LabCore.ArchiveViewer.UI.ViewModels
         /// </summary>
         protected void ShowConfirmationCallout()
         {
-            if (this.ArchivePackages.Any(ap => ap.ArchiveValidationResult != ArchiveValidationResult.ValidSignature) ||
-                this.ArchivePackages.Any(ap => ap.ArchiveVerificationResult != VerifyResult.ValidSignature))
+            if (this.ArchivePackages.Any(ap => ap.ArchiveValidationResult != ArchiveValidationResult.Supported) ||
+                this.ArchivePackages.Any(ap => ap.ArchiveVerificationResult != VerifyResult.Success))
             {
                 // The view model is rebuilt on each call so that its rows reflect the current
                 // ArchivePackages, not those from an earlier search.

@@ -134,7 +134,7 @@ namespace Telvimex.LabCore.ArchiveViewer.UI.ViewModels
         {
             get
             {
-                if (this.archivePackages.All(ap => ap.ArchiveValidationResult != ArchiveValidationResult.ValidSignature))
+                if (this.archivePackages.All(ap => ap.ArchiveValidationResult != ArchiveValidationResult.Supported))
                 {
                     return (this.archivePackages.Any(ap => ap.ArchiveValidationResult == ArchiveValidationResult.SignerValidationWarning))
                         || (this.archivePackages.Any(ap => ap.ArchiveValidationResult == ArchiveValidationResult.SignerCertificateChainWarning))
@@ -144,7 +144,7 @@ namespace Telvimex.LabCore.ArchiveViewer.UI.ViewModels
                 }
 
                 // An empty package list returns true here, because All holds on an empty set.
-                return this.archivePackages.All(ap => ap.ArchiveVerificationResult == VerifyResult.ValidSignature);
+                return this.archivePackages.All(ap => ap.ArchiveVerificationResult == VerifyResult.Success);
             }
         }
     }

@@ -360,7 +360,7 @@ namespace Telvimex.LabCore.ArchiveViewer.UI.ViewModels
         {
             CloseConfirmationCallout();
             // Keeps only the packages whose verification result is a valid signature.
-            var archivesNotVerified = this.ArchivePackages.Where(ap => ap.ArchiveVerificationResult.Equals(VerifyResult.ValidSignature));
+            var archivesNotVerified = this.ArchivePackages.Where(ap => ap.ArchiveVerificationResult.Equals(VerifyResult.Success));
             this.ArchiveLoader.UpdateArchives(archivesNotVerified);
         }
 
@@ -369,7 +369,7 @@ namespace Telvimex.LabCore.ArchiveViewer.UI.ViewModels
             CloseConfirmationCallout();
             // Keeps only packages with a valid validation result and stores the filtered list back
             // into ArchivePackages.
-            this.ArchivePackages = this.ArchivePackages.Where(ap => ap.ArchiveValidationResult.Equals(ArchiveValidationResult.ValidSignature)).ToList();
+            this.ArchivePackages = this.ArchivePackages.Where(ap => ap.ArchiveValidationResult.Equals(ArchiveValidationResult.Supported)).ToList();
             this.ArchiveLoader.UpdateArchives(this.ArchivePackages);
         }
 

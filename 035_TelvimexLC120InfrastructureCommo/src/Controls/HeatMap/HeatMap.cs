@@ -1348,10 +1348,10 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.HeatMap
             if ((heatMapType & HeatMapType.CombinedCall) == HeatMapType.CombinedCall)
             {
                 var legend = new HeatMapLegendFixedValues();
-                legend.AddLegendItem(((SolidBrush)colorResolvers.GetCombinedResultColor(CombinedResult.DoubleNegative)).Color, CombinedResult.DoubleNegative.GetDescription());
-                legend.AddLegendItem(((SolidBrush)colorResolvers.GetCombinedResultColor(CombinedResult.MultipleOccurancesFormat)).Color, CombinedResult.MultipleOccurancesFormat.GetDescription());
-                legend.AddLegendItem(((SolidBrush)colorResolvers.GetCombinedResultColor(CombinedResult.SingleGeneGenotype)).Color, CombinedResult.SingleGeneGenotype.GetDescription());
-                legend.AddLegendItem(((SolidBrush)colorResolvers.GetCombinedResultColor(CombinedResult.DoubleGeneGenotype)).Color, CombinedResult.DoubleGeneGenotype.GetDescription());
+                legend.AddLegendItem(((SolidBrush)colorResolvers.GetCombinedResultColor(CombinedResult.Invalid)).Color, CombinedResult.Invalid.GetDescription());
+                legend.AddLegendItem(((SolidBrush)colorResolvers.GetCombinedResultColor(CombinedResult.Inconsistent)).Color, CombinedResult.Inconsistent.GetDescription());
+                legend.AddLegendItem(((SolidBrush)colorResolvers.GetCombinedResultColor(CombinedResult.Negative)).Color, CombinedResult.Negative.GetDescription());
+                legend.AddLegendItem(((SolidBrush)colorResolvers.GetCombinedResultColor(CombinedResult.Positive)).Color, CombinedResult.Positive.GetDescription());
                 // Passing null gets the colour used for a missing combined result, shown here
                 // under the error description.
                 legend.AddLegendItem(((SolidBrush)colorResolvers.GetCombinedResultColor(null)).Color, GroupType.Error.GetDescription());
