@@ -43,8 +43,9 @@ namespace Telvimex.LC120.RawData.Tests
 
         /// <summary>
         /// Makes the report of the active experiment as the user does: the experiment menu's entry
-        /// opens the dialog, the folder and the name are typed in, Generate report is pressed. A
-        /// message shown meanwhile is closed; its texts are returned after the dialog's status.
+        /// opens the dialog, the folder is given, the name field is emptied (Generate report must
+        /// then be off) and the name typed in, Generate report is pressed. A message shown meanwhile
+        /// is closed; its texts are returned after the dialog's status.
         /// </summary>
         private static string[] MakeReport(ShellHarness app, string directory, string name, bool expectMessage)
         {
@@ -54,7 +55,10 @@ namespace Telvimex.LC120.RawData.Tests
             {
                 TextEdit[] texts = ShellHarness.Controls<TextEdit>(dialog).ToArray();
                 texts[0].Text = directory;
-                texts[1].Text = name;
+                TextBox nameBox = ShellHarness.Controls<TextBox>(texts[1]).Single();
+                nameBox.Text = string.Empty;
+                Assert.False(ShellHarness.Field<SimpleButton>(dialog, "generateButton").Enabled, "Generate report is on for an empty name.");
+                nameBox.Text = name;
                 // Pressed after this step, so that the steps of the messages it shows can run.
                 dialog.BeginInvoke(new Action(() =>
                 {

@@ -402,7 +402,6 @@ namespace DevExpress.XtraEditors
         private void BoxTextChanged(object sender, EventArgs e)
         {
             if (updating) return;
-            OnTextChanged(EventArgs.Empty);
             if (!ParsesOnLeave)
             {
                 updating = true;
@@ -410,6 +409,8 @@ namespace DevExpress.XtraEditors
                 catch (FormatException) { }
                 finally { updating = false; }
             }
+            // Raised once the value is taken, so that a handler reads the new Text.
+            OnTextChanged(EventArgs.Empty);
         }
 
         private void BoxKeyDown(object sender, KeyEventArgs e)
