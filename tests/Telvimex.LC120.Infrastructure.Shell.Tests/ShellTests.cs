@@ -1,12 +1,15 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.XtraBars;
 using Telvimex.LC120.Infrastructure.Interface.BusinessEntities;
 using Telvimex.LC120.Infrastructure.Interface.Constants;
 using Telvimex.LC120.Infrastructure.Interface.DomainModel;
 using Telvimex.LC120.Infrastructure.Interface.Services;
+using Telvimex.LC120.Infrastructure.Shell.Controls;
 using Telvimex.LC120.Infrastructure.Shell.Dialogs;
 using Xunit;
 
@@ -41,6 +44,22 @@ namespace Telvimex.LC120.Infrastructure.Shell.Tests
                 Assert.True(app.Shell.Controls.Find("startupDialogControl", true).Single().Visible);
                 Assert.False(app.Shell.Controls.Find("xtbExperiments", true).Single().Visible);
                 Assert.NotNull(app.RootWorkItem.Services.Get<IShellExtensionService>());
+
+                // A quick-start link shows its text from past the arrow on and opens its target when
+                // its last letter is clicked.
+                ImageLinkLabel link = (ImageLinkLabel)app.Shell.Controls.Find("newExperimentLinkLabel", true).Single();
+                int[] inked;
+                using (Bitmap drawn = new Bitmap(link.Width, link.Height))
+                {
+                    link.DrawToBitmap(drawn, new Rectangle(Point.Empty, link.Size));
+                    inked = Enumerable.Range(0, link.Width).Where(x => Enumerable.Range(0, link.Height).Any(y => drawn.GetPixel(x, y).GetBrightness() < 0.5f)).ToArray();
+                }
+                Assert.Contains(inked, x => x >= 46 && x < 60);
+                foreach (string step in new[] { "OnMouseDown", "OnMouseUp" })
+                {
+                    typeof(Control).GetMethod(step, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(link, new object[] { new MouseEventArgs(MouseButtons.Left, 1, inked.Last() - 1, link.Height / 2, 0) });
+                }
+                Assert.Single(app.Presenter.OpenedExperiments);
             });
         }
 
