@@ -180,6 +180,8 @@ namespace Telvimex.LC120.RunEditor.Tests
 
                     // a gradient starts at the target temperature, 10 °C wide
                     step.StepMode = StepMode.Gradient;
+                    var stepType = UiScript.Controls<DevExpress.XtraEditors.ComboBoxEdit>(view).Single(c => c.Name == "cmbStepMode");
+                    Assert.Contains(UiScript.Controls<System.Windows.Forms.TextBox>(stepType), b => b.Visible && b.Text == "Gradient");
                     Assert.Equal(new[] { 60m, 70m }, new[] { step.GradientTempFirstColumn, step.GradientTempLastColumn });
 
                     // widened beyond the allowed 10 °C at its last column, its first column follows

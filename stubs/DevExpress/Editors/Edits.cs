@@ -678,6 +678,9 @@ namespace DevExpress.XtraEditors
 
         protected override bool ParsesOnLeave { get { return !(EditValue == null || EditValue is string) ; } }
 
+        /// <summary>A combo shows its item's text even with HideTextEditor (read-only, a click opens the list).</summary>
+        protected override bool TextHidden { get { return false; } }
+
         protected override string GetEditText() { return Properties.GetDisplayText(EditValue); }
 
         protected override Control CreatePopupControl()
