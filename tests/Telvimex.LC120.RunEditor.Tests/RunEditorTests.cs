@@ -122,6 +122,7 @@ namespace Telvimex.LC120.RunEditor.Tests
 
                     // one measuring step per programme
                     view.SelectProgram(1);
+                    Assert.False(UiScript.Controls<System.Windows.Forms.RadioButton>(view).Single(r => r.Text == "Continuous").Enabled);
                     view.SelectStep(0);
                     view.SelectedStep.AcquisitionMode = AcquisitionMode.Single;
                     presenter.StepAcquisitionModeHandling(AcquisitionMode.Single);

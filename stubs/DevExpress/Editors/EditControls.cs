@@ -274,9 +274,13 @@ namespace DevExpress.XtraEditors.Controls
         public RadioGroupItem() { }
         public RadioGroupItem(object value, string description) { Value = value; Description = description; }
         public RadioGroupItem(object value, string description, bool enabled) : this(value, description) { Enabled = enabled; }
+        private string description;
+        private bool enabled = true;
+        internal RadioGroupItemCollection Owner;
         public object Value { get; set; }
-        public string Description { get; set; }
-        public bool Enabled { get; set; } = true;
+        /// <summary>A change of the description or the enabled state is shown by the radio group at once.</summary>
+        public string Description { get { return description; } set { description = value; if (Owner != null) Owner.Raise(); } }
+        public bool Enabled { get { return enabled; } set { enabled = value; if (Owner != null) Owner.Raise(); } }
         public object Tag { get; set; }
         public override string ToString() { return Description; }
     }
@@ -293,10 +297,10 @@ namespace DevExpress.XtraEditors.Controls
             return -1;
         }
         public void Assign(RadioGroupItemCollection source) { Clear(); foreach (RadioGroupItem i in source) List.Add(i); }
-        protected override void OnInsertComplete(int index, object value) { Raise(); }
+        protected override void OnInsertComplete(int index, object value) { ((RadioGroupItem)value).Owner = this; Raise(); }
         protected override void OnRemoveComplete(int index, object value) { Raise(); }
         protected override void OnClearComplete() { Raise(); }
-        private void Raise() { if (CollectionChanged != null) CollectionChanged(this, new CollectionChangeEventArgs(CollectionChangeAction.Refresh, null)); }
+        internal void Raise() { if (CollectionChanged != null) CollectionChanged(this, new CollectionChangeEventArgs(CollectionChangeAction.Refresh, null)); }
     }
 
     public class LookUpColumnInfo
