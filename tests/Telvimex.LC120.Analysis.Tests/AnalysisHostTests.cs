@@ -1,6 +1,8 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using Microsoft.Practices.CompositeUI;
@@ -11,6 +13,7 @@ using Telvimex.LC120.Infrastructure.Interface.BusinessEntities;
 using Telvimex.LC120.Infrastructure.Interface.DomainModel;
 using Telvimex.LC120.Infrastructure.Interface.Services;
 using Telvimex.LC120.Infrastructure.Shell.Demo;
+using DevExpress.XtraTab;
 using Xunit;
 
 namespace Telvimex.LC120.Analysis.Tests
@@ -96,6 +99,20 @@ namespace Telvimex.LC120.Analysis.Tests
 
                 Ui.Field<ToolStripMenuItem>(view, "analysisSettings").PerformClick();
                 Assert.Equal(1, analysis.SettingsShown);
+
+                // A right-click on the header of a tab that is not the selected one: its menu closes that tab.
+                AddAnalysis(view, "Probe Analysis", "Run 2");
+                XtraTabControl tabs = view.AnalysisWorkspace;
+                Point header = Enumerable.Range(0, tabs.Width).Select(x => new Point(x, 5)).First(p => tabs.CalcHitInfo(p).Page == tabs.TabPages[0]);
+                foreach (string name in new[] { "OnMouseDown", "OnMouseUp" })
+                {
+                    typeof(Control).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tabs, new object[] { new MouseEventArgs(MouseButtons.Right, 1, header.X, header.Y, 0) });
+                }
+                new Ui()
+                    .Answer("Close Analysis", "Yes")
+                    .Run(() => Ui.Field<ToolStripMenuItem>(view, "closeActiveAnalysisToolStripMenuItem").PerformClick());
+                Assert.True(analysis.IsDisposed);
+                Assert.Equal("Run 2", view.AnalysisWorkspace.SelectedTabPage.Text);
 
                 new Ui()
                     .Answer("Close Analysis", "Yes")

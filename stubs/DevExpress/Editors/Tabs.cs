@@ -275,7 +275,8 @@ namespace DevExpress.XtraTab
         protected override void OnMouseDown(MouseEventArgs e)
         {
             base.OnMouseDown(e);
-            if (e.Button != MouseButtons.Left) return;
+            // A press of the right button on a header selects its page too, so a context menu acts on it.
+            if (e.Button != MouseButtons.Left && e.Button != MouseButtons.Right) return;
             XtraTabHitInfo hit = CalcHitInfo(e.Location);
             if (hit.HitTest == XtraTabHitTest.PageHeader && hit.Page.PageEnabled) { SelectPage(hit.Page); Focus(); }
         }
