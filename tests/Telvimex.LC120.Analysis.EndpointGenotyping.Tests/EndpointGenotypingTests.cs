@@ -226,6 +226,11 @@ namespace Telvimex.LC120.Analysis.EndpointGenotyping.Tests
                 Assert.All(model.DataSource.Where(d => d.Position == "A1"), d => { Assert.True(d.Excluded); Assert.Null(d.Genotype); Assert.Null(d.EPF); });
                 Assert.True(model.EndpointGenotypingSamples.Single(s => s.Tooltip == "A1").Excluded);
                 Assert.All(model.DataSource.Where(d => d.Position != "A1"), d => Assert.Equal(genotypes[d.Position + d.Dye], d.Genotype));
+
+                // The cycle slider dragged to its right end: the last of the 45 cycles.
+                TrackBar slider = Ui.Controls<TrackBar>(cycleSelector).Single();
+                slider.Value = slider.Maximum;
+                Assert.Equal("45", Ui.Field<DevExpress.XtraEditors.LabelControl>(cycleSelector, "lblCycleNr").Text);
             });
         }
     }

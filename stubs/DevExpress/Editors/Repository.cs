@@ -746,9 +746,10 @@ namespace DevExpress.XtraEditors.Repository
 
     public class RepositoryItemTrackBar : RepositoryItem
     {
+        private int minimum, maximum = 10;
         public override string EditorTypeName { get { return "TrackBarControl"; } }
-        public int Minimum { get; set; }
-        public int Maximum { get; set; } = 10;
+        public int Minimum { get { return minimum; } set { minimum = value; OnPropertiesChanged(); } }
+        public int Maximum { get { return maximum; } set { maximum = value; OnPropertiesChanged(); } }
         public int TickFrequency { get; set; } = 1;
         public int LargeChange { get; set; } = 5;
         public int SmallChange { get; set; } = 1;
