@@ -48,7 +48,7 @@ namespace Telvimex.LC120.RawData.Views.MeltingFluorescenceTimeView {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Cycle.
+        ///   Looks up a localized string similar to Temperature [°C].
         /// </summary>
         internal static string XAxisTitle {
             get {
