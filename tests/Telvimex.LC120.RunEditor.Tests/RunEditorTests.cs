@@ -125,6 +125,7 @@ namespace Telvimex.LC120.RunEditor.Tests
 
                     // one measuring step per programme
                     view.SelectProgram(1);
+                    Assert.False(UiScript.Controls<System.Windows.Forms.RadioButton>(view).Single(r => r.Text == "Continuous").Enabled);
                     view.SelectStep(0);
                     view.SelectedStep.AcquisitionMode = AcquisitionMode.Single;
                     presenter.StepAcquisitionModeHandling(AcquisitionMode.Single);
@@ -183,6 +184,8 @@ namespace Telvimex.LC120.RunEditor.Tests
 
                     // a gradient starts at the target temperature, 10 °C wide
                     step.StepMode = StepMode.Gradient;
+                    var stepType = UiScript.Controls<DevExpress.XtraEditors.ComboBoxEdit>(view).Single(c => c.Name == "cmbStepMode");
+                    Assert.Contains(UiScript.Controls<System.Windows.Forms.TextBox>(stepType), b => b.Visible && b.Text == "Gradient");
                     Assert.Equal(new[] { 60m, 70m }, new[] { step.GradientTempFirstColumn, step.GradientTempLastColumn });
 
                     // widened beyond the allowed 10 °C at its last column, its first column follows
