@@ -128,6 +128,15 @@ namespace Telvimex.LC120.Analysis.EndpointGenotyping.Tests
                 names = new[] { "Unknown", "Negative", "Homozygote VIC" };
                 Assert.All(model.DataSource, d => Assert.Equal(expected(d), d.Genotype));
 
+                // That edge set back to 25 degrees in the Settings dialog: the FAM wells are homozygous again.
+                new Ui().On<SettingsForm>(dialog =>
+                {
+                    Ui.Field<DevExpress.XtraEditors.SpinEdit>(dialog, "spinEditValidDye1").Value = 25;
+                    Ui.Field<DevExpress.XtraEditors.SimpleButton>(dialog, "btnOk").PerformClick();
+                }).Run(() => analysis.Presenter.WorkItem.Commands["OpenAnalysisSettings"].Execute());
+                names[0] = "Homozygote FAM";
+                Assert.All(model.DataSource, d => Assert.Equal(expected(d), d.Genotype));
+
                 // The genotype renamed in the result table: all wells of its group take the name.
                 ResultTableView table = EpgHarness.ShownViews(analysis).OfType<ResultTableView>().Single();
                 var grid = Ui.Field<Telvimex.LC120.Infrastructure.Common.Controls.Grids.ResultGridBase.ResultGridView>(table, "resultGridView");
@@ -141,7 +150,7 @@ namespace Telvimex.LC120.Analysis.EndpointGenotyping.Tests
                 }).Run(() => grid.ActiveEditor.EditValue = Ui.Field<DevExpress.XtraEditors.Repository.RepositoryItemComboBox>(table, "repItemComboBoxGenotype").Items[0]);
                 grid.CloseEditor();
                 Assert.Equal("T/T", model.HomozygoteBDisplayName);
-                names = new[] { "Unknown", "Negative", "T/T" };
+                names[2] = "T/T";
                 Assert.All(model.DataSource, d => Assert.Equal(expected(d), d.Genotype));
             });
         }

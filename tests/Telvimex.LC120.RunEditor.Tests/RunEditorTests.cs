@@ -33,6 +33,12 @@ namespace Telvimex.LC120.RunEditor.Tests
             return shell.GetMainWorkspaceForExperiment(experimentId).SmartParts.OfType<RunEditorView>().Single();
         }
 
+        /// <summary>A number box of the run editor.</summary>
+        private static DevExpress.XtraEditors.SpinEdit Spin(RunEditorView view, string name)
+        {
+            return UiScript.Controls<DevExpress.XtraEditors.SpinEdit>(view).Single(c => c.Name == name);
+        }
+
         /// <summary>The programmes as the run editor shows them, each with its cycles and step descriptions.</summary>
         private static string[] Programs(RunEditorView view, int count)
         {
@@ -75,12 +81,13 @@ namespace Telvimex.LC120.RunEditor.Tests
                     view.SelectStep(1);
                     presenter.AddPredefinedStep(view.SelectedProgram);
                     Assert.Equal(4, view.SelectedProgram.Steps.Length);
-                    Step touchdown = view.SelectedStep;
-                    touchdown.StepMode = StepMode.TouchDown;
-                    touchdown.TargetTemperature = 65;
-                    touchdown.LandingTemperature = 58;
-                    touchdown.TemperatureChange = 0.5m;
-                    touchdown.Delay = 2;
+                    view.SelectedStep.StepMode = StepMode.TouchDown;
+                    DevExpress.XtraEditors.SpinEdit target = Spin(view, "spinEditStepTargetTemp");
+                    UiScript.Controls<System.Windows.Forms.TextBox>(target).Single().Text = "65.5"; // typed, then the box left
+                    target.DoValidate();
+                    Spin(view, "spinEditStepTouchDownLandingTemperature").Value = 58;
+                    Spin(view, "spinEditStepTouchDownTempChange").Value = 0.5m;
+                    Spin(view, "spinEditStepTouchDownDelay").Value = 2;
                     presenter.MoveStep(true);
 
                     // the preincubation's only step made a second step, then removed again
@@ -88,18 +95,25 @@ namespace Telvimex.LC120.RunEditor.Tests
                     presenter.AddPredefinedStep(view.SelectedProgram);
                     presenter.DeleteStep(view.SelectedProgram, view.SelectedStep);
 
+                    // the cooling held longer and ramped slower, the reaction volume raised
+                    view.SelectProgram(2);
+                    Spin(view, "spinEditStepDuration").Value = 60;
+                    Spin(view, "spinEditStepRamp").Value = 1.5m;
+                    Spin(view, "spinEditSampleVolume").Value = 35;
+
                     edited = Programs(view, 4);
                     shell.Save(id, path);
                     shell.Close(id);
 
                     string reopened = shell.Open(root.Services.Get<IFileHandlerService>().LoadFile(path, null, false), path);
                     Assert.Equal(edited, Programs(RunEditor(shell, reopened), 4));
+                    Assert.Equal(35, Spin(RunEditor(shell, reopened), "spinEditSampleVolume").Value);
                 });
 
                 Assert.Empty(ui.Messages);
                 Assert.Equal("Preincubation x1: 95°C for 600 s None 4.4", edited[0]);
-                Assert.Equal("Amplification x40: 95°C for 10 s None 4.4; TD 65°C, 2 Cyc -> 58°C (-0.5°C) None 2.2; 60°C for 10 s None 2.2; 72°C for 10 s " + AcquisitionMode.Single + " 4.4", edited[1]);
-                Assert.Equal("Cooling x1: 37°C for 30 s None 2.2", edited[2]);
+                Assert.Equal("Amplification x40: 95°C for 10 s None 4.4; TD 65.5°C, 2 Cyc -> 58°C (-0.5°C) None 2.2; 60°C for 10 s None 2.2; 72°C for 10 s " + AcquisitionMode.Single + " 4.4", edited[1]);
+                Assert.Equal("Cooling x1: 37°C for 60 s None 1.5", edited[2]);
                 Assert.StartsWith("Melting Curve x1: ", edited[3]);
             });
         }

@@ -765,6 +765,15 @@ namespace DevExpress.XtraEditors
         public new RepositoryItemSpinEdit Properties { get { return (RepositoryItemSpinEdit)base.Properties; } }
         protected override bool ParsesOnLeave { get { return true; } }
 
+        /// <summary>Raised with EditValueChanged: a Windows Forms binding of Value writes back on it.</summary>
+        public event EventHandler ValueChanged;
+
+        protected override void OnEditValueChanged()
+        {
+            base.OnEditValueChanged();
+            if (ValueChanged != null) ValueChanged(this, EventArgs.Empty);
+        }
+
         public decimal Value
         {
             get { object v = EditValue; return v == null || v == DBNull.Value ? 0m : Convert.ToDecimal(v, CultureInfo.CurrentCulture); }
