@@ -121,7 +121,7 @@ namespace Telvimex.LC120.Infrastructure.Common
                     // A step is treated as amplification only when its category name equals the
                     // enum name. The lowest-numbered such step is the first one.
                     var amplificationSteps = (from s in dimRun.ThermalProfile.Step
-                                              where s.DimCategory != null && s.DimCategory.Name == Interface.Constants.AcquisitionMode.Amplification.ToString()
+                                              where s.DimCategory != null && s.DimCategory.Name == Interface.Constants.AcquisitionMode.Single.ToString()
                                               orderby s.Number
                                               select s).ToArray();
 
@@ -239,7 +239,7 @@ namespace Telvimex.LC120.Infrastructure.Common
                 if (dimRun != null && dimRun.ThermalProfile != null)
                 {
                     var meltingSteps = (from s in dimRun.ThermalProfile.Step
-                                        where s.DimCategory != null && s.DimCategory.Name == Interface.Constants.AcquisitionMode.Includedinmeltingcurve.ToString()
+                                        where s.DimCategory != null && s.DimCategory.Name == Interface.Constants.AcquisitionMode.Continuous.ToString()
                                         orderby s.Number
                                         select s).ToArray();
                     return meltingSteps;

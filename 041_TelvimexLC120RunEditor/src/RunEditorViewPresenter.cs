@@ -716,9 +716,9 @@ namespace Telvimex.LC120.RunEditor
 				// only one program cycle
 				// all Steps acquisition mode Cycle is changed to None
 				// single step mode != normal is changed to normal
-				if (selectedProgram.Steps.Any(x => x.AcquisitionMode == AcquisitionMode.Cycle))
+				if (selectedProgram.Steps.Any(x => x.AcquisitionMode == AcquisitionMode.Single))
 				{
-					this.DisableAcquisition(selectedProgram, AcquisitionMode.Cycle);
+					this.DisableAcquisition(selectedProgram, AcquisitionMode.Single);
 					messages.Add(this.constraintsConfig.NotificationMeasurementChangedSingleToNone);
 				}
 
@@ -741,7 +741,7 @@ namespace Telvimex.LC120.RunEditor
 				// selected step with acquisition mode cycle: step mode != normal is changed to normal and a warning will appear
 				// touchdown and gradient steps can not coexist in the program
 				// all Steps acquisition mode Continuous is changed to None
-				if (selectedStep.AcquisitionMode == AcquisitionMode.Cycle)
+				if (selectedStep.AcquisitionMode == AcquisitionMode.Single)
 				{
 					if (selectedStep.StepMode == StepMode.TouchDown)
 					{

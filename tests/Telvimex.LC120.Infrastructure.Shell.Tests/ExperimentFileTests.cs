@@ -8,6 +8,7 @@ using System.Xml;
 using System.Xml.Schema;
 using Ionic.Zip;
 using Microsoft.Practices.CompositeUI;
+using Telvimex.LC120.Infrastructure.Common;
 using Telvimex.LC120.Infrastructure.Interface.BusinessEntities;
 using Telvimex.LC120.Infrastructure.Interface.Constants;
 using Telvimex.LC120.Infrastructure.Interface.DomainModel;
@@ -190,6 +191,7 @@ namespace Telvimex.LC120.Infrastructure.Shell.Tests
                     Assert.True(experiment.HasAmplificationData, demo);
                     Assert.True(experiment.HasMeltingData, demo);
                     Assert.True(experiment.HasMeltingStepsAssigned, demo);
+                    Assert.NotEmpty(experiment.GetMeltingSteps()); // found by the acquisition's category name
                     Assert.Equal(new[] { "FAM", "VIC" }, experiment.FactDetectionFormat.Select(f => f.DimCategory.Name).OrderBy(n => n));
                     Assert.Equal(96, experiment.DimReaction.Count);
                     Assert.Contains(experiment.DimReaction, r => r.DimCategory.BusinessKey == (int)SampleType.Unknown);

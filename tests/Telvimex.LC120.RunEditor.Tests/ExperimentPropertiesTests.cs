@@ -65,6 +65,7 @@ namespace Telvimex.LC120.RunEditor.Tests
 
                 Assert.True(summaryReadOnly);
                 Assert.Contains("Amplification", summary);
+                Assert.Matches(@"Acquisition:\s+Single", summary);
                 Assert.Contains("FAM", summary);
                 Assert.True(dirty);
                 Assert.Equal(notes, reopenedNotes);

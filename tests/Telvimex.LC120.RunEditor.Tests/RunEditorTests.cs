@@ -39,14 +39,15 @@ namespace Telvimex.LC120.RunEditor.Tests
             return UiScript.Controls<DevExpress.XtraEditors.SpinEdit>(view).Single(c => c.Name == name);
         }
 
-        /// <summary>The programmes as the run editor shows them, each with its cycles and step descriptions.</summary>
+        /// <summary>The programmes as the run editor shows them, each with its cycles and step descriptions (acquisition as the step list shows it).</summary>
         private static string[] Programs(RunEditorView view, int count)
         {
+            var steps = (GridView)UiScript.Controls<GridControl>(view).Single(g => g.Name == "gridStepDefinition").MainView;
             return Enumerable.Range(0, count).Select(i =>
             {
                 view.SelectProgram(i);
                 Program program = view.SelectedProgram;
-                return program.Name + " x" + program.NumberOfCycles + ": " + string.Join("; ", program.Steps.Select(s => s.TemperatureDescription + " " + s.AcquisitionMode + " " + s.RampRate));
+                return program.Name + " x" + program.NumberOfCycles + ": " + string.Join("; ", program.Steps.Select((s, row) => s.TemperatureDescription + " " + steps.GetRowCellDisplayText(row, "AcquisitionMode") + " " + s.RampRate));
             }).ToArray();
         }
 
@@ -115,9 +116,9 @@ namespace Telvimex.LC120.RunEditor.Tests
 
                 Assert.Empty(ui.Messages);
                 Assert.Equal("Preincubation x1: 95°C for 600 s None 4.4", edited[0]);
-                Assert.Equal("Amplification x40: 95°C for 10 s None 4.4; TD 65.5°C, 2 Cyc -> 58°C (-0.5°C) None 2.2; 60°C for 10 s None 2.2; 72°C for 10 s " + AcquisitionMode.Single + " 4.4", edited[1]);
+                Assert.Equal("Amplification x40: 95°C for 10 s None 4.4; TD 65.5°C, 2 Cyc -> 58°C (-0.5°C) None 2.2; 60°C for 10 s None 2.2; 72°C for 10 s Single 4.4", edited[1]);
                 Assert.Equal("Cooling x1: 37°C for 60 s None 1.5", edited[2]);
-                Assert.StartsWith("Melting Curve x1: ", edited[3]);
+                Assert.Equal("Melting Curve x1: 95°C for 5 s None 4.4; 65°C for 60 s None 2.2; 97°C for 1 s Continuous 0.2", edited[3]);
             });
         }
 

@@ -141,7 +141,7 @@ namespace Telvimex.LC120.RunEditor.Controls
                     {
                         string description = step.TemperatureDescription;
                         string aquisition = Extensions.GetDescription(step.AcquisitionMode);
-                        if(step.AcquisitionMode == Infrastructure.Interface.Constants.AcquisitionMode.Dynamic)
+                        if(step.AcquisitionMode == Infrastructure.Interface.Constants.AcquisitionMode.Continuous)
                         {
                             aquisition += string.Format(" ({0} Acq/°C)", 
                                 step.AcquisitionInterval);

@@ -319,7 +319,7 @@ namespace Telvimex.LC120.RunEditor.DataAdapter {
 			}
 
 			// A dwell step must always include an acquisition interval in seconds
-			if (step.AcquisitionMode == AcquisitionMode.Dwell) {
+			if (step.AcquisitionMode == AcquisitionMode.Continuous) {
 				// The interval is written only for dwell acquisition; for other modes the entity
 				// keeps no interval.
 				thermalStep.AcquisitionInterval = (double)step.AcquisitionInterval;
@@ -377,7 +377,7 @@ namespace Telvimex.LC120.RunEditor.DataAdapter {
 			// a category throws here.
 			if (Enum.IsDefined(typeof(AcquisitionMode), thermalStep.DimCategory.Name)) {
 				step.AcquisitionMode = (AcquisitionMode) Enum.Parse(typeof (AcquisitionMode), thermalStep.DimCategory.Name, true);
-				if (step.AcquisitionMode == AcquisitionMode.Dwell && thermalStep.AcquisitionInterval != null) {
+				if (step.AcquisitionMode == AcquisitionMode.Continuous && thermalStep.AcquisitionInterval != null) {
 					step.AcquisitionInterval = (decimal)thermalStep.AcquisitionInterval.Value;
 				}
 			}

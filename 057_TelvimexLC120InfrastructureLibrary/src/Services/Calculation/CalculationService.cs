@@ -257,7 +257,7 @@ namespace Telvimex.LC120.Infrastructure.Library.Services
                 return new Step[0];
             }
             return run.ThermalProfile.Step
-                .Where(s => s.DataAcquisitionFromCategory == AcquisitionMode.Includedinmeltingcurve.ToString())
+                .Where(s => s.DataAcquisitionFromCategory == AcquisitionMode.Continuous.ToString())
                 .OrderBy(s => s.Number)
                 .ToArray();
         }
