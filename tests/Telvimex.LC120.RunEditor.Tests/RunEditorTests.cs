@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Microsoft.Practices.CompositeUI;
@@ -39,6 +40,20 @@ namespace Telvimex.LC120.RunEditor.Tests
             return UiScript.Controls<DevExpress.XtraEditors.SpinEdit>(view).Single(c => c.Name == name);
         }
 
+        /// <summary>A button of the run editor.</summary>
+        private static DevExpress.XtraEditors.SimpleButton Button(RunEditorView view, string name)
+        {
+            return UiScript.Controls<DevExpress.XtraEditors.SimpleButton>(view).Single(c => c.Name == name);
+        }
+
+        /// <summary>Picks a predefined programme in the Add Program dialog and confirms it.</summary>
+        private static void AddProgram(PredefinedProgramDialog dialog, string name)
+        {
+            var list = UiScript.Controls<DevExpress.XtraEditors.ListBoxControl>(dialog).Single();
+            list.SelectedIndex = list.FindStringExact(name);
+            UiScript.Controls<DevExpress.XtraEditors.SimpleButton>(dialog).Single(b => b.Name == "btnOk").PerformClick();
+        }
+
         /// <summary>The programmes as the run editor shows them, each with its cycles and step descriptions.</summary>
         private static string[] Programs(RunEditorView view, int count)
         {
@@ -55,7 +70,8 @@ namespace Telvimex.LC120.RunEditor.Tests
         {
             TestApplication.Run((root, shell) =>
             {
-                var ui = new UiScript();
+                // the Add Program dialog, opened twice
+                var ui = new UiScript().On<PredefinedProgramDialog>(d => AddProgram(d, "Melting Curve")).On<PredefinedProgramDialog>(d => AddProgram(d, "Preincubation"));
                 string path = Path.Combine(this.folder, "run.lc96u");
                 string[] edited = null;
                 ui.Run(() =>
@@ -64,15 +80,16 @@ namespace Telvimex.LC120.RunEditor.Tests
                     RunEditorView view = RunEditor(shell, id);
                     RunEditorViewPresenter presenter = view.Presenter;
 
-                    // a melting programme after the amplification, moved behind the cooling
-                    view.SelectProgram(1);
-                    presenter.AddPredefinedProgram(2);
+                    // a melting programme after the cooling, moved up and down again by its buttons
+                    view.SelectProgram(2);
+                    Button(view, "btnProgAdd").PerformClick();
                     Assert.Equal("Melting Curve", view.SelectedProgram.Name);
-                    presenter.MoveProgram(false);
+                    Button(view, "btnProgMoveUp").PerformClick();
+                    Button(view, "btnProgMoveDown").PerformClick();
 
                     // a second preincubation added at the top and removed again
                     view.SelectProgram(0);
-                    presenter.AddPredefinedProgram(0);
+                    Button(view, "btnProgAdd").PerformClick();
                     presenter.DeleteProgram(view.SelectedProgram);
 
                     // a touchdown step added to the amplification, which runs 40 cycles
@@ -83,8 +100,14 @@ namespace Telvimex.LC120.RunEditor.Tests
                     Assert.Equal(4, view.SelectedProgram.Steps.Length);
                     view.SelectedStep.StepMode = StepMode.TouchDown;
                     DevExpress.XtraEditors.SpinEdit target = Spin(view, "spinEditStepTargetTemp");
+                    var drawn = new List<string>();
+                    var steps = UiScript.Controls<GridControl>(view).Single(g => g.Name == "gridStepDefinition");
+                    steps.Update();
+                    ((GridView)steps.MainView).CustomDrawCell += (s, e) => drawn.Add(e.DisplayText);
                     UiScript.Controls<System.Windows.Forms.TextBox>(target).Single().Text = "65.5"; // typed, then the box left
                     target.DoValidate();
+                    steps.Update();
+                    Assert.Contains(view.SelectedStep.TemperatureDescription, drawn); // the step list redrawn at once
                     Spin(view, "spinEditStepTouchDownLandingTemperature").Value = 58;
                     Spin(view, "spinEditStepTouchDownTempChange").Value = 0.5m;
                     Spin(view, "spinEditStepTouchDownDelay").Value = 2;

@@ -48,6 +48,10 @@ namespace Telvimex.LC120.RunEditor.Tests
                             Controls<Button>(box).First().PerformClick();
                             return;
                         }
+                        if (DateTime.Now > deadline && next >= this.steps.Count && Application.OpenForms.Cast<Form>().Any(f => f.Visible && f.Modal))
+                        {
+                            throw new TimeoutException("A dialog the UI script answered stayed open.");
+                        }
                         if (next >= this.steps.Count)
                         {
                             return;

@@ -57,6 +57,16 @@ namespace DevExpress.XtraEditors
         public UserLookAndFeel LookAndFeel { get { return lookAndFeel; } }
         public bool AllowFormSkin { get; set; } = true;
         public bool AllowMdiBar { get; set; }
+
+        /// <summary>
+        /// A dialog shown again starts without a result, as .NET's ShowDialog sees to; Mono's keeps
+        /// the last one, and the buttons then no longer close it.
+        /// </summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            if (Modal) DialogResult = DialogResult.None;
+            base.OnLoad(e);
+        }
     }
 
     public class XtraUserControl : UserControl

@@ -231,6 +231,7 @@ namespace DevExpress.XtraGrid.Views.Base
         private PropertyDescriptorCollection props = PropertyDescriptorCollection.Empty;
         private List<int> rows = new List<int>();
         private object focusedRow;
+        private INotifyPropertyChanged watchedRow;
         private int focusedHandle = GridControl.InvalidRowHandle;
         private bool hasFocusedRow;
         private GridColumn focusedColumn;
@@ -466,9 +467,11 @@ namespace DevExpress.XtraGrid.Views.Base
         public override void RefreshData()
         {
             if (IsLockUpdate || rebuilding) return;
-            int prevCount = rows.Count;
+            int prevCount = rows.Count, prevFocused = FocusedRowHandle;
             BuildRows();
             if (!hasFocusedRow && rows.Count > 0) SetFocusedRowCore(0, true);
+            // The focused row kept at another place (the list reordered or sorted) is a change of the focused handle.
+            else if (hasFocusedRow && focusedHandle != prevFocused && FocusedRowChanged != null) FocusedRowChanged(this, new FocusedRowChangedEventArgs(prevFocused, focusedHandle));
             if (prevCount != rows.Count && RowCountChanged != null) RowCountChanged(this, EventArgs.Empty);
             OnDataChanged();
             LayoutChanged();
@@ -772,10 +775,21 @@ namespace DevExpress.XtraGrid.Views.Base
             // source's own position is still that of a list it has just replaced).
             var source = DataSource as BindingSource;
             if (source != null && hasFocusedRow && source.Position < source.Count && source.Position != GetDataSourceRowIndex(rowHandle)) source.Position = GetDataSourceRowIndex(rowHandle);
+            // .NET's BindingSource passes its current item's property changes on as ItemChanged when
+            // its list does not (an array), Mono's does not: the grid follows the focused row itself.
+            if (watchedRow != null) watchedRow.PropertyChanged -= OnFocusedRowPropertyChanged;
+            IRaiseItemChangedEvents inner = source != null ? source.List as IRaiseItemChangedEvents : null;
+            watchedRow = source != null && (inner == null || !inner.RaisesItemChangedEvents) ? focusedRow as INotifyPropertyChanged : null;
+            if (watchedRow != null) watchedRow.PropertyChanged += OnFocusedRowPropertyChanged;
             MakeRowVisible(rowHandle);
             if (FocusedRowChanged != null) FocusedRowChanged(this, new FocusedRowChangedEventArgs(prev, FocusedRowHandle));
             Invalidate();
             return true;
+        }
+
+        private void OnFocusedRowPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (hasFocusedRow && sender == focusedRow) { OnDataChanged(); Invalidate(); }
         }
 
         /// <summary>Validates the row being left (ValidateRow); false keeps the focus on it.</summary>
