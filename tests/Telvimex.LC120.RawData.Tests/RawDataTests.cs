@@ -107,7 +107,7 @@ namespace Telvimex.LC120.RawData.Tests
                 string id = app.Open(app.RecordedRun(), path);
                 Control[] panes = Panes(app.RawDataView(id));
                 Choose(panes[0], "Melting Curves");
-                Choose(panes[3], "Amplification Curves");
+                Choose(panes[1], "Amplification Curves");
                 SplitContainer topSplit = ShellHarness.Field<SplitContainer>(app.RawDataView(id).LayoutViewManager, "topSplit");
                 topSplit.SplitterDistance = topSplit.Width / 4;
 
@@ -116,9 +116,10 @@ namespace Telvimex.LC120.RawData.Tests
                 app.Presenter.CloseExperiment(false);
 
                 id = app.Open(path);
-                Assert.Equal(new[] { "MeltingFluorescenceTime", "IntegrationTimeId", "PlateViewId", "AmplificationFluorescenceCycle" }, Shown(app.RawDataView(id)));
+                Assert.Equal(new[] { "MeltingFluorescenceTime", "AmplificationFluorescenceCycle", "PlateViewId", "SampleTableId" }, Shown(app.RawDataView(id)));
                 Assert.InRange(app.RawDataView(id).LayoutViewManager.GetUserSettings().SplitterPositions.TopSplitPositionRatio, 0.2f, 0.3f);
-                // What was restored is what was saved: closing finds nothing changed.
+                // What was restored is what was saved (the sample table fitting its columns on load
+                // is no change): closing finds nothing changed.
                 app.Experiment(id).WorkItem.FireEventInDescendants("topic://ExperimentCommit", this, new Infrastructure.Interface.EventArgs<string>(id));
                 Assert.False(app.Experiment(id).IsDirty);
             });

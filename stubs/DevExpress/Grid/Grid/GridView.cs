@@ -269,7 +269,9 @@ namespace DevExpress.XtraGrid.Views.Grid
         internal override void OnColumnWidthChanged(GridColumn c)
         {
             base.OnColumnWidthChanged(c);
-            if (ColumnWidthChanged != null) ColumnWidthChanged(this, EventArgs.Empty);
+            // Widths the view sets itself while its update is locked (BestFitColumns, a restored
+            // layout) are not reported: the views best-fit on load, and a load changes nothing.
+            if (ColumnWidthChanged != null && !IsLockUpdate) ColumnWidthChanged(this, EventArgs.Empty);
         }
 
         internal override void OnColumnPositionChanged(GridColumn c)
