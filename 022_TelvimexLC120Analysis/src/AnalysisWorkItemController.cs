@@ -47,6 +47,10 @@ namespace Telvimex.LC120.Analysis
             info.Title = AnalysisConstantsModule.AnalysisTitle;
             base.WorkItem.RegisterSmartPartInfo(analysisView, info);
             analysisView.Initialize(aviableAnalysisModules);
+            // The view is loaded now, not when its tab is first shown, so its presenter restores the
+            // saved analyses with the experiment: they follow the editors' changes and are written
+            // back on saving (an unshown view wrote an empty list).
+            analysisView.CreateControl();
         }
         private void WorkItem_Activated(object sender, EventArgs e)
         {

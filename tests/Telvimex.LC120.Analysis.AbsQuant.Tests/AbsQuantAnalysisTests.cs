@@ -180,6 +180,13 @@ namespace Telvimex.LC120.Analysis.AbsQuant.Tests
                 app.AddAnalysis(id, "Quantification");
                 Assert.InRange(Created(app, id).Presenter.DataModel.GeneSettings.Single(g => g.GeneName == "Gene A").Slope, -3.31, -3.30);
 
+                // Saved and opened again; the Analysis tab is not shown before the edit (saving waits
+                // until the experiment has loaded).
+                app.Presenter.Save();
+                app.Presenter.CloseExperiment(false);
+                id = app.Open(path);
+                Ui.WaitUntil(() => app.Experiment(id).Loaded);
+
                 // The standards A1-A3 go from 1E+7 to 5E+6 in the Sample Editor; saved from there.
                 XtraTabWorkspace workspace = (XtraTabWorkspace)app.Presenter.GetMainWorkspaceForExperiment(id);
                 SampleView samples = workspace.SmartParts.OfType<SampleView>().Single();

@@ -58,7 +58,7 @@ namespace Telvimex.LC120.Analysis.Tests
 
         /// <summary>
         /// The analysis host's view in the experiment's tab, brought to the front as a click on
-        /// its tab does (the view reads its experiment when it is first shown).
+        /// its tab does.
         /// </summary>
         public AnalysisView AnalysisView(string experimentId)
         {
