@@ -274,7 +274,8 @@ namespace Telvimex.LC120.Analysis.Hrm.Tests
         {
             HrmHarness.Run(app =>
             {
-                string id = this.OpenExperiment(app, "saved.lc96p");
+                // Melted in steps of 0.5 °C, as a run with few acquisitions per degree.
+                string id = app.Open(HrmExperiment.Create(app.RootWorkItem.Services.Get<IDefaultModelFactoryService>(), step: 0.5), Path.Combine(this.folder, "saved.lc96p"));
                 HrmView analysis = AddAnalysis(app, id, "HRM");
                 HrmDataModel model = analysis.Presenter.DataModel;
                 Dictionary<string, string> groups = model.DataSource.ToDictionary(d => d.Position, d => d.GroupName);
@@ -332,9 +333,17 @@ namespace Telvimex.LC120.Analysis.Hrm.Tests
                 Ui.Field<LookUpEdit>(normalized, "shiftTypeLookUpEdit").EditValue = TemperatureShiftType.ManualShift;
                 app.Presenter.Save();
                 app.Presenter.CloseExperiment(false);
-                id = app.Open(Path.Combine(this.folder, "saved.lc96p"));
-                HrmView restored = app.HrmViews(id).Single();
-                Ui.WaitUntil(() => restored.Presenter.DataModel != null && restored.Presenter.DataModel.IsInitialized);
+                // The melting regions the analysis chose are valid for its data: reopened without
+                // the question whether to correct them.
+                HrmView restored = null;
+                Func<Form> question = () => Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.Text == "Normalization Parameters");
+                new Ui().When(() => question() != null || restored != null, () => Assert.Null(question())).Run(() =>
+                {
+                    id = app.Open(Path.Combine(this.folder, "saved.lc96p"));
+                    HrmView view = app.HrmViews(id).Single();
+                    Ui.WaitUntil(() => view.Presenter.DataModel != null && view.Presenter.DataModel.IsInitialized);
+                    restored = view;
+                });
                 Assert.Equal(TemperatureShiftType.ManualShift, restored.Presenter.DataModel.Settings.TemperatureShiftType);
                 Assert.Equal(groups, restored.Presenter.DataModel.DataSource.ToDictionary(d => d.Position, d => d.GroupName));
             });

@@ -12,9 +12,10 @@ namespace Telvimex.LC120.Analysis.Hrm.Tests
     /// <summary>
     /// An HRM experiment built from the program's default model: one target ("SNP") measured with
     /// the HRM dye ResoLight on a 96-well plate, amplified and melted from 70 to 90 °C in steps of
-    /// 0.2 °C. Wells A1..H10 hold two genotypes of that target, told apart only by their melting
-    /// temperature (columns of odd number: genotype 1 melting at 80.0 °C, even: genotype 2 at
-    /// 81.5 °C); the wells of columns 11 and 12 are no-template controls (no product, flat curves).
+    /// 0.2 °C (or the step given). Wells A1..H10 hold two genotypes of that target, told apart only
+    /// by their melting temperature (columns of odd number: genotype 1 melting at 80.0 °C, even:
+    /// genotype 2 at 81.5 °C); the wells of columns 11 and 12 are no-template controls (no product,
+    /// flat curves).
     /// </summary>
     internal static class HrmExperiment
     {
@@ -22,7 +23,7 @@ namespace Telvimex.LC120.Analysis.Hrm.Tests
         public const double Genotype1Tm = 80.0;
         public const double Genotype2Tm = 81.5;
 
-        public static DomainModelContainer Create(IDefaultModelFactoryService factory, string dye = "ResoLight")
+        public static DomainModelContainer Create(IDefaultModelFactoryService factory, string dye = "ResoLight", double step = 0.2)
         {
             DomainModelContainer container = factory.CreateDefaultModel();
             DimCategory[] categories = container.AvailableCategories.ToArray();
@@ -74,9 +75,9 @@ namespace Telvimex.LC120.Analysis.Hrm.Tests
                     double signal = product > 0 ? 2 * product / (1 + Math.Exp(-(cycle - 24.0) / 1.6)) : 0;
                     graph.FactAmplificationValue.Add(new FactAmplificationValue { Cycle = cycle, Temperature = 72, Fluorescence = Math.Round(1000 + 2 * cycle + signal + Noise(ref noise, 10), 2) });
                 }
-                for (int step = 0; step <= 100; step++)
+                for (int point = 0; point <= Math.Round(20 / step); point++)
                 {
-                    double temperature = 70 + 0.2 * step;
+                    double temperature = 70 + step * point;
                     double melted = 1 / (1 + Math.Exp(-(temperature - tm) / 0.35));
                     graph.FactMeltingValue.Add(new FactMeltingValue
                     {

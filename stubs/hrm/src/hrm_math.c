@@ -38,9 +38,10 @@ int hrm_check_temperatures(const double *t, int n)
 
 /*
  * Checks T1 < T2 < T3 < T4 inside the measured temperatures, each region at least the minimum
- * region width wide (and never narrower than two temperature steps, so every region holds
- * points). Values that break this are moved to the nearest valid tuple and *changed is set;
- * a temperature span too short for three regions, or a value that is not a number, fails.
+ * region width wide (and never narrower than four temperature steps, so three measured points
+ * lie inside each region, as the program's own check of the regions asks). Values that break
+ * this are moved to the nearest valid tuple and *changed is set; a temperature span too short
+ * for three regions, or a value that is not a number, fails.
  */
 int hrm_sanitize_range(const double *t, int n, double x[4], int *changed)
 {
@@ -54,9 +55,9 @@ int hrm_sanitize_range(const double *t, int n, double x[4], int *changed)
     int j;
 
     *changed = 0;
-    if (width < 2 * step)
+    if (width < 4 * step)
     {
-        width = 2 * step;
+        width = 4 * step;
     }
 
     if (hi - lo < 3 * width)
