@@ -30,12 +30,19 @@ namespace Telvimex.LC120.Infrastructure.Shell.Demo
 
         private const int Cycles = 45;
 
-        /// <summary>Writes both demo experiments into the demo folder, the template into the templates folder.</summary>
-        public static void WriteAll(IDefaultModelFactoryService factory, ILc96FileHandlerService fileHandler, string demoFolder, string templatesFolder)
+        /// <summary>
+        /// Writes both demo experiments, calculated as on opening them, into the demo folder, the
+        /// template into the templates folder.
+        /// </summary>
+        public static void WriteAll(IDefaultModelFactoryService factory, ILc96FileHandlerService fileHandler, ICalculationService calculationService, string demoFolder, string templatesFolder)
         {
             Directory.CreateDirectory(demoFolder);
-            fileHandler.SaveFile(Path.Combine(demoFolder, QuantificationDemo), CreateQuantification(factory));
-            fileHandler.SaveFile(Path.Combine(demoFolder, GenotypingDemo), CreateGenotyping(factory));
+            DomainModelContainer quantification = CreateQuantification(factory);
+            calculationService.PerformCalculations(quantification, false);
+            fileHandler.SaveFile(Path.Combine(demoFolder, QuantificationDemo), quantification);
+            DomainModelContainer genotyping = CreateGenotyping(factory);
+            calculationService.PerformCalculations(genotyping, false);
+            fileHandler.SaveFile(Path.Combine(demoFolder, GenotypingDemo), genotyping);
             Directory.CreateDirectory(templatesFolder);
             fileHandler.SaveFile(Path.Combine(templatesFolder, QuantificationTemplate), CreateQuantificationTemplate(factory));
         }
@@ -53,12 +60,18 @@ namespace Telvimex.LC120.Infrastructure.Shell.Demo
                 graph.FactAmplificationValue.Clear();
                 graph.FactMeltingValue.Clear();
             }
+            foreach (FactRealIntegrationTime integrationTime in container.Experiment.FactDetectionFormat.SelectMany(f => f.FactRealIntegrationTime).ToArray())
+            {
+                integrationTime.ThermalProgram = null;
+                integrationTime.FactDetectionFormat = null;
+            }
             return container;
         }
 
         /// <summary>
         /// Gene A (FAM) with a standard series 10^7..10^1 copies in triplicates, unknowns and
-        /// no-template controls; Gene B (VIC), the reference gene, at a constant quantity.
+        /// no-template controls; Gene B (VIC), the reference gene, at a constant quantity in the
+        /// unknowns and with the same standard series.
         /// </summary>
         public static DomainModelContainer CreateQuantification(IDefaultModelFactoryService factory)
         {
@@ -155,6 +168,15 @@ namespace Telvimex.LC120.Infrastructure.Shell.Demo
                 this.meltingStep = profile.Step.Single(s => s.DataAcquisitionFromCategory == AcquisitionMode.Continuous.ToString());
                 DefaultModelFactoryService.AddProgram(profile, this.categories, "Cooling", 1, new[] { DefaultModelFactoryService.NewStep(this.categories, 37, 30, 2.2, AcquisitionMode.None) });
 
+                // The exposure the instrument used for each dye in the amplification.
+                ThermalProgram amplification = profile.Step.Select(s => s.ThermalProgram).First(p => p.Name == "Amplification");
+                double exposure = 250.4;
+                foreach (FactDetectionFormat format in this.experiment.FactDetectionFormat)
+                {
+                    format.FactRealIntegrationTime.Add(new FactRealIntegrationTime { ExposureTime = exposure, ThermalProgram = amplification });
+                    exposure += 100;
+                }
+
                 this.first = this.Gene(firstTarget, "FAM");
                 this.second = this.Gene(secondTarget, "VIC");
                 this.firstTm = firstTm;
@@ -180,7 +202,7 @@ namespace Telvimex.LC120.Infrastructure.Shell.Demo
                 };
                 this.experiment.DimReaction.Add(reaction);
                 this.AddGraph(reaction, this.first, standardQuantity, quantity, firstPlateau, this.firstTm, noise);
-                this.AddGraph(reaction, this.second, secondStandardQuantity, quantity > 0 ? 1e5 : 0, secondPlateau, this.secondTm, noise);
+                this.AddGraph(reaction, this.second, secondStandardQuantity, secondStandardQuantity ?? (quantity > 0 ? 1e5 : 0), secondPlateau, this.secondTm, noise);
             }
 
             private void AddGraph(DimReaction reaction, DimGene gene, double? standardQuantity, double quantity, double plateau, double tm, Noise noise)
@@ -202,17 +224,20 @@ namespace Telvimex.LC120.Infrastructure.Shell.Demo
                     graph.FactAmplificationValue.Add(new FactAmplificationValue
                     {
                         Cycle = cycle,
+                        Time = 700 + 40 * cycle,
                         Temperature = 72,
                         Fluorescence = Math.Round(1000 + 2 * cycle + signal + noise.Next(15), 2),
                     });
                 }
                 double product = quantity > 0 && plateau > 0 ? plateau / 2 : 0;
+                int reading = 0;
                 for (double temperature = 65; temperature <= 95.01; temperature += 0.5)
                 {
                     double melted = 1 / (1 + Math.Exp(-(temperature - tm) / 0.6));
                     graph.FactMeltingValue.Add(new FactMeltingValue
                     {
                         Temperature = temperature,
+                        Time = 2700 + 6 * reading++,
                         Fluorescence = Math.Round(800 + product * (1 - melted) * (1 - (temperature - 65) / 100) + noise.Next(5), 2),
                         StepID = this.meltingStep.ID,
                     });

@@ -1,7 +1,7 @@
 #!/usr/bin/env bash
 # Writes the demo experiments (DemoExperimentGenerator.cs) into "../Demo Experiments" and the
 # experiment template into "../Templates", through
-# the program's own services. Build 057_TelvimexLC120InfrastructureLibrary first. Needs mono (mcs).
+# the program's own services (calculated as on opening). Build 057_TelvimexLC120InfrastructureLibrary first. Needs mono (mcs).
 set -euo pipefail
 here="$(cd "$(dirname "$0")" && pwd)"
 lib="$here/../../057_TelvimexLC120InfrastructureLibrary/bin/Debug"
@@ -14,7 +14,7 @@ static class MakeDemoExperiments
 {
     static void Main(string[] args)
     {
-        DemoExperimentGenerator.WriteAll(new DefaultModelFactoryService(new GlobalConfigurationService()), new Lc96FileHandlerService(), args[0], args[1]);
+        DemoExperimentGenerator.WriteAll(new DefaultModelFactoryService(new GlobalConfigurationService()), new Lc96FileHandlerService(), new CalculationService(new CalculationPackageService()), args[0], args[1]);
     }
 }
 CS
@@ -23,6 +23,6 @@ for dll in Telvimex.LC120.Core Telvimex.LC120.Infrastructure.Interface Telvimex.
   refs="$refs -r:$lib/$dll.dll"
 done
 mcs -nologo -out:"$tmp/make-demo.exe" -r:System.Data.Entity -r:System.Drawing $refs "$here/DemoExperimentGenerator.cs" "$tmp/Main.cs"
-cp -r "$lib/Configuration" "$tmp/"
+cp -r "$lib/Configuration" "$lib/Algorithms" "$tmp/"
 MONO_PATH="$lib" mono "$tmp/make-demo.exe" "$here/../Demo Experiments" "$here/../Templates"
 ls -l "$here/../Demo Experiments" "$here/../Templates"

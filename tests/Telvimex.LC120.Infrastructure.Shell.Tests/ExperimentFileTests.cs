@@ -196,15 +196,22 @@ namespace Telvimex.LC120.Infrastructure.Shell.Tests
                     Assert.Equal(96, experiment.DimReaction.Count);
                     Assert.Contains(experiment.DimReaction, r => r.DimCategory.BusinessKey == (int)SampleType.Unknown);
                     Assert.Contains(experiment.DimReaction, r => r.DimCategory.BusinessKey == (int)SampleType.NegativeControl);
+                    // The Raw Data page's time axis and integration times, as an instrument records them.
+                    Assert.All(experiment.DimReaction.SelectMany(r => r.FactGraph), g => Assert.True(g.FactAmplificationValue.All(v => v.Time > 0) && g.FactMeltingValue.All(v => v.Time > 0), demo));
+                    Assert.NotEmpty(experiment.FactDetectionFormat.SelectMany(f => f.FactRealIntegrationTime));
+                    // Calculated: the shell opens it as saved, unchanged.
+                    Assert.False(root.Services.Get<ICalculationService>().NeedsRecalculation(container), demo);
                 }
                 DomainModelContainer quantification = files.LoadFile(Path.Combine(demoFolder, DemoExperimentGenerator.QuantificationDemo), null, true);
-                root.Services.Get<ICalculationService>().PerformCalculations(quantification, false);
-                FactGraph[] standards = quantification.Experiment.DimReaction.Where(r => r.DimCategory.BusinessKey == (int)SampleType.Standard)
-                    .SelectMany(r => r.FactGraph).Where(g => g.DimGene.DimCategory.Name == "FAM").OrderByDescending(g => g.GeneConcentration).ToArray();
-                Assert.Equal(21, standards.Length);
-                double[] cqs = standards.Select(g => g.QantificationCycle.Value).ToArray();
-                // Each tenfold dilution (three wells further) comes later.
-                Assert.True(cqs.Zip(cqs.Skip(3), (higher, lower) => higher < lower).All(b => b), string.Join(" ", cqs));
+                foreach (string dye in new[] { "FAM", "VIC" })
+                {
+                    FactGraph[] standards = quantification.Experiment.DimReaction.Where(r => r.DimCategory.BusinessKey == (int)SampleType.Standard)
+                        .SelectMany(r => r.FactGraph).Where(g => g.DimGene.DimCategory.Name == dye).OrderByDescending(g => g.GeneConcentration).ToArray();
+                    Assert.Equal(21, standards.Length);
+                    double[] cqs = standards.Select(g => g.QantificationCycle.Value).ToArray();
+                    // Each tenfold dilution (three wells further) comes later.
+                    Assert.True(cqs.Zip(cqs.Skip(3), (higher, lower) => higher < lower).All(b => b), dye + ": " + string.Join(" ", cqs));
+                }
                 Assert.All(quantification.Experiment.DimReaction.Where(r => r.DimCategory.BusinessKey == (int)SampleType.NegativeControl).SelectMany(r => r.FactGraph), g => Assert.Null(g.QantificationCycle));
             });
         }

@@ -50,28 +50,7 @@ namespace Telvimex.LC120.RawData.Tests
         /// </summary>
         public DomainModelContainer RecordedRun()
         {
-            DomainModelContainer container = DemoExperimentGenerator.CreateQuantification(this.RootWorkItem.Services.Get<IDefaultModelFactoryService>());
-            DimRun run = container.Experiment.DimRun.Single();
-            foreach (FactGraph graph in run.FactGraph)
-            {
-                foreach (FactAmplificationValue value in graph.FactAmplificationValue)
-                {
-                    value.Time = 700 + 40 * value.Cycle;
-                }
-                int reading = 0;
-                foreach (FactMeltingValue value in graph.FactMeltingValue.OrderBy(v => v.Temperature))
-                {
-                    value.Time = 2700 + 6 * reading++;
-                }
-            }
-            ThermalProgram amplification = run.ThermalProfile.Step.Select(s => s.ThermalProgram).First(p => p.Name == "Amplification");
-            double exposure = 250.4;
-            foreach (FactDetectionFormat format in container.Experiment.FactDetectionFormat)
-            {
-                format.FactRealIntegrationTime.Add(new FactRealIntegrationTime { ExposureTime = exposure, ThermalProgram = amplification });
-                exposure += 100;
-            }
-            return container;
+            return DemoExperimentGenerator.CreateQuantification(this.RootWorkItem.Services.Get<IDefaultModelFactoryService>());
         }
 
         /// <summary>Saves the experiment to the file and opens it as File > Open does; returns its id.</summary>
