@@ -1,6 +1,8 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
@@ -95,6 +97,13 @@ namespace Telvimex.LC120.RawData.Tests
                 Assert.Matches("report_resources/sample_editor.html\" target=\"report_page\">Samples</a>(.|\n)*report_resources/raw_data.html\" target=\"report_page\">RawData</a>", html);
                 Assert.Contains("openItem('main_nav_item_0', 'main_nav_list')", html);
                 Assert.Contains(">Std 1E+7<", File.ReadAllText(Path.Combine(report, "report_resources", "raw_data.html")));
+                // The samples page places its plate picture at the picture's own size (a landscape page), not 1x1 px at an infinite width.
+                Match plate = Regex.Match(File.ReadAllText(Path.Combine(report, "report_resources", "sample_editor.html")), "<img src=\"(sample_editor_files/[^\"]+)\" style=\"[^\"]*;width:([^;]+)px;height:([^;\"]+)px");
+                using (var picture = new Bitmap(Path.Combine(report, "report_resources", plate.Groups[1].Value)))
+                {
+                    Assert.Equal(picture.Width + "x" + picture.Height, plate.Groups[2].Value + "x" + plate.Groups[3].Value);
+                    Assert.True(picture.Width > picture.Height && picture.Height > 1, picture.Width + "x" + picture.Height);
+                }
                 foreach (string file in new[] { "report_style.css", "scripts/clmenu.js", "images/logo.png", "images/rochelogo.jpg", "images/expand_icon.png", "images/collapse_icon.png", "images/hr.png" })
                 {
                     Assert.True(File.Exists(Path.Combine(report, "report_resources", file)), file);

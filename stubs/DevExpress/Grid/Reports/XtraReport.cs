@@ -514,7 +514,7 @@ namespace DevExpress.XtraReports.UI
                 var pb = (XRPictureBox)c;
                 Image img = pb.ResolveImage();
                 if (img != null && pb.Sizing == ImageSizeMode.AutoSize)
-                    rect.Size = new SizeF(img.Width * 100f / img.HorizontalResolution, img.Height * 100f / img.VerticalResolution);
+                    rect.Size = ImageBrick.ImageRect(img, rect, pb.Sizing).Size;
                 brick = Fill(new ImageBrick { Image = img, SizeMode = pb.Sizing }, c, rect);
             }
             else if (c is XRCheckBox)
