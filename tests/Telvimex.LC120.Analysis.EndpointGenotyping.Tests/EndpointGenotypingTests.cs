@@ -129,9 +129,13 @@ namespace Telvimex.LC120.Analysis.EndpointGenotyping.Tests
                 Assert.All(model.DataSource, d => Assert.Equal(expected(d), d.Genotype));
 
                 // That edge set back to 25 degrees in the Settings dialog: the FAM wells are homozygous again.
+                // The threshold typed there as 16000 stays beyond the heterozygous wells.
                 new Ui().On<SettingsForm>(dialog =>
                 {
                     Ui.Field<DevExpress.XtraEditors.SpinEdit>(dialog, "spinEditValidDye1").Value = 25;
+                    var threshold = Ui.Field<DevExpress.XtraEditors.SpinEdit>(dialog, "spinEditThreshold");
+                    Ui.Controls<TextBox>(threshold).Single().Text = "16000";
+                    threshold.DoValidate();
                     Ui.Field<DevExpress.XtraEditors.SimpleButton>(dialog, "btnOk").PerformClick();
                 }).Run(() => analysis.Presenter.WorkItem.Commands["OpenAnalysisSettings"].Execute());
                 names[0] = "Homozygote FAM";

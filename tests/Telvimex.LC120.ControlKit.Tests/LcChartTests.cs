@@ -57,7 +57,7 @@ namespace Telvimex.LC120.ControlKit.Tests
                 form.Show();
                 chart.AddSerie(new Serie("A1 FAM", "FAM", new[] { P(1, 10), P(2, 80), P(3, 30) }));
 
-                // The user opens the dialog from the toolbar, chooses manual scaling and types 5..5000.
+                // The user opens the dialog from the toolbar, chooses manual scaling and types 20..500.
                 var timer = new Timer { Interval = 50 };
                 timer.Tick += (s, e) =>
                 {
@@ -68,9 +68,9 @@ namespace Telvimex.LC120.ControlKit.Tests
                         timer.Stop();
                         Find<RadioGroup>(dialog, "rdGrpScalingMode").EditValue = (int)ScalingMode.Manual;
                         SpinEdit max = Find<SpinEdit>(dialog, "spinEditMax"), min = Find<SpinEdit>(dialog, "spinEditMin");
-                        max.Controls.OfType<TextBox>().Single().Text = "5000"; // typed, then the box left
+                        max.Controls.OfType<TextBox>().Single().Text = "500"; // typed, then the box left
                         max.DoValidate();
-                        min.Controls.OfType<TextBox>().Single().Text = "5";
+                        min.Controls.OfType<TextBox>().Single().Text = "20";
                         min.DoValidate();
                         Find<SimpleButton>(dialog, "btnOk").PerformClick();
                     }
@@ -79,14 +79,14 @@ namespace Telvimex.LC120.ControlKit.Tests
                 chart.ToolBarButton("Y Axis Scaling").PerformClick();
                 timer.Dispose();
 
-                Assert.Equal(5, chart.AxisY.Min);
-                Assert.Equal(5000, chart.AxisY.Max);
+                Assert.Equal(20, chart.AxisY.Min);
+                Assert.Equal(500, chart.AxisY.Max);
 
                 // A view adapts the scale after marking areas; a manual range stays as set.
                 chart.MarkArea(new MarkArea(1, 2, 0, 200, 0), true);
                 chart.AdaptChartScale();
-                Assert.Equal(5, chart.AxisY.Min);
-                Assert.Equal(5000, chart.AxisY.Max);
+                Assert.Equal(20, chart.AxisY.Min);
+                Assert.Equal(500, chart.AxisY.Max);
             }
         }
 

@@ -119,8 +119,11 @@ namespace Telvimex.LC120.RunEditor.Tests
                     presenter.AddPredefinedStep(view.SelectedProgram);
                     presenter.DeleteStep(view.SelectedProgram, view.SelectedStep);
 
-                    // the cooling held longer and ramped slower, the reaction volume raised
+                    // the cooling held longer and ramped slower, the reaction volume raised; its target typed
+                    // as 2°C is raised to 40°C, the least a programme of one cycle allows
                     view.SelectProgram(2);
+                    UiScript.Controls<System.Windows.Forms.TextBox>(target).Single().Text = "2";
+                    target.DoValidate();
                     Spin(view, "spinEditStepDuration").Value = 60;
                     Spin(view, "spinEditStepRamp").Value = 1.5m;
                     Spin(view, "spinEditSampleVolume").Value = 35;
@@ -140,7 +143,7 @@ namespace Telvimex.LC120.RunEditor.Tests
                 Assert.Empty(ui.Messages);
                 Assert.Equal("Preincubation x1: 95°C for 600 s None 4.4", edited[0]);
                 Assert.Equal("Amplification x40: 95°C for 10 s None 4.4; TD 65.5°C, 2 Cyc -> 58°C (-0.5°C) None 2.2; 60°C for 10 s None 2.2; 72°C for 10 s Single 4.4", edited[1]);
-                Assert.Equal("Cooling x1: 37°C for 60 s None 1.5", edited[2]);
+                Assert.Equal("Cooling x1: 40°C for 60 s None 1.5", edited[2]);
                 Assert.Equal("Melting Curve x1: 95°C for 5 s None 4.4; 65°C for 60 s None 2.2; 97°C for 1 s Continuous 0.2", edited[3]);
             });
         }

@@ -258,7 +258,7 @@ namespace Telvimex.LC120.Analysis.EndpointGenotyping.Controls
         private void SetSettings(IScatterPlotSettings settings)
         {
             spinEditThreshold.Properties.MinValue = (decimal)settings.MinThreshold;
-            spinEditThreshold.Properties.MaxValue = (decimal)settings.MaxAngle;
+            spinEditThreshold.Properties.MaxValue = decimal.MaxValue;
             spinEditValidDye1.Properties.MinValue = (decimal)settings.MinAngle;
             spinEditValidDye1.Properties.MaxValue = (decimal)settings.MaxAngle;
             spinEditValidDye2.Properties.MinValue = (decimal)settings.MinAngle;

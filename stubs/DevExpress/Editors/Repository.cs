@@ -458,9 +458,7 @@ namespace DevExpress.XtraEditors.Repository
             // IsFloatValue false gives a whole-number mask, unless a mask set afterwards names decimals ("n1").
             int decimals;
             if (!IsFloatValue) d = Math.Round(d, fs != null && fs.Length > 1 && "nNfF".IndexOf(fs[0]) >= 0 && int.TryParse(fs.Substring(1), out decimals) ? decimals : 0);
-            // Typed text is taken as typed: MinValue..MaxValue bound the spinning; callers check typed values
-            // themselves where they must (e.g. in EditValueChanging).
-            return RaiseParseEditValue(d);
+            return RaiseParseEditValue(Clamp(d));
         }
 
         public override void Assign(RepositoryItem item)
