@@ -1,4 +1,6 @@
 using System.Linq;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Grid;
 using Telvimex.LC120.Infrastructure.Interface.DomainModel;
 using Telvimex.LC120.SampleEditor.Model;
 using Xunit;
@@ -38,7 +40,11 @@ namespace Telvimex.LC120.SampleEditor.Tests
         {
             TestShell.Run(shell =>
             {
-                SampleViewPresenter presenter = shell.NewExperiment().MyPresenter;
+                SampleView view = shell.NewExperiment();
+                SampleViewPresenter presenter = view.MyPresenter;
+                var table = (GridView)Ui.Find<GridControl>(view, "samplesTableControl").MainView;
+                int filtered = 0;
+                table.CustomRowFilter += (sender, e) => filtered++;
                 DomainModelContainer model = (DomainModelContainer)shell.Root.WorkItems.Get(shell.LastExperimentId()).State["ExperimentDomainModel"];
                 DimCategory vic = model.AvailableCategories.Single(c => c.Name == "VIC");
 
@@ -49,6 +55,10 @@ namespace Telvimex.LC120.SampleEditor.Tests
                 Assert.All(presenter.Samples, s => Assert.Equal("Target", s[vic.BusinessKey.Value].GeneName));
                 Assert.All(model.Experiment.DimReaction, r => Assert.Equal(2, r.FactGraph.Count));
                 Assert.All(model.Experiment.DimReaction, r => Assert.Single(r.FactGraph, g => g.DimGene.DimCategory == vic && g.DimGene.TargetId == "Target"));
+                // The table shows a row per well and dye, its rows filtered a few times over, not once per row added.
+                Assert.Equal(96, Enumerable.Range(0, table.RowCount).Count(h => (string)table.GetRowCellValue(h, "Dye.Name") == "VIC"));
+                Assert.Equal(192, table.RowCount);
+                Assert.InRange(filtered, 192, 3 * 192);
             });
         }
     }

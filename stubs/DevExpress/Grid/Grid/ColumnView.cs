@@ -238,6 +238,7 @@ namespace DevExpress.XtraGrid.Views.Base
         private int selectionLock;
         private bool selectionChangedPending;
         private bool rebuilding;
+        private bool rowsPending;
         private bool rowModified;
 
         public event FocusedRowChangedEventHandler FocusedRowChanged;
@@ -448,6 +449,7 @@ namespace DevExpress.XtraGrid.Views.Base
             unboundValues.Clear();
             if (columns.Count == 0 && OptionsBehaviorBase.AutoPopulateColumns && props.Count > 0) PopulateColumns();
             hasFocusedRow = false;
+            rowsPending = false;
             BuildRows();
             if (RowCount > 0 && !hasFocusedRow) SetFocusedRowCore(0, true);
             // Only a data source set or taken away is a change (not the grid's EndInit without one).
@@ -464,9 +466,18 @@ namespace DevExpress.XtraGrid.Views.Base
             RefreshData();
         }
 
+        /// <summary>Asks for the rows to be rebuilt; that is done once, when they are next read or drawn.</summary>
         public override void RefreshData()
         {
             if (IsLockUpdate || rebuilding) return;
+            rowsPending = true;
+            Invalidate();
+        }
+
+        internal void EnsureRows()
+        {
+            if (!rowsPending) return;
+            rowsPending = false;
             int prevCount = rows.Count, prevFocused = FocusedRowHandle;
             BuildRows();
             if (!hasFocusedRow && rows.Count > 0) SetFocusedRowCore(0, true);
@@ -545,14 +556,15 @@ namespace DevExpress.XtraGrid.Views.Base
             catch (ArgumentException) { return string.Compare(a.ToString(), b.ToString(), StringComparison.CurrentCulture); }
         }
 
-        public override int RowCount { get { return rows.Count; } }
+        public override int RowCount { get { EnsureRows(); return rows.Count; } }
 
-        public bool IsValidRowHandle(int rowHandle) { return rowHandle >= 0 && rowHandle < rows.Count; }
+        public bool IsValidRowHandle(int rowHandle) { return rowHandle >= 0 && rowHandle < RowCount; }
 
         public int GetDataSourceRowIndex(int rowHandle) { return IsValidRowHandle(rowHandle) ? rows[rowHandle] : -1; }
 
         public int GetRowHandle(int dataSourceIndex)
         {
+            EnsureRows();
             int h = rows.IndexOf(dataSourceIndex);
             return h >= 0 ? h : GridControl.InvalidRowHandle;
         }
@@ -751,7 +763,7 @@ namespace DevExpress.XtraGrid.Views.Base
         #region Focus
         public int FocusedRowHandle
         {
-            get { return hasFocusedRow ? focusedHandle : GridControl.InvalidRowHandle; }
+            get { EnsureRows(); return hasFocusedRow ? focusedHandle : GridControl.InvalidRowHandle; }
             set { SetFocusedRowCore(value, !OptionsSelectionBase.MultiSelect); }
         }
 
@@ -828,10 +840,11 @@ namespace DevExpress.XtraGrid.Views.Base
         #endregion
 
         #region Selection
-        public int SelectedRowsCount { get { return OptionsSelectionBase.MultiSelect ? selected.Count : (hasFocusedRow ? 1 : 0); } }
+        public int SelectedRowsCount { get { EnsureRows(); return OptionsSelectionBase.MultiSelect ? selected.Count : (hasFocusedRow ? 1 : 0); } }
 
         public int[] GetSelectedRows()
         {
+            EnsureRows();
             if (!OptionsSelectionBase.MultiSelect) return hasFocusedRow ? new[] { FocusedRowHandle } : new int[0];
             var result = new List<int>();
             for (int i = 0; i < rows.Count; i++) if (selected.Contains(list[rows[i]])) result.Add(i);
@@ -877,7 +890,7 @@ namespace DevExpress.XtraGrid.Views.Base
         {
             if (!OptionsSelectionBase.MultiSelect) return;
             BeginSelection();
-            try { for (int i = 0; i < rows.Count; i++) SelectRow(i); }
+            try { for (int i = 0; i < RowCount; i++) SelectRow(i); }
             finally { EndSelection(); }
         }
 

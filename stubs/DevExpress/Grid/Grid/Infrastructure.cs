@@ -123,6 +123,7 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         public virtual void Calc(Rectangle bounds)
         {
             GridView v = View;
+            v.EnsureRows();
             Bounds = bounds;
             columns.Clear();
             rows.Clear();
