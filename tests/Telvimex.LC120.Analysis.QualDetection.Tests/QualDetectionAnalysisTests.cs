@@ -225,8 +225,9 @@ namespace Telvimex.LC120.Analysis.QualDetection.Tests
                 Assert.Equal(1 + 2 * 5, Directory.GetFiles(Path.Combine(this.folder, "report_files"), "*.png").Length);
                 Assert.Equal(new Uri(Path.Combine(this.folder, "report.html")), page.Uri);
 
-                // Saved with the experiment, with a threshold, and read back as it was.
+                // Saved with the experiment, with a threshold and the failures heat map, and read back as it was.
                 ChangeSettings(app, id, genes => genes.Single(g => g.GeneName == "Allele 1").CqMax = 23);
+                Ui.Controls<RadioButton>(views.OfType<HeatMapView>().Single()).Single(r => r.Text == "Failure").PerformClick();
                 Dictionary<string, CombinedResult?> results = model.DataSource.ToDictionary(d => d.Position + d.Dye, d => d.CombinedResult);
                 app.Presenter.Save();
                 app.Presenter.CloseExperiment(false);
@@ -237,6 +238,11 @@ namespace Telvimex.LC120.Analysis.QualDetection.Tests
                 Assert.Equal(23, model.GeneSettings.Single(g => g.GeneName == "Allele 1").CqMax);
                 Assert.All(model.DataSource, d => Assert.Equal(results[d.Position + d.Dye], d.CombinedResult));
                 Assert.Equal(GeneType.InternalControl, Well(model, "A1", "VIC").GeneType);
+                // The analysis was restored while the Analysis tab was hidden: the heat map keeps its
+                // saved choice, and closing finds nothing changed.
+                Assert.Equal(HeatMapType.Failure, QualDetectionHarness.ShownViews(Created(app, id)).OfType<HeatMapView>().Single().HeatMap.DyeValueSelector.SelectedHeatMapType);
+                app.Experiment(id).WorkItem.FireEventInDescendants("topic://ExperimentCommit", this, new EventArgs<string>(id));
+                Assert.False(app.Experiment(id).IsDirty);
             });
         }
 

@@ -519,66 +519,67 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.HeatMap
             // checked only those radio buttons are allowed for check which are available in the heatmap selection panel.
             switch (value.Kind())
             {
-                // A type whose button is hidden is ignored silently, and the current selection is
-                // kept. Values that combine several flags match no case and are ignored as well.
+                // A type not offered in HeatMapType is ignored silently, and the current selection is
+                // kept (the offer, not the button's Visible, which is false while the view is hidden).
+                // Values that combine several flags match no case and are ignored as well.
                 case HeatMapType.Cq:
-                    if (this.rbCq.Visible)
+                    if (this.heatMapType.HasFlag(HeatMapType.Cq))
                     {
                         this.rbCq.Checked = true;
                     }
 
                     break;
                 case HeatMapType.Call:
-                    if (this.rbCall.Visible)
+                    if (this.heatMapType.HasFlag(HeatMapType.Call))
                     {
                         this.rbCall.Checked = true;
                     }
 
                     break;
                 case HeatMapType.Concentration:
-                    if (this.rbConcentration.Visible)
+                    if (this.heatMapType.HasFlag(HeatMapType.Concentration))
                     {
                         this.rbConcentration.Checked = true;
                     }
 
                     break;
                 case HeatMapType.Epf:
-                    if (this.rbEPF.Visible)
+                    if (this.heatMapType.HasFlag(HeatMapType.Epf))
                     {
                         this.rbEPF.Checked = true;
                     }
 
                     break;
                 case HeatMapType.Group:
-                    if (this.rbGroup.Visible)
+                    if (this.heatMapType.HasFlag(HeatMapType.Group))
                     {
                         this.rbGroup.Checked = true;
                     }
 
                     break;
                 case HeatMapType.TmCount:
-                    if (this.rbTmCount.Visible)
+                    if (this.heatMapType.HasFlag(HeatMapType.TmCount))
                     {
                         this.rbTmCount.Checked = true;
                     }
 
                     break;
                 case HeatMapType.Failure:
-                    if (this.rbFailure.Visible)
+                    if (this.heatMapType.HasFlag(HeatMapType.Failure))
                     {
                         this.rbFailure.Checked = true;
                     }
 
                     break;
                 case HeatMapType.CombinedCall:
-                    if (this.rbCombinedCall.Visible)
+                    if (this.heatMapType.HasFlag(HeatMapType.CombinedCall))
                     {
                         this.rbCombinedCall.Checked = true;
                     }
 
                     break;
                 case HeatMapType.Custom:
-                    if(this.customRadioButton.Visible)
+                    if(this.heatMapType.HasFlag(HeatMapType.Custom))
                     {
                         this.customRadioButton.Checked = true;
                     }
