@@ -99,6 +99,22 @@ namespace Telvimex.LC120.Analysis.ModuleTests
             return Application.OpenForms.OfType<TForm>().LastOrDefault(f => f.Visible);
         }
 
+        /// <summary>Opens the editor's drop-down and picks the item showing the text, as the user does.</summary>
+        public static void Pick(DevExpress.XtraEditors.PopupBaseEdit edit, string text)
+        {
+            edit.ShowPopup();
+            Control list = Find<DevExpress.XtraEditors.Popup.PopupBaseForm>().Controls[0];
+            if (list is ListView)
+            {
+                ((ListView)list).Items.Cast<ListViewItem>().First(i => i.Text == text).Selected = true;
+            }
+            else
+            {
+                ((ListBox)list).SelectedIndex = ((ListBox)list).FindStringExact(text);
+            }
+            typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { new KeyEventArgs(Keys.Enter) });
+        }
+
         /// <summary>All controls of the type below the parent, depth first.</summary>
         public static IEnumerable<T> Controls<T>(Control parent) where T : Control
         {

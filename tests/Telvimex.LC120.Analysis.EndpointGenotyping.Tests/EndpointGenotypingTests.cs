@@ -151,7 +151,7 @@ namespace Telvimex.LC120.Analysis.EndpointGenotyping.Tests
                 {
                     Ui.Controls<DevExpress.XtraEditors.TextEdit>(editor).Single().Text = "T/T";
                     Ui.Field<DevExpress.XtraEditors.SimpleButton>(editor, "btnOk").PerformClick();
-                }).Run(() => grid.ActiveEditor.EditValue = Ui.Field<DevExpress.XtraEditors.Repository.RepositoryItemComboBox>(table, "repItemComboBoxGenotype").Items[0]);
+                }).Run(() => Ui.Pick((DevExpress.XtraEditors.PopupBaseEdit)grid.ActiveEditor, (string)Ui.Field<DevExpress.XtraEditors.Repository.RepositoryItemComboBox>(table, "repItemComboBoxGenotype").Items[0]));
                 grid.CloseEditor();
                 Assert.Equal("T/T", model.HomozygoteBDisplayName);
                 names[2] = "T/T";

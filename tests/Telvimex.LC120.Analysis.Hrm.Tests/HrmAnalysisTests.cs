@@ -16,6 +16,7 @@ using Telvimex.LC120.Analysis.Interface.Services;
 using Telvimex.LC120.Analysis.ModuleTests;
 using Telvimex.LC120.Core;
 using Telvimex.LC120.Infrastructure.Common;
+using Telvimex.LC120.Infrastructure.Interface;
 using Telvimex.LC120.Infrastructure.Interface.DomainModel;
 using Telvimex.LC120.Infrastructure.Interface.Services;
 using Telvimex.LC120.Reports.Interface;
@@ -65,6 +66,13 @@ namespace Telvimex.LC120.Analysis.Hrm.Tests
         private static double LargestDifference(HrmDataSource dataSource)
         {
             return dataSource.DifferenceMeltingPoints.Max(p => Math.Abs(p.Y));
+        }
+
+        /// <summary>Picks the manual temperature shift in the view's shift type box.</summary>
+        private static void ManualShift(NormalizedMeltingFluorescence view)
+        {
+            LookUpEdit edit = Ui.Field<LookUpEdit>(view, "shiftTypeLookUpEdit");
+            Ui.Pick(edit, edit.Properties.GetDisplayText(TemperatureShiftType.ManualShift));
         }
 
         /// <summary>The shown message box of the group name dialog (the same caption as the dialog).</summary>
@@ -169,7 +177,7 @@ namespace Telvimex.LC120.Analysis.Hrm.Tests
 
                 // A manual temperature shift moves every curve to cross the shift level (5 %) at one temperature.
                 NormalizedMeltingFluorescence normalized = HrmHarness.ShowView<NormalizedMeltingFluorescence>(analysis, "NormalizedMeltingCurves");
-                Ui.Field<LookUpEdit>(normalized, "shiftTypeLookUpEdit").EditValue = TemperatureShiftType.ManualShift;
+                ManualShift(normalized);
                 Assert.Equal(TemperatureShiftType.ManualShift, settings.TemperatureShiftType);
                 double[] crossings = samples.Select(d => d.ShiftedMeltingPoints.First(p => p.Y < settings.ManualShiftPercentage).X).ToArray();
                 Console.WriteLine("crossings {0}..{1} shifts {2}", crossings.Min(), crossings.Max(), string.Join(",", samples.Take(4).Select(d => d.DeltaTemperature)));
@@ -330,7 +338,7 @@ namespace Telvimex.LC120.Analysis.Hrm.Tests
 
                 // Saved with the experiment (a setting changed first) and restored from it.
                 NormalizedMeltingFluorescence normalized = HrmHarness.ShowView<NormalizedMeltingFluorescence>(analysis, "NormalizedMeltingCurves");
-                Ui.Field<LookUpEdit>(normalized, "shiftTypeLookUpEdit").EditValue = TemperatureShiftType.ManualShift;
+                ManualShift(normalized);
                 app.Presenter.Save();
                 app.Presenter.CloseExperiment(false);
                 // The melting regions the analysis chose are valid for its data: reopened without
@@ -346,6 +354,9 @@ namespace Telvimex.LC120.Analysis.Hrm.Tests
                 });
                 Assert.Equal(TemperatureShiftType.ManualShift, restored.Presenter.DataModel.Settings.TemperatureShiftType);
                 Assert.Equal(groups, restored.Presenter.DataModel.DataSource.ToDictionary(d => d.Position, d => d.GroupName));
+                // Only reopened: the shift type the view's binding shows is no user's change, so nothing is changed on commit.
+                app.Experiment(id).WorkItem.FireEventInDescendants("topic://ExperimentCommit", this, new EventArgs<string>(id));
+                Assert.False(app.Experiment(id).IsDirty);
             });
         }
     }

@@ -38,15 +38,17 @@ namespace Telvimex.LC120.RunEditor.Tests
                     Tick(channel2, 0);
                     Tick(channel2, 1);
 
-                    // manual integration time: 20 s is beyond the limit of 10 s, 2.5 s is taken
+                    // manual integration time typed: 20 s is beyond the limit of 10 s and becomes 10 s, 2.5 s is taken
                     UiScript.Controls<RadioGroup>(dialog).Single().EditValue = 2;
                     GridView channel1 = Grid(dialog, "gridChannel1");
                     channel1.FocusedRowHandle = 0;
                     channel1.FocusedColumn = channel1.Columns["IntegrationTime"];
                     channel1.ShowEditor();
-                    channel1.ActiveEditor.EditValue = 20m;
+                    System.Windows.Forms.TextBox box = UiScript.Controls<System.Windows.Forms.TextBox>(channel1.ActiveEditor).Single();
+                    box.Text = "20";
+                    channel1.ActiveEditor.DoValidate();
                     refused = (decimal)channel1.ActiveEditor.EditValue;
-                    channel1.ActiveEditor.EditValue = 2.5m;
+                    box.Text = "2.5";
                     channel1.PostEditor();
                     channel1.CloseEditor();
 
@@ -62,7 +64,7 @@ namespace Telvimex.LC120.RunEditor.Tests
                     UiScript.Controls<SimpleButton>(view).Single(b => b.Name == "btnDetectionFormat").PerformClick();
                 });
 
-                Assert.Equal(1m, refused);
+                Assert.Equal(10m, refused);
                 Assert.Equal(new[] { "FAM", "HEX", "-", "-" }, Enumerable.Range(1, 4).Select(i => UiScript.Controls<LabelControl>(view).Single(l => l.Name == "lblDye" + i + "Name").Text).ToArray());
                 Assert.Equal(new[] { "FAM 2.5 False", "HEX 1 False" }, experiment.FactDetectionFormat.Select(d => d.DimCategory.Name + " " + d.IntegrationTime + " " + d.IsDynamicIntegrationTime).OrderBy(x => x).ToArray());
                 Assert.Empty(ui.Messages);

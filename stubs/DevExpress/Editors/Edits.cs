@@ -105,12 +105,12 @@ namespace DevExpress.XtraEditors
             set { SetEditValue(value, false); }
         }
 
-        /// <summary>Sets the value; raises EditValueChanging (which may cancel) and EditValueChanged.</summary>
+        /// <summary>Sets the value; raises EditValueChanging (which may cancel) for a user's edit, and EditValueChanged.</summary>
         protected bool SetEditValue(object value, bool fromUser)
         {
             if (Equals(editValue, value) || inSetValue) return true;
             ChangingEventArgs ce = new ChangingEventArgs(editValue, value);
-            if (!loadingValue) OnEditValueChanging(ce);
+            if (!loadingValue && fromUser) OnEditValueChanging(ce);
             if (ce.Cancel) { UpdateDisplay(); return false; }
             inSetValue = true;
             try
