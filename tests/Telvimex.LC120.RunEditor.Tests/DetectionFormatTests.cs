@@ -30,7 +30,7 @@ namespace Telvimex.LC120.RunEditor.Tests
         {
             TestApplication.Run((root, shell) =>
             {
-                decimal refused = 0;
+                decimal corrected = 0;
                 var ui = new UiScript().On<DetectionFormatDialog>(dialog =>
                 {
                     // channel 2: VIC, then HEX of the same wave length in its place
@@ -47,7 +47,7 @@ namespace Telvimex.LC120.RunEditor.Tests
                     System.Windows.Forms.TextBox box = UiScript.Controls<System.Windows.Forms.TextBox>(channel1.ActiveEditor).Single();
                     box.Text = "20";
                     channel1.ActiveEditor.DoValidate();
-                    refused = (decimal)channel1.ActiveEditor.EditValue;
+                    corrected = (decimal)channel1.ActiveEditor.EditValue;
                     box.Text = "2.5";
                     channel1.PostEditor();
                     channel1.CloseEditor();
@@ -64,7 +64,7 @@ namespace Telvimex.LC120.RunEditor.Tests
                     UiScript.Controls<SimpleButton>(view).Single(b => b.Name == "btnDetectionFormat").PerformClick();
                 });
 
-                Assert.Equal(10m, refused);
+                Assert.Equal(10m, corrected);
                 Assert.Equal(new[] { "FAM", "HEX", "-", "-" }, Enumerable.Range(1, 4).Select(i => UiScript.Controls<LabelControl>(view).Single(l => l.Name == "lblDye" + i + "Name").Text).ToArray());
                 Assert.Equal(new[] { "FAM 2.5 False", "HEX 1 False" }, experiment.FactDetectionFormat.Select(d => d.DimCategory.Name + " " + d.IntegrationTime + " " + d.IsDynamicIntegrationTime).OrderBy(x => x).ToArray());
                 Assert.Empty(ui.Messages);
