@@ -12,6 +12,8 @@ using Telvimex.LC120.Analysis.Interface;
 using Telvimex.LC120.Analysis.Interface.Services;
 using Telvimex.LC120.Analysis.ModuleTests;
 using Telvimex.LC120.Infrastructure.Common.Controls.Charts;
+using Telvimex.LC120.Infrastructure.Common.Controls.HeatMap;
+using Telvimex.LC120.Infrastructure.Interface;
 using Telvimex.LC120.Infrastructure.Interface.Constants;
 using Telvimex.LC120.Infrastructure.Interface.DomainModel;
 using Telvimex.LC120.Infrastructure.Interface.Services;
@@ -176,6 +178,9 @@ namespace Telvimex.LC120.Analysis.EndpointGenotyping.Tests
                 Assert.All(model.DataSource.Where(d => DemoGenotype(d.Position) == 1), d => Assert.Equal("Negative", d.Genotype));
                 double threshold = model.EndpointGenotypingGenes.Single().ThresholdValue;
                 Dictionary<string, string> genotypes = model.DataSource.ToDictionary(d => d.Position + d.Dye, d => d.Genotype);
+                HeatMapView heatMap = EpgHarness.ShownViews(analysis).OfType<HeatMapView>().Single();
+                Ui.Controls<RadioButton>(heatMap).Single(r => r.Text == "EPF").PerformClick();
+                Ui.Controls<RadioButton>(heatMap).Single(r => r.Text == "VIC").PerformClick();
 
                 app.Presenter.Save();
                 app.Presenter.CloseExperiment(false);
@@ -185,6 +190,11 @@ namespace Telvimex.LC120.Analysis.EndpointGenotyping.Tests
                 Assert.Equal("Genotyping", app.AnalysisView(id).AnalysisWorkspace.SelectedTabPage.Text);
                 Assert.Equal(threshold, model.EndpointGenotypingGenes.Single().ThresholdValue, 6);
                 Assert.All(model.DataSource, d => Assert.Equal(genotypes[d.Position + d.Dye], d.Genotype));
+                // The saved heat map (EPF of VIC) is shown again, and closing finds nothing changed.
+                DyeValueSelector selector = EpgHarness.ShownViews(restored).OfType<HeatMapView>().Single().HeatMap.DyeValueSelector;
+                Assert.Equal(HeatMapType.Epf + " VIC", selector.SelectedHeatMapType + " " + selector.SelectedDye);
+                app.Experiment(id).WorkItem.FireEventInDescendants("topic://ExperimentCommit", this, new EventArgs<string>(id));
+                Assert.False(app.Experiment(id).IsDirty);
 
                 // Batch export of the saved analysis data: the genotype of each well and dye.
                 IAnalysisModule module = app.RootWorkItem.WorkItems.Get("0B5D4600-F075-42C3-9E50-AE3DA3196744")

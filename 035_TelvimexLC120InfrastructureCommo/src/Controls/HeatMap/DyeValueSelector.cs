@@ -207,9 +207,10 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.HeatMap
 
             // While Group is checked, a dye can still be chosen through SelectedDye. selectedDye
             // and SelectedDyeChanged are updated first, and the button is then unchecked again so
-            // the panel keeps showing no dye.
+            // the panel keeps showing no dye; it is the dye restored when Group is left.
             if (rbGroup.Checked)
             {
+                this.lastlySelectedDyeControl = c;
                 // Unchecking raises CheckedChanged again with Checked false, which the check above
                 // ignores, so this does not recurse.
                 c.Checked = false;
