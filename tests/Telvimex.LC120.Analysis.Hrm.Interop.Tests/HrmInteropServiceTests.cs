@@ -57,12 +57,12 @@ namespace Telvimex.LC120.Analysis.Hrm.Interop.Tests
 
             this.service.CalculateNormalizedData(this.temperatures, curves, this.positions, groups, normalized, 72, 74, 85, 87, (int)NormalizationMode.Linear);
 
-            // Sloping backgrounds are taken out: 100 before melting, 0 after, 50 at the Tm.
+            // Sloping backgrounds are taken out: 1 before melting, 0 after, 0.5 at the Tm.
             for (int i = 0; i < 13; i++)
             {
-                Assert.InRange(normalized[i][At(73)], 98, 102);
-                Assert.InRange(normalized[i][At(86)], -2, 2);
-                Assert.InRange(Interpolate(this.temperatures, normalized[i], this.meltingTemperatures[i]), 46, 54);
+                Assert.InRange(normalized[i][At(73)], 0.98, 1.02);
+                Assert.InRange(normalized[i][At(86)], -0.02, 0.02);
+                Assert.InRange(Interpolate(this.temperatures, normalized[i], this.meltingTemperatures[i]), 0.46, 0.54);
             }
 
             double[][] derivatives = Clone(normalized);
@@ -81,7 +81,7 @@ namespace Telvimex.LC120.Analysis.Hrm.Interop.Tests
 
             double[][] shifted = Clone(normalized);
             this.service.CalculateTemperatureShiftedDisplayData(this.temperatures, normalized, groups, shifts, 72, 74, 85, 87, 0.05, shifted);
-            double[] crossings = shifted.Select(c => Crossing(this.temperatures, c, 5)).ToArray();
+            double[] crossings = shifted.Select(c => Crossing(this.temperatures, c, 0.05)).ToArray();
             Assert.True(crossings.Max() - crossings.Min() < 0.05);
 
             // The library takes the largest group (genotype 1) as reference: its differences stay
@@ -92,8 +92,8 @@ namespace Telvimex.LC120.Analysis.Hrm.Interop.Tests
             this.service.CalculateDisplayDifferenceData(this.temperatures, shifted, groupTypes, references, differences, (int)ReferenceSampleModeEnum.LargestGroup);
 
             Assert.Equal(Enumerable.Range(0, 13).Select(i => i < FirstGenotypeCount ? 1 : 0), references);
-            Assert.True(differences.Take(FirstGenotypeCount).All(d => d.Max(Math.Abs) < 3));
-            Assert.True(differences.Skip(FirstGenotypeCount).All(d => d.Max(Math.Abs) > 8));
+            Assert.True(differences.Take(FirstGenotypeCount).All(d => d.Max(Math.Abs) < 0.03));
+            Assert.True(differences.Skip(FirstGenotypeCount).All(d => d.Max(Math.Abs) > 0.08));
         }
 
         [Fact]

@@ -16,6 +16,7 @@ using Telvimex.LC120.Analysis.Interface.Services;
 using Telvimex.LC120.Analysis.ModuleTests;
 using Telvimex.LC120.Core;
 using Telvimex.LC120.Infrastructure.Common;
+using Telvimex.LC120.Infrastructure.Common.Controls.Charts;
 using Telvimex.LC120.Infrastructure.Interface;
 using Telvimex.LC120.Infrastructure.Interface.DomainModel;
 using Telvimex.LC120.Infrastructure.Interface.Services;
@@ -73,6 +74,25 @@ namespace Telvimex.LC120.Analysis.Hrm.Tests
         {
             LookUpEdit edit = Ui.Field<LookUpEdit>(view, "shiftTypeLookUpEdit");
             Ui.Pick(edit, edit.Properties.GetDisplayText(TemperatureShiftType.ManualShift));
+        }
+
+        /// <summary>
+        /// Drags the view's threshold line from one value of its chart to another with the mouse, as
+        /// the user does (a vertical line marks a temperature, a horizontal one a signal level).
+        /// </summary>
+        private static void Drag(Control view, bool vertical, double from, double to)
+        {
+            ThresholdChart control = Ui.Field<BasicAnalysisChartControl<HrmDataSource, ThresholdChart>>(view, "chartControl").Chart;
+            ChartFX.WinForms.Chart chart = Ui.Field<ChartFX.WinForms.Chart>(control, "chart");
+            Func<double, Point> pixel = v => vertical
+                ? new Point(chart.AxisX.ValueToPixel(v), chart.AxisY.ValueToPixel((chart.AxisY.Min + chart.AxisY.Max) / 2))
+                : new Point(chart.AxisX.ValueToPixel((chart.AxisX.Min + chart.AxisX.Max) / 2), chart.AxisY.ValueToPixel(v));
+            foreach (var step in new[] { Tuple.Create("OnMouseDown", from), Tuple.Create("OnMouseMove", to), Tuple.Create("OnMouseUp", to) })
+            {
+                typeof(Control).GetMethod(step.Item1, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(chart, new object[] { new MouseEventArgs(MouseButtons.Left, 1, pixel(step.Item2).X, pixel(step.Item2).Y, 0) });
+            }
+            Application.DoEvents();
         }
 
         /// <summary>The shown message box of the group name dialog (the same caption as the dialog).</summary>
@@ -152,16 +172,16 @@ namespace Telvimex.LC120.Analysis.Hrm.Tests
                 HrmSettings settings = model.Settings;
                 HrmDataSource[] samples = model.DataSource.Where(d => Column(d) <= 10).ToArray();
 
-                // Normalized between the pre- and post-melt regions: 100 % before, 0 % after the melting.
-                Assert.All(samples, d => Assert.InRange(Y(d.NormalizedMeltingSeriesPoints, settings.PreMeltingRegionStart), 97, 103));
-                Assert.All(samples, d => Assert.InRange(Y(d.NormalizedMeltingSeriesPoints, settings.PostMeltingRegionEnd), -3, 3));
+                // Normalized between the pre- and post-melt regions: 1 before, 0 after the melting.
+                Assert.All(samples, d => Assert.InRange(Y(d.NormalizedMeltingSeriesPoints, settings.PreMeltingRegionStart), 0.97, 1.03));
+                Assert.All(samples, d => Assert.InRange(Y(d.NormalizedMeltingSeriesPoints, settings.PostMeltingRegionEnd), -0.03, 0.03));
                 // Not shifted (the default): the melting peaks stand at each genotype's Tm.
                 Assert.Equal(TemperatureShiftType.NoShift, settings.TemperatureShiftType);
                 Assert.All(samples, d => Assert.InRange(Peak(d.ShiftedMeltingFirstDerivativePoints), Tm(d) - 0.25, Tm(d) + 0.25));
 
                 // The difference plot's references are the largest group at first (a tie: the first genotype).
                 Assert.Equal(samples.Where(d => Tm(d) == HrmExperiment.Genotype1Tm).Select(d => d.Position).OrderBy(p => p), settings.ReferenceSamplePositions.OrderBy(p => p));
-                Assert.All(samples, d => Assert.InRange(LargestDifference(d), Tm(d) == HrmExperiment.Genotype1Tm ? 0 : 20, Tm(d) == HrmExperiment.Genotype1Tm ? 2 : 100));
+                Assert.All(samples, d => Assert.InRange(LargestDifference(d), Tm(d) == HrmExperiment.Genotype1Tm ? 0 : 0.2, Tm(d) == HrmExperiment.Genotype1Tm ? 0.02 : 1));
 
                 // The user takes the second genotype's group as references instead.
                 DifferencePlot plot = HrmHarness.ShowView<DifferencePlot>(analysis, "DifferencePlot");
@@ -173,13 +193,13 @@ namespace Telvimex.LC120.Analysis.Hrm.Tests
                     Ui.Field<SimpleButton>(dialog, "btnOk").PerformClick();
                 }).Run(() => Ui.Field<SimpleButton>(plot, "referenceSamplesButton").PerformClick());
                 Assert.Equal(samples.Where(d => Tm(d) == HrmExperiment.Genotype2Tm).Select(d => d.Position).OrderBy(p => p), settings.ReferenceSamplePositions.OrderBy(p => p));
-                Assert.All(samples, d => Assert.InRange(LargestDifference(d), Tm(d) == HrmExperiment.Genotype2Tm ? 0 : 20, Tm(d) == HrmExperiment.Genotype2Tm ? 2 : 100));
+                Assert.All(samples, d => Assert.InRange(LargestDifference(d), Tm(d) == HrmExperiment.Genotype2Tm ? 0 : 0.2, Tm(d) == HrmExperiment.Genotype2Tm ? 0.02 : 1));
 
                 // A manual temperature shift moves every curve to cross the shift level (5 %) at one temperature.
                 NormalizedMeltingFluorescence normalized = HrmHarness.ShowView<NormalizedMeltingFluorescence>(analysis, "NormalizedMeltingCurves");
                 ManualShift(normalized);
                 Assert.Equal(TemperatureShiftType.ManualShift, settings.TemperatureShiftType);
-                double[] crossings = samples.Select(d => d.ShiftedMeltingPoints.First(p => p.Y < settings.ManualShiftPercentage).X).ToArray();
+                double[] crossings = samples.Select(d => d.ShiftedMeltingPoints.First(p => p.Y < settings.ManualShift).X).ToArray();
                 Console.WriteLine("crossings {0}..{1} shifts {2}", crossings.Min(), crossings.Max(), string.Join(",", samples.Take(4).Select(d => d.DeltaTemperature)));
                 Assert.InRange(crossings.Max() - crossings.Min(), 0, 0.5);
                 Assert.All(samples, d => Assert.InRange(Peak(d.ShiftedMeltingFirstDerivativePoints), Tm(d) + d.DeltaTemperature - 0.25, Tm(d) + d.DeltaTemperature + 0.25));
@@ -336,13 +356,36 @@ namespace Telvimex.LC120.Analysis.Hrm.Tests
                 Assert.True(Directory.GetFiles(Path.Combine(this.folder, "report_files"), "*.png").Length >= 5);
                 Assert.Equal(new Uri(Path.Combine(this.folder, "report.html")), page.Uri);
 
-                // Saved with the experiment (a setting changed first) and restored from it.
+                // The post-melt region's start dragged as far as the program lets it (three readings
+                // left in the region), the manual shift line (drawn on the curves at 5 %) up to the
+                // library's maximum: both calculate without the failure message.
+                HrmSettings settings = model.Settings;
+                Action<Action> calculated = move =>
+                {
+                    bool done = false;
+                    Func<Form> failure = () => Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.Text == "HRM Calculation Error");
+                    new Ui().When(() => failure() != null || done, () => Assert.True(failure() == null, "The HRM calculation failed.")).Run(() =>
+                    {
+                        move();
+                        done = true;
+                    });
+                };
+                calculated(() => Drag(HrmHarness.ShowView<MeltingFluorescence>(analysis, "MeltingCurves"), true, settings.ActiveMeltingRegionEnd, settings.PostMeltingRegionEnd));
                 NormalizedMeltingFluorescence normalized = HrmHarness.ShowView<NormalizedMeltingFluorescence>(analysis, "NormalizedMeltingCurves");
-                ManualShift(normalized);
+                calculated(() => ManualShift(normalized));
+                Assert.All(model.DataSource.Where(d => !d.IsInvalid), d => Assert.InRange(
+                    settings.ManualShift / (Y(d.NormalizedMeltingSeriesPoints, settings.PreMeltingRegionStart) - Y(d.NormalizedMeltingSeriesPoints, settings.PostMeltingRegionEnd)), 0.045, 0.055));
+                calculated(() => Drag(normalized, false, settings.ManualShift, 1000));
+                Assert.Equal(3, model.DataSource.First().SmoothMeltingSeriesPoints.Count(p => p.X > settings.ActiveMeltingRegionEnd && p.X < settings.PostMeltingRegionEnd));
+                Assert.Equal(100 * app.RootWorkItem.Services.Get<Services.IHrmCalculator>().CalculationParameters[CalculationParameterEnum.HrmManualShiftMaximum], settings.ManualShiftPercentage, 6);
+                Assert.Equal(groups, model.DataSource.ToDictionary(d => d.Position, d => d.GroupName));
+
+                // Saved with the experiment and restored from it.
+                double[] kept = { settings.ActiveMeltingRegionEnd, settings.ManualShiftPercentage };
                 app.Presenter.Save();
                 app.Presenter.CloseExperiment(false);
-                // The melting regions the analysis chose are valid for its data: reopened without
-                // the question whether to correct them.
+                // The melting regions (the library's, one moved to the program's limit) are valid for
+                // the data: reopened without the question whether to correct them.
                 HrmView restored = null;
                 Func<Form> question = () => Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.Text == "Normalization Parameters");
                 new Ui().When(() => question() != null || restored != null, () => Assert.Null(question())).Run(() =>
@@ -353,6 +396,7 @@ namespace Telvimex.LC120.Analysis.Hrm.Tests
                     restored = view;
                 });
                 Assert.Equal(TemperatureShiftType.ManualShift, restored.Presenter.DataModel.Settings.TemperatureShiftType);
+                Assert.Equal(kept, new[] { restored.Presenter.DataModel.Settings.ActiveMeltingRegionEnd, restored.Presenter.DataModel.Settings.ManualShiftPercentage });
                 Assert.Equal(groups, restored.Presenter.DataModel.DataSource.ToDictionary(d => d.Position, d => d.GroupName));
                 // Only reopened: the shift type the view's binding shows is no user's change, so nothing is changed on commit.
                 app.Experiment(id).WorkItem.FireEventInDescendants("topic://ExperimentCommit", this, new EventArgs<string>(id));

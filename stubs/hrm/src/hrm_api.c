@@ -517,8 +517,9 @@ HRM_API int HRM_CALL CalculateTemperatureDistribution(
 /*
  * Temperature shifts of normalized curves (Negative and Invalid samples get 0), moving every
  * curve onto the plate's mean position. Mode 0 (manual): the position is where the curve falls
- * through the given signal threshold (a fraction, 0.05 = 5 %). Mode 1 (delta derivative): the
- * position is the peak of -dF/dT; the threshold comes back as the mean signal there.
+ * through the given signal threshold (on the normalized scale 1..0, 0.05 = 5 %). Mode 1 (delta
+ * derivative): the position is the peak of -dF/dT; the threshold comes back as the mean signal
+ * there.
  */
 HRM_API int HRM_CALL CalculateTemperatureShifts(
     int iNsamples, int iNpoints, double *arrTemperatures, double **arrSignals, int *arrGrouping,
@@ -544,7 +545,7 @@ HRM_API int HRM_CALL CalculateTemperatureShifts(
     }
 
     if (iModeSignalShift == 0 &&
-        !(*rSignalThreshold > 0 && *rSignalThreshold * 100 <= hrm_calculation_parameter(HRM_CP_MAX_SIGNAL_THRESHOLD)))
+        !(*rSignalThreshold > 0 && *rSignalThreshold <= hrm_calculation_parameter(HRM_CP_MAX_SIGNAL_THRESHOLD)))
     {
         return HRM_FAIL(UID, HRM_ERR_ARGUMENT);
     }
@@ -570,7 +571,7 @@ HRM_API int HRM_CALL CalculateTemperatureShifts(
 
         if (iModeSignalShift == 0)
         {
-            ok = hrm_crossing(arrTemperatures, arrSignals[i], iNpoints, *rSignalThreshold * 100, &positions[i]);
+            ok = hrm_crossing(arrTemperatures, arrSignals[i], iNpoints, *rSignalThreshold, &positions[i]);
         }
         else
         {
@@ -609,7 +610,7 @@ HRM_API int HRM_CALL CalculateTemperatureShifts(
 
     if (iModeSignalShift == 1)
     {
-        *rSignalThreshold = level_sum / found / 100;
+        *rSignalThreshold = level_sum / found;
     }
 
     free(positions);
@@ -633,7 +634,7 @@ HRM_API int HRM_CALL CalculateTemperatureShiftedDisplayData(
     }
 
     if (arrGrouping == NULL || arrTempShifts == NULL || arrShiftedSignalResults == NULL ||
-        !(pdSignalThreshold >= 0 && pdSignalThreshold * 100 <= hrm_calculation_parameter(HRM_CP_MAX_SIGNAL_THRESHOLD)))
+        !(pdSignalThreshold >= 0 && pdSignalThreshold <= hrm_calculation_parameter(HRM_CP_MAX_SIGNAL_THRESHOLD)))
     {
         return HRM_FAIL(UID, HRM_ERR_ARGUMENT);
     }
@@ -791,7 +792,7 @@ static double cluster_score(const hrm_cluster *a, const hrm_cluster *b, double t
  * (re)grouped; Negative, Unknown and Invalid samples keep their code. Each curve is described by
  * its Tm (peak of -dF/dT inside the active region [T2, T3]) and its shape around the Tm. Groups
  * are merged, closest first, while their mean Tm differ by no more than the Tm tolerance and
- * their mean shapes (RMS, in % of the normalized signal) by no more than the shape tolerance;
+ * their mean shapes (RMS, on the normalized scale) by no more than the shape tolerance;
  * higher sensitivities mean tighter tolerances. At most 12 groups (or the positive number given
  * in rNbrOfFoundGroups) are made; Group1 is the largest. rNbrOfFoundGroups returns the count.
  */
@@ -877,7 +878,7 @@ HRM_API int HRM_CALL CalculateGroupingData(
     }
 
     tm_tolerance = 0.02 + 0.6 * (1 - sensitivity_tm / 100);
-    morph_tolerance = 0.5 + 9.5 * (1 - sensitivity_morph / 100);
+    morph_tolerance = 0.005 + 0.095 * (1 - sensitivity_morph / 100);
     half = (x[2] - x[1]) / 2;
     limit = *rNbrOfFoundGroups > 0 && *rNbrOfFoundGroups < HRM_MAX_GROUPS ? *rNbrOfFoundGroups : HRM_MAX_GROUPS;
 

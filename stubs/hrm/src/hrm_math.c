@@ -36,12 +36,28 @@ int hrm_check_temperatures(const double *t, int n)
     return HRM_OK;
 }
 
+/* Measured temperatures strictly between from and to. */
+static int hrm_points_within(const double *t, int n, double from, double to)
+{
+    int count = 0;
+    int j;
+
+    for (j = 0; j < n; j++)
+    {
+        count += t[j] > from && t[j] < to;
+    }
+
+    return count;
+}
+
 /*
- * Checks T1 < T2 < T3 < T4 inside the measured temperatures, each region at least the minimum
- * region width wide (and never narrower than four temperature steps, so three measured points
- * lie inside each region, as the program's own check of the regions asks). Values that break
- * this are moved to the nearest valid tuple and *changed is set; a temperature span too short
- * for three regions, or a value that is not a number, fails.
+ * Checks T1..T4 against the measured temperatures. A tuple passes as the program's own check of
+ * the regions (HrmValidationService) leaves it: inside the measured temperatures, three measured
+ * points strictly inside each of the pre- and post-melt regions, the active region at least the
+ * minimum region width wide. Any other tuple is moved to the nearest one whose regions are in
+ * order and each at least the minimum region width wide, never narrower than four temperature
+ * steps (so three measured points lie inside each), and *changed is set; a temperature span too
+ * short for three such regions, or a value that is not a number, fails.
  */
 int hrm_sanitize_range(const double *t, int n, double x[4], int *changed)
 {
@@ -55,16 +71,6 @@ int hrm_sanitize_range(const double *t, int n, double x[4], int *changed)
     int j;
 
     *changed = 0;
-    if (width < 4 * step)
-    {
-        width = 4 * step;
-    }
-
-    if (hi - lo < 3 * width)
-    {
-        return HRM_ERR_TEMPERATURE_RANGE;
-    }
-
     for (i = 0; i < 4; i++)
     {
         if (!isfinite(x[i]))
@@ -73,10 +79,20 @@ int hrm_sanitize_range(const double *t, int n, double x[4], int *changed)
         }
     }
 
-    if (x[0] >= lo - eps && x[3] <= hi + eps &&
-        x[1] - x[0] >= width - eps && x[2] - x[1] >= width - eps && x[3] - x[2] >= width - eps)
+    if (x[0] >= lo - eps && x[3] <= hi + eps && x[2] - x[1] >= width - eps &&
+        hrm_points_within(t, n, x[0], x[1]) >= 3 && hrm_points_within(t, n, x[2], x[3]) >= 3)
     {
         return HRM_OK;
+    }
+
+    if (width < 4 * step)
+    {
+        width = 4 * step;
+    }
+
+    if (hi - lo < 3 * width)
+    {
+        return HRM_ERR_TEMPERATURE_RANGE;
     }
 
     for (i = 0; i < 4; i++)
@@ -321,7 +337,7 @@ int hrm_fit_line(const double *t, const double *y, int n, double from, double to
 }
 
 /*
- * Scales a melt curve to 100 (before melting) .. 0 (melted) between the pre-melt region
+ * Scales a melt curve to 1 (before melting) .. 0 (melted) between the pre-melt region
  * [T1, T2] and the post-melt region [T3, T4].
  * Mode 0 (Linear): a straight line is fitted through each region, so sloping backgrounds are
  * taken out point by point. Mode 1 (Proportional): each region is taken at its mean level.
@@ -382,7 +398,7 @@ int hrm_normalize(const double *t, const double *y, int n, const double x[4], in
             return HRM_ERR_CALCULATION;
         }
 
-        out[j] = 100.0 * (y[j] - bottom) / span;
+        out[j] = (y[j] - bottom) / span;
     }
 
     return HRM_OK;

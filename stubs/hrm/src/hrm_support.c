@@ -34,7 +34,7 @@ static const hrm_parameter calculation_parameters[] = {
     {HRM_CP_MAX_POINTS, "MaxDataPointCount", 2000},
     {HRM_CP_MAX_COLUMNS, "NumberOfColumnsMax", 24},
     {HRM_CP_MAX_ROWS, "NumberOfRowsMax", 16},
-    {HRM_CP_MAX_SIGNAL_THRESHOLD, "HrmManualShiftMaximum", 50},
+    {HRM_CP_MAX_SIGNAL_THRESHOLD, "HrmManualShiftMaximum", 0.5},
     {HRM_CP_MAX_CALIBRATOR_SHIFT, "HrmCalibratorShiftMaximum", 2.0},
     {HRM_CP_GLIDING_AVERAGE, "HrmGlidingAverageWidth", 5},
     {HRM_CP_MIN_REGION, "HrmMinMeltingRegion", 0.5},
