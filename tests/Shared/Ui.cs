@@ -115,6 +115,17 @@ namespace Telvimex.LC120.Analysis.ModuleTests
             typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { new KeyEventArgs(Keys.Enter) });
         }
 
+        /// <summary>Presses the left button at one pixel of the control, moves to another and lets go, as the user drags.</summary>
+        public static void Drag(Control control, System.Drawing.Point from, System.Drawing.Point to)
+        {
+            foreach (var step in new[] { Tuple.Create("OnMouseDown", from), Tuple.Create("OnMouseMove", to), Tuple.Create("OnMouseUp", to) })
+            {
+                typeof(Control).GetMethod(step.Item1, BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, step.Item2.X, step.Item2.Y, 0) });
+            }
+            Application.DoEvents();
+        }
+
         /// <summary>All controls of the type below the parent, depth first.</summary>
         public static IEnumerable<T> Controls<T>(Control parent) where T : Control
         {

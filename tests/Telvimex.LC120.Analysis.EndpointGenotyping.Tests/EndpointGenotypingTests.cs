@@ -4,7 +4,6 @@ using System.Data;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Telvimex.LC120.Analysis.BatchExporter.Interface;
 using Telvimex.LC120.Analysis.EndpointGenotyping.Controls;
@@ -69,13 +68,7 @@ namespace Telvimex.LC120.Analysis.EndpointGenotyping.Tests
             ScatterPlotChart plot = Ui.Field<ScatterPlotChart>(scatterPlot, "chart");
             ChartFX.WinForms.Chart chart = Ui.Field<ChartFX.WinForms.Chart>(plot, "chart");
             Func<PointF, Point> pixel = p => new Point(chart.AxisX.ValueToPixel(p.X), chart.AxisY.ValueToPixel(p.Y));
-            Action<string, Point, MouseButtons> mouse = (name, point, button) => typeof(Control)
-                .GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(chart, new object[] { new MouseEventArgs(button, 1, point.X, point.Y, 0) });
-            mouse("OnMouseDown", pixel(from), MouseButtons.Left);
-            mouse("OnMouseMove", pixel(to), MouseButtons.Left);
-            mouse("OnMouseUp", pixel(to), MouseButtons.Left);
-            Application.DoEvents();
+            Ui.Drag(chart, pixel(from), pixel(to));
         }
 
         private static PointF AtAngle(double degrees, double distance)

@@ -87,12 +87,7 @@ namespace Telvimex.LC120.Analysis.Hrm.Tests
             Func<double, Point> pixel = v => vertical
                 ? new Point(chart.AxisX.ValueToPixel(v), chart.AxisY.ValueToPixel((chart.AxisY.Min + chart.AxisY.Max) / 2))
                 : new Point(chart.AxisX.ValueToPixel((chart.AxisX.Min + chart.AxisX.Max) / 2), chart.AxisY.ValueToPixel(v));
-            foreach (var step in new[] { Tuple.Create("OnMouseDown", from), Tuple.Create("OnMouseMove", to), Tuple.Create("OnMouseUp", to) })
-            {
-                typeof(Control).GetMethod(step.Item1, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                    .Invoke(chart, new object[] { new MouseEventArgs(MouseButtons.Left, 1, pixel(step.Item2).X, pixel(step.Item2).Y, 0) });
-            }
-            Application.DoEvents();
+            Ui.Drag(chart, pixel(from), pixel(to));
         }
 
         /// <summary>The shown message box of the group name dialog (the same caption as the dialog).</summary>
