@@ -21,10 +21,11 @@ namespace Telvimex.LC120.Analysis.Hrm.Interop
         HrmNegativeControl = Negative,
 
         /// <summary>
-        /// Negative samples are left out of the analysed views and of the references.
+        /// Samples the calculation leaves out (Ignored, the Unknown code) are left out of the analysed
+        /// views and of the references.
         /// </summary>
-        Excluded = Negative,
-        Pipette = Negative,
+        Excluded = Unknown,
+        Pipette = Unknown,
 
         /// <summary>
         /// The standard group of samples in no genotype group; the library keeps it as it is.

@@ -82,12 +82,17 @@ namespace Telvimex.LC120.Analysis.Hrm.Tests
         /// </summary>
         private static void Drag(Control view, bool vertical, double from, double to)
         {
-            ThresholdChart control = Ui.Field<BasicAnalysisChartControl<HrmDataSource, ThresholdChart>>(view, "chartControl").Chart;
-            ChartFX.WinForms.Chart chart = Ui.Field<ChartFX.WinForms.Chart>(control, "chart");
+            ChartFX.WinForms.Chart chart = Chart(view);
             Func<double, Point> pixel = v => vertical
                 ? new Point(chart.AxisX.ValueToPixel(v), chart.AxisY.ValueToPixel((chart.AxisY.Min + chart.AxisY.Max) / 2))
                 : new Point(chart.AxisX.ValueToPixel((chart.AxisX.Min + chart.AxisX.Max) / 2), chart.AxisY.ValueToPixel(v));
             Ui.Drag(chart, pixel(from), pixel(to));
+        }
+
+        /// <summary>The chart the view draws its curves in.</summary>
+        private static ChartFX.WinForms.Chart Chart(Control view)
+        {
+            return Ui.Field<ChartFX.WinForms.Chart>(Ui.Field<BasicAnalysisChartControl<HrmDataSource, ThresholdChart>>(view, "chartControl").Chart, "chart");
         }
 
         /// <summary>The shown message box of the group name dialog (the same caption as the dialog).</summary>
@@ -367,6 +372,13 @@ namespace Telvimex.LC120.Analysis.Hrm.Tests
                 };
                 calculated(() => Drag(HrmHarness.ShowView<MeltingFluorescence>(analysis, "MeltingCurves"), true, settings.ActiveMeltingRegionEnd, settings.PostMeltingRegionEnd));
                 NormalizedMeltingFluorescence normalized = HrmHarness.ShowView<NormalizedMeltingFluorescence>(analysis, "NormalizedMeltingCurves");
+                // The negatives (left out of the groups) are not drawn on the normalized curves, whose axis spans 0..1.
+                ChartFX.WinForms.Chart curves = Chart(normalized);
+                HashSet<Guid> negatives = new HashSet<Guid>(model.DataSource.Where(d => Column(d) > 10).Select(d => d.GraphId));
+                Assert.Empty(Enumerable.Range(0, curves.Series.Count).Where(i => curves.Series[i].Visible).Select(i => (Telvimex.LC120.ControlKit.ISerieData)curves.Series[i].Tag)
+                    .Where(d => negatives.Contains(d.Id)).Select(d => d.Description));
+                Assert.InRange(curves.AxisY.Min, -1, 0);
+                Assert.InRange(curves.AxisY.Max, 1, 2);
                 calculated(() => ManualShift(normalized));
                 Assert.All(model.DataSource.Where(d => !d.IsInvalid), d => Assert.InRange(
                     settings.ManualShift / (Y(d.NormalizedMeltingSeriesPoints, settings.PreMeltingRegionStart) - Y(d.NormalizedMeltingSeriesPoints, settings.PostMeltingRegionEnd)), 0.045, 0.055));
