@@ -1,6 +1,10 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraPrinting;
 using Telvimex.LC120.Infrastructure.Common.Controls.HeatMap;
 using Telvimex.LC120.Infrastructure.Common.DataModel;
@@ -100,6 +104,52 @@ namespace Telvimex.LC120.Infrastructure.Common.Tests
                     Assert.DoesNotContain(Color.FromArgb(brush.Color.ToArgb()), colours);
                 }
             }
+        }
+
+        [Fact]
+        public void CqCellsTakeTheColourTheLegendShowsForTheirValue()
+        {
+            var wells = new BindingList<Well>();
+            for (int row = 0; row < 8; row++)
+            {
+                for (int column = 0; column < 12; column++)
+                {
+                    wells.Add(new Well { RowIndex = row, ColumnIndex = column, Cq = 14 + row * 3 });
+                }
+            }
+
+            using (var heatMap = new HeatMap<Well>(HeatMapType.Cq, new ColorResolvers(), null) { Size = new Size(600, 400) })
+            using (var picture = new Bitmap(600, 400))
+            {
+                heatMap.PlateSize = new Size(12, 8);
+                heatMap.SetPlateDataSource(wells);
+                heatMap.DyeValueSelector.SelectedDye = "FAM";
+                heatMap.DyeValueSelector.SelectedHeatMapType = HeatMapType.Cq;
+                heatMap.DrawToBitmap(picture, new Rectangle(0, 0, 600, 400));
+
+                // the legend's scale beside its lowest label, and a well of the lowest Cq (row A)
+                ColorScale scale = Descendants(heatMap).OfType<ColorScale>().Single();
+                Point scaleAt = OffsetIn(heatMap, scale);
+                Color lowestLabel = picture.GetPixel(scaleAt.X + scale.Width / 2, scaleAt.Y + scale.Height - 2);
+                GridControl grid = Descendants(heatMap).OfType<GridControl>().Single();
+                var view = (GridView)grid.MainView;
+                Point cell = Enumerable.Range(0, grid.Height).SelectMany(y => Enumerable.Range(0, grid.Width).Select(x => new Point(x, y)))
+                    .First(p => view.CalcHitInfo(p).InRowCell && view.CalcHitInfo(p).RowHandle == 0 && view.CalcHitInfo(p).Column.AbsoluteIndex == 0);
+                Point gridAt = OffsetIn(heatMap, grid);
+                Color lowestCq = picture.GetPixel(gridAt.X + cell.X + 4, gridAt.Y + cell.Y + 4);
+
+                Assert.True(Math.Abs(lowestCq.R - lowestLabel.R) + Math.Abs(lowestCq.G - lowestLabel.G) + Math.Abs(lowestCq.B - lowestLabel.B) < 40, lowestCq + " against the legend's " + lowestLabel);
+            }
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> Descendants(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
+        }
+
+        private static Point OffsetIn(Control ancestor, Control control)
+        {
+            return control == ancestor ? Point.Empty : Point.Add(OffsetIn(ancestor, control.Parent), new Size(control.Location));
         }
     }
 }

@@ -89,9 +89,10 @@ namespace Telvimex.LC120.Infrastructure.Library.Services
             return this.GetScaleBrush(concentration, minConcentration, maxConcentration);
         }
 
+        /// <summary>The Cq scale runs reversed, as its legend does: the lowest Cq red, the highest blue.</summary>
         public Brush GetCqColor(double? cq, double? minCq, double? maxCq)
         {
-            return this.GetScaleBrush(cq, minCq, maxCq);
+            return this.GetScaleBrush(-cq, -maxCq, -minCq);
         }
 
         public Color GetDefaultColorForPosition(int positionNumber)
