@@ -4,8 +4,8 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraGrid;
-using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraPrinting;
+using Telvimex.LC120.Analysis.ModuleTests;
 using Telvimex.LC120.Infrastructure.Common.Controls.HeatMap;
 using Telvimex.LC120.Infrastructure.Common.DataModel;
 using Telvimex.LC120.Infrastructure.Library.Services;
@@ -128,23 +128,16 @@ namespace Telvimex.LC120.Infrastructure.Common.Tests
                 heatMap.DrawToBitmap(picture, new Rectangle(0, 0, 600, 400));
 
                 // the legend's scale beside its lowest label, and a well of the lowest Cq (row A)
-                ColorScale scale = Descendants(heatMap).OfType<ColorScale>().Single();
+                ColorScale scale = Ui.Controls<ColorScale>(heatMap).Single();
                 Point scaleAt = OffsetIn(heatMap, scale);
                 Color lowestLabel = picture.GetPixel(scaleAt.X + scale.Width / 2, scaleAt.Y + scale.Height - 2);
-                GridControl grid = Descendants(heatMap).OfType<GridControl>().Single();
-                var view = (GridView)grid.MainView;
-                Point cell = Enumerable.Range(0, grid.Height).SelectMany(y => Enumerable.Range(0, grid.Width).Select(x => new Point(x, y)))
-                    .First(p => view.CalcHitInfo(p).InRowCell && view.CalcHitInfo(p).RowHandle == 0 && view.CalcHitInfo(p).Column.AbsoluteIndex == 0);
+                GridControl grid = Ui.Controls<GridControl>(heatMap).Single();
+                Point cell = PlateTests.Cell(grid, 0, 0);
                 Point gridAt = OffsetIn(heatMap, grid);
                 Color lowestCq = picture.GetPixel(gridAt.X + cell.X + 4, gridAt.Y + cell.Y + 4);
 
                 Assert.True(Math.Abs(lowestCq.R - lowestLabel.R) + Math.Abs(lowestCq.G - lowestLabel.G) + Math.Abs(lowestCq.B - lowestLabel.B) < 40, lowestCq + " against the legend's " + lowestLabel);
             }
-        }
-
-        private static System.Collections.Generic.IEnumerable<Control> Descendants(Control parent)
-        {
-            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
         }
 
         private static Point OffsetIn(Control ancestor, Control control)

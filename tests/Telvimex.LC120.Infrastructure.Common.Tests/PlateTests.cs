@@ -79,7 +79,7 @@ namespace Telvimex.LC120.Infrastructure.Common.Tests
             throw new InvalidOperationException("No such point on the plate.");
         }
 
-        private static Point Cell(GridControl grid, int row, int column)
+        internal static Point Cell(GridControl grid, int row, int column)
         {
             return Find(grid, h => h.InRowCell && h.RowHandle == row && h.Column.AbsoluteIndex == column);
         }
