@@ -155,7 +155,7 @@ namespace Telvimex.LC120.Infrastructure.Shell.Controls
 
       // The services are fetched only if ParentWorkItem was injected before this setter runs;
       // otherwise the recent files list stays empty and no commands are bound. RegisterCommands
-      // also relies on demoDataLink having been created in the constructor.
+      // binds the demo command only if demoDataLink was created in the constructor.
       set
       {
         this.shellFormPresenter = value;
@@ -433,7 +433,7 @@ namespace Telvimex.LC120.Infrastructure.Shell.Controls
       }
 
       Microsoft.Practices.CompositeUI.Commands.Command command4 = parentWorkItem.Commands["OpenDemoExperimentCommand"];
-      if (command4 != null)
+      if (command4 != null && this.demoDataLink != null)
       {
         command4.AddInvoker(this.demoDataLink, "LinkClicked");
       }
