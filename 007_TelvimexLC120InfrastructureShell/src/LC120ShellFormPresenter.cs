@@ -745,11 +745,17 @@ namespace Telvimex.LC120.Infrastructure.Shell
 						switch (dialogResult)
 						{
 							case DialogResult.Yes:
-								if(ValidateSaveAvailability(experimentInfo.ExperimentWorkItem.Controller))
-									Save();
-								// When the user answers Yes, the experiment is closed even if
-								// validation fails or the Save As dialog is cancelled. In that
-								// case the unsaved changes are dropped.
+								if (!ValidateSaveAvailability(experimentInfo.ExperimentWorkItem.Controller))
+									return false;
+								// The experiment is marked dirty so that a successful save, which
+								// clears the flag, can be told apart from a cancelled or failed one.
+								experimentInfo.ExperimentWorkItem.Controller.SetDirtyFlag("Shell", true);
+								Save();
+								if (experimentInfo.ExperimentWorkItem.Controller.IsDirty)
+								{
+									log.Info("Experiment closing canceled - experiment was not saved.");
+									return false;
+								}
 								CloseExperiment(activeExperimentId);
 								return true;
 							case DialogResult.No:

@@ -38,7 +38,14 @@ namespace Telvimex.LC120.Infrastructure.Shell.Tests
         /// </summary>
         public static string AnswerDialog(DialogResult answer, Action action)
         {
+            return AnswerDialogs(action, answer);
+        }
+
+        /// <summary>Answers the modal dialogs the action opens one after another, in order.</summary>
+        public static string AnswerDialogs(Action action, params DialogResult[] answers)
+        {
             List<string> texts = new List<string>();
+            Queue<DialogResult> pending = new Queue<DialogResult>(answers);
             HashSet<Form> before = new HashSet<Form>(Application.OpenForms.Cast<Form>());
             using (Timer timer = new Timer { Interval = 100 })
             {
@@ -47,10 +54,14 @@ namespace Telvimex.LC120.Infrastructure.Shell.Tests
                     Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !before.Contains(f) && f.Visible);
                     if (dialog != null)
                     {
-                        timer.Stop();
+                        before.Add(dialog);
+                        if (pending.Count == 1)
+                        {
+                            timer.Stop();
+                        }
                         texts.Add(dialog.Text);
                         texts.AddRange(AllControls(dialog).Select(c => c.Text));
-                        dialog.DialogResult = answer;
+                        dialog.DialogResult = pending.Dequeue();
                     }
                 };
                 timer.Start();

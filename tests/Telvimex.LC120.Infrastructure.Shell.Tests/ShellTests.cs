@@ -123,6 +123,20 @@ namespace Telvimex.LC120.Infrastructure.Shell.Tests
         }
 
         [Fact]
+        public void ClosingWithYesKeepsTheExperimentWhenTheSaveIsCancelled()
+        {
+            ShellApplicationHarness.Run(app =>
+            {
+                app.Presenter.NewExperiment();
+
+                // Yes to saving, then the Save As dialog is closed without a file.
+                ShellApplicationHarness.AnswerDialogs(() => Assert.False(app.Presenter.CloseExperiment(true)), DialogResult.Yes, DialogResult.Cancel);
+
+                Assert.Single(app.Presenter.OpenedExperiments);
+            });
+        }
+
+        [Fact]
         public void ReadOnlyFileIsNotSavedInPlace()
         {
             ShellApplicationHarness.Run(app =>
