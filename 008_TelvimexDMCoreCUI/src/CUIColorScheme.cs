@@ -231,8 +231,8 @@ namespace Telvimex.DMCore.CUI {
 			get {
 				string config = ToString();
 				// Unknown or empty serialises as null, that is, as the default, so nothing is
-				// written. A custom pair with no name serialises the same way.
-				if (string.IsNullOrEmpty(fScheme) || string.Equals(fScheme, Unknown, StringComparison.OrdinalIgnoreCase)) {
+				// written. A custom pair with no name serialises as "[back; fore]".
+				if (string.IsNullOrEmpty(config) || string.Equals(config, Unknown, StringComparison.OrdinalIgnoreCase)) {
 					config = ConfigurationDefault;
 				}
 				return config;

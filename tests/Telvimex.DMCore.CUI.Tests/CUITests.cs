@@ -51,5 +51,16 @@ namespace Telvimex.DMCore.CUI.Tests
             Assert.Equal(custom.BackColor.ToArgb(), copy.BackColor.ToArgb());
             Assert.Equal(custom.ForeColor.ToArgb(), copy.ForeColor.ToArgb());
         }
+
+        [Fact]
+        public void CustomColourPairIsStoredInConfig()
+        {
+            CUIColorScheme custom = new CUIColorScheme { BackColor = CUIColor.IceBlue, ForeColor = Color.FromArgb(1, 2, 3) };
+
+            CUIColorScheme reloaded = new CUIColorScheme { Config = custom.Config };
+
+            Assert.Equal(custom.BackColor.ToArgb(), reloaded.BackColor.ToArgb());
+            Assert.Equal(custom.ForeColor.ToArgb(), reloaded.ForeColor.ToArgb());
+        }
     }
 }
