@@ -120,7 +120,10 @@ namespace Telvimex.DMCore.CUI
 
         private static void ApplyCUIColorScheme(Control control, CUIColorScheme scheme)
         {
-            scheme.ApplyTo(control);
+            if (scheme != null)
+            {
+                scheme.ApplyTo(control);
+            }
         }
 
 
@@ -128,11 +131,16 @@ namespace Telvimex.DMCore.CUI
         public void SetCUIColorScheme(Control control, CUIColorScheme scheme)
         {
             // Replacing an existing scheme leaves the events of the previous scheme hooked to
-            // CUIColorSchemeChanged, and does not hook Changed on the new scheme in this branch.
+            // CUIColorSchemeChanged, and hooks Changed on the new scheme when it is not null.
             // The scheme is still applied immediately below in both branches.
             if (this.colorDictionary.ContainsKey(control))
             {
                 this.colorDictionary[control] = scheme;
+                if (scheme != null)
+                {
+                    scheme.Changed -= CUIColorSchemeChanged;
+                    scheme.Changed += CUIColorSchemeChanged;
+                }
             }
             else
             {
