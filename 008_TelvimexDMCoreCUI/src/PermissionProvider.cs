@@ -79,8 +79,8 @@ namespace Telvimex.DMCore.CUI
             public string Name { get; set; }
 
             /// <summary>
-            /// The state the application wants when the permission check is ignored. HasPermission
-            /// can only turn a true into false, never a false into true.
+            /// The state the application wants when the permission check is ignored. For Enabled and
+            /// Visible, HasPermission can only turn a true into false, never a false into true.
             /// </summary>
             public bool BLValue
             {
@@ -265,8 +265,8 @@ namespace Telvimex.DMCore.CUI
             }
             properties.PermissionReadOnly.Name = permission;
             // Captures the control's current ReadOnly value as the wanted state. The permission is
-            // then only consulted when the control was already read-only, and a missing permission
-            // makes it editable.
+            // then only consulted when the control was not already read-only, and a missing
+            // permission makes it read-only.
             properties.PermissionReadOnly.BLValue = GetReadOnlyPropertyValue(control);
 
             UpdateDesignSupport(control, properties);
@@ -450,14 +450,14 @@ namespace Telvimex.DMCore.CUI
         /// <param name="control">The Control to be controlled</param>
         private void SetControlReadOnly(Control control, PropertyValue property)
         {
-            // Here a true wanted state is passed through HasPermission, and the result is written
-            // as the ReadOnly value. A denied permission therefore makes the control editable.
+            // Here a false wanted state is passed through HasPermission, and a denied permission
+            // makes the control read-only.
             if (!DesignMode)
             {
                 bool value = property.BLValue;
-                if (value)
+                if (!value)
                 {
-                    value = HasPermission(control, property.Name);
+                    value = !HasPermission(control, property.Name);
                 }
                 SetReadOnlyPropertyValue(control, value);
             }

@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.Reflection;
+using System.Windows.Forms;
 using DevExpress.LookAndFeel;
 using DevExpress.Skins;
 using DevExpress.XtraEditors;
@@ -61,6 +62,26 @@ namespace Telvimex.DMCore.CUI.Tests
 
             Assert.Equal(custom.BackColor.ToArgb(), reloaded.BackColor.ToArgb());
             Assert.Equal(custom.ForeColor.ToArgb(), reloaded.ForeColor.ToArgb());
+        }
+
+        [Fact]
+        public void MissingPermissionMakesTheControlReadOnly()
+        {
+            PermissionProvider.PermissionDelegate = (control, permission) => permission != "EditRun";
+            try
+            {
+                using (PermissionProvider provider = new PermissionProvider())
+                using (TextBox box = new TextBox())
+                {
+                    provider.SetPermissionReadOnly(box, "EditRun");
+
+                    Assert.True(box.ReadOnly);
+                }
+            }
+            finally
+            {
+                PermissionProvider.PermissionDelegate = null;
+            }
         }
     }
 }
