@@ -203,9 +203,12 @@ namespace Telvimex.DMCore.CUI
 				MethodInfo[] aMethods = iType.GetMethods( BindingFlags.Public | BindingFlags.Static );
 				foreach ( MethodInfo iMethod in aMethods )
 				{	// "Executes" the method, ignore the result.
-					// Every public static method of every type is invoked without arguments, so a
-					// method that takes parameters throws here.
-					iMethod.Invoke( null, null );
+					// Every public static method of every type that takes no parameters is invoked
+					// without arguments.
+					if ( iMethod.GetParameters().Length == 0 )
+					{
+						iMethod.Invoke( null, null );
+					}
 				}
 			}
 			return true;
