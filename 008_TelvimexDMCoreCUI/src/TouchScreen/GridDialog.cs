@@ -53,6 +53,7 @@ namespace Telvimex.DMCore.CUI.TouchScreen
 			// The list is bound before the caption check because the column count is read from the
 			// view after binding.
 			gridControl.DataSource = list;
+			gridControl.ForceInitialize();
 			// Captions are assigned by position, so the array needs exactly one entry per column.
 			// A null array keeps the default captions.
 			if ((columnCaption != null) &&
