@@ -39,7 +39,7 @@ namespace Telvimex.DMCore.CUI.TouchScreen
             if (WebBrowser != null)
             {
                 // Body is null until a page is loaded, so clicks before then are ignored.
-                if (WebBrowser.Document.Body != null)
+                if (WebBrowser.Document != null && WebBrowser.Document.Body != null)
                 {
                     WebBrowser.Document.Body.ScrollTop -= ScrollStepSize;
                     // The browser clamps ScrollTop at the top and bottom, so reading it back keeps
@@ -53,7 +53,7 @@ namespace Telvimex.DMCore.CUI.TouchScreen
         {
             if (WebBrowser != null)
             {
-                if (WebBrowser.Document.Body != null)
+                if (WebBrowser.Document != null && WebBrowser.Document.Body != null)
                 {
                     WebBrowser.Document.Body.ScrollTop += ScrollStepSize;
                     // Read back after the move, so Value stops at the page end instead of growing
