@@ -48,7 +48,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
                 // Abscissas are offsets from cycle i, moved by half a cycle toward the jump, so
                 // that the regression slope reflects the residual change across the gap between i
                 // and i+1.
-                List<double> cycleNumber = new List<double>() { Input.X[i] - Input.X[i - 1] + 0.5, Input.X[i] - Input.X[i] + 0.5, Input.X[i + 1] - Input.X[i] - 0.5, Input.X[i + 2] - Input.X[i] - 0.5 };
+                List<double> cycleNumber = new List<double>() { Input.X[i - 1] - Input.X[i] + 0.5, Input.X[i] - Input.X[i] + 0.5, Input.X[i + 1] - Input.X[i] - 0.5, Input.X[i + 2] - Input.X[i] - 0.5 };
                 // zuletzt angepasst: von allen Signalen nur die gleichen Vorzeichen haben Einfluss
                 bool diffSign = false;
                 // Any change of sign among the four residuals rules the cycle out, because only a
