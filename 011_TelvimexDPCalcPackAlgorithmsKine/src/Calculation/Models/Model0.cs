@@ -29,7 +29,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
 
         public override double DerivativeX(double x)
         {
-            return P1 * P2;
+            return P1 * Math.Sign(P1) * P2;
         }
 
         public override double SecondDerivativeX(double x)
@@ -41,9 +41,8 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
         {
             var result = new double[11];
 
-            // Partial derivative with respect to P1. Math.Sign is treated as constant, so the step
-            // term is left out.
-            result[0] = 1.0 + Math.Sign(P1) * P2 * x;
+            // Partial derivative with respect to P1. Math.Sign is treated as constant.
+            result[0] = 1.0 + Math.Sign(P1) * P2 * x - P11 * StepValue(x);
 
             // A zero P1 would give a zero gradient for P2, and the fit could not move P2, so a
             // tiny value is used.
@@ -57,8 +56,8 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
             else
             {
                 // The sign of -(x-a)(x-b) is +1 only between the two step cycles, where this gives
-                // -1. Outside it gives 0, and exactly on a half-cycle boundary it gives -0.5.
-                result[10] = -0.5 * (1 + Math.Sign(-(x - Input.GlobalParameters.StepCycle - 0.5) * (x - Input.GlobalParameters.ReverseStepCycle - 0.5)));
+                // -P1. Outside it gives 0, and exactly on a half-cycle boundary it gives -0.5*P1.
+                result[10] = -P1 * 0.5 * (1 + Math.Sign(-(x - Input.GlobalParameters.StepCycle - 0.5) * (x - Input.GlobalParameters.ReverseStepCycle - 0.5)));
             }
 
             return result;
