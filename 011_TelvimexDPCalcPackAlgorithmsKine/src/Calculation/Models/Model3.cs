@@ -185,9 +185,8 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
             // Determine values for Center1 and Center2.
             int nup = 2 * xmax / 3;
             int nlow = xmax / 2;
-            // The loop stops on a comparison of X values against the point count, not on the
-            // index. It relies on X holding cycle numbers that reach at least NumberOfData.
-            for (int i = 0; Input.X[i] < Input.NumberOfData; ++i)
+            // The loop visits every data point by index.
+            for (int i = 0; i < Input.NumberOfData; ++i)
             {
                 if (Input.X[i] <= nup)
                 {
