@@ -155,8 +155,8 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
 			f[4] = -p1Abs * p3 * exp1 * p4 / denominator / (1 + exp1);
 			f[5] = -p1Abs * p3 * exp2 * (p7 - x) / denominator / (1 + exp2);
 			f[6] = -p1Abs * p3 * exp2 * p6 / denominator / (1 + exp2);
-			f[7] = p1Abs * k9Exp / (1 + k9Exp);
-			f[8] = p1Abs * k9Exp * (x - CometTailTurningPoint) * p9 / Misc.Square(1 + k9Exp);
+			f[7] = p1Abs * k9Exp;
+			f[8] = p1Abs * k9Exp * (x - CometTailTurningPoint) * p8;
 			f[9] = 0;
 
 			// With no step configured the step parameter gets zero sensitivity, so the fit leaves
