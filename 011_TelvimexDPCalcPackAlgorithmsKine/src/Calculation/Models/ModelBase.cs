@@ -398,7 +398,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
             // single logistic term; the search is bracketed to plus or minus 2 cycles around that
             // point.
             double returnNear0 = this.P5 - System.Math.Log(2.0 + System.Math.Sqrt(3.0)) / this.P4;
-            double stepsize = 0.9 * this.P5 + 0.9 * this.P7;
+            double stepsize = 0.1 * this.P5 + 0.9 * this.P7;
             double scale = 0.5 * this.P5 + 0.5 * this.P7;
             double derScale = -0.1 * this.P5 + 0.9 * this.P7;
             double ctSder = RootFinding.ParabolicSearch(
@@ -1355,7 +1355,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
                 double mtmp = (this.Xmin + this.Xmax) / 2.0;
                 // P1 is rescaled at the mid-cycle mtmp for the new slope, and the lost slope is
                 // moved into P3 at Xmax/2.
-                this.P1 = this.P1 * (1.0 + this.P1 * mtmp) / (1.0 + k2b * mtmp);
+                this.P1 = this.P1 * (1.0 + this.P2 * mtmp) / (1.0 + k2b * mtmp);
                 this.Parameters[3] = this.Parameters[3] + (this.P2 - k2b) * this.Xmax / 2.0;
                 this.P2 = k2b;
                 result = true;
