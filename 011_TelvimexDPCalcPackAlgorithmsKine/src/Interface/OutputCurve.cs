@@ -205,9 +205,11 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Interface
         /// </summary>
         private static void InvertCrosstalkCorrection(List<ModelController> wellChannels)
         {
-            if (wellChannels[0].Input.GlobalParameters.CrosstalkMethod == -1)
+            if (wellChannels[0].Input.GlobalParameters.CrosstalkMethod == -1
+                || wellChannels[0].Input.GlobalParameters.CrosstalkFactors == null
+                || wellChannels.Count <= 1)
             {
-                // Crosstalk correction is turned off; results are used as is.
+                // Crosstalk correction is turned off or was not applied; results are used as is.
                 return;
             }
 
@@ -244,8 +246,8 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Interface
             // NOTE: that the inverse will be applied.
             mainDiag[0] = 1.0 - lowerDiag[1];
             // Each diagonal entry is one minus the signal leaking out to neighbours;
-            // upperDiag[count-1] is zero, so the last entry is effectively 1.
-            mainDiag[count - 1] = 1.0 - upperDiag[count - 1];
+            // the last entry loses only what leaks to the previous channel.
+            mainDiag[count - 1] = 1.0 - upperDiag[count - 2];
 
             for (int i = 1; i < count - 1; i++)
             {
@@ -264,9 +266,9 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Interface
                 if (outputCurveConfig.CrosstalkCorrected
                     || outputCurveConfig.HasOriginalYDataPoints)
                 {
-                    // Leaves the method entirely, so configurations listed after the first
-                    // corrected or original-data one are not inverted.
-                    return;
+                    // Skips this configuration; later configurations are still inverted.
+                    index += 1;
+                    continue;
                 }
 
                 // Sized by matrix dimension; the per-channel loops assume the channel count equals
@@ -361,7 +363,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Interface
 
             // Abort if AF factor wasn't saved as a property, or if AF wasn't
             // subtracted out in the first place.
-            if (autofluorescenceValue < 0.0 || dyeBaselineSignalComponent < 0.0)
+            if (autofluorescenceValue <= 0.0 || dyeBaselineSignalComponent <= 0.0)
                 return;
 
             // for each channel...
