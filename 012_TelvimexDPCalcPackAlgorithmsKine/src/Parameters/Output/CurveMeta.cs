@@ -113,8 +113,8 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Adapters.ATF.Parameters.Output
         }
 
         /// <summary>
-        /// Returns the C# field names, such as "Rfi", not the parameter names given to the
-        /// constructor, such as "21 RFI". The order can also differ from declaration order, as it
+        /// Returns the parameter names given to the constructor, such as "21 RFI", not the C# field
+        /// names, such as "Rfi". The order can also differ from declaration order, as it
         /// does for AllParameters.
         /// </summary>
         static public string[] AllParameterNames()
@@ -127,7 +127,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Adapters.ATF.Parameters.Output
                 // fields. Change both together to keep the names and the parameters in step.
                 if (fi[i].FieldType == typeof(AlgorithmParameter))
                 {
-                    all.Add(fi[i].Name);
+                    all.Add(((AlgorithmParameter)fi[i].GetValue(null)).Name);
                 }
             }
             return all.ToArray();
