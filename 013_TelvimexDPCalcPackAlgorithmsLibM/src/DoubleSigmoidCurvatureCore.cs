@@ -160,6 +160,8 @@ namespace Telvimex.DP.CalcPack.Algorithms.LibMath
                 _numberOfPoints = declineIndex + 1;
                 _yData = new double[_numberOfPoints];
                 Array.Copy(originalData, _yData, _numberOfPoints);
+                if (_useXData)
+                    Array.Resize(ref _xData, _numberOfPoints);
                 this._flags.Add(FlagModes.DeclineCorrected);
             }
             #endregion
@@ -360,7 +362,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.LibMath
             // to 2 are scaled back; the shape terms are left as fitted. With a scale of 0.2, each
             // of the three is multiplied by 0.2. If the regression threw, x can still be null
             // here.
-            if (NeedsScaling(scale))
+            if (NeedsScaling(scale) && x != null)
             {
                 x[0] *= scale;
                 x[1] *= scale;
