@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.Serialization;
 using Telvimex.DP.CalcPack.AdfConfiguration.Interfaces;
 using Telvimex.DP.CalcPack.Common.Algorithm.Interface21;
 using Telvimex.DP.CalcPack.Common.Extension;
@@ -22,7 +23,7 @@ namespace Telvimex.DP.CalcPack.Tools.Algorithm.Control.Data
         /// Not serialized, so after deserialization GetOriginalCurve returns null for every ID.
         /// </summary>
         [NonSerialized]
-        private readonly SortedDictionary<Int64, OriginalCurve> idOriginalCurves = new SortedDictionary<Int64, OriginalCurve>();
+        private SortedDictionary<Int64, OriginalCurve> idOriginalCurves = new SortedDictionary<Int64, OriginalCurve>();
         private readonly SortedDictionary<String, Object> parameters = new SortedDictionary<String, Object>();
 
         public InputCurveSet(IEnumerable<OriginalCurve> originalCurves,
@@ -129,6 +130,12 @@ namespace Telvimex.DP.CalcPack.Tools.Algorithm.Control.Data
         {
             // Exposes the live dictionary, so changes by a caller affect this set.
             get { return parameters; }
+        }
+
+        [OnDeserialized]
+        private void OnDeserialized(StreamingContext context)
+        {
+            idOriginalCurves = new SortedDictionary<Int64, OriginalCurve>();
         }
 
         internal OriginalCurve GetOriginalCurve(Int64 id)
