@@ -155,8 +155,7 @@ namespace Telvimex.DP.CalcPack.Tools.Algorithm.Control
                     set.OutputSet.Curves.ForEach(resultCurve =>
                     {
                         // Get the parent original curve
-                        OriginalCurve parentCurve = parametrizedInputSet.Keys.Select(r =>
-                            r.GetOriginalCurve(resultCurve.ParentID.Single())).Single();
+                        OriginalCurve parentCurve = set.InputSet.GetOriginalCurve(resultCurve.ParentID.Single());
 
                         bool isAdditionalCurve = resultCurve.GetParameter("AdditionalProcessedCurve") != null;
                         ProcessedCurve processedCurve;
