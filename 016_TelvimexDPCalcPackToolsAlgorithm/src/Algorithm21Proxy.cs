@@ -134,10 +134,9 @@ namespace Telvimex.DP.CalcPack.Tools.Algorithm.Proxy.Algorithm21
         {
             get
             {
-                // The "as" cast turns both a null result and an array of another type into null,
-                // so a plug-in built against a different interface type reads as having no
-                // parameters rather than throwing.
-                var systemParameters = this.systemInputParametersGetMethodInfo.Invoke(this.instance, null) as IParameter[];
+                // The result is read as a plain object array, so a plug-in built against a
+                // different copy of the interface type still has its parameters wrapped.
+                var systemParameters = this.systemInputParametersGetMethodInfo.Invoke(this.instance, null) as object[];
                 if (systemParameters != null)
                 {
                     // Each element is rewrapped so callers only ever read parameters through
@@ -153,7 +152,7 @@ namespace Telvimex.DP.CalcPack.Tools.Algorithm.Proxy.Algorithm21
         {
             get
             {
-                var userParameters = this.userInputParametersGetMethodInfo.Invoke(this.instance, null) as IParameter[];
+                var userParameters = this.userInputParametersGetMethodInfo.Invoke(this.instance, null) as object[];
                 if (userParameters != null)
                 {
                     return userParameters.Select(p => new ParameterProxy(p)).ToArray();
@@ -184,7 +183,7 @@ namespace Telvimex.DP.CalcPack.Tools.Algorithm.Proxy.Algorithm21
         {
             get
             {
-                var outputParameters = this.outputParametersGetMethodInfo.Invoke(this.instance, null) as IParameter[];
+                var outputParameters = this.outputParametersGetMethodInfo.Invoke(this.instance, null) as object[];
                 if (outputParameters != null)
                 {
                     return outputParameters.Select(p => new ParameterProxy(p)).ToArray();
