@@ -102,7 +102,10 @@ namespace Telvimex.DP.CalcPack.Tools.Data
 
             set
             {
+                var previous = this[index];
                 this[index] = (T)value;
+                previous.RemovedFromCollection(this);
+                value.AddedToCollection(this);
             }
         }
 
@@ -114,6 +117,7 @@ namespace Telvimex.DP.CalcPack.Tools.Data
         void IList<Curve>.Insert(int index, Curve item)
         {
             this.Insert(index, (T)item);
+            item.AddedToCollection(this);
         }
 
         #endregion
