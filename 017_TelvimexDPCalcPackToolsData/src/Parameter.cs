@@ -183,9 +183,9 @@ namespace Telvimex.DP.CalcPack.Tools.Data
                 {
                     if (DefaultType == typeof(System.Guid))
                     {
-                        // A Guid parameter accepts only Guid values. Anything else is stored as
-                        // is, without conversion.
-                        paramValue = val; // Guid is convertible from hex string representation, but we don't use this capability and want to trigger an ex instead
+                        // A Guid parameter accepts only Guid values. Anything else is rejected,
+                        // without conversion.
+                        throw new InvalidCastException(); // Guid is convertible from hex string representation, but we don't use this capability and want to trigger an ex instead
                     }
                     else 
                     {
