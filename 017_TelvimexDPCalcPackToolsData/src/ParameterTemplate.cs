@@ -182,10 +182,9 @@ namespace Telvimex.DP.CalcPack.Tools.Data
 
         public override Int32 GetHashCode()
         {
-            // This is the reference hash, while Equals compares FullName and DefaultType, so equal
-            // templates can have different hashes. Hashed collections keyed by template work by
-            // reference only.
-            return base.GetHashCode();
+            // Combines FullName and DefaultType, the same properties that Equals compares, so equal
+            // templates have equal hashes.
+            return FullName.GetHashCode() ^ DefaultType.GetHashCode();
         }
 
         /// <returns>True if both templates are equal, taking the <see cref="FullName"/> and <see cref="DefaultType"/> into account.</returns>
