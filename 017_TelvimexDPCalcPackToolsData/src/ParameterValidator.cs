@@ -83,8 +83,8 @@ namespace Telvimex.DP.CalcPack.Tools.Data
         public virtual Boolean IsValidInput(String input)
         {
             if (input == null) { throw new ArgumentNullException("input"); }
-            // A read-only validator rejects every input, whatever its list contains.
-            if (IsReadOnly) { return false; }
+            // A read-only validator with an empty list rejects every input.
+            if (IsReadOnly && validInputValues != null && validInputValues.Length == 0) { return false; }
 
             if (validInputValues == null)
             // all inputs are considered valid
@@ -110,7 +110,7 @@ namespace Telvimex.DP.CalcPack.Tools.Data
         public virtual Boolean IsValidInput(String[] inputs)
         {
             if (inputs == null) { throw new ArgumentNullException("inputs"); }
-            if (IsReadOnly) { return false; }
+            if (IsReadOnly && validInputValues != null && validInputValues.Length == 0) { return false; }
             // An empty array passes when the validator is not read-only, because the loop below
             // never runs.
             if (!AllowsMultipleSelection && inputs.Length > 1) { return false; } // not allowed
