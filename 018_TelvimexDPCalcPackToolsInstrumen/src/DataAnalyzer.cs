@@ -177,9 +177,10 @@ namespace Telvimex.DP.CalcPack.Tools.InstrumentDataAnalyzer
         /// <param name="rawData"></param>
         public void SetRawData(IEnumerable<IEnumerable<XmlNode>> rawData)
         {
-            // Each run file is parsed and stored on its own, and each store replaces RawData, so
-            // after the loop only the last run remains; a parse failure aborts the rest with a
-            // ParseException wrapping the ParsingException.
+            // Each run file is parsed and collected, and all runs are stored together after the
+            // loop; a parse failure aborts the rest with a ParseException wrapping the
+            // ParsingException.
+            var parsedRuns = new List<RdfInputSet>();
             rawData.ForEach(r =>
                                 {
                                     RdfInputSet currentRawData;
@@ -192,8 +193,9 @@ namespace Telvimex.DP.CalcPack.Tools.InstrumentDataAnalyzer
                                         throw new ParseException(
                                             GetType().FullName + ".ParseRunFile() failed!. Current run file : ", ex);
                                     }
-                                    SetRawData(new[] {currentRawData});
+                                    parsedRuns.Add(currentRawData);
                                 });
+            SetRawData(parsedRuns);
         }
 
         /// <summary>

@@ -77,6 +77,25 @@ namespace Telvimex.DP.CalcPack.Tests
         }
 
         [Fact]
+        public void EveryRunHandedOverIsCalculated()
+        {
+            var analyzer = NewAnalyzer();
+            analyzer.SetAdfDefinition(ShippedAdf());
+            analyzer.SetAdditionalInformation(
+                H12PlateMapping.CreateSpecimenInfos("Kinetic", new string[0], new string[0], null, null, true, new[] { 1, 2 }, new[] { 0 }),
+                InfoType.NonChipInfo);
+            analyzer.SetRawData(new[]
+            {
+                new XmlNode[] { RawDataXml.Create(new[] { Tuple.Create(1, "A01", RawDataXml.Sigmoid(40, 100, 900, 20)) }).DocumentElement },
+                new XmlNode[] { RawDataXml.Create(new[] { Tuple.Create(2, "A02", RawDataXml.Sigmoid(40, 100, 900, 28)) }).DocumentElement }
+            });
+
+            var positions = analyzer.Calculate().SelectMany(set => (IEnumerable<ProcessedCurve>)set).Select(Position).OrderBy(p => p);
+
+            Assert.Equal(new[] { "A01", "A02" }, positions);
+        }
+
+        [Fact]
         public void AnAdfWithoutValidSignatureIsRefused()
         {
             var unsigned = ShippedAdf();
