@@ -176,12 +176,13 @@ namespace Telvimex.DP.CalcPack.Tools.RawDataLib
             XmlSerializer xmlSerializer = new XmlSerializer(typeof(RawData));
             try
             {
-                // Serialization failures are swallowed, so the stream may be left empty or partly
-                // written without any sign of it.
+                // Serialization failures are passed on to the caller; the stream may be left
+                // empty or partly written.
                 xmlSerializer.Serialize(stream, rawData);
             }
             catch (InvalidOperationException)
             {
+                throw;
             }
         }
 
@@ -226,8 +227,7 @@ namespace Telvimex.DP.CalcPack.Tools.RawDataLib
 
             using (Stream stream = new MemoryStream())
             {
-                // If the inner Serialize swallowed an error, Load below will throw on the empty or
-                // truncated stream.
+                // If the inner Serialize fails, its exception reaches the caller before Load runs.
                 Serialize(rawData, stream);
 
                 // seek back to beginning before reading...
