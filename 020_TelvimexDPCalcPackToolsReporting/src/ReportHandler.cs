@@ -80,8 +80,9 @@ namespace Telvimex.DP.CalcPack.Tools.Reporting.Control
         public IEnumerable<ReportingAssembly> LoadAllReporterFromPath()
         {
             // All-null arguments turn into empty strings, which skips the cache hit and loads
-            // everything, but the final lookup then only returns entries with empty names.
-            return LoadReporterFromAssemblyFullName(null, null, null, null);
+            // everything; the full cached list is then returned.
+            LoadReporterFromAssemblyFullName(null, null, null, null);
+            return AvailableReports;
         }
 
         /// <summary>
@@ -139,10 +140,13 @@ namespace Telvimex.DP.CalcPack.Tools.Reporting.Control
                     }
                 }
 
-                // Each load appends to the list without checking for duplicates, so repeated
-                // misses can add the same reporter more than once.
+                // Each load appends to the list, skipping reporters already cached with the same
+                // assembly full name and name.
                 foreach (var item in reportDll)
                 {
+                    if (AvailableReports.Any(r => string.Equals(r.AssemblyFullName, item.Value, StringComparison.Ordinal) &&
+                                                  string.Equals(r.Name, item.Key.Name, StringComparison.Ordinal)))
+                        continue;
                     ((List<ReportingAssembly>)AvailableReports).Add(new ReportingAssembly(item.Value, item.Key.Name,
                         AssemblyHelper.GetVersionFromAssembly(item.Value), item.Key));
                 }
