@@ -205,10 +205,13 @@ namespace Telvimex.DP.CalcPack.Tools.Reporting.InstrumentDataAnalyzer.XmlReporte
             curves[position][detectionFormat][filter] = new Dictionary<string, ProcessedCurve>();
           }
 
-          // This replaces the dictionary created just above with the curve's own ProcessedCurves.
-          // If a later curve has the same position, detection format and filter, its processed
-          // curves replace the earlier ones rather than being merged.
-          curves[position][detectionFormat][filter] = curve.ProcessedCurves;
+          // The curve's own ProcessedCurves are merged into the dictionary for its position,
+          // detection format and filter, so curves sharing these keys are all kept. A processed
+          // curve whose name is already present replaces the earlier entry of that name.
+          foreach (var processedCurve in curve.ProcessedCurves)
+          {
+            curves[position][detectionFormat][filter][processedCurve.Key] = processedCurve.Value;
+          }
         }
       }
 
