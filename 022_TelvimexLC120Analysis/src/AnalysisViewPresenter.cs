@@ -410,12 +410,13 @@ namespace Telvimex.LC120.Analysis
             {
                 log.Error("Error while serializing analysis data.", e);
                 windowsProviderService.PerformWithoutWaitCursor(() => windowsProviderService.ShowErrorMessage(Resources.AnalysisSerializationErrorMessage, Resources.GenericErrorCaption));
+                return;
             }
 
             var controller = WorkItem.Parent as ControlledWorkItem<ExperimentWorkItemController>;
 
-            // SetModuleData is still called when serialization throws, so a failure stores a
-            // ModuleData whose GeneralData, and possibly CalculatedData, is empty.
+            // SetModuleData is only reached when serialization succeeds, so a failure leaves the
+            // stored module data as it was.
             controller.Controller.SetModuleData("Analysis", data);
         }
 
