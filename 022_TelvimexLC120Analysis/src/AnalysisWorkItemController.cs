@@ -25,6 +25,7 @@ namespace Telvimex.LC120.Analysis
             base.WorkItem.Deactivated -= new EventHandler(WorkItem_Deactivated);
             analysisView.Dispose();
             base.WorkItem.Items.Remove(analysisView);
+            analysisView = null;
         }
         [SuppressMessage("Microsoft.Reliability", "CA2000:Dispose objects before losing scope", Justification="Reference assigned to another object.")]
         public void Run(IWorkspace moduleWorkspace, IAnalysisModule[] aviableModules)
