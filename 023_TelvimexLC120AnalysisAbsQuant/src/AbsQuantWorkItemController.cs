@@ -31,6 +31,9 @@ namespace Telvimex.LC120.Analysis.AbsQuant
         [SuppressMessage("Microsoft.Reliability", "CA2000:Dispose objects before losing scope", Justification = "Reference assigned to another object.")]
         public void Run(IWorkspace moduleWorkspace, QuantCreationParameters creationParameters)
         {
+            WorkItem.Activated -= WorkItem_Activated;
+            WorkItem.Deactivated -= WorkItem_Deactivated;
+            WorkItem.Disposed -= WorkItem_Disposed;
             WorkItem.Activated += WorkItem_Activated;
             WorkItem.Deactivated += WorkItem_Deactivated;
             WorkItem.Disposed += WorkItem_Disposed;
@@ -56,6 +59,7 @@ namespace Telvimex.LC120.Analysis.AbsQuant
             ControlledWorkItem<ExperimentWorkItemController> parentWorkItem = WorkItem.Parent.Parent as ControlledWorkItem<ExperimentWorkItemController>;
             // Registers a dirty state manager keyed by this work item's ID so the commit handler
             // can flag the experiment.
+            WorkItem.Services.Remove<IDirtyStateManager>();
             WorkItem.Services.Add<IDirtyStateManager>(new ModuleDirtyStateManager(parentWorkItem.Controller, WorkItem.ID));
         }
 
