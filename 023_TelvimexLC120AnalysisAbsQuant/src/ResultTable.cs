@@ -300,7 +300,7 @@ namespace Telvimex.LC120.Analysis.AbsQuant
         {
             // Rows with RemovedBySettings stay in the data source but are hidden here. Setting
             // Handled to false lets the grid's normal filtering decide for every other row.
-            if (resultGridView.GetRow(e.ListSourceRow) is AbsQuantDataSource dataSourceRow
+            if (resultGridView.DataController.GetListSourceRow(e.ListSourceRow) is AbsQuantDataSource dataSourceRow
             && dataSourceRow.RemovedBySettings)
             {
                 e.Handled = true;
@@ -315,7 +315,7 @@ namespace Telvimex.LC120.Analysis.AbsQuant
         private void StatisticalGridViewCustomRowFilter(object sender, RowFilterEventArgs e)
         {
             // Same rule as the result grid, keyed on the statistical row's Removed flag.
-            if (statisticalGridView.GetRow(e.ListSourceRow) is AbsQuantStatisticalRow dataSourceRow
+            if (statisticalGridView.DataController.GetListSourceRow(e.ListSourceRow) is AbsQuantStatisticalRow dataSourceRow
                 && dataSourceRow.Removed)
             {
                 e.Handled = true;

@@ -15,6 +15,14 @@ namespace DevExpress.Data
         public int ControllerRow { get; private set; }
     }
     public delegate void SelectionChangedEventHandler(object sender, SelectionChangedEventArgs e);
+
+    /// <summary>A view's data source rows by list-source index.</summary>
+    public class BaseGridController
+    {
+        private readonly Func<int, object> getListSourceRow;
+        public BaseGridController(Func<int, object> getListSourceRow) { this.getListSourceRow = getListSourceRow; }
+        public object GetListSourceRow(int listSourceRow) { return getListSourceRow(listSourceRow); }
+    }
 }
 
 namespace DevExpress.XtraPrinting

@@ -557,6 +557,8 @@ namespace DevExpress.XtraGrid.Views.Base
         }
 
         public override int RowCount { get { EnsureRows(); return rows.Count; } }
+        /// <summary>The rows by their index in the data source, whatever the view's filter and sort.</summary>
+        public DevExpress.Data.BaseGridController DataController { get { return new DevExpress.Data.BaseGridController(i => i >= 0 && i < list.Count ? list[i] : null); } }
 
         public bool IsValidRowHandle(int rowHandle) { return rowHandle >= 0 && rowHandle < RowCount; }
 
