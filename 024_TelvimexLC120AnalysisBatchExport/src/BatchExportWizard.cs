@@ -420,7 +420,7 @@ namespace Telvimex.LC120.Analysis.BatchExporter
         {
             get
             {
-                return this.analysisCheckedListBoxControl.Enabled;
+                return !this.analysisCheckedListBoxControl.Enabled;
             }
             set
             {
