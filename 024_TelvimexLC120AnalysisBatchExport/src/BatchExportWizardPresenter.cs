@@ -802,10 +802,9 @@ namespace Telvimex.LC120.Analysis.BatchExporter
                                 {
                                     log.ErrorFormat(CultureInfo.CurrentCulture, "There was a non critical error during the analysis batch export: \"{0}\".", aggregatedError.ToString());
                                     // The resource format receives only the output file path as
-                                    // its argument; the aggregated error text is appended to the
-                                    // format string itself. Any braces in that error text would
-                                    // therefore be read as format items.
-                                    this.windowsProviderService.ShowWarning(string.Format(CultureInfo.CurrentCulture, BatchExportWizardResources.BatchExportErrorFinishedMessageFormat + Environment.NewLine + Environment.NewLine + aggregatedError.ToString(), outputFile), BatchExportWizardResources.BatchExportFinishedCaption);
+                                    // its argument; the aggregated error text is appended after
+                                    // formatting, so any braces in it are shown as written.
+                                    this.windowsProviderService.ShowWarning(string.Format(CultureInfo.CurrentCulture, BatchExportWizardResources.BatchExportErrorFinishedMessageFormat, outputFile) + Environment.NewLine + Environment.NewLine + aggregatedError.ToString(), BatchExportWizardResources.BatchExportFinishedCaption);
                                 }
                                 else
                                 {
