@@ -17,9 +17,8 @@ namespace Telvimex.LC120.Analysis.EndpointGenotyping.Controls {
         #region Public members
 
         public void SetCycleCount(int count) {
-            // This overrides the designer minimum of 1, so cycle 0 becomes selectable once a count
-            // is set.
-            this.trackBarControl.Properties.Minimum = 0;
+            // Cycles are numbered from 1, so the lowest slider position is the first cycle.
+            this.trackBarControl.Properties.Minimum = 1;
             this.trackBarControl.Properties.Maximum = count;
         }
 
