@@ -564,13 +564,13 @@ namespace Telvimex.LC120.Analysis.EndpointGenotyping.Controls
                 return endpointGenotypingWorkItemController;
             }
             // A null value throws at the subscription below. Setting the controller again first
-            // drops the old subscription, along with this control's own chart, combo and sample
-            // list handlers, which are not hooked up again.
+            // drops the old subscription and keeps this control's own chart, combo and sample
+            // list handlers.
             set
             {
                 if (endpointGenotypingWorkItemController != null)
                 {
-                    UnsubscribeHandler();
+                    endpointGenotypingWorkItemController.WorkItem.EventTopics["topic://SelectionChanged"].RemoveSubscription(this, "SelectSeriesRange");
                 }
                 endpointGenotypingWorkItemController = value;
                 endpointGenotypingWorkItemController.WorkItem.EventTopics["topic://SelectionChanged"].AddSubscription(this, "SelectSeriesRange", endpointGenotypingWorkItemController.WorkItem, Microsoft.Practices.CompositeUI.EventBroker.ThreadOption.UserInterface);
