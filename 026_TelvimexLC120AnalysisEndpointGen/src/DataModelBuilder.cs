@@ -171,9 +171,9 @@ namespace Telvimex.LC120.Analysis.EndpointGenotyping
                 // the same container, so this holds.
                 var ds1 = dataContainer.DataSource.First(d => d.GraphId == sample.Graph1Id);
                 var ds2 = dataContainer.DataSource.First(d => d.GraphId == sample.Graph2Id);
-                // A sample counts as excluded here only when both of its dye graphs are excluded,
-                // whereas ExtractDomainModelData starts it as excluded when either one is.
-                sample.Excluded = ds1.Excluded && ds2.Excluded;
+                // A sample counts as excluded when either of its dye graphs is excluded, as in
+                // ExtractDomainModelData.
+                sample.Excluded = ds1.Excluded || ds2.Excluded;
 
                 // try to find the recently processed sample
                 var oldSample = this.DataModel.EndpointGenotypingSamples.FirstOrDefault(s => s.Graph1Id == sample.Graph1Id && s.Graph2Id == sample.Graph2Id);
