@@ -117,7 +117,7 @@ namespace Telvimex.LC120.Analysis.EndpointGenotyping
         /// Clamps the four borders in ascending order so each keeps its minimum gap from the one
         /// before it. Each step uses the value just corrected, so the order of the regions matters.
         /// Example with defaults (max 50, heterozygote gap 1, unknown gap 0.5): markArea1Angle1 is
-        /// capped at 48.5, unknownArea1 at 48.5, markArea2Angle1 at 49.5, unknownArea2 at 50.
+        /// capped at 48, unknownArea1 at 48.5, markArea2Angle1 at 49.5, unknownArea2 at 50.
         /// </summary>
         public void CorrectAreas()
         {
@@ -127,9 +127,9 @@ namespace Telvimex.LC120.Analysis.EndpointGenotyping
             {
                 markArea1Angle1 = minAngle;
             }
-            else if (markArea1Angle1 > maxAngle - minHeterozygoteAreaAngle - minUnknownAngle)
+            else if (markArea1Angle1 > maxAngle - minHeterozygoteAreaAngle - 2 * minUnknownAngle)
             {
-                markArea1Angle1 = maxAngle - minHeterozygoteAreaAngle - minUnknownAngle;
+                markArea1Angle1 = maxAngle - minHeterozygoteAreaAngle - 2 * minUnknownAngle;
             }
 
             #endregion
