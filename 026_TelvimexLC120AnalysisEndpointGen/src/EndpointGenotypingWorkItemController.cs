@@ -72,7 +72,10 @@ namespace Telvimex.LC120.Analysis.EndpointGenotyping
 
             // register dirty state manager
             ControlledWorkItem<ExperimentWorkItemController> experimentItem = WorkItem.Parent.Parent as ControlledWorkItem<ExperimentWorkItemController>;
-            WorkItem.Services.Add<IDirtyStateManager>(new ModuleDirtyStateManager(experimentItem.Controller, WorkItem.ID));
+            if (!WorkItem.Services.ContainsLocal(typeof(IDirtyStateManager)))
+            {
+                WorkItem.Services.Add<IDirtyStateManager>(new ModuleDirtyStateManager(experimentItem.Controller, WorkItem.ID));
+            }
         }
 
         #region Event Handlers

@@ -102,6 +102,18 @@ namespace Microsoft.Practices.CompositeUI
             return null;
         }
 
+        /// <summary>Whether a service of this type is registered here or in a parent.</summary>
+        public bool Contains(Type serviceType)
+        {
+            return Get(serviceType, false) != null;
+        }
+
+        /// <summary>Whether a service of this type is registered in this work item itself.</summary>
+        public bool ContainsLocal(Type serviceType)
+        {
+            return services.ContainsKey(serviceType);
+        }
+
         /// <summary>Unregisters a service of this work item (e.g. to replace a required one).</summary>
         public void Remove<TService>()
         {
