@@ -23,10 +23,13 @@ namespace Telvimex.LC120.Analysis.EndpointGenotyping
       ///</summary>
       public override void OnCloseView()
       {
-         // CloseView runs before the unsubscribe, so the data model must still be set here; this
-         // relies on OnViewReady having found a data model in the work item state.
+         // CloseView runs before the unsubscribe; the unsubscribe is only made when OnViewReady
+         // found a data model in the work item state.
          CloseView();
-         UnsubscribeFromEvents();
+         if (endpointGenotypingDataModel != null)
+         {
+            UnsubscribeFromEvents();
+         }
       }
 
       /// <summary>
