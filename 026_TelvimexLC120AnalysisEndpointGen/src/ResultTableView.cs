@@ -173,7 +173,7 @@ namespace Telvimex.LC120.Analysis.EndpointGenotyping
       /// <param name="e">The <see cref="DevExpress.XtraGrid.Views.Base.RowFilterEventArgs"/> instance containing the event data.</param>
       private void GridView_CustomRowFilter(object sender, RowFilterEventArgs e)
       {
-         EndpointGenotypingDataSource dataSource = this.resultGridView.GetRow(e.ListSourceRow) as EndpointGenotypingDataSource;
+         EndpointGenotypingDataSource dataSource = this.resultGridView.DataController.GetListSourceRow(e.ListSourceRow) as EndpointGenotypingDataSource;
          if (dataSource != null)
          {
             if (dataSource.RemovedBySettings)
