@@ -63,9 +63,9 @@ namespace Telvimex.LC120.Analysis.Hrm.DataModel
                     UpdateGroupsUsed();
                     break;
                 case ListChangedType.ItemChanged:
-                    // Only a change to a sample's Group property can alter the group lists; other
-                    // property edits are ignored here.
-                    if (listChangedEventArgs.PropertyDescriptor.Name == "Group")
+                    // Only a change to a sample's Group property, or a whole-item change with no
+                    // property named, can alter the group lists; other property edits are ignored here.
+                    if (listChangedEventArgs.PropertyDescriptor == null || listChangedEventArgs.PropertyDescriptor.Name == "Group")
                     {
                         UpdateGroupsAvailable();
                         UpdateGroupsUsed();
