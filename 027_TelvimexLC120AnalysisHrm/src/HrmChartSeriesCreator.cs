@@ -217,8 +217,8 @@ namespace Telvimex.LC120.Analysis.Hrm
                     .ToArray<DoublePoint>();
 
                 // A width of 5 gives a half-width of 2, so Y[i] becomes the mean of
-                // Y[i-2]..Y[i+2]. An even width such as 4 also gives a half-width of 1 but divides
-                // by 4 over only 3 points.
+                // Y[i-2]..Y[i+2]. An even width such as 4 gives a half-width of 1, so the mean is
+                // taken over the 3 points actually summed.
                 int averageWidthHalf = (int)((this.hrmSettings.GlidingAverageWidth - 1) / 2);
 
                 // The range is clamped so that the averaging window never reads outside the array.
@@ -241,7 +241,7 @@ namespace Telvimex.LC120.Analysis.Hrm
                         sum += curve[subCount].Y;
                     }
 
-                    smoothedCurve[indexCount].Y = sum / this.hrmSettings.GlidingAverageWidth;
+                    smoothedCurve[indexCount].Y = sum / ((2 * averageWidthHalf) + 1);
                 }
             }
 
