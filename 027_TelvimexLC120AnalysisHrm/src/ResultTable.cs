@@ -417,7 +417,7 @@ namespace Telvimex.LC120.Analysis.Hrm
 		/// <param name="e">Event arguments</param>
 		private void GrdResult_CustomRowFilter(object sender, RowFilterEventArgs e)
 		{
-			HrmDataSource dataSource = resultGridView.GetRow(e.ListSourceRow) as HrmDataSource;
+			HrmDataSource dataSource = dataSources[e.ListSourceRow];
 			if (null != dataSource && dataSource.Removed)
 			{
 				// Removed rows are always hidden; for every other row the default filter still
