@@ -160,10 +160,10 @@ namespace Telvimex.LC120.Analysis.Hrm
         public override void OnViewReady()
         {
             base.OnViewReady();
-            // The model may be null here, yet HasMeasuredData is read before the null check below.
+            // The model may be null here, so it is checked before HasMeasuredData is read.
             this.hrmDataModel = this.WorkItem.State["AnalysisInstanceState"] as HrmDataModel;
 
-            if (!hrmDataModel.HasMeasuredData)
+            if (hrmDataModel != null && !hrmDataModel.HasMeasuredData)
             {
                 View.GroupEditingEnabled = false;
             }
