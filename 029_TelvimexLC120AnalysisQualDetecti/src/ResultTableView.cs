@@ -233,7 +233,7 @@ namespace Telvimex.LC120.Analysis.QualDetection
         {
             // The row is looked up by its list-source index, because the filter runs for every
             // source row, hidden or not.
-            QualDetectionDataSource item = resultGridView1.GetRow(e.ListSourceRow) as QualDetectionDataSource;
+            QualDetectionDataSource item = resultGridView1.DataController.GetListSourceRow(e.ListSourceRow) as QualDetectionDataSource;
             if (item != null && item.RemovedBySettings)
             {
                 // Rows flagged RemovedBySettings are always hidden, whatever the active filter
