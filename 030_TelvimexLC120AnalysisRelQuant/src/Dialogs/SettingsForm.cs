@@ -151,8 +151,8 @@ namespace Telvimex.LC120.Analysis.RelQuant.Dialogs
         /// <summary>
         /// Maps each gene to the lowest dye threshold among the dyes that gene uses in the data
         /// source. For example, a gene read on dyes with thresholds 0.4 and 0.25 gets 0.25. Dyes
-        /// missing from minDyeThresholds are ignored. If none of a gene's dyes is present, Min
-        /// throws InvalidOperationException on the empty sequence, and the constructor fails.
+        /// missing from minDyeThresholds are ignored. If none of a gene's dyes is present, the
+        /// gene gets no entry.
         /// </summary>
         private Dictionary<string, double> GetGeneThresholds(RelQuantDataModel dataModel, Dictionary<string, double> minDyeThresholds)
         {
@@ -160,7 +160,11 @@ namespace Telvimex.LC120.Analysis.RelQuant.Dialogs
             foreach (var name in dataModel.DataSource.Select(x => x.GeneName).Distinct().ToArray())
             {
                 string[] dyeNames = dataModel.DataSource.Where(x => x.GeneName == name).Select(x => x.DyeName).Distinct().ToArray();
-                result.Add(name, minDyeThresholds.Where(x => dyeNames.Contains(x.Key)).Select(x => x.Value).Min<double>());
+                double[] dyeThresholds = minDyeThresholds.Where(x => dyeNames.Contains(x.Key)).Select(x => x.Value).ToArray();
+                if (dyeThresholds.Length > 0)
+                {
+                    result.Add(name, dyeThresholds.Min<double>());
+                }
             }
             return result;
         }
