@@ -80,6 +80,9 @@ namespace Telvimex.LC120.Analysis.RelQuant {
 			switch (e.PropertyName) {
 				case "IsInitialized":
 					UpdateShowSettingsCommandStatus();
+					if (relQuantDataModel.IsInitialized) {
+						UpdateSettings();
+					}
 					break;
 			}
 		}
