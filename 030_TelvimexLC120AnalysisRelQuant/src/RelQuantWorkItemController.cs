@@ -35,6 +35,9 @@ namespace Telvimex.LC120.Analysis.RelQuant
         [SuppressMessage("Microsoft.Reliability", "CA2000:Dispose objects before losing scope", Justification = "Reference assigned to another object.")]
         public void Run(IWorkspace moduleWorkspace, QuantCreationParameters creationParameters)
         {
+            WorkItem.Activated -= new EventHandler(WorkItem_Activated);
+            WorkItem.Deactivated -= new EventHandler(WorkItem_Deactivated);
+            WorkItem.Disposed -= new EventHandler(WorkItem_Disposed);
             WorkItem.Activated += new EventHandler(WorkItem_Activated);
             WorkItem.Deactivated += new EventHandler(WorkItem_Deactivated);
             WorkItem.Disposed += new EventHandler(WorkItem_Disposed);
@@ -55,7 +58,10 @@ namespace Telvimex.LC120.Analysis.RelQuant
             // Assumes this work item sits two levels below an experiment work item; any other
             // nesting makes expWorkItem null and the next line throws.
             var expWorkItem = WorkItem.Parent.Parent as ControlledWorkItem<ExperimentWorkItemController>;
-            WorkItem.Services.Add<IDirtyStateManager>(new ModuleDirtyStateManager(expWorkItem.Controller, WorkItem.ID));
+            if (!WorkItem.Services.ContainsLocal(typeof(IDirtyStateManager)))
+            {
+                WorkItem.Services.Add<IDirtyStateManager>(new ModuleDirtyStateManager(expWorkItem.Controller, WorkItem.ID));
+            }
         }
 
         /// <summary>
