@@ -426,7 +426,7 @@ namespace Telvimex.LC120.Analysis.RelQuant
         /// <param name="e">Event argument configuring the custom filter.</param>
         private void AllDataGridView_CustomRowFilter(object sender, DevExpress.XtraGrid.Views.Base.RowFilterEventArgs e)
         {
-            RelQuantDataSource uiDataSource = this.allDataGridView.GetRow(e.ListSourceRow) as RelQuantDataSource;
+            RelQuantDataSource uiDataSource = this.allDataGridView.DataController.GetListSourceRow(e.ListSourceRow) as RelQuantDataSource;
             // Setting Handled to true with Visible false hides rows removed by settings, whatever
             // the other grid filters say.
             if ((uiDataSource != null) && (uiDataSource.RemovedBySettings))
@@ -452,22 +452,22 @@ namespace Telvimex.LC120.Analysis.RelQuant
             if (e.Column == this.staNormalizedRatio)
             {
                 // This replaces only the shown text. The bound value of the cell is left as it is.
-                RelQuantStatisticalRow uiStatisticalDataSource = (RelQuantStatisticalRow)this.statisticalGridView.GetRow(e.RowHandle);
+                RelQuantStatisticalRow uiStatisticalDataSource = this.statisticalGridView.GetRow(e.RowHandle) as RelQuantStatisticalRow;
 
                 // Calibrator rows show "-" in the normalized ratio column instead of their stored
                 // number.
-                if (uiStatisticalDataSource.IsCalibrator)
+                if (uiStatisticalDataSource != null && uiStatisticalDataSource.IsCalibrator)
                 {
                     e.DisplayText = "-";
                 }
             }
             else if (e.Column == this.staScaledRatio)
             {
-                RelQuantStatisticalRow uiStatisticalDataSource = (RelQuantStatisticalRow)this.statisticalGridView.GetRow(e.RowHandle);
+                RelQuantStatisticalRow uiStatisticalDataSource = this.statisticalGridView.GetRow(e.RowHandle) as RelQuantStatisticalRow;
 
                 // Study calibrator rows show "-" in the scaled ratio column. The two checks are
                 // independent, so one row can show "-" in both columns.
-                if (uiStatisticalDataSource.IsStudyCalibrator)
+                if (uiStatisticalDataSource != null && uiStatisticalDataSource.IsStudyCalibrator)
                 {
                     e.DisplayText = "-";
                 }
@@ -481,7 +481,7 @@ namespace Telvimex.LC120.Analysis.RelQuant
         /// <param name="e">Event argument configuring the custom filter.</param>
         private void StatisticalGridView_CustomRowFilter(object sender, DevExpress.XtraGrid.Views.Base.RowFilterEventArgs e)
         {
-            RelQuantStatisticalRow uiDataSource = this.statisticalGridView.GetRow(e.ListSourceRow) as RelQuantStatisticalRow;
+            RelQuantStatisticalRow uiDataSource = this.statisticalGridView.DataController.GetListSourceRow(e.ListSourceRow) as RelQuantStatisticalRow;
             // The statistical grid hides on Removed, while the result grid hides on
             // RemovedBySettings.
             if ((uiDataSource != null) && (uiDataSource.Removed))
