@@ -325,7 +325,7 @@ namespace Telvimex.LC120.Analysis.RelQuant.Views.RatioBarsView.Dialogs
             // tableLayoutPanel1
             // 
             resources.ApplyResources(this.tableLayoutPanel1, "tableLayoutPanel1");
-            this.tableLayoutPanel1.Controls.Add(this.gplDisplayRatio, 0, 1);
+            this.tableLayoutPanel1.Controls.Add(this.gplDisplayRatio, 1, 1);
             this.tableLayoutPanel1.Controls.Add(this.gplOrderBy, 0, 1);
             this.tableLayoutPanel1.Controls.Add(this.gplYScaling, 0, 0);
             this.tableLayoutPanel1.Controls.Add(this.gplErrorBars, 1, 0);
