@@ -759,7 +759,8 @@ namespace Telvimex.LC120.Analysis.TmCalling
             tmDataModelGeneralType generalData = generalLoadedData;
             // Rows are built for the melting step number stored in the saved data, not the one
             // currently held by the model.
-            TmCallingAnalysisDataContainer dataContainer = this.ExtractDomainModelData(generalData.meltingStepNumber);
+            TmCallingAnalysisDataContainer dataContainer = this.ExtractDomainModelData(
+                generalData.meltingStepNumberSpecified ? generalData.meltingStepNumber : (int?)null);
 
             if (dataContainer == null)
             {
