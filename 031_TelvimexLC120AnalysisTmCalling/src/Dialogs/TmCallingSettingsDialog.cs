@@ -596,7 +596,10 @@ namespace Telvimex.LC120.Analysis.TmCalling.Dialogs
             }
 
             // PeakAreas is replaced as a whole list, never edited in place.
-            this.model.PeakAreas = markAreas;
+            if (this.rows.Count > 0)
+            {
+                this.model.PeakAreas = markAreas;
+            }
 
             this.CommitSettingsChanges();
         }
