@@ -174,7 +174,7 @@ namespace Telvimex.LC120.Analysis.TmCalling
 
         private void GrdResult_CustomRowFilter(object sender, RowFilterEventArgs e)
         {
-            var row = resultGridView.GetRow(e.ListSourceRow) as TmCallingDataSource;
+            var row = resultGridView.DataController.GetListSourceRow(e.ListSourceRow) as TmCallingDataSource;
             // Rows marked RemovedBySettings are always hidden; other rows are left to the grid's
             // own filter by leaving Handled false.
             if (row != null && row.RemovedBySettings)
