@@ -36,6 +36,9 @@ namespace Telvimex.LC120.Analysis.TmCalling
 
             // These handlers are removed again in WorkItem_Disposed, and they must be added before
             // the view is shown.
+            WorkItem.Activated -= WorkItem_Activated;
+            WorkItem.Deactivated -= WorkItem_Deactivated;
+            WorkItem.Disposed -= WorkItem_Disposed;
             WorkItem.Activated += WorkItem_Activated;
             WorkItem.Deactivated += WorkItem_Deactivated;
             WorkItem.Disposed += WorkItem_Disposed;
@@ -55,7 +58,10 @@ namespace Telvimex.LC120.Analysis.TmCalling
 
             // Register dirty state manager
             ControlledWorkItem<ExperimentWorkItemController> ewic = WorkItem.Parent.Parent as ControlledWorkItem<ExperimentWorkItemController>;
-            WorkItem.Services.Add(typeof(IDirtyStateManager), new ModuleDirtyStateManager(ewic.Controller, WorkItem.ID));
+            if (!WorkItem.Services.ContainsLocal(typeof(IDirtyStateManager)))
+            {
+                WorkItem.Services.Add(typeof(IDirtyStateManager), new ModuleDirtyStateManager(ewic.Controller, WorkItem.ID));
+            }
         }
 
         /// <summary>
