@@ -524,9 +524,12 @@ namespace Telvimex.LC120.ControlKit.Charts
                 }
             }
 
-            this.chart.AxisY.Min = minimum;
-            this.chart.AxisY.Max = maximum;
-            chart.AxisY.AdjustScale();
+            if (chartScalingOptions == null || chartScalingOptions.ScalingMode == ScalingMode.Automatic)
+            {
+                this.chart.AxisY.Min = minimum;
+                this.chart.AxisY.Max = maximum;
+                chart.AxisY.AdjustScale();
+            }
 
             foreach (var bar in this.bars)
             {
