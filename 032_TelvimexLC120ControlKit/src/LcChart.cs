@@ -447,21 +447,31 @@ namespace Telvimex.LC120.ControlKit
 
             set
             {
-                this.alphaPartSelectedSerieColor = value;
+                // The selected series are collected first, because IsSerieSelected compares the
+                // current alpha.
+                List<int> selectedIndices = new List<int>();
 
-                // refreshing series color,
-                // updating selection state
                 for (int i = 0; i < this.chart.Series.Count; i++)
                 {
-                    // Reassigning the colour through ISerieData re-applies the alpha. This has to
-                    // happen before any width change, because IsSerieSelected compares the old
-                    // alpha.
                     SerieInfo serieInfo = this.chart.Series[i].Tag as SerieInfo;
 
                     if (serieInfo != null && serieInfo.IsSerieSelected)
                     {
-                        ((ISerieData)serieInfo).Color = ((ISerieData)serieInfo).Color;
+                        selectedIndices.Add(i);
                     }
+                }
+
+                this.alphaPartSelectedSerieColor = value;
+
+                // refreshing series color,
+                // updating selection state
+                foreach (int i in selectedIndices)
+                {
+                    // The new alpha is applied first, so reassigning the colour through
+                    // ISerieData keeps the series selected.
+                    this.HighLightSerie(this.chart.Series[i]);
+                    SerieInfo serieInfo = this.chart.Series[i].Tag as SerieInfo;
+                    ((ISerieData)serieInfo).Color = ((ISerieData)serieInfo).Color;
                 }
             }
         }
@@ -1569,6 +1579,7 @@ namespace Telvimex.LC120.ControlKit
             if (annotationChanged)
             {
                 this.markAreas.Clear();
+                bool areaRemoved = false;
 
                 // update areas
                 for (int i = 0; i < Annotations.List.Count; i++)
@@ -1600,9 +1611,16 @@ namespace Telvimex.LC120.ControlKit
                                 Annotations.SelectionList.Remove(reference);
                             }
 
-                            this.HandleMarkingAreaCountChanged(false);
+                            // The next annotation now sits at this index.
+                            areaRemoved = true;
+                            i--;
                         }
                     }
+                }
+
+                if (areaRemoved)
+                {
+                    this.HandleMarkingAreaCountChanged(false);
                 }
 
                 this.RaiseMarkAreaChangedEvent();
@@ -2762,8 +2780,8 @@ namespace Telvimex.LC120.ControlKit
                 }
             }
 
-            // Area marks are removed only from the annotation lists. markAreas is not cleared here
-            // and MarkedAreasChanged is not raised.
+            // Area marks are also removed from the selection list. markAreas is rebuilt afterwards;
+            // MarkedAreasChanged is not raised, so callers that restore areas do not write back.
             for (int i = Annotations.SelectionList.Count - 1; i >= 0; i--)
             {
                 var info = Annotations.SelectionList[i].Tag as AnnotationObjectInfo;
@@ -2773,6 +2791,8 @@ namespace Telvimex.LC120.ControlKit
                     Annotations.SelectionList.RemoveAt(i);
                 }
             }
+
+            this.HandleMarkingAreaCountChanged(false);
         }
 
         /// <summary>
@@ -2863,9 +2883,9 @@ namespace Telvimex.LC120.ControlKit
             if (!existingAnnotationObjectUpdated)
             {
                 AnnotationRectangle s = new AnnotationRectangle();
-                // The new annotation takes the next free index from GetIndexForMarkingArea, not
-                // area.Index, while the stored MarkArea keeps the index passed by the caller.
-                s.Tag = new AnnotationObjectInfo(CustomCommandCodes.AreaMarking, this.GetIndexForMarkingArea());
+                // The new annotation takes the index passed by the caller, the same index the
+                // stored MarkArea keeps.
+                s.Tag = new AnnotationObjectInfo(CustomCommandCodes.AreaMarking, area.Index);
                 this.InitializeAnnotationObject(s);
                 Annotations.List.Add(s);
                 // The annotation is attached by value corners in the order left, top, right,
@@ -2929,18 +2949,25 @@ namespace Telvimex.LC120.ControlKit
         /// </summary>
         public void RefreshChart()
         {
-            // RemoveSeries(i) is followed by AddSerie, which appends at the index equal to
-            // Series.Count. Whether this keeps the order and count depends on how ChartFX
-            // renumbers series after removal.
-            for (int i = 0; i < this.chart.Series.Count; i++)
+            // All tagged series are removed from the end first, keeping their wrapped data in
+            // order, and are then added again with AddSerie.
+            List<ISerieData> series = new List<ISerieData>();
+
+            for (int i = this.chart.Series.Count - 1; i >= 0; i--)
             {
                 ISerieData serie = this.chart.Series[i].Tag as ISerieData;
 
                 if (serie != null)
                 {
+                    SerieInfo serieInfo = serie as SerieInfo;
+                    series.Insert(0, serieInfo != null ? serieInfo.SerieData : serie);
                     this.chart.Data.RemoveSeries(i);
-                    this.AddSerie(serie);
                 }
+            }
+
+            foreach (ISerieData serie in series)
+            {
+                this.AddSerie(serie);
             }
         }
 
@@ -4023,6 +4050,14 @@ namespace Telvimex.LC120.ControlKit
             public bool IgnoreInSelection
             {
                 get { return this.ignoreInSelection; }
+            }
+
+            /// <summary>
+            /// Gets the wrapped series data.
+            /// </summary>
+            public ISerieData SerieData
+            {
+                get { return this.serieData; }
             }
 
             /// <summary>

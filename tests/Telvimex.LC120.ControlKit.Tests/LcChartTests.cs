@@ -90,6 +90,27 @@ namespace Telvimex.LC120.ControlKit.Tests
             }
         }
 
+        [Fact]
+        public void RestoredMarkedAreaIsMovedNotAddedAgain()
+        {
+            using (var form = new Form { Size = new Size(700, 500) })
+            using (var chart = new TestChart { Dock = DockStyle.Fill })
+            {
+                form.Controls.Add(chart);
+                form.Show();
+                chart.AddSerie(new Serie("A1 FAM", "FAM", new[] { P(1, 10), P(2, 80), P(3, 30) }));
+
+                // A view restores its stored areas by clearing the chart's and marking them again.
+                chart.MarkArea(new MarkArea(1, 2, 0, 50, 1), false);
+                chart.ClearMarkedAreas();
+                chart.MarkArea(new MarkArea(1, 2, 0, 50, 1), false);
+                chart.MarkArea(new MarkArea(2, 3, 0, 60, 1), false);
+
+                MarkArea area = Assert.Single(chart.MarkedAreas);
+                Assert.Equal(new[] { 2.0, 3.0 }, new[] { area.XMin, area.XMax });
+            }
+        }
+
         private static DoublePoint P(double x, double y)
         {
             return new DoublePoint { X = x, Y = y };
