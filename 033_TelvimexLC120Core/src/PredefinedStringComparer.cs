@@ -34,7 +34,7 @@ namespace Telvimex.LC120.Core
         public int Compare(string x, string y)
         {
             // IndexOf uses default string equality, so the match is case-sensitive. A string that
-            // is not in the list compares equal to every other string, including listed ones.
+            // is not in the list sorts after every listed string and compares equal to other unlisted ones.
             int xDefinition = this.orderDefinition.IndexOf(x);
             int yDefinition = this.orderDefinition.IndexOf(y);
             int result = 0;
@@ -42,6 +42,10 @@ namespace Telvimex.LC120.Core
             if (xDefinition != -1 && yDefinition != -1)
             {
                 result = xDefinition.CompareTo(yDefinition);
+            }
+            else if (xDefinition != -1 || yDefinition != -1)
+            {
+                result = xDefinition == -1 ? 1 : -1;
             }
 
             return result;
