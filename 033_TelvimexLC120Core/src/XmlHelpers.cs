@@ -1,6 +1,7 @@
 namespace Telvimex.LC120.Core
 {
     using System;
+    using System.Collections.Concurrent;
     using System.Diagnostics.CodeAnalysis;
     using System.IO;
     using System.Linq;
@@ -16,6 +17,28 @@ namespace Telvimex.LC120.Core
     /// </summary>
     public static class XmlHelpers
     {
+        /// <summary>
+        /// Serializers created with extra types, reused per type and list of supported types.
+        /// </summary>
+        private static readonly ConcurrentDictionary<string, XmlSerializer> SerializerCache =
+            new ConcurrentDictionary<string, XmlSerializer>();
+
+        /// <summary>
+        /// Returns a shared serializer for the specified type and list of supported types.
+        /// </summary>
+        private static XmlSerializer GetSerializer(Type type, Type[] supportedTypes)
+        {
+            StringBuilder key = new StringBuilder(type.AssemblyQualifiedName);
+            if (supportedTypes != null)
+            {
+                foreach (Type supportedType in supportedTypes)
+                {
+                    key.Append('|').Append(supportedType == null ? string.Empty : supportedType.AssemblyQualifiedName);
+                }
+            }
+
+            return SerializerCache.GetOrAdd(key.ToString(), k => new XmlSerializer(type, supportedTypes));
+        }
         /// <summary>
         /// Deserializes the specified list of <see cref="XmlElement"/>s into <typeparamref name="T"/>
         /// object.
@@ -48,7 +71,7 @@ namespace Telvimex.LC120.Core
                             // Only the first element is read; any further elements in the array
                             // are ignored. supportedTypes lets the serializer accept derived types
                             // named in the XML.
-                            XmlSerializer deserializer = new XmlSerializer(typeof(T), supportedTypes);
+                            XmlSerializer deserializer = GetSerializer(typeof(T), supportedTypes);
                             object obj = deserializer.Deserialize(xmlReader);
 
                             if (obj is T)
@@ -164,7 +187,7 @@ namespace Telvimex.LC120.Core
             // accepts that because it parses from a string.
             using (XmlWriter xmlWriter = XmlWriter.Create(stringBuilder))
             {
-                XmlSerializer serializer = new XmlSerializer(typeof(T), supportedTypes);
+                XmlSerializer serializer = GetSerializer(typeof(T), supportedTypes);
                 serializer.Serialize(xmlWriter, data);
                 // Flushing and closing inside the using block ensures the builder holds the
                 // complete document before it is read; the second dispose at the end of the block
