@@ -125,7 +125,7 @@ namespace Telvimex.LC120.Infrastructure.Common.Analysis.Quant
             //Slope
             //CoEfficient
             //StandardError
-            if (standardsCount > 2)
+            if (standardsCount > 2 && !geneSettings.IsEfficiencyUserDefined)
             {
                 //when the efficiency is not fixed => calculated from the standards curve
                 geneSettings.CorrelationCoefficent = this.mathService.CorrelationCoefficient(standardPoints);
@@ -139,17 +139,18 @@ namespace Telvimex.LC120.Infrastructure.Common.Analysis.Quant
                 // null points.
                 geneSettings.TrendLinePoints = (trendline == null) ? new DoublePoint[0] : trendline.ToArray();
             }
-            else if (standardsCount == 1 && geneSettings.IsEfficiencyUserDefined)
+            else if ((standardsCount == 1 || standardsCount > 2) && geneSettings.IsEfficiencyUserDefined)
             {
-                //when the efficiency is fixed and we have one standard => calculate the trendline and resolve the intercept from the standards curve
+                //when the efficiency is fixed and we have one standard or more than two => calculate the trendline and resolve the intercept from the standards curve
                 geneSettings.CorrelationCoefficent = this.mathService.CorrelationCoefficient(standardPoints);
                 geneSettings.StandardErrorOfEstimate = this.mathService.StandardErrorOfEstimate(standardPoints);
                 geneSettings.Slope = this.mathService.GetSlopeFromEfficiency(geneSettings.Efficiency);
+                DoublePoint meanPoint = new DoublePoint { X = this.mathService.ArithmeticMean(standardPoints.Select(p => p.X).ToArray()), Y = this.mathService.ArithmeticMean(standardPoints.Select(p => p.Y).ToArray()) };
                 // The intercept is the Cq predicted at X = 0, which is a quantity of 1, taken from
-                // the single averaged point.
-                geneSettings.YIntercept = this.mathService.YPredicted(standardPoints.Single(), 0, geneSettings.Efficiency);
+                // the averaged point.
+                geneSettings.YIntercept = this.mathService.YPredicted(meanPoint, 0, geneSettings.Efficiency);
 
-                var trendline = this.mathService.TrendLine(standardPoints.Single(), geneSettings.Efficiency);
+                var trendline = this.mathService.TrendLine(meanPoint, geneSettings.Efficiency);
                 geneSettings.TrendLinePoints = (trendline == null) ? new DoublePoint[0] : trendline.ToArray();
             }
             else
