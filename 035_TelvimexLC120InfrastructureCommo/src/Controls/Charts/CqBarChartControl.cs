@@ -268,10 +268,8 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.Charts
                     UpdateChartData();
                     break;
                 case ListChangedType.ItemChanged:
-                    // A change with a property descriptor is a change to a single property and is
-                    // ignored; only whole-item changes trigger a rebuild.
-                    if (listChangedEventArgs.PropertyDescriptor == null)
-                        UpdateChartData();
+                    // Both whole-item changes and single-property changes trigger a rebuild.
+                    UpdateChartData();
                     break;
             }
         }
@@ -409,6 +407,8 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.Charts
                 {
                     data.ListChanged -= DataListChanged;
                 }
+
+                UnsubscribeControllerHandlers();
 
                 if (components != null)
                 {
