@@ -595,8 +595,8 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.Charts
             // caller owns the returned bitmap.
             using (Bitmap bmp = new Bitmap(width, height))
             {
-                Rectangle cropRect = new Rectangle(base.Parent.Location.X,
-                                 base.Parent.Location.Y,
+                Rectangle cropRect = new Rectangle(0,
+                                 0,
                                       width,
                                       height);
                 base.Parent.DrawToBitmap(bmp, cropRect);
