@@ -1087,19 +1087,22 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.Charts
                     {
                         IBarInfo barInfo = this.chart.Points[serieIndex, pointIndex].Tag as IBarInfo;
 
-                        // Bars whose error value is NaN or double.MinValue have no error bar. They
-                        // do not widen the axis range and no annotation is drawn for them.
-                        if ( barInfo != null &&
-                             !double.IsNaN( barInfo.ErrorBarValue ) && barInfo.ErrorBarValue > double.MinValue )
+                        // Bars whose error value is NaN or double.MinValue have no error bar. Only
+                        // their bar value widens the axis range and no annotation is drawn for them.
+                        if ( barInfo != null )
                         {
-                            if ( maxValue < barInfo.BarValue + barInfo.ErrorBarValue )
+                            double errorValue = ( !double.IsNaN( barInfo.ErrorBarValue ) && barInfo.ErrorBarValue > double.MinValue )
+                                                    ? barInfo.ErrorBarValue
+                                                    : 0.0;
+
+                            if ( maxValue < barInfo.BarValue + errorValue )
                             {
-                                maxValue = barInfo.BarValue + barInfo.ErrorBarValue;
+                                maxValue = barInfo.BarValue + errorValue;
                             }
 
-                            if ( minValue > barInfo.BarValue - barInfo.ErrorBarValue )
+                            if ( minValue > barInfo.BarValue - errorValue )
                             {
-                                minValue = barInfo.BarValue - barInfo.ErrorBarValue;
+                                minValue = barInfo.BarValue - errorValue;
                             }
                         }
                     }
