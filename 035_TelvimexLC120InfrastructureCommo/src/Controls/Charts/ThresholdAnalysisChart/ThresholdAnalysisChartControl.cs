@@ -132,9 +132,9 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.Charts.ThresholdAnalysis
             // The dictionary is kept by reference; later changes made by the caller show up in the
             // menu and the tooltip.
             this.dyeThresholds = dyeThresholds;
-            // The slider starts at 0, which is not above a positive dye minimum, so their menu
-            // items stay disabled until it is dragged up.
-            this.thresholdSlider = this.Chart.AddNewThresholdSlider(0, Orientation.Horizontal);
+            // The slider starts at the given threshold; dyes whose minimum is not below it keep
+            // their menu items disabled until it is dragged up.
+            this.thresholdSlider = this.Chart.AddNewThresholdSlider(thresholdValue, Orientation.Horizontal);
             this.Chart.UseCustomTooltips = true;
             this.thresholdSlider.ThresholdSliderRightClicked += this.SliderRightClicked;
             // The number is passed through to the chart as given.
