@@ -261,13 +261,14 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.Grids.StatisticalGridBas
 			// FindForm returns null until the grid is placed on a form, which is why the menu is
 			// built lazily on first use.
 			barManager.Form = FindForm();
-			// copyToClipBoardItem is not in this list even though the popup links to it.
+			// Every item the popup links to is registered in this list.
 			barManager.Items.AddRange(new BarItem[]
 			                          	{
 			                          		colorEditItem, 
 			                          		resetColorItem, 
 											includeItem,
 			                          		excludeItem,
+											copyToClipBoardItem,
 											exportItem
 			                          	});
 			barManager.RepositoryItems.AddRange(new RepositoryItem[]
