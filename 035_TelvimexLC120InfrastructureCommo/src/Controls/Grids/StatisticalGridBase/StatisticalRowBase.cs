@@ -74,6 +74,7 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.Grids.StatisticalGridBas
             {
                 color = value;
                 RaisePropertyChanged("Color");
+                RaisePropertyChanged("ColorArgb");
             }
         }
 
@@ -90,8 +91,8 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.Grids.StatisticalGridBas
         {
             get
             {
-                // Read-only and computed from Color, but the Color setter notifies only "Color",
-                // not "ColorArgb".
+                // Read-only and computed from Color; the Color setter notifies "ColorArgb" as well
+                // as "Color".
                 return color.ToArgb();
             }
         }
