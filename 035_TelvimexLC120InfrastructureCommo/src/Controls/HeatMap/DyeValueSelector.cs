@@ -87,6 +87,7 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.HeatMap
         // The panel is cleared before the null check, so passing null dyes leaves the panel empty.
         // selectedDye keeps its previous value.
         this.dyePanel.Controls.Clear();
+        this.lastlySelectedDyeControl = null;
 
         if (dyes != null)
         {
@@ -670,6 +671,7 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.HeatMap
         resources.ApplyResources(this.customRadioButton, "customRadioButton");
         this.customRadioButton.Name = "customRadioButton";
         this.customRadioButton.UseVisualStyleBackColor = true;
+        this.customRadioButton.CheckedChanged += new System.EventHandler(this.HeatMapType_CheckedChanged);
         // 
         // rbEPF
         // 
