@@ -174,9 +174,9 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.HeatMap
                 {
                     // The old subscription is removed before replacing the controller, so this
                     // control never listens to two work items at once.
-                    if (analyticalViewsControllerBase != null)
+                    if (analyticalViewsControllerBase != null && analyticalViewsControllerBase.WorkItem != null)
                     {
-                        UnsubscribeHandlers();
+                        analyticalViewsControllerBase.WorkItem.EventTopics["topic://SelectionChanged"].RemoveSubscription(this, "SelectSeriesRange");
                     }
 
                     analyticalViewsControllerBase = value;
@@ -1202,7 +1202,7 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.HeatMap
             }
             else
             {
-                controlState = null;
+                controlState = new HeatMapUserSettings();
             }
         }
 
