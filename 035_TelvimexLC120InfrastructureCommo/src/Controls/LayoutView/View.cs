@@ -282,7 +282,7 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.LayoutView
             {
                 contentPanel.Controls.Clear();
                 shownView = null;
-                shownView = null;
+                shownViewInfo = null;
             }
             else
             {
