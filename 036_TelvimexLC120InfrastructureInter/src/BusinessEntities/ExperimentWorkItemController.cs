@@ -141,7 +141,8 @@ namespace Telvimex.LC120.Infrastructure.Interface.BusinessEntities
             if (WorkItem != null)
             {
                 DomainModelContainer container = WorkItem.State[Infrastructure.Interface.Constants.InfrastructureConstants.ExperimentDomainModelKey] as DomainModelContainer;
-                return container.AvailableCategories.ToArray();
+                if (container != null)
+                    return container.AvailableCategories.ToArray();
             }
 
             return categories;
@@ -158,7 +159,8 @@ namespace Telvimex.LC120.Infrastructure.Interface.BusinessEntities
             if (WorkItem != null)
             {
                 DomainModelContainer container = WorkItem.State[Infrastructure.Interface.Constants.InfrastructureConstants.ExperimentDomainModelKey] as DomainModelContainer;
-                dimStudy = container.DimStudy;
+                if (container != null)
+                    dimStudy = container.DimStudy;
             }
             return dimStudy;
         }
