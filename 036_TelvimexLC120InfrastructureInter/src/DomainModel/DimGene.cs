@@ -39,15 +39,19 @@ namespace Telvimex.LC120.Infrastructure.Interface.DomainModel
 
         /// <summary>
         /// Builds "CategoryName@TargetId". For example, category "Ref" and target "GAPDH" give
-        /// "Ref@GAPDH". A DimCategory that is not loaded makes this throw a null reference. A null
-        /// Name or TargetId appends nothing, which leaves a bare separator.
+        /// "Ref@GAPDH". A DimCategory that is not loaded, or a null
+        /// Name or TargetId, appends nothing, which leaves a bare separator.
         /// </summary>
         public String QualifiedTargedId
         {
             get
             {
                 StringBuilder sb = new StringBuilder();
-                sb.Append(this.DimCategory.Name);
+                DimCategory category = this.DimCategory;
+                if (category != null)
+                {
+                    sb.Append(category.Name);
+                }
                 sb.Append(IdSeparator);
                 sb.Append(this.TargetId);
                 return sb.ToString();
