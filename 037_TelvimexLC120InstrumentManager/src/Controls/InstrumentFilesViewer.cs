@@ -390,7 +390,7 @@ namespace Telvimex.LC120.InstrumentManager.Controls
          // colDate
          // 
          resources.ApplyResources(this.colDate, "colDate");
-         this.colDate.DisplayFormat.FormatString = "dd-MMM-yyyy hh:mm";
+         this.colDate.DisplayFormat.FormatString = "dd-MMM-yyyy HH:mm";
          this.colDate.DisplayFormat.FormatType = FormatType.DateTime;
          this.colDate.FieldName = "ModifiedDate";
          this.colDate.Name = "colDate";
