@@ -94,8 +94,8 @@ namespace Telvimex.LC120.InstrumentManager.Controls
                         this.lblStatusView.Text = Instrument.Status.GetDescription();
                         UpdateIPDeviceNameFileds();
                         break;
-                    // A changed IpHost does not clear a cached NetworkHostEntry, so a new lookup
-                    // runs only if that entry is already null.
+                    // The instrument clears its cached NetworkHostEntry before it announces a
+                    // changed IpHost, so the new host is looked up again.
                     case "IpHost":
                         UpdateIPDeviceNameFileds();
                         break;
