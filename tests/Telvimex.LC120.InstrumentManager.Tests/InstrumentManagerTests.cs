@@ -25,6 +25,14 @@ namespace Telvimex.LC120.InstrumentManager.Tests
         }
 
         [Fact]
+        public void WorkWhoseProgressControlIsClosedCountsAsCancelled()
+        {
+            var progress = new ProgressControl { CancellationSource = new System.Threading.CancellationTokenSource() };
+            progress.Dispose();
+            Assert.True(progress.IsCancelled);
+        }
+
+        [Fact]
         public void AddingAnInstrumentTestsItsConnectionAndRefusesOtherProtocolsAndListedHosts()
         {
             Ui.Run(async () =>

@@ -9,8 +9,8 @@ namespace Telvimex.LC120.InstrumentManager.Controls {
     /// </summary>
     public partial class ProgressControl : ProgressControlBase {
         /// <summary>
-        /// May be null until a caller assigns one; IsCancelled, SetError and Cancel's inner check
-        /// read its token without a null check.
+        /// May be null until a caller assigns one, and is set to null again when the control is
+        /// disposed; IsCancelled then reports the disposed control as cancelled.
         /// </summary>
         private CancellationTokenSource cancellationSource;
 
@@ -69,8 +69,9 @@ namespace Telvimex.LC120.InstrumentManager.Controls {
         /// <see cref="IProgressControl.IsCancelled"/>
         public override bool IsCancelled {
             get {
-                // Throws if CancellationSource was never set.
-                return this.cancellationSource.Token.IsCancellationRequested;
+                // Without a source, work counts as cancelled only once the control is disposed.
+                CancellationTokenSource source = this.cancellationSource;
+                return source == null ? this.IsDisposed : source.Token.IsCancellationRequested;
             }
         }
 
@@ -146,7 +147,7 @@ namespace Telvimex.LC120.InstrumentManager.Controls {
         public override void SetError(string errorText, bool isComException) {
             // Errors reported after cancellation are ignored, keeping the "[Cancelled]" text in
             // place.
-            if ( !this.cancellationSource.Token.IsCancellationRequested ) {
+            if ( !this.IsCancelled ) {
                 if ( isComException ) {
                     // For communication errors the generic message goes on line 1, the specific
                     // text on line 2, and both lines share a tooltip combining them.
