@@ -406,6 +406,7 @@ namespace Telvimex.LC120.InstrumentManager.HttpCom
 							catch (AggregateException ex)
 							{
 								responseCallback(new HttpWebRequestAsyncState(ex.Flatten(), null));
+								return;
 							}
 
 							responseCallback(new HttpWebRequestAsyncState(webResponse, asyncState2.State));
