@@ -149,8 +149,11 @@ namespace Telvimex.LC120.InstrumentManager.Model
         /// </summary>
         public void ClearInstruments()
         {
-            // This is not under the lock, so it can run concurrently with a polling pass.
-            this.instruments.Clear();
+            lock (this.instruments)
+            {
+                this.instruments.Clear();
+            }
+
             this.RaiseInstrumentListChanged();
         }
 
@@ -318,15 +321,18 @@ namespace Telvimex.LC120.InstrumentManager.Model
             var handler = state as InstrumentListHandler;
             // A null timer means Dispose has run, so a callback that was already queued does
             // nothing.
-            if (handler != null && handler.communicator != null && handler.updateTimer != null)
+            lock (this.instruments)
             {
-                handler.UpdateInstruments();
-
-                if (handler.updateTimer != null)
+                if (handler != null && handler.communicator != null && handler.updateTimer != null)
                 {
-                    // The timer is re-armed only after the pass completes, which keeps at most one
-                    // poll running at a time.
-                    handler.updateTimer.Change(InstrumentListHandler.UpdateInterval, Timeout.Infinite);
+                    handler.UpdateInstruments();
+
+                    if (handler.updateTimer != null)
+                    {
+                        // The timer is re-armed only after the pass completes, which keeps at most one
+                        // poll running at a time.
+                        handler.updateTimer.Change(InstrumentListHandler.UpdateInterval, Timeout.Infinite);
+                    }
                 }
             }
         }
@@ -338,12 +344,15 @@ namespace Telvimex.LC120.InstrumentManager.Model
         {
             // The timer is stopped before it is disposed, and the field is then nulled, so an
             // in-flight callback sees null and does not re-arm.
-            this.updateTimer.Change(-1, -1);
-            this.updateTimer.Dispose();
-            this.updateTimer = null;
+            lock (this.instruments)
+            {
+                this.updateTimer.Change(-1, -1);
+                this.updateTimer.Dispose();
+                this.updateTimer = null;
 
-            this.communicator.Dispose();
-            this.communicator = null;
+                this.communicator.Dispose();
+                this.communicator = null;
+            }
         }
 
         #endregion
