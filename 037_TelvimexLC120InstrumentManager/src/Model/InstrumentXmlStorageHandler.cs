@@ -117,19 +117,25 @@ namespace Telvimex.LC120.InstrumentManager.Model
             }
 
             var serializer = new XmlSerializer(typeof(RegisteredInstruments));
-            // XmlWriter.Create overwrites the file, so if serialization fails partway, the earlier
-            // contents are already lost.
-            using (var writer = XmlWriter.Create(this.filePath, new XmlWriterSettings { Indent = true }))
+            // The document is built in memory first, so the file is only overwritten once
+            // serialization has succeeded.
+            using (var buffer = new MemoryStream())
             {
-                try
+                using (var writer = XmlWriter.Create(buffer, new XmlWriterSettings { Indent = true }))
                 {
-                    serializer.Serialize(writer, instrumentStorage);
-                    writer.Flush();
+                    try
+                    {
+                        serializer.Serialize(writer, instrumentStorage);
+                        writer.Flush();
+                    }
+                    catch (InvalidOperationException e)
+                    {
+                        log.Error(string.Format(CultureInfo.CurrentCulture, "Failed to save instruments - {0}", e));
+                        throw;
+                    }
                 }
-                catch (InvalidOperationException e)
-                {
-                    log.Error(string.Format(CultureInfo.CurrentCulture, "Failed to save instruments - {0}", e));
-                }
+
+                File.WriteAllBytes(this.filePath, buffer.ToArray());
             }
         }
     }
