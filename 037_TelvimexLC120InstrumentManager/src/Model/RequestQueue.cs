@@ -29,6 +29,10 @@ namespace Telvimex.LC120.InstrumentManager.Model {
 
 		private ConcurrentQueue<Request> queue;
 
+		private readonly object syncRoot = new object();
+
+		private bool processing;
+
 		public RequestQueue() {
 			cancellationSource = new CancellationTokenSource();
 			queue = new ConcurrentQueue<Request>();
@@ -63,17 +67,26 @@ namespace Telvimex.LC120.InstrumentManager.Model {
 		}
 
 		public void EnqueueRequest(Request req) {
-			queue.Enqueue(req);
-			// A new worker starts only when none exists or the last one finished; otherwise the
-			// running loop picks up the new item.
-			if ((processTask == null) || processTask.IsCompleted) {
-				ProcessQueue();
+			lock (syncRoot) {
+				queue.Enqueue(req);
+				// A new worker starts only when none is running; otherwise the running loop picks
+				// up the new item.
+				if (!processing) {
+					processing = true;
+					ProcessQueue();
+				}
 			}
 		}
 
 		private void ProcessQueue() {
 			processTask = Task.Factory.StartNew(() => {
-				while (!queue.IsEmpty) {
+				while (true) {
+					lock (syncRoot) {
+						if (queue.IsEmpty) {
+							processing = false;
+							break;
+						}
+					}
 					// After cancellation the loop keeps dequeuing nothing, so it spins until
 					// Dispose empties the queue.
 					if (!cancellationSource.Token.IsCancellationRequested) {
@@ -140,6 +153,11 @@ namespace Telvimex.LC120.InstrumentManager.Model {
 			}, cancellationSource.Token).ContinueWith((task) => {
 				// Reading the exception marks it as observed.
 				var observedException = task.Exception;
+				if (observedException != null || task.IsCanceled) {
+					lock (syncRoot) {
+						processing = false;
+					}
+				}
 				// Listeners are not told the queue emptied when the queue was cancelled by
 				// Dispose.
 				if (!cancellationSource.Token.IsCancellationRequested) {
