@@ -27,9 +27,9 @@ namespace Telvimex.LC120.RawData
             WorkItem.Disposed += WorkItem_Disposed;
 
             workspace = rawDataWorkspace;
-            // Reuses an existing view if Run is called again, instead of adding a second smart
-            // part.
-            rawDataView = rawDataView ?? WorkItem.SmartParts.AddNew<RawDataView>();
+            // Reuses an existing, undisposed view if Run is called again, instead of adding a
+            // second smart part.
+            rawDataView = (rawDataView != null && !rawDataView.IsDisposed) ? rawDataView : WorkItem.SmartParts.AddNew<RawDataView>();
             rawDataView.AutoScroll = true;
 
             var sPInfo = new XtraTabSmartPartInfo();
