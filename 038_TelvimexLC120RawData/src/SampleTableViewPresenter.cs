@@ -32,7 +32,8 @@ namespace Telvimex.LC120.RawData
         {
             base.OnViewReady();
 
-            // If no model is stored under this key, the data source and controller are left unset.
+            // If no model is stored under this key, the data source and controller are left unset,
+            // and no losing-focus subscription is made.
             RawDataModel model = WorkItem.State["RawDataModelId"] as RawDataModel;
             if (model != null)
             {
@@ -41,8 +42,11 @@ namespace Telvimex.LC120.RawData
                 // The losing-focus subscription below is made on this controller's work item.
                 View.AnalyticalViewsControllerBase = workItem.Controller;
             }
-            (View.AnalyticalViewsControllerBase as WorkItemController).WorkItem.EventTopics["topic://LosingFocus"].AddSubscription(this, "LosingFocusHandler",
-                (View.AnalyticalViewsControllerBase as WorkItemController).WorkItem, ThreadOption.UserInterface);
+            if ((View.AnalyticalViewsControllerBase as WorkItemController) != null)
+            {
+                (View.AnalyticalViewsControllerBase as WorkItemController).WorkItem.EventTopics["topic://LosingFocus"].AddSubscription(this, "LosingFocusHandler",
+                    (View.AnalyticalViewsControllerBase as WorkItemController).WorkItem, ThreadOption.UserInterface);
+            }
         }
     }
 }
