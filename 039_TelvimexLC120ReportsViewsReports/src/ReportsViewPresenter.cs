@@ -32,7 +32,7 @@ namespace Telvimex.LC120.Reports.Views.ReportsView
         /// underscore or parenthesis; the name becomes a folder name, so path separators never get
         /// through.
         /// </summary>
-        private const string ValidReportNameExpression = @"^[a-zA-Z0-9 .\-_()]+$";
+        private const string ValidReportNameExpression = @"^(?![ .]+$)[a-zA-Z0-9 .\-_()]+$";
 
         /// <summary>
         /// Element id of the top-level navigation list; each link's onclick passes it to selectItem
