@@ -18,8 +18,8 @@ namespace Telvimex.LC120.RunEditor.Charting
         private ExperimentDef experimentDefinition;
         private double intergrationTimeCorrectionFactor;
         /// <summary>
-        /// This default of 30 seeds temperatureList in the parameterless constructor; changing
-        /// startTemp later does not update that first entry.
+        /// This default of 30 seeds temperatureList in the parameterless constructor; the
+        /// configuration constructor replaces both with the configured starting temperature.
         /// </summary>
         private double startTemp = 30;
         private double stepMaxRampRateUp;
@@ -65,6 +65,7 @@ namespace Telvimex.LC120.RunEditor.Charting
         public TimingCalculator(ExperimentDef experimentDefinition, RunEditorConstraintConfiguration config) : this(experimentDefinition)
         {
             startTemp = config.ExperimentStartingTemperature;
+            temperatureList[0] = startTemp;
             // Without a configuration this stays 0, and the Math.Min in CalculateRampRate then
             // always returns 0 or less.
             stepMaxRampRateUp = (double)config.StepMaxRampRateUp;
