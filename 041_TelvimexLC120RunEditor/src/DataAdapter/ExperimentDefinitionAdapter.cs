@@ -196,10 +196,9 @@ namespace Telvimex.LC120.RunEditor.DataAdapter {
 			if (channel == null) {
 				return null;
 			}
-			// Category match is by substring, so a shorter dye name may pick the first category
-			// whose name merely contains it; First throws if none does.
+			// Category match is by exact name; First throws if none does.
 			var channelEntity = new FactDetectionFormat {
-			                                            	DimCategory = categories.First(x => x.Name.Contains(channel.Name)),
+			                                            	DimCategory = categories.First(x => x.Name == channel.Name),
 			                                            	DimExperiment = experiment,
 			                                            	IntegrationTime = channel.IntegrationTime,
 			                                            	MeltFactor = channel.MeltFactor,
