@@ -42,6 +42,7 @@ namespace Telvimex.LC120.RunEditor
             WorkItem.Items.Remove(runEditorView);
             
             runEditorView.Dispose();
+            runEditorView = null;
         }
 
         /// <summary>
