@@ -23,6 +23,7 @@ namespace Telvimex.LC120.RunEditor.Interface.ExperimentDefinition
         public Program() : base()
         {
             this.nameField = string.Empty;
+            this.stepsField = new List<Step>();
         }
 
         #region INotifyPropertyChanged Members
