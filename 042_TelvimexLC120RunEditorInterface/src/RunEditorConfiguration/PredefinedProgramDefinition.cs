@@ -14,7 +14,7 @@ namespace Telvimex.LC120.RunEditor.Interface.RunEditorConfiguration
     [System.Xml.Serialization.XmlRootAttribute(Namespace = "", IsNullable = false)]
     public class PredefinedProgramDefinition
     {
-        private List<PredefinedProgram> predefinedProgramsField;
+        private List<PredefinedProgram> predefinedProgramsField = new List<PredefinedProgram>();
         
         /// <summary>
         /// Gets the number of predefined programs.
