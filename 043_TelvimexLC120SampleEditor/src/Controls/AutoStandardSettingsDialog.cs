@@ -238,8 +238,8 @@ namespace Telvimex.LC120.SampleEditor.Controls
         public double DilutionFactor
         {
             // The spin editor keeps this between 1.1 and 100 in steps of 0.1, and the text is
-            // parsed with the invariant culture.
-            get { return Convert.ToDouble(this.spinDilutionFactor.Text, CultureInfo.InvariantCulture); }
+            // parsed with the current culture, as displayed.
+            get { return Convert.ToDouble(this.spinDilutionFactor.Text, CultureInfo.CurrentCulture); }
         }
 
         public int ReplicatesPerDilution
