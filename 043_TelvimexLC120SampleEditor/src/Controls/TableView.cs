@@ -795,13 +795,15 @@ namespace Telvimex.LC120.SampleEditor.Controls
 
             this.dyeComparer = dyeCompare;
 
+            List<ISampleRow> newRows = data != null ? new List<ISampleRow>(data) : null;
+
             this.sampleRows.Clear();
 
             if (data != null)
             {
                 // The rows are copied into a new BindingList. The ListChanged handler attached in
                 // the constructor stays on the previous list.
-                this.sampleRows = new BindingList<ISampleRow>(new List<ISampleRow>(data));
+                this.sampleRows = new BindingList<ISampleRow>(newRows);
             }
 
             this.samplesTableControl.DataSource = this.sampleRows;
