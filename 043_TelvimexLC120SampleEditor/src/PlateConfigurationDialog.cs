@@ -164,9 +164,10 @@ namespace Telvimex.LC120.SampleEditor
                     var atmp = (CustomTextColorEdit)c;
                     if ((atmp.Tag != null) && (atmp.Tag is ISampleType))
                     {
-                        // Assigning EditValue raises EditValueChanged when the value differs,
-                        // which also stores the color in the edited configuration.
+                        // Assigning EditValue raises EditValueChanged only when the value differs,
+                        // so the color is also stored in the edited configuration explicitly.
                         atmp.EditValue = ((ISampleType)atmp.Tag).TypeColor;
+                        ColorEdit_EditValueChanged(atmp, EventArgs.Empty);
                     }
                 }
             }
