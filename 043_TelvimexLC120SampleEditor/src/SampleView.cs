@@ -348,6 +348,19 @@ namespace Telvimex.LC120.SampleEditor
     public event EventHandler<PasteEventArgs> PasteCommandExecuted;
 
     /// <summary>
+    /// Handles the Click event of the btnPaste control.
+    /// </summary>
+    /// <param name="sender">The source of the event.</param>
+    /// <param name="e">The <see cref="System.EventArgs"/> instance containing the event data.</param>
+    private void BtnPasteClick(object sender, EventArgs e)
+    {
+      if (PasteCommandExecuted != null)
+      {
+        PasteCommandExecuted(this, new PasteEventArgs(tableView.GetHeadersInfo()));
+      }
+    }
+
+    /// <summary>
     /// Handles the Click event of the BtnPrintPlate control.
     /// </summary>
     /// <param name="sender">The source of the event.</param>
@@ -1844,6 +1857,7 @@ namespace Telvimex.LC120.SampleEditor
       btnPaste.LookAndFeel.SkinName = "CUI 30";
       btnPaste.LookAndFeel.UseDefaultLookAndFeel = false;
       btnPaste.Name = "btnPaste";
+      btnPaste.Click += BtnPasteClick;
       // 
       // SampleView
       // 
