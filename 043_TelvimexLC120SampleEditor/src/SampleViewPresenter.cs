@@ -1208,7 +1208,7 @@ namespace Telvimex.LC120.SampleEditor
                 {
                     if (gene.FactGraph.Count > 0)
                     {
-                        foreach (FactGraph graph in gene.FactGraph)
+                        foreach (FactGraph graph in gene.FactGraph.ToList())
                         {
                             graph.DimReaction = null;
                             graph.DimRun = null;
