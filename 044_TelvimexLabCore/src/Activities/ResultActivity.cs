@@ -83,10 +83,10 @@ namespace Telvimex.LabCore.Activities
         // Error handling of the nested activity was handled as specified inside this very activity
         // only errors are passed here instead of using the original ErrorHandling!!!
         RaiseCompletedEvent(new ActivityCompletedEventArgs(this, subContext.Error, subContext.IsExecutionCanceled));
+        return;
       }
 
-      // Also reached after a failure, so completion can then be raised twice: first with the
-      // error, then for the assignment.
+      // Only reached after success; a failure has already raised completion above.
       AssignResultAndComplete(mainContext);
     }
 
