@@ -69,7 +69,14 @@ namespace Telvimex.LabCore.Collections
             {
                 // Removes at the same position count times, because each removal moves the next
                 // item into it. Index 1, count 2 on [a,b,c,d] leaves [a,d].
-                source.Remove(source.ElementAt(index));
+                if (source is IList<T> list)
+                {
+                    list.RemoveAt(index);
+                }
+                else
+                {
+                    source.Remove(source.ElementAt(index));
+                }
             }
         }
 
