@@ -192,7 +192,7 @@ namespace Telvimex.LabCore.Collections
         {
             Guard.ArgumentIsNotNull(source, nameof(source));
 
-            return source.LastIndexOf(item, source.Count() - 1, source.Count());
+            return source.Any() ? source.LastIndexOf(item, source.Count() - 1, source.Count()) : -1;
         }
 
         /// <summary>
