@@ -25,7 +25,7 @@ namespace Telvimex.LabCore.Collections
                 reader.ReadStartElement();                
 
                 // Stops at the wrapper's end tag, or at the end of input.
-                while (reader.NodeType != XmlNodeType.EndElement && (reader.NodeType != XmlNodeType.None))
+                while (reader.MoveToContent() != XmlNodeType.EndElement && (reader.NodeType != XmlNodeType.None))
                 {
                     var item = (TItem)serializer.ReadObject(reader);
                     source.Add(item);
