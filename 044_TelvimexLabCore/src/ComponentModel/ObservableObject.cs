@@ -190,7 +190,7 @@ namespace Telvimex.LabCore.ComponentModel
 
             // A handler with no target is a static method; it is flagged so that cleanup never
             // removes it as dead. This subscription leaves PropertyName null, so NotifyChanged
-            // never matches it against a real property name.
+            // calls it for every property name.
             return AddSubscription(new Subscription
             {
                 IsStatic = handler.Target == null,
@@ -244,16 +244,18 @@ namespace Telvimex.LabCore.ComponentModel
             // collected instance subscriber.
             CleanupSubscriptions();
 
-            // The filter compares names exactly, so a null or empty propertyName reaches only
-            // subscriptions whose PropertyName is equal to it.
+            // The filter compares names exactly; handler subscriptions, whose PropertyName is
+            // null, receive every name. A snapshot lets subscribers change the list safely.
             foreach (var subscriber in Subscriptions
-                .Where(subscriber => subscriber.PropertyName == propertyName))
+                .Where(subscriber => subscriber.PropertyName == null || subscriber.PropertyName == propertyName).ToList())
             {
                 try
                 {
                     // Invoking through reflection wraps any exception the subscriber throws in
                     // TargetInvocationException; the static case passes a null target.
-                    subscriber.Callback.Invoke(subscriber.SubscriberReference.Target, new object[] { Source });
+                    subscriber.Callback.Invoke(subscriber.SubscriberReference.Target, subscriber.PropertyName == null
+                        ? new object[] { Source, new PropertyChangedEventArgs(propertyName) }
+                        : new object[] { Source });
                 }
                 catch (TargetInvocationException ex)
                 {
