@@ -56,10 +56,11 @@ namespace Telvimex.LabCore.ComponentModel
             // the list until RemoveHandler runs.
             var eventHandlers = handlers
                 .Select(reference => reference.Target as EventHandler)
-                .Where(reference => reference != null);
+                .Where(reference => reference != null)
+                .ToList();
 
-            // The query is lazy and walks the live collection, so a handler that adds or removes
-            // handlers during the loop makes the enumeration throw.
+            // The handlers are copied before the loop, so a handler that adds or removes
+            // handlers during the loop does not affect this raise.
             foreach (var eventHandler in eventHandlers)
             {
                 eventHandler(sender, EventArgs.Empty);
