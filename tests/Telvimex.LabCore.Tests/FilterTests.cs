@@ -88,6 +88,19 @@ namespace Telvimex.LabCore.Tests
         }
 
         [Fact]
+        public void TextFieldComparedWithAnotherField()
+        {
+            var entries = new[]
+            {
+                new Entry { Name = "Plasma run", Count = 1, Origin = new Entry { Name = "plasma RUN" } },
+                new Entry { Name = "Serum check", Count = 2, Origin = new Entry { Name = "Plasma run" } },
+            };
+            var operation = new BinaryOperation(Name, Field(typeof(string), "Origin.Name"), BinaryOperator.Equal);
+
+            Assert.Equal(new[] { 1 }, entries.Where(operation).Select(e => e.Count).ToArray());
+        }
+
+        [Fact]
         public void DateOnlyFieldsMatchTheWholeDay()
         {
             var created = Field(typeof(DateTime), "Created");

@@ -130,9 +130,9 @@ namespace Telvimex.LabCore.Filter
                 Type entityType = Type.GetType(fieldMetadata.EntityTypeQualifiedName);
                 if (entityType != null && fieldType != null && typeof(string).IsAssignableFrom(fieldType))
                 {
-                    // This dereferences valueOperand without a null check, so a string field here
-                    // expects a ValueOperand on the right.
-                    if (!string.IsNullOrEmpty(valueOperand.Value as string))
+                    // A right operand that is not a ValueOperand is treated like a non-empty value,
+                    // so the original expression is kept behind the null guard.
+                    if (valueOperand == null || !string.IsNullOrEmpty(valueOperand.Value as string))
                     {
                         var nullExperssion = Expression.Constant(null, typeof(string));
                         var propertyExpression = FieldMetadataExpressionBuilder.BuildPropertyExpression(fieldMetadata, parameterExpression);
