@@ -6,7 +6,7 @@ namespace Telvimex.LabCore.Modularity {
     using Collection = System.Collections.ObjectModel.Collection<ModuleCatalogItem>;
 
     /// <summary>
-    /// Catalogs every type in one assembly that can be assigned to IModule, with no dependencies
+    /// Catalogs every concrete type in one assembly that can be assigned to IModule, with no dependencies
     /// recorded for any of them.
     /// </summary>
     public class AssemblyModuleCatalog : ModuleCatalogBase {
@@ -18,7 +18,7 @@ namespace Telvimex.LabCore.Modularity {
             // GetTypes loads every type in the assembly, so a type that cannot be resolved makes
             // the whole constructor throw instead of skipping that type.
             var moduleTypes = assembly.GetTypes()
-                .Where(type => typeof (IModule).IsAssignableFrom(type));
+                .Where(type => !type.IsAbstract && typeof (IModule).IsAssignableFrom(type));
 
             foreach (var moduleType in moduleTypes) {
                 CatalogItems.Add(new ModuleCatalogItem(moduleType));
@@ -26,10 +26,10 @@ namespace Telvimex.LabCore.Modularity {
         }
 
         /// <summary>
-        /// A reflection-only load gives types that can be inspected but not instantiated, so
-        /// callers must load the assembly normally before creating modules.
+        /// The assembly is loaded into the normal load-from context, so its types can be
+        /// instantiated when modules are created.
         /// </summary>
-        public AssemblyModuleCatalog(string assemblyFile) : this(Assembly.ReflectionOnlyLoadFrom(assemblyFile)) {}
+        public AssemblyModuleCatalog(string assemblyFile) : this(Assembly.LoadFrom(assemblyFile)) {}
 
         #endregion
 
