@@ -97,6 +97,34 @@ namespace Telvimex.LabCore.Tests
             }
         }
 
+        [RequiredModuleDependency(typeof(EggModule))]
+        public class HenModule : ModuleBase
+        {
+            public HenModule(IUnityContainer container)
+                : base(container)
+            {
+            }
+
+            public override void Configure()
+            {
+                Log.Add("configure hen");
+            }
+        }
+
+        [RequiredModuleDependency(typeof(HenModule))]
+        public class EggModule : ModuleBase
+        {
+            public EggModule(IUnityContainer container)
+                : base(container)
+            {
+            }
+
+            public override void Configure()
+            {
+                Log.Add("configure egg");
+            }
+        }
+
         private sealed class TestBootstrapper : BootstrapperBase
         {
             private readonly StaticModuleCatalog catalog;
@@ -174,6 +202,22 @@ namespace Telvimex.LabCore.Tests
 
                 Assert.IsType<ModularityException>(error.InnerException);
                 Assert.Contains(typeof(IMissing).FullName, error.InnerException.Message);
+                Assert.Empty(Log);
+            }
+        }
+
+        [Fact]
+        public void ModulesThatRequireEachOtherAreRefusedAsCycle()
+        {
+            lock (Log)
+            {
+                Log.Clear();
+                var bootstrapper = new TestBootstrapper(typeof(HenModule));
+
+                var error = Assert.Throws<BootstrappingException>(() => bootstrapper.Startup());
+
+                Assert.IsType<ModularityException>(error.InnerException);
+                Assert.Contains("cyclic", error.InnerException.Message);
                 Assert.Empty(Log);
             }
         }

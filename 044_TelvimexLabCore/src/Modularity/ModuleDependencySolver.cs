@@ -108,12 +108,17 @@ namespace Telvimex.LabCore.Modularity
         {
             Guard.ArgumentTypeIsAssignable(typeof(IModule), module, "module");
 
+            if (!reflectedModules.Add(module))
+            {
+                return;
+            }
+
             foreach (RequiredModuleDependencyAttribute requiredModuleDependencyAttribute in module.GetCustomAttributes<RequiredModuleDependencyAttribute>(true))
             {
                 AddRequiredDependency(module, requiredModuleDependencyAttribute.ModuleType);
                 // Recurses so that the attributes of the dependency are also collected. Only
-                // Locked states detect cycles, and Locked is set in Solve, so a cycle of
-                // attributes here would recurse without end.
+                // Locked states detect cycles, and Locked is set in Solve; modules already
+                // reflected are skipped, so a cycle of attributes is left for Solve to report.
                 ReflectModule(requiredModuleDependencyAttribute.ModuleType);
             }
 
@@ -315,6 +320,7 @@ namespace Telvimex.LabCore.Modularity
         private readonly List<ModuleDependency> requiredModules = new List<ModuleDependency>();
         private readonly Dictionary<Type, ModuleDependency> requiredModulesLookup = new Dictionary<Type, ModuleDependency>();
         private readonly HashSet<Type> forbiddenModules = new HashSet<Type>();
+        private readonly HashSet<Type> reflectedModules = new HashSet<Type>();
 
         private Dictionary<Type, List<ModuleDependency>> providers;
 
