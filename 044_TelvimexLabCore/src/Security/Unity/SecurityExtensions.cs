@@ -28,12 +28,13 @@ namespace Telvimex.LabCore.Security.Unity
         public static IUnityContainer ConfigureSecurityUI(this IUnityContainer container)
         {
             Guard.ArgumentIsNotNull(container, nameof(container));
-            // The UI registers one PrincipalContainer type for two interfaces; each registration
-            // has its own container-controlled lifetime.
+            // The UI registers one PrincipalContainer type for two interfaces; both map to a single
+            // container-controlled PrincipalContainer instance.
             container.RegisterType<IPBKDF2HashProvider, PBKDF2HashProvider>()
                 .RegisterType<IHashProvider, SHA1HashProvider>()
-                .RegisterType<IPrincipalContainer, PrincipalContainer>(LifetimeManagers.ContainerControlled)
-                .RegisterType<IPrincipalContainerManagement, PrincipalContainer>(LifetimeManagers.ContainerControlled)
+                .RegisterType<PrincipalContainer>(LifetimeManagers.ContainerControlled)
+                .RegisterType<IPrincipalContainer, PrincipalContainer>()
+                .RegisterType<IPrincipalContainerManagement, PrincipalContainer>()
                 .RegisterType<IPrincipalInformation, PrincipalInformationUI>(LifetimeManagers.ContainerControlled);
 
             return container;
