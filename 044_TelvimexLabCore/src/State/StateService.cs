@@ -41,7 +41,8 @@ namespace Telvimex.LabCore.State
                 return default(T);
             }
 
-            return (T) weakReference.TryGetValue();
+            var target = weakReference.TryGetValue();
+            return target is T ? (T) target : default(T);
         }
 
         public void Publish<T>(T value)
