@@ -48,13 +48,14 @@ namespace Telvimex.LabCore.Tracing
 
                 log4NetXmlDoc.LoadXml(xmlConfig);
                 // The file path and the header come from the appender's "value" attributes. If
-                // either the file node or the header node is absent, this throws rather than
-                // falling back to the defaults.
+                // the file node is absent, this throws; an absent header node leaves the default
+                // separators and terminator in place.
                 TraceLocation = log4NetXmlDoc.SelectSingleNode(Log4NetFileNameQuery).Attributes.GetNamedItem("value").InnerText;
                 // The trailing whitespace is trimmed so that the header can later be compared with
                 // the first line of the file, which the split on "\r\n" has already stripped of
                 // its line break.
-                header = log4NetXmlDoc.SelectSingleNode(Log4NetHeaderQuery).Attributes.GetNamedItem("value").InnerText.TrimEnd();
+                XmlNode headerNode = log4NetXmlDoc.SelectSingleNode(Log4NetHeaderQuery);
+                header = headerNode == null ? string.Empty : headerNode.Attributes.GetNamedItem("value").InnerText.TrimEnd();
 
                 bool widthSeparatorInitialized = false;
                 bool separatorInitialized = false;
