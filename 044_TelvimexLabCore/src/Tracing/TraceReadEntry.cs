@@ -21,9 +21,9 @@ namespace Telvimex.LabCore.Tracing
             Guard.ArgumentIsNotNullOrEmpty(rawEntryText, "rawEntryText");
 
             RawEntryText = rawEntryText;
-            // Empty columns are removed, so one missing value shifts the later columns to the left
-            // and Entry can have fewer items than the headers.
-            Entry = RawEntryText.Split(new[] { separator }, StringSplitOptions.RemoveEmptyEntries).ToCollection();
+            // Empty columns are kept, so each value stays at the position of its header
+            // and a missing value appears as an empty item in Entry.
+            Entry = RawEntryText.Split(new[] { separator }, StringSplitOptions.None).ToCollection();
         }
 
         /// <summary>
