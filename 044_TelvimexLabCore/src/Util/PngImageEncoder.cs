@@ -38,9 +38,9 @@ namespace Telvimex.LabCore.Util
             int widthInBytes = pixelWidth * (PixelFormats.Bgra32.BitsPerPixel / 8);
 
             var encoder = new PngBitmapEncoder { Interlace = PngInterlaceOption.On };
-            // GetBuffer returns the whole underlying buffer, which can be longer than the written
-            // data; it must hold at least stride times height bytes.
-            byte[] rawData = rawImage.GetBuffer();
+            // ToArray returns a copy of the stream contents; it must hold at least stride times
+            // height bytes.
+            byte[] rawData = rawImage.ToArray();
             // The palette has no effect for Bgra32; 96 DPI keeps device-independent size equal to
             // pixel size.
             BitmapSource bitmapSource = BitmapSource.Create(pixelWidth, pixelHeight, 96d, 96d, PixelFormats.Bgra32, BitmapPalettes.Halftone256, rawData, widthInBytes);
