@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Microsoft.Practices.Unity;
 using Telvimex.LabCore.ArchiveViewer.Contracts;
 using Telvimex.LabCore.ArchiveViewer.Contracts.DataProcessor;
@@ -60,6 +61,26 @@ namespace Telvimex.LabCore.ArchiveViewer.Tests
 
             userMessages.ExportEntities(userMessages.GetEntityIndexes(loader.GetLoadedArchives(), new ArchiveViewerFilter(new FilterCriteria())).Entities, fixture.Reports, false, new FilterCriteria().GetFilterOperationsTextList());
             Assert.Single(Directory.GetFiles(fixture.Reports, "UserMessage_Overview_*.pdf"));
+        }
+
+        /// <summary>
+        /// A property change with no old value (one that was added) keeps its new value under the
+        /// New value header of the detail report, where the other changes' new values are.
+        /// </summary>
+        [Fact]
+        public void DetailReportKeepsNewValuesInTheirColumn()
+        {
+            var audit = new TestEntitySet("AuditTrail", "AuditTrail", "ArchiveLogEvents", "ArchiveLogEvent")
+                .Add(new DateTime(2024, 5, 2, 9, 0, 0), Event("E-300", "Protocol changed", "bob", "Success", "<ParticipantObjects><ParticipantObject><Index>1</Index><ParticipantObjectId>Protocol-8</ParticipantObjectId><ParticipantObjectType>SystemObject</ParticipantObjectType><ParticipantObjectIdType>ReportName</ParticipantObjectIdType><PropertyChanges><PropertyChange><Key>Volume</Key><ChangeType>Modified</ChangeType><OldValue>200</OldValue><NewValue>400</NewValue></PropertyChange><PropertyChange><Key>Speed</Key><ChangeType>Added</ChangeType><NewValue>500</NewValue></PropertyChange></PropertyChanges></ParticipantObject></ParticipantObjects>"), Index("E-300", "Protocol changed", "bob", "Success"));
+            var loader = fixture.Container.Resolve<IArchiveLoader>();
+            loader.UpdateArchives(fixture.Container.Resolve<IArchiveFileSearcher>().GetArchivePackagesFromPaths(new[] { fixture.WriteArchive(fixture.Storage, "Log", new DateTime(2024, 5, 31), new[] { audit }) }));
+
+            fixture.Container.Resolve<IDataProcessorRegistry>().GetDataProcessor("AuditTrail").ExportAllEntities(loader.GetLoadedArchives(), fixture.Reports, true, ReportPageOrientation.Landscape);
+
+            var details = File.ReadAllText(Directory.GetFiles(fixture.Reports, "AuditTrail_Details_*.pdf").Single());
+            Func<string, string> left = text => Regex.Match(details, @"1 0 0 1 (\S+) \S+ Tm \(" + text).Groups[1].Value;
+            Assert.NotEmpty(left("400"));
+            Assert.Equal(left("400"), left("500"));
         }
 
         private static string Column(IArchiveDataProcessor processor, string indexName)

@@ -280,13 +280,21 @@ public partial class DetailReportBuilder : IDisposable
             });
 
             var oldValue = NumericFormatHelper.Convert(participantObject.PropertyChanges[i].OldValue, System.Globalization.CultureInfo.CurrentCulture);
-            // The cell is added only when the converted value is not null, so that row ends up
-            // with fewer cells than the header.
+            // A null converted value still gets an empty cell, so the row keeps the header's
+            // column order.
             if (oldValue != null)
             {
                 row.Cells.Add(new XRTableCell
                 {
                     Text = oldValue.ToString(),
+                    TextAlignment = TextAlignment.MiddleCenter,
+                });
+            }
+            else
+            {
+                row.Cells.Add(new XRTableCell
+                {
+                    Text = string.Empty,
                     TextAlignment = TextAlignment.MiddleCenter,
                 });
             }
