@@ -248,7 +248,7 @@ namespace Telvimex.LabCore.ArchiveViewer.Contracts.Filter
                 }
                 else
                 {
-                    replacement = valueOperand.Value.ToString();
+                    replacement = Convert.ToString(valueOperand.Value, CultureInfo.InvariantCulture);
                 }
 
                 // A value is left unquoted only for a comparison operator on an int or decimal
