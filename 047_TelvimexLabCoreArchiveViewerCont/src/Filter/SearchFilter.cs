@@ -88,9 +88,9 @@ namespace Telvimex.LabCore.ArchiveViewer.Contracts.Filter
 
                         var operatorType = typeof(EqualOperator);
                         FieldMetadata metadataForColumn = null;
-                        if (metadataAvailable.ContainsKey(columnName))
+                        if (metadataAvailable.ContainsKey(column))
                         {
-                            metadataForColumn = metadataAvailable[columnName];
+                            metadataForColumn = metadataAvailable[column];
                         }
 
                         var searchValue = this.SearchText;
