@@ -95,6 +95,8 @@ namespace Telvimex.LabCore.ArchiveViewer.Tests
             var all = processor.GetEntityIndexes(loader.GetLoadedArchives(), new ArchiveViewerFilter(new FilterCriteria()));
             Assert.Equal(12000, all.NumberOfEntities);
             Assert.Equal(DataProcessorCharacteristics.DefaultPageSize, all.Entities.Rows.Count);
+            // The page holds the newest entities of all that match.
+            Assert.Equal("B-6000", all.Entities.Rows[0]["Sample-ID"]);
 
             var state = new FieldMetadata(new FieldDescription(typeof(object), typeof(string), "Sample state", "Sample state"));
             var failed = processor.GetEntityIndexes(loader.GetLoadedArchives(), new ArchiveViewerFilter(new FilterCriteria(new BinaryOperation(state, "Failed", new EqualOperator()))));

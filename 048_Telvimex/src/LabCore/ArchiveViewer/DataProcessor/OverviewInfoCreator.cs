@@ -236,13 +236,6 @@ namespace Telvimex.LabCore.ArchiveViewer.DataProcessor
 					tabMergesArchives = table;
 				}
 
-				// Each package is already limited on its own, so with several packages the merged
-				// table can hold up to limit times package count rows; this cuts it back to the
-				// limit. Zero or less means no limit.
-				if (limitedElements > 0 && tabMergesArchives.Rows.Count > limitedElements)
-				{
-					tabMergesArchives = tabMergesArchives.AsEnumerable().Take(limitedElements).CopyToDataTable();
-				}
 			}
 
 			// The default newest-first order applies only when the user gave no sort; ToTable
@@ -251,6 +244,14 @@ namespace Telvimex.LabCore.ArchiveViewer.DataProcessor
 			{
 				tabMergesArchives.DefaultView.Sort = ArchiveOverviewColumns.SortCreationDateColumnDescending;
 				tabMergesArchives = tabMergesArchives.DefaultView.ToTable();
+			}
+
+			// Each package is already limited on its own, so with several packages the merged
+			// table can hold up to limit times package count rows; this cuts it back to the
+			// limit. Zero or less means no limit.
+			if (limitedElements > 0 && tabMergesArchives.Rows.Count > limitedElements)
+			{
+				tabMergesArchives = tabMergesArchives.AsEnumerable().Take(limitedElements).CopyToDataTable();
 			}
 
 			return tabMergesArchives;
@@ -363,6 +364,7 @@ namespace Telvimex.LabCore.ArchiveViewer.DataProcessor
 			// and the date formatting look for.
 			columnsInformation = columnsInformation.Select(c => c.DisplayName == ColumnNames.CreationDateColumn ? new ColumnInformation(c.IndexName, ColumnNames.EventTimeColumn, c.DataType) : c).ToList();
 
+			var ordinal = 0;
 			for (var i = 0; i < columnsInformation.Count; i++)
 			{
 				ColumnInformation column = columnsInformation[i];
@@ -370,9 +372,9 @@ namespace Telvimex.LabCore.ArchiveViewer.DataProcessor
 				{
 					DataColumn dataColumn = dt.Columns[column.IndexName];
 					dataColumn.ColumnName = column.DisplayName;
-					// SetOrdinal uses the position in the full column list; an index that is
-					// missing from the table is skipped but still uses up its position.
-					dataColumn.SetOrdinal(i);
+					// SetOrdinal uses the position among the columns found so far; an index that
+					// is missing from the table is skipped and uses up no position.
+					dataColumn.SetOrdinal(ordinal++);
 				}
 			}
 		}
