@@ -84,12 +84,12 @@ namespace Telvimex.LabCore.ArchiveViewer.DataProcessor.EntityProvider
             Guard.ArgumentEntriesNotNull(indexes, "indexes");
             Guard.ArgumentIsNotNull(Schema, () => Schema);
 
-            // Keys are part file name, then file name inside the part, then the indexes read from
+            // Keys are part file path, then file name inside the part, then the indexes read from
             // that file.
             var partToEntity = new Dictionary<string, Dictionary<string, List<ArchiveIndex>>>();
             foreach (var index in indexes)
             {
-                var partFileName = string.Format(CultureInfo.InvariantCulture, "{0}.part{1}", index.ArchivePackage.Metadata.ArchiveName, index.PartNumber);
+                var partFileName = Path.Combine(index.ArchivePackage.LocationFolder, string.Format(CultureInfo.InvariantCulture, "{0}.part{1}", index.ArchivePackage.Metadata.ArchiveName, index.PartNumber));
                 if (!partToEntity.ContainsKey(partFileName))
                 {
                     var fileEntities = new Dictionary<string, List<ArchiveIndex>>();
@@ -122,9 +122,8 @@ namespace Telvimex.LabCore.ArchiveViewer.DataProcessor.EntityProvider
             foreach (var part in partToEntity)
             {
                 var fileEntities = part.Value;
-                // All indexes grouped under one part share a part name, so the first one's
-                // location folder is used for the whole group.
-                var partFilePath = Path.Combine(fileEntities.Values.ToList()[0][0].ArchivePackage.LocationFolder, part.Key);
+                // All indexes grouped under one part share the same part file path, which is the key.
+                var partFilePath = part.Key;
                 // Opened before the try so that ClosePackage runs only after a successful open.
                 PackageManager.OpenPackage(partFilePath, FileAccess.Read);
                 try
