@@ -218,9 +218,10 @@ namespace Telvimex.LabCore.ArchiveViewer.ArchiveFileAccess
 
                 foreach (var subDirectory in subdirectories)
                 {
-                    archivesPathsList.AddRange(this.FindArchivesRecursively(subDirectory, archivesPathsList, false));
-                    archivesPathsList.AddRange(archivePathLocal);
+                    archivesPathsList.AddRange(this.FindArchivesRecursively(subDirectory, new List<string>(), false));
                 }
+
+                archivesPathsList.AddRange(archivePathLocal);
 
                 if (folderNotContainsSubfolders)
                 {
