@@ -235,8 +235,9 @@ namespace Telvimex.LabCore.ArchiveViewer.ArchiveFileAccess
                 // Throws if InstrumentInformation or EntitiesInformation was absent from the XML
                 // and left null.
                 this.archiveMetadata.InstrumentInformation = this.InstrumentInformationXml.InstrumentInformation;
-                // Appends on every read, so reading this property twice duplicates the entity
+                // Rebuilt on every read, so reading this property twice yields the same entity
                 // entries.
+                this.archiveMetadata.EntitiesInformation.Clear();
                 EntitiesInformationXml.ForEach(x => this.archiveMetadata.EntitiesInformation.Add(x.EntityInformation));
                 return this.archiveMetadata;
             }
