@@ -59,14 +59,14 @@ namespace Telvimex.LabCore.ArchiveViewer.ArchiveFileAccess
         public Collection<IndexDetailInfoXml> Indexes { get; set; }
 
         /// <summary>
-        /// Each read appends the XML indexes to the contract's list again, so reading twice
-        /// duplicates every index.
+        /// Each read replaces the contract's index list with the XML indexes.
         /// </summary>
         public Contracts.EntityInformation EntityInformation
         {
             get
             {
                 // Throws if the Indexes element was absent and nothing set the collection.
+                entityInformation.Indexes.Clear();
                 foreach (var indexDetailInfo in Indexes)
                 {
                     entityInformation.Indexes.Add(
