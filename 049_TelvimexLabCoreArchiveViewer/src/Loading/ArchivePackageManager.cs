@@ -45,15 +45,17 @@ namespace Telvimex.LabCore.ArchiveViewer.Loading {
         }
 
         private ArchiveMetadata LoadMetadataPackage(string archivePath) {
-            // The package is closed only on the success path; if the read throws, ClosePackage is
-            // skipped.
+            // The package is closed whether or not the read succeeds.
             packageManager.OpenPackage(archivePath, FileAccess.Read);
             ArchiveMetadata archiveMetadata;
-            // The metadata is read from the package part with this fixed part name.
-            using (var metadataFile = packageManager.GetPackagePart(ArchiveMetadataString)) {
-                archiveMetadata = xmlSerialization.Deserialize(metadataFile).ArchiveMetadata;
+            try {
+                // The metadata is read from the package part with this fixed part name.
+                using (var metadataFile = packageManager.GetPackagePart(ArchiveMetadataString)) {
+                    archiveMetadata = xmlSerialization.Deserialize(metadataFile).ArchiveMetadata;
+                }
+            } finally {
+                packageManager.ClosePackage();
             }
-            packageManager.ClosePackage();
             return archiveMetadata;
         }
         #endregion Public Methods
