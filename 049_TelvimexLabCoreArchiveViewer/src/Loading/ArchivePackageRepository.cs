@@ -47,15 +47,15 @@ namespace Telvimex.LabCore.ArchiveViewer.Loading {
         }
 
         /// <summary>
-        /// Counts are subtracted even if the package was not in the list, and even if it was never
-        /// counted because of an overflow result, so totals can drop below the true value or below
-        /// zero.
+        /// Counts are subtracted only if the package was in the list and was counted when it was
+        /// added.
         /// </summary>
         public void RemoveArchive(ArchivePackage archivePackage) {
             Guard.ArgumentIsNotNull(archivePackage, () => archivePackage);
 
-            this.loadedArchivesSet.Remove(archivePackage);
-            RemoveAmmountOfEntitiesFromArchive(archivePackage.Metadata.EntitiesInformation);
+            if (this.loadedArchivesSet.Remove(archivePackage) && archivePackage.ArchiveValidationResult != ArchiveValidationResult.MaximumEntities) {
+                RemoveAmmountOfEntitiesFromArchive(archivePackage.Metadata.EntitiesInformation);
+            }
         }
 
         /// <summary>
