@@ -182,10 +182,10 @@ namespace Telvimex.LabCore.ArchiveViewer.Loading {
         private void CountAmmountOfEntitiesInArchive() {
             foreach (var entityInformation in this.archivePackage.Metadata.EntitiesInformation) {
                 var amountOfEntities = this.amountOfEntities.SingleOrDefault(aoe => aoe.EntityType.Equals(entityInformation.EntityType));
-                // A type's total counts only if that type is already held. A new type is never
-                // checked against the limit, even when one archive alone is over 1,000,000; for
-                // example, 999,000 held plus 2,000 new gives 1,001,000, which overflows.
-                if (amountOfEntities != null && (amountOfEntities.EntityCount + entityInformation.EntityCount) > MaximumAmountOfEntities) {
+                // A type's total is the amount already held, or zero for a new type, plus the
+                // archive's amount; for example, 999,000 held plus 2,000 new gives 1,001,000,
+                // which overflows.
+                if (((amountOfEntities != null ? amountOfEntities.EntityCount : 0) + entityInformation.EntityCount) > MaximumAmountOfEntities) {
                     this.archivePackage.ArchiveValidationResult = ArchiveValidationResult.MaximumEntities;
                     TraceErrorWithArchiveFullPath("The archive package has more entities than the the maximum accepted number {0}.", MaximumAmountOfEntities);
                     return;
