@@ -10,8 +10,7 @@ namespace Telvimex.LabCore.ArchiveViewer.UI
     public class ConfirmationCalloutModel
     {
         /// <summary>
-        /// Id is the only field GetHashCode uses, so it must not change while the model sits in a
-        /// hashed collection.
+        /// Id plays no part in Equals or GetHashCode.
         /// </summary>
         public int Id { get; internal set; }
 
@@ -104,9 +103,12 @@ namespace Telvimex.LabCore.ArchiveViewer.UI
 
         public override int GetHashCode()
         {
-            // Two models that are equal by Fingerprint and FileName but have different Ids hash
-            // differently, so hashed lookups may not find them as equal.
-            return this.Id;
+            // Uses the same fields as Equals, so equal models hash alike regardless of Id.
+            unchecked
+            {
+                return ((this.Fingerprint != null ? this.Fingerprint.GetHashCode() : 0) * 397) ^
+                       (this.FileName != null ? this.FileName.GetHashCode() : 0);
+            }
         }
     }
 }
