@@ -15,6 +15,7 @@ namespace Telvimex.LabCore.Filter
         {
             Operation = null;
             SortCollection = new SortCollection();
+            GroupCollection = new GroupCollection();
         }
 
         public FilterCriteria(Operation operation)
