@@ -29,9 +29,9 @@ namespace Telvimex.LabCore.UI.Controls.Behaviors
                     // Only realized containers are returned. Items with no generated container,
                     // such as those virtualized out of view, are left out of the result.
                     FrameworkElement element = control.ItemContainerGenerator.ContainerFromItem(currentItem) as FrameworkElement;
-                    if (element != null)
+                    if (element != null && !dictionary.ContainsKey(currentItem))
                     {
-                        // Add throws if the same item occurs twice in Items, because it would be a
+                        // An item that occurs twice in Items is added only once, because it would be a
                         // duplicate key.
                         dictionary.Add(currentItem, element);
                     }
