@@ -85,14 +85,31 @@ namespace Telvimex.LabCore.UI.Controls.Behaviors
             base.OnAttached();
 
             AssociatedObject.LayoutUpdated += AssociatedObjectOnLayoutUpdated;
-            AssociatedObject.Loaded += (sender, args) =>
-            {
-                isLoaded = true;
-            };
-            AssociatedObject.Unloaded += (sender, args) =>
-            {
-                isLoaded = false;
-            };
+            AssociatedObject.Loaded += AssociatedObjectOnLoaded;
+            AssociatedObject.Unloaded += AssociatedObjectOnUnloaded;
+        }
+
+        /// <summary>
+        /// Removes the handlers added to the associated object.
+        /// </summary>
+        protected override void OnDetaching()
+        {
+            AssociatedObject.LayoutUpdated -= AssociatedObjectOnLayoutUpdated;
+            AssociatedObject.Loaded -= AssociatedObjectOnLoaded;
+            AssociatedObject.Unloaded -= AssociatedObjectOnUnloaded;
+            isLoaded = false;
+
+            base.OnDetaching();
+        }
+
+        private void AssociatedObjectOnLoaded(object sender, RoutedEventArgs args)
+        {
+            isLoaded = true;
+        }
+
+        private void AssociatedObjectOnUnloaded(object sender, RoutedEventArgs args)
+        {
+            isLoaded = false;
         }
 
         private void AssociatedObjectOnLayoutUpdated(object sender, System.EventArgs eventArgs)
@@ -110,12 +127,20 @@ namespace Telvimex.LabCore.UI.Controls.Behaviors
             {
                 // An unloaded control has no valid position relative to the root, so the check is
                 // skipped.
-                if (isLoaded)
+                if (isLoaded && AssociatedObject != null)
                 {
                     ItemsControl parent = AssociatedObject;
                     // Items calls the provider again on every read, building a fresh
                     // item-to-container map.
-                    foreach (KeyValuePair<object, FrameworkElement> item in Items)
+                    Dictionary<object, FrameworkElement> items = Items;
+                    foreach (object visibleItem in VisibleItems.Cast<object>().ToList())
+                    {
+                        if (!items.ContainsKey(visibleItem))
+                        {
+                            VisibleItems.Remove(visibleItem);
+                        }
+                    }
+                    foreach (KeyValuePair<object, FrameworkElement> item in items)
                     {
                         if (TestVisibility(item.Value, parent))
                         {
