@@ -133,14 +133,14 @@ namespace Telvimex.LabCore.UI.Controls.CalloutService
             {
                 yield return new AllowableCalloutArea
                 {
-                    Rect = new Rect(new Point(boundingRect.X, TargetRect.Bottom + DistanceY), new Point(boundingRect.Right, boundingRect.Bottom)),
+                    Rect = new Rect(new Point(boundingRect.X, Math.Min(TargetRect.Bottom + DistanceY, boundingRect.Bottom)), new Point(boundingRect.Right, boundingRect.Bottom)),
                     Alignment = PennantEdgeAlignment.Top,
                     Priority = priority,
                 };
 
                 yield return new AllowableCalloutArea
                 {
-                    Rect = new Rect(new Point(boundingRect.X, boundingRect.Y), new Point(boundingRect.Right, TargetRect.Top - DistanceY)),
+                    Rect = new Rect(new Point(boundingRect.X, boundingRect.Y), new Point(boundingRect.Right, Math.Max(TargetRect.Top - DistanceY, boundingRect.Y))),
                     Alignment = PennantEdgeAlignment.Bottom,
                     Priority = priority,
                 };
@@ -149,14 +149,14 @@ namespace Telvimex.LabCore.UI.Controls.CalloutService
                 
                 yield return new AllowableCalloutArea
                 {
-                    Rect = new Rect(new Point(TargetRect.Right + DistanceX, boundingRect.Y), new Point(boundingRect.Right, boundingRect.Bottom)),
+                    Rect = new Rect(new Point(Math.Min(TargetRect.Right + DistanceX, boundingRect.Right), boundingRect.Y), new Point(boundingRect.Right, boundingRect.Bottom)),
                     Alignment = PennantEdgeAlignment.Left,
                     Priority = priority,
                 };
                 
                 yield return new AllowableCalloutArea
                 {
-                    Rect = new Rect(new Point(boundingRect.X, boundingRect.Y), new Point(TargetRect.Left - DistanceX, boundingRect.Bottom)),
+                    Rect = new Rect(new Point(boundingRect.X, boundingRect.Y), new Point(Math.Max(TargetRect.Left - DistanceX, boundingRect.X), boundingRect.Bottom)),
                     Alignment = PennantEdgeAlignment.Right,
                     Priority = priority,
                 };
