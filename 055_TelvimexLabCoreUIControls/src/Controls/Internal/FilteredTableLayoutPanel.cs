@@ -75,7 +75,7 @@ namespace Telvimex.LabCore.UI.Controls.Controls.Internal
             var width =
                 Math.Max(Math.Max(Filter.DesiredSize.Width, Footer.DesiredSize.Width), Table.DesiredSize.Width);
             var height = Filter.DesiredSize.Height + Footer.DesiredSize.Height + Table.DesiredSize.Height
-                         + actualFooterMargin;
+                         + actualFooterMargin + VsgParameterMapping.Instance.Svs;
 
             return new Size(width, height);
         }
