@@ -53,6 +53,10 @@ namespace Telvimex.LabCore.UI.Controls.Controls.Internals
             {
                 // Arrange can run before Loaded, so the scroll viewer is looked up here too.
                 AttachScrollEvent();
+                if (scrollViewer == null)
+                {
+                    return finalSize;
+                }
 
                 var visibleRightEdge = scrollViewer.ViewportWidth + scrollViewer.HorizontalOffset;
                 // Keeps the button pinned to the visible right edge while scrolling horizontally,
