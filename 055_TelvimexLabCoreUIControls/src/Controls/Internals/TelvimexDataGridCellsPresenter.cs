@@ -56,7 +56,7 @@ namespace Telvimex.LabCore.UI.Controls.Controls.Internals
             // added to the measured size instead.
             if (ShowDrilldownButton && !HasStarSizedColumn(dataGrid.Columns))
             {
-                dataGrid.Columns.OfType<RightSpacerColumn>().ForEach(x => dataGrid.Columns.Remove(x));
+                dataGrid.Columns.OfType<RightSpacerColumn>().ToList().ForEach(x => dataGrid.Columns.Remove(x));
                 size.Width += VsgParameterMapping.Instance.Y;
             }
 
@@ -111,7 +111,7 @@ namespace Telvimex.LabCore.UI.Controls.Controls.Internals
             }
             else
             {
-                dataGrid.Columns.OfType<RightSpacerColumn>().ForEach(x => dataGrid.Columns.Remove(x));
+                dataGrid.Columns.OfType<RightSpacerColumn>().ToList().ForEach(x => dataGrid.Columns.Remove(x));
             }
         }
 
