@@ -29,7 +29,7 @@ namespace Telvimex.LabCore.UI.Controls.Controls.StyleMappers
       var mapperReslt = base.DoCreateContent(node, contextStack, structuredContentBox, container);
 
       var styleCtx = contextStack.DeepPeek<RscbStyleContext<RscbCaptionStyleMapper>>();
-      if (styleCtx != null)
+      if (styleCtx != null && mapperReslt != null)
       {
         mapperReslt.Control.Style = styleCtx.Style;
       }
