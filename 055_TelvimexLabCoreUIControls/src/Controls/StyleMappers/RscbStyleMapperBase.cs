@@ -88,8 +88,8 @@ namespace Telvimex.LabCore.UI.Controls.Controls.StyleMappers
     }
 
     /// <summary>
-    /// Combines every text property context on the stack; a single context is returned as is, not
-    /// copied.
+    /// Combines every text property context on the stack; a single context is copied, not returned
+    /// as is.
     /// </summary>
     protected static RscbTextPropertiesContext GetMergedTextProperties(TelvimexStructuredContentBoxContextStack contextStack)
     {
@@ -102,7 +102,7 @@ namespace Telvimex.LabCore.UI.Controls.Controls.StyleMappers
       }
       else if (textPropertyContexts.Count == 1)
       {
-        result = textPropertyContexts[0];
+        result = new RscbTextPropertiesContext(textPropertyContexts[0]);
       }
       else
       {
