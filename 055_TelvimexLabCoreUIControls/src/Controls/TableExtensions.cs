@@ -145,7 +145,7 @@ namespace Telvimex.LabCore.UI.Controls.Controls
     /// <returns>The group of the item</returns>
     public static CollectionViewGroup GetGroupFromItem(this TelvimexTable table, object item)
     {
-      if (table != null && table.ItemsSource is ICollectionView)
+      if (table != null && table.ItemsSource is ICollectionView && ((ICollectionView)table.ItemsSource).Groups != null)
       {
         var level0Groups = ((ICollectionView)table.ItemsSource).Groups;
         // Checks the top level groups in order and returns the bottom level group that directly
