@@ -127,6 +127,10 @@ namespace Telvimex.LabCore.UI.Controls.Controls
 		{
 			Children.Clear();
 			RowDefinitions.Clear();
+			if (Attributes == null)
+			{
+				return;
+			}
 			// Once any attribute needs its own row, legacy layout is switched off for good.
 			// Nothing here sets it back to true.
 			if (Attributes.Any(a => a.DisplayOnExclusiveRow))
@@ -164,8 +168,20 @@ namespace Telvimex.LabCore.UI.Controls.Controls
 				if (oldCollection != null)
 				{
 					oldCollection.CollectionChanged -= attributeGrid.AttributesCollectionChanged;
+					foreach (var oldAttribute in oldCollection.Where(a => a != null))
+					{
+						oldAttribute.VisibilityChanged -= attributeGrid.AttributeVisibilityChanged;
+					}
 				}
-				attributeGrid.Attributes.CollectionChanged += attributeGrid.AttributesCollectionChanged;
+				ObservableCollection<TelvimexAttributeBase> newCollection = attributeGrid.Attributes;
+				if (newCollection != null)
+				{
+					newCollection.CollectionChanged += attributeGrid.AttributesCollectionChanged;
+					foreach (var newAttribute in newCollection.Where(a => a != null))
+					{
+						newAttribute.VisibilityChanged += attributeGrid.AttributeVisibilityChanged;
+					}
+				}
 				attributeGrid.UpdateChildControls();
 			}
 		}
@@ -483,7 +499,7 @@ namespace Telvimex.LabCore.UI.Controls.Controls
 		}
 
 		/// <summary>
-		/// VisibilityChanged is hooked or unhooked only for items added or removed through this
+		/// VisibilityChanged is hooked or unhooked here for items added or removed through this
 		/// event. Any change rebuilds all children once loaded.
 		/// </summary>
 		private void AttributesCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
