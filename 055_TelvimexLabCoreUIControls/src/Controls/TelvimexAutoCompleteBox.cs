@@ -224,6 +224,7 @@ namespace Telvimex.LabCore.UI.Controls.Controls
         {
             base.OnKeyUp(e);
             inKeyboardEvent = false;
+            RaiseSelectedObjectChanged(SelectedItem);
         }
 
         /// <summary>
