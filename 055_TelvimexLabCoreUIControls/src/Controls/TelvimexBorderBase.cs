@@ -182,8 +182,7 @@ namespace Telvimex.LabCore.UI.Controls.Controls
                 case "BorderBrush":
                 {
                     // Reruns on every Background or BorderBrush change, so setting differing
-                    // brushes clears any Padding or BorderThickness assigned directly on the
-                    // control.
+                    // brushes restores the Padding and BorderThickness assigned on the control.
                     PreventBorderBackgroundCornerHoles();
                     break;
                 }
@@ -217,10 +216,27 @@ namespace Telvimex.LabCore.UI.Controls.Controls
             }
             else
             {
-                // Clears local values too, so explicit Padding or BorderThickness settings are
-                // lost whenever the brushes differ.
-                ClearValue(PaddingProperty);
-                ClearValue(BorderThicknessProperty);
+                // Explicit Padding or BorderThickness settings are restored whenever the brushes
+                // differ.
+                RestoreBaseValue(PaddingProperty);
+                RestoreBaseValue(BorderThicknessProperty);
+            }
+        }
+
+        private void RestoreBaseValue(DependencyProperty property)
+        {
+            object localValue = ReadLocalValue(property);
+            if (localValue == DependencyProperty.UnsetValue)
+            {
+                ClearValue(property);
+            }
+            else if (localValue is Thickness)
+            {
+                SetValue(property, localValue);
+            }
+            else
+            {
+                InvalidateProperty(property);
             }
         }
 
@@ -266,10 +282,10 @@ namespace Telvimex.LabCore.UI.Controls.Controls
 
                     Margin = newMargin;
                 }
-                else
+                else if (IsLoaded)
                 {
-                    // Restores the margin from load time. Before Loaded, originalMargin is still
-                    // zero thickness.
+                    // Restores the margin from load time. Before Loaded, originalMargin is not
+                    // captured yet, so the margin is left as it is.
                     Margin = originalMargin;
                 }
             }
@@ -295,8 +311,9 @@ namespace Telvimex.LabCore.UI.Controls.Controls
             {
                 if (clip)
                 {
-                    // Each call with clip set to true adds the handler again, so repeated calls
-                    // can subscribe OnSizeChanged more than once.
+                    // The handler is removed before it is added, so repeated calls subscribe
+                    // OnSizeChanged only once.
+                    SizeChanged -= OnSizeChanged;
                     SizeChanged += OnSizeChanged;
                     UpdateClippingGeometry();
                 }
