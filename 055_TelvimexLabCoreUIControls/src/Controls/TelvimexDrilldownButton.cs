@@ -423,8 +423,8 @@ namespace Telvimex.LabCore.UI.Controls.Controls
             if (NavigationRequest != null)
             {
               var requestData = CopyRequest(NavigationRequest);
-              // Parameters is used without a null check here, so a request whose Parameters is
-              // null throws on this line.
+              // RequestData's constructor turns null parameters into an empty collection, so
+              // Parameters is not null here.
               requestData.Parameters.WellKnown().ActionRequester = new ControlActionRequester(this);
 
               // A null display info from the service is replaced by a placeholder showing the
