@@ -736,8 +736,8 @@ namespace Telvimex.LabCore.UI.Controls.Controls
                 }
             }
 
-            // With a Command set, a click always executes the command and never opens the list.
-            if (Command != null)
+            // With a Command set, a click executes the command when it can and never opens the list.
+            if (Command != null && Command.CanExecute(CommandParameter))
             {
                 Command.Execute(CommandParameter);
             }
