@@ -178,7 +178,7 @@ namespace Telvimex.LabCore.UI.Controls.Controls
         {
             get
             {
-                // TryResolve can return null despite the NotNull mark, and ShowError then throws.
+                // TryResolve can return null despite the NotNull mark, and ShowError then skips the callout.
                 if (calloutService == null && ServiceLocator.Current != null)
                 {
                     calloutService = ServiceLocator.Current.TryResolve<ICalloutService>();
@@ -305,9 +305,9 @@ namespace Telvimex.LabCore.UI.Controls.Controls
             // messageParameters, or string.Format throws.
             var errorText = string.Format(CultureInfo.CurrentCulture, errorMessage, messageParameters);
 
-            CalloutService.ShowErrorCallout(String.Empty, UIResources.TelvimexCaptionErrorCalloutTitle, errorText);
+            CalloutService?.ShowErrorCallout(String.Empty, UIResources.TelvimexCaptionErrorCalloutTitle, errorText);
             // The callout is shown before tracing. Tracer may be null here.
-            Tracer.Write(Category.Error, errorText);
+            Tracer?.Write(Category.Error, errorText);
         }
 
         /// <summary>
