@@ -69,6 +69,11 @@ namespace Telvimex.LabCore.UI.Controls.Controls
         /// <param name="args">The args.</param>
         private static void OnEditableSelectedItemsPropertyChanged(DependencyObject target, DependencyPropertyChangedEventArgs args)
         {
+            if (args.OldValue is INotifyCollectionChanged oldValue)
+            {
+                oldValue.CollectionChanged -= ((TelvimexListBox)target).EditableSelectedItemsCollectionChanged;
+            }
+
             if (args.NewValue is INotifyCollectionChanged newValue)
             {
                 // Removing before adding keeps a single subscription when the same collection is
