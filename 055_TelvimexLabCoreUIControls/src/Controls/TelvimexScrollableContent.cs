@@ -169,8 +169,8 @@ namespace Telvimex.LabCore.UI.Controls.Controls
             // default to horizontal Disabled and vertical Auto.
             this.scrollViewer.Bind(ScrollViewer.HorizontalScrollBarVisibilityProperty, this, HorizontalScrollBarVisibilityProperty);
             this.scrollViewer.Bind(ScrollViewer.VerticalScrollBarVisibilityProperty, this, VerticalScrollBarVisibilityProperty);
-            this.Bind(ComputedHorizontalScrollBarVisibilityProperty, this, HorizontalScrollBarVisibilityProperty);
-            this.Bind(ComputedVerticalScrollBarVisibilityProperty, this, ScrollViewer.ComputedVerticalScrollBarVisibilityProperty);
+            this.Bind(ComputedHorizontalScrollBarVisibilityProperty, this.scrollViewer, ScrollViewer.ComputedHorizontalScrollBarVisibilityProperty);
+            this.Bind(ComputedVerticalScrollBarVisibilityProperty, this.scrollViewer, ScrollViewer.ComputedVerticalScrollBarVisibilityProperty);
         }
 
         /// <summary>
