@@ -183,6 +183,8 @@ namespace Telvimex.LabCore.UI.Controls.Controls
             get { return view; }
             set
             {
+                if (isSubscribed)
+                    Unsubscribe();
                 view = value;
                 ForceUpdateSubscription();
             }
