@@ -15,7 +15,7 @@ namespace Telvimex.LabCore.UI.Controls.Controls
 
         public static readonly DependencyProperty CurrentSectionHeaderProperty = DependencyProperty.Register("CurrentSectionHeader", typeof(object), typeof(TelvimexSectionControl), new PropertyMetadata(null));
         public static readonly DependencyProperty ObjectsItemsSourceProperty = DependencyProperty.Register("ObjectsItemsSource", typeof(IEnumerable), typeof(TelvimexSectionControl), new PropertyMetadata(null, ObjectsItemsSourceChanged));
-        public static readonly DependencyProperty TitleVisibilityProperty = DependencyProperty.Register("TitleVisibility", typeof(Visibility), typeof(TelvimexSectionControl),new PropertyMetadata(null));
+        public static readonly DependencyProperty TitleVisibilityProperty = DependencyProperty.Register("TitleVisibility", typeof(Visibility), typeof(TelvimexSectionControl),new PropertyMetadata(Visibility.Visible));
         public static readonly DependencyProperty ContentMarginProperty = DependencyProperty.Register("ContentMargin", typeof(Thickness), typeof(TelvimexSectionControl), new PropertyMetadata(new Thickness()));
         public static readonly DependencyProperty SectionColumnsWidthProperty = DependencyProperty.Register("SectionColumnsWidth", typeof(GridUnitType), typeof(TelvimexSectionControl),new PropertyMetadata(GridUnitType.Auto));
         public DataTemplate HeaderTemplate { get; set; }
@@ -60,7 +60,7 @@ namespace Telvimex.LabCore.UI.Controls.Controls
         }
 
         /// <summary>
-        /// A Header that is still null here throws on ToString; bound headers are shown as their
+        /// A Header that is still null here gives a null CurrentSectionHeader; bound headers are shown as their
         /// string form.
         /// </summary>
         protected  override void OnSelectionChanged(SelectionChangedEventArgs e)
@@ -71,7 +71,7 @@ namespace Telvimex.LabCore.UI.Controls.Controls
             if(item != null)
             {
                 var noti = (TelvimexSectionItem)item;
-                CurrentSectionHeader = (noti).Header.ToString();
+                CurrentSectionHeader = (noti).Header != null ? (noti).Header.ToString() : null;
             }
             else
             {
