@@ -525,7 +525,7 @@ namespace Telvimex.LabCore.UI.Controls.Controls
                     if (depObj != null)
                     {
                         var row = depObj.FindParent<TelvimexTableRow>();
-                        if (row.IsTopRowInGroup())
+                        if (row != null && row.IsTopRowInGroup())
                         {
                             args.Handled = true;
 
