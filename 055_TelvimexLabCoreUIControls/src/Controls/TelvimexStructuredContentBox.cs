@@ -598,10 +598,11 @@ namespace Telvimex.LabCore.UI.Controls.Controls {
 
                         if (el != null) {
                             var controlName = el.AttributeValue("name");
-                            // Only names made of letters and digits are accepted. For example
-                            // "step1" is used and "step-1" is ignored. This keeps an arbitrary
-                            // document attribute from reaching FrameworkElement.Name.
-                            if (IsValidControlName(controlName)) {
+                            // Only names made of letters and digits, starting with a letter, are
+                            // accepted. For example "step1" is used and "step-1" or "1step" is
+                            // ignored. This keeps an arbitrary document attribute from reaching
+                            // FrameworkElement.Name.
+                            if (IsValidControlName(controlName) && !char.IsDigit(controlName[0])) {
                                 result.Control.Name = controlName;
                             }
                         }
