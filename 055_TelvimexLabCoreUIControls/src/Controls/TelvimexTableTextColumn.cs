@@ -152,9 +152,12 @@ namespace Telvimex.LabCore.UI.Controls.Controls
                 if (value != this.showMultipleLines)
                 {
                     this.showMultipleLines = value;
-                    // A change of ShowMultipleLines re-adjusts the converter of the binding that
-                    // is already assigned.
-                    this.AdjustConverter((Binding)this.Binding);
+                    // A change of ShowMultipleLines assigns a copy of the current binding, so the
+                    // converter is adjusted on a binding that is not yet in use.
+                    if (this.Binding != null)
+                    {
+                        this.Binding = CopyBinding((Binding)this.Binding);
+                    }
                 }
             }
         }
@@ -188,6 +191,60 @@ namespace Telvimex.LabCore.UI.Controls.Controls
             textBlock.TextWrapping = ShowMultipleLines ? TextWrapping.Wrap : TextWrapping.NoWrap;
 
             return textBlock;
+        }
+
+        /// <summary>
+        /// Creates an unused copy of the given binding.
+        /// </summary>
+        /// <param name="source">The binding to copy.</param>
+        /// <returns>The copy.</returns>
+        private static Binding CopyBinding(Binding source)
+        {
+            Binding copy = new Binding
+            {
+                Path = source.Path,
+                XPath = source.XPath,
+                Mode = source.Mode,
+                UpdateSourceTrigger = source.UpdateSourceTrigger,
+                Converter = source.Converter,
+                ConverterParameter = source.ConverterParameter,
+                ConverterCulture = source.ConverterCulture,
+                StringFormat = source.StringFormat,
+                FallbackValue = source.FallbackValue,
+                TargetNullValue = source.TargetNullValue,
+                BindingGroupName = source.BindingGroupName,
+                Delay = source.Delay,
+                NotifyOnSourceUpdated = source.NotifyOnSourceUpdated,
+                NotifyOnTargetUpdated = source.NotifyOnTargetUpdated,
+                NotifyOnValidationError = source.NotifyOnValidationError,
+                ValidatesOnDataErrors = source.ValidatesOnDataErrors,
+                ValidatesOnExceptions = source.ValidatesOnExceptions,
+                ValidatesOnNotifyDataErrors = source.ValidatesOnNotifyDataErrors,
+                BindsDirectlyToSource = source.BindsDirectlyToSource,
+                IsAsync = source.IsAsync,
+                AsyncState = source.AsyncState,
+                UpdateSourceExceptionFilter = source.UpdateSourceExceptionFilter
+            };
+
+            if (source.ElementName != null)
+            {
+                copy.ElementName = source.ElementName;
+            }
+            else if (source.RelativeSource != null)
+            {
+                copy.RelativeSource = source.RelativeSource;
+            }
+            else if (source.Source != null)
+            {
+                copy.Source = source.Source;
+            }
+
+            foreach (var rule in source.ValidationRules)
+            {
+                copy.ValidationRules.Add(rule);
+            }
+
+            return copy;
         }
 
         /// <summary>
