@@ -98,6 +98,7 @@ namespace Telvimex.LabCore.UI.Controls.Controls
             
             var viewControl = (TextBlock) base.CreateViewControl(bindingCopy);
             viewControl.Bind(TextBlock.TextWrappingProperty, this, TextWrappingProperty);
+            viewControl.Bind(TextBlock.TextTrimmingProperty, this, TextTrimmingProperty);
             // Measuring with unbounded space gives the unwrapped, single-line height, and the
             // margin below is computed from that height.
             viewControl.Measure(new Size(double.PositiveInfinity, double.PositiveInfinity));
