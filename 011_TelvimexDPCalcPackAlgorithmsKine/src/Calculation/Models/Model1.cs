@@ -201,7 +201,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
 
         protected override double CtBaselineNoiseIncreaseFunction(double ct)
         {
-            return P3*P1/Output.StandardErrorModelFit/(1 + Misc.Exp(-P4*(ct - P5))) - Input.CtThreshold;
+            return P3*Math.Abs(P1)/Output.StandardErrorModelFit/(1 + Misc.Exp(-P4*(ct - P5))) - Input.CtThreshold;
         }
 
         protected override double CtLogScaleGrowthThresholdFunction(double ct)
