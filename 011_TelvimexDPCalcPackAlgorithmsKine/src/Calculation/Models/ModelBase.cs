@@ -593,7 +593,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
         {
             // The increase is expressed in units of the fit's standard error; a
             // StandardErrorModelFit of 0 gives infinity.
-            return (this.P3 * this.P1 / this.Output.StandardErrorModelFit / ((1.0 + Misc.Exp(-this.P4 * (ct - this.P5))) * (1.0 + Misc.Exp(-this.P6 * (ct - this.P7)))))
+            return (this.P3 * System.Math.Abs(this.P1) / this.Output.StandardErrorModelFit / ((1.0 + Misc.Exp(-this.P4 * (ct - this.P5))) * (1.0 + Misc.Exp(-this.P6 * (ct - this.P7)))))
                    - this.Input.CtThreshold;
         }
 
