@@ -522,11 +522,11 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
         {
             // The threshold scales with the fit's standard error, so Ct1 is where the first
             // phase's amplitude share rises above a multiple of the noise.
-            return P3 * P1 / (1 + P8 / P3) / (1 + Misc.Exp(-P4 * (ct1 - P5))) - Input.CtThreshold * Output.StandardErrorModelFit;
+            return P3 * Math.Abs(P1) / (1 + P8 / P3) / (1 + Misc.Exp(-P4 * (ct1 - P5))) - Input.CtThreshold * Output.StandardErrorModelFit;
         }
         protected double CtBaselineNoiseIncreaseFunction2(double ct2)
         {
-            return P8 * P1 / (1 + P3 / P8) / (1 + Misc.Exp(-P6 * (ct2 - P7))) - Input.CtThreshold * Output.StandardErrorModelFit;
+            return P8 * Math.Abs(P1) / (1 + P3 / P8) / (1 + Misc.Exp(-P6 * (ct2 - P7))) - Input.CtThreshold * Output.StandardErrorModelFit;
         }
 
         public override void CtMethodLogScaleGrowthThreshold()
