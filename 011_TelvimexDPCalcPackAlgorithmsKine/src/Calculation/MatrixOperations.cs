@@ -118,7 +118,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation
             }
 
             main[0] = 1.0 - lower[1];
-            main[count - 1] = 1.0 - upper[count - 1];
+            main[count - 1] = 1.0 - upper[count - 2];
             for (int i = 1; i < count - 1; i++)
             {
                 main[i] = 1.0 - lower[i + 1] - upper[i - 1];
