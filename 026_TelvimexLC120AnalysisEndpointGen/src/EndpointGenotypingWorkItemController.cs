@@ -50,8 +50,11 @@ namespace Telvimex.LC120.Analysis.EndpointGenotyping
         /// </summary>
         public void Run(IWorkspace moduleWorkspace, EndpointGenotypingCreationParameters creationParameters)
         {
-            // These handlers are removed again in WorkItem_Disposed; calling Run twice would
-            // attach them twice.
+            // These handlers are removed again in WorkItem_Disposed, and first here, so a second
+            // Run does not attach them twice.
+            WorkItem.Activated -= WorkItem_Activated;
+            WorkItem.Deactivated -= WorkItem_Deactivated;
+            WorkItem.Disposed -= WorkItem_Disposed;
             WorkItem.Activated += WorkItem_Activated;
             WorkItem.Deactivated += WorkItem_Deactivated;
             WorkItem.Disposed += WorkItem_Disposed;
