@@ -394,7 +394,7 @@ namespace Telvimex.LC120.RunEditor.DataAdapter {
 			foreach (var dye in detectionFormat) {
 				// Predefined defaults only fill values that are null, so values already stored are
 				// never overwritten.
-				var channelDefinition = predefinedThermalProfiles.ChannelDefinition.Channels.FirstOrDefault(x => x.Name.Contains(dye.DimCategory.Name));
+				var channelDefinition = predefinedThermalProfiles.ChannelDefinition.Channels.FirstOrDefault(x => x.Name == dye.DimCategory.Name);
 				if (channelDefinition != null) {
 					if (!dye.IsDynamicIntegrationTime.HasValue) {
 						dye.IsDynamicIntegrationTime = (predefinedThermalProfiles.ChannelDefinition.MeasuringModeEnum == ChannelDefinition.MeasuringMod.Dynamic);
