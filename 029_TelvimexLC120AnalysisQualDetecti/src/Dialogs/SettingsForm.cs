@@ -223,10 +223,13 @@ namespace Telvimex.LC120.Analysis.QualDetection.Dialogs
             foreach (var geneName in geneNames)
             {
                 string[] dyeNames = dataModel.DataSource.Where(x => x.GeneName == geneName).Select(x => x.DyeName).Distinct().ToArray();
-                // Min throws if none of the gene's dyes appear in minDyeThresholds, and Add throws
-                // on a duplicate gene name.
-                thresholds.Add(geneName,
-                    minDyeThresholds.Where(x => dyeNames.Contains(x.Key)).Select(x => x.Value).Min());
+                // A gene none of whose dyes appear in minDyeThresholds gets no entry, so it is
+                // checked against 0.
+                double[] dyeThresholds = minDyeThresholds.Where(x => dyeNames.Contains(x.Key)).Select(x => x.Value).ToArray();
+                if (dyeThresholds.Length > 0)
+                {
+                    thresholds.Add(geneName, dyeThresholds.Min());
+                }
             }
             return thresholds;
         }
