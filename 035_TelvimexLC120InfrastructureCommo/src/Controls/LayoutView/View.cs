@@ -240,12 +240,12 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.LayoutView
         {
             bool viewShown = false;
 
-            // A null or empty id clears the panel. It returns false, and shownViewInfo keeps its
-            // previous value.
+            // A null or empty id clears the panel and the shown view info. It returns false.
             if (string.IsNullOrEmpty(viewId))
             {
                 contentPanel.Controls.Clear();
                 shownView = null;
+                shownViewInfo = null;
             }
             else
             {
