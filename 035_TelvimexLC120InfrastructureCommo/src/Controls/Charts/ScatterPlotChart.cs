@@ -753,8 +753,8 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.Charts
             int height = base.Size.Height + 10;
             int width = base.Size.Width;
             Bitmap bmp = new Bitmap(width, height);
-            Rectangle bounds = new Rectangle(base.Location.X,
-                             base.Location.Y,
+            Rectangle bounds = new Rectangle(0,
+                             0,
                                   width,
                                   height);
             base.DrawToBitmap(bmp, bounds);
