@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.Reflection;
+using System.Windows.Forms;
 using DevExpress.LookAndFeel;
 using DevExpress.Skins;
 using DevExpress.XtraEditors;
@@ -50,6 +51,37 @@ namespace Telvimex.DMCore.CUI.Tests
             CUIColorScheme copy = new CUIColorScheme { Config = custom.ToString() };
             Assert.Equal(custom.BackColor.ToArgb(), copy.BackColor.ToArgb());
             Assert.Equal(custom.ForeColor.ToArgb(), copy.ForeColor.ToArgb());
+        }
+
+        [Fact]
+        public void CustomColourPairIsStoredInConfig()
+        {
+            CUIColorScheme custom = new CUIColorScheme { BackColor = CUIColor.IceBlue, ForeColor = Color.FromArgb(1, 2, 3) };
+
+            CUIColorScheme reloaded = new CUIColorScheme { Config = custom.Config };
+
+            Assert.Equal(custom.BackColor.ToArgb(), reloaded.BackColor.ToArgb());
+            Assert.Equal(custom.ForeColor.ToArgb(), reloaded.ForeColor.ToArgb());
+        }
+
+        [Fact]
+        public void MissingPermissionMakesTheControlReadOnly()
+        {
+            PermissionProvider.PermissionDelegate = (control, permission) => permission != "EditRun";
+            try
+            {
+                using (PermissionProvider provider = new PermissionProvider())
+                using (TextBox box = new TextBox())
+                {
+                    provider.SetPermissionReadOnly(box, "EditRun");
+
+                    Assert.True(box.ReadOnly);
+                }
+            }
+            finally
+            {
+                PermissionProvider.PermissionDelegate = null;
+            }
         }
     }
 }

@@ -196,10 +196,9 @@ namespace Telvimex.LC120.RunEditor.DataAdapter {
 			if (channel == null) {
 				return null;
 			}
-			// Category match is by substring, so a shorter dye name may pick the first category
-			// whose name merely contains it; First throws if none does.
+			// Category match is by exact name; First throws if none does.
 			var channelEntity = new FactDetectionFormat {
-			                                            	DimCategory = categories.First(x => x.Name.Contains(channel.Name)),
+			                                            	DimCategory = categories.First(x => x.Name == channel.Name),
 			                                            	DimExperiment = experiment,
 			                                            	IntegrationTime = channel.IntegrationTime,
 			                                            	MeltFactor = channel.MeltFactor,
@@ -395,7 +394,7 @@ namespace Telvimex.LC120.RunEditor.DataAdapter {
 			foreach (var dye in detectionFormat) {
 				// Predefined defaults only fill values that are null, so values already stored are
 				// never overwritten.
-				var channelDefinition = predefinedThermalProfiles.ChannelDefinition.Channels.FirstOrDefault(x => x.Name.Contains(dye.DimCategory.Name));
+				var channelDefinition = predefinedThermalProfiles.ChannelDefinition.Channels.FirstOrDefault(x => x.Name == dye.DimCategory.Name);
 				if (channelDefinition != null) {
 					if (!dye.IsDynamicIntegrationTime.HasValue) {
 						dye.IsDynamicIntegrationTime = (predefinedThermalProfiles.ChannelDefinition.MeasuringModeEnum == ChannelDefinition.MeasuringMod.Dynamic);

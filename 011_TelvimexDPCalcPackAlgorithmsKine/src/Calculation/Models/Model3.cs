@@ -185,9 +185,8 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
             // Determine values for Center1 and Center2.
             int nup = 2 * xmax / 3;
             int nlow = xmax / 2;
-            // The loop stops on a comparison of X values against the point count, not on the
-            // index. It relies on X holding cycle numbers that reach at least NumberOfData.
-            for (int i = 0; Input.X[i] < Input.NumberOfData; ++i)
+            // The loop visits every data point by index.
+            for (int i = 0; i < Input.NumberOfData; ++i)
             {
                 if (Input.X[i] <= nup)
                 {
@@ -523,11 +522,11 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
         {
             // The threshold scales with the fit's standard error, so Ct1 is where the first
             // phase's amplitude share rises above a multiple of the noise.
-            return P3 * P1 / (1 + P8 / P3) / (1 + Misc.Exp(-P4 * (ct1 - P5))) - Input.CtThreshold * Output.StandardErrorModelFit;
+            return P3 * Math.Abs(P1) / (1 + P8 / P3) / (1 + Misc.Exp(-P4 * (ct1 - P5))) - Input.CtThreshold * Output.StandardErrorModelFit;
         }
         protected double CtBaselineNoiseIncreaseFunction2(double ct2)
         {
-            return P8 * P1 / (1 + P3 / P8) / (1 + Misc.Exp(-P6 * (ct2 - P7))) - Input.CtThreshold * Output.StandardErrorModelFit;
+            return P8 * Math.Abs(P1) / (1 + P3 / P8) / (1 + Misc.Exp(-P6 * (ct2 - P7))) - Input.CtThreshold * Output.StandardErrorModelFit;
         }
 
         public override void CtMethodLogScaleGrowthThreshold()

@@ -595,8 +595,8 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.Charts
             // caller owns the returned bitmap.
             using (Bitmap bmp = new Bitmap(width, height))
             {
-                Rectangle cropRect = new Rectangle(base.Parent.Location.X,
-                                 base.Parent.Location.Y,
+                Rectangle cropRect = new Rectangle(0,
+                                 0,
                                       width,
                                       height);
                 base.Parent.DrawToBitmap(bmp, cropRect);
@@ -753,8 +753,8 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.Charts
             int height = base.Size.Height + 10;
             int width = base.Size.Width;
             Bitmap bmp = new Bitmap(width, height);
-            Rectangle bounds = new Rectangle(base.Location.X,
-                             base.Location.Y,
+            Rectangle bounds = new Rectangle(0,
+                             0,
                                   width,
                                   height);
             base.DrawToBitmap(bmp, bounds);
