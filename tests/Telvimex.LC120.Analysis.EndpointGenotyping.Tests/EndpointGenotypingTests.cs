@@ -247,28 +247,11 @@ namespace Telvimex.LC120.Analysis.EndpointGenotyping.Tests
                 TrackBar slider = Ui.Controls<TrackBar>(cycleSelector).Single();
                 slider.Value = slider.Maximum;
                 Assert.Equal("45", Ui.Field<DevExpress.XtraEditors.LabelControl>(cycleSelector, "lblCycleNr").Text);
-            });
-        }
-
-        [Fact]
-        public void TheCycleSliderBeginsAtTheFirstCycle()
-        {
-            EpgHarness.Run(app =>
-            {
-                string id = app.Open(Demo(app), Path.Combine(this.folder, "first.lc96p"));
-                app.AddAnalysis(id, "Genotyping");
-                EndpointGenotypingView analysis = Created(app, id);
-                EndpointGenotypingDataModel model = analysis.Presenter.DataModel;
 
                 // The cycle slider dragged to its left end: cycle 1, before any well amplifies.
-                ScatterPlot scatterPlot = Ui.Field<ScatterPlot>(EpgHarness.ShownViews(analysis).OfType<EndpointFluorescenceView>().Single(), "chart");
-                CycleSelector cycleSelector = Ui.Field<CycleSelector>(scatterPlot, "cycleSelector");
-                TrackBar slider = Ui.Controls<TrackBar>(cycleSelector).Single();
                 slider.Value = slider.Minimum;
-                EndpointGenotypingGene gene = model.EndpointGenotypingGenes.Single();
-                Ui.WaitUntil(() => gene.SelectedCycle != null);
+                Ui.WaitUntil(() => gene.SelectedCycle == 1);
                 Assert.Equal("1", Ui.Field<DevExpress.XtraEditors.LabelControl>(cycleSelector, "lblCycleNr").Text);
-                Assert.Equal(1, gene.SelectedCycle);
                 Assert.All(model.EndpointGenotypingSamples, s => Assert.Equal(GroupType.NegativeControl, s.GroupType));
             });
         }
