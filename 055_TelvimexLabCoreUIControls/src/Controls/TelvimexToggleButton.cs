@@ -233,11 +233,12 @@ namespace Telvimex.LabCore.UI.Controls.Controls
         {
             Guard.ArgumentIsNotNull(e, () => e);
 
-            // Marking the event handled only sets the flag; the base handler still runs afterwards
-            // and is expected to respect it.
+            // A suppressed click is marked handled and the base handler is skipped, so it neither
+            // captures the mouse nor raises a click.
             if (IsClickSuppressionRequired(e.ClickCount))
             {
                 e.Handled = true;
+                return;
             }
 
             base.OnMouseLeftButtonDown(e);
