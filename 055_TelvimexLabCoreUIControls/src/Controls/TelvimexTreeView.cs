@@ -51,7 +51,7 @@ namespace Telvimex.LabCore.UI.Controls.Controls {
     /// Identifies the <see cref="SelectedItems"/> dependency property.
     /// </summary>
     public static readonly DependencyProperty SelectedItemsProperty =
-      DependencyProperty.Register("SelectedItems", typeof(IList), typeof(TelvimexTreeView), new PropertyMetadata(new ObservableCollection<object>()));
+      DependencyProperty.Register("SelectedItems", typeof(IList), typeof(TelvimexTreeView), new PropertyMetadata(null));
 
     /// <summary>
     /// Identifies the <see cref="SelectionMode"/> dependency property.
@@ -278,6 +278,7 @@ namespace Telvimex.LabCore.UI.Controls.Controls {
       SelectedItemChanged += TelvimexTreeViewSelectedItemChanged;
       Loaded += TelvimexTreeViewLoaded;
       bindingProperties = new TelvimexTreeViewBindingProperties(this);
+      SetCurrentValue(SelectedItemsProperty, new ObservableCollection<object>());
     }
 
     #endregion
