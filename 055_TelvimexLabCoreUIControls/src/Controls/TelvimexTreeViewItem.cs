@@ -659,7 +659,7 @@ namespace Telvimex.LabCore.UI.Controls.Controls
                     else
                     {
                         var itemContainer = TreeView.GetContainerFromItem(item) as TelvimexTreeViewItem;
-                        if (itemContainer != null)
+                        if (itemContainer != null && itemContainer.GroupCheckBox != null)
                         {
                             // Only realized child containers can report an indeterminate state. An
                             // unrealized partial group counts as unselected here.
@@ -695,7 +695,11 @@ namespace Telvimex.LabCore.UI.Controls.Controls
         {
             // Sets only the checkbox and leaves IsSelected alone. A group can therefore show
             // checked or partial without being in SelectedItems itself.
-            GroupCheckBox.IsChecked = state;
+            if (GroupCheckBox != null)
+            {
+                GroupCheckBox.IsChecked = state;
+            }
+
             if (ParentItem != null)
             {
                 // The recursion climbs to the root, so every ancestor's tri-state is recomputed
