@@ -238,27 +238,33 @@ namespace Telvimex.LabCore.UI.Controls.Controls
             // Only fields inside a layout group are scrolled. Focus elsewhere, for example on a
             // button, leaves the offset unchanged.
             var group = element.FindParent<TelvimexViewLayoutGroup>();
-            if (group == null)
+            if (group == null || groupLayoutContainer == null)
             {
                 return;
             }
 
-            // The cast assumes the transform to the group is a plain matrix. OffsetY is the
-            // element's top relative to the group.
-            var transform = (MatrixTransform)element.TransformToAncestor(group);
+            // The cast assumes the transform to the container is a plain matrix. OffsetY is the
+            // element's top relative to the container's visible area, so adding the offset gives
+            // its top among all groups, which is what the offset counts in.
+            var transform = (MatrixTransform)element.TransformToAncestor(groupLayoutContainer);
             var height = groupLayoutContainer.ViewportHeight;
+            var top = transform.Matrix.OffsetY + groupLayoutContainer.VerticalOffset;
             // This offset places the element's bottom edge at the bottom of the viewport. Example:
             // top 500, viewport 300 and height 20 give 500 - 300 + 20 = 220.
-            var newOffset = transform.Matrix.OffsetY - height + element.ActualHeight;
+            var newOffset = top - height + element.ActualHeight;
 
-            // The ratio is over 1 when the viewport's bottom, counted from the current offset,
-            // lies below the element's top. Example: (300 + 100) / 500 = 0.8, so scrolling goes
-            // ahead. A top of 0 divides to infinity or NaN.
-            var isOutsideOfViewport = (height + groupLayoutContainer.VerticalOffset)/transform.Matrix.OffsetY > 1.0;
+            // An element whose top lies above the current offset is scrolled to its top; one whose
+            // bottom lies below the viewport's bottom is scrolled so its bottom edge shows.
+            var isAboveViewport = top < groupLayoutContainer.VerticalOffset;
+            var isOutsideOfViewport = top + element.ActualHeight > height + groupLayoutContainer.VerticalOffset;
             // A negative offset means the element already fits in the first screen of the group,
             // so no scroll is needed.
             var isOutsideOfParentContainer = newOffset < 0;
-            if (!isOutsideOfViewport && !isOutsideOfParentContainer)
+            if (isAboveViewport)
+            {
+                groupLayoutContainer.SetVerticalOffset(top);
+            }
+            else if (isOutsideOfViewport && !isOutsideOfParentContainer)
             {
                 groupLayoutContainer.SetVerticalOffset(newOffset);
             }
