@@ -232,7 +232,7 @@ namespace Telvimex.LabCore.UI.Controls.Controls
                         if (removedLastNodes.Count == 1)
                         {
                             list.RemoveAt(list.Count - 1);
-                            isTruncated = false;
+                            isTruncated = removedBeginningNodes.Count > 0;
                             list.Insert(list.Count, removedLastNodes.Pop().WizardNode);
                         }
                         else
