@@ -255,7 +255,7 @@ namespace Telvimex.LabCore.UI.Controls.Controls
 
 					// Text that does not fit into the rest of the line, margins included, is split
 					// into tokens.
-					if (currentLineSize.Flow + textBlockWidth + textBlock.Margin.Left + textBlock.Margin.Right > maxLineSize.Flow)
+					if (currentLineSize.Flow + textBlockWidth > maxLineSize.Flow)
 					{
 						TextBlock splitTextBlock = CloneTextBlock(textBlock);
 						double splitWidths = splitTextBlock.Margin.Left + splitTextBlock.Margin.Right;
@@ -284,7 +284,7 @@ namespace Telvimex.LabCore.UI.Controls.Controls
 							splitTextBlock.Text = token;
 
 							// width for current token
-							var tokenWidth = GetTextBlockWidth(splitTextBlock);
+							var tokenWidth = GetTextBlockWidth(splitTextBlock) - splitTextBlock.Margin.Left - splitTextBlock.Margin.Right;
 
 							// token width + all previous widths
 							splitWidths += tokenWidth;
@@ -510,6 +510,16 @@ namespace Telvimex.LabCore.UI.Controls.Controls
 	/// </summary>
 	public class ElementCollection : ObservableCollection<UIElement>
 	{
+		/// <summary>
+		/// Removes all items one by one, so that each removed item is reported.
+		/// </summary>
+		protected override void ClearItems()
+		{
+			while (this.Count > 0)
+			{
+				this.RemoveAt(this.Count - 1);
+			}
+		}
 	}
 
 	#endregion
