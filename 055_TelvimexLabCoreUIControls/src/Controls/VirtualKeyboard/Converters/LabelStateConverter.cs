@@ -178,11 +178,12 @@ namespace Telvimex.LabCore.UI.Controls.Controls.VirtualKeyboard.Converters
 		{
 			// Empty entries are dropped, so a trailing ';' is allowed.
 			string[] elements = expression.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+			int? defaultNumber = null;
 			foreach (string element in elements)
 			{
-				// Entries are tried left to right and the first one that yields a number wins, so
-				// a bare number returns as soon as it is reached. "Full:33;34" gives 33 for Full
-				// and 34 for any other layout, while "34;Full:33" gives 34 for all layouts.
+				// Entries are tried left to right and a matching layout entry wins; the first bare
+				// number is kept as the default. "Full:33;34" and "34;Full:33" both give 33 for
+				// Full and 34 for any other layout.
 				string[] elementSplit = element.Split(new[] { ':' });
 
 				switch (elementSplit.Length)
@@ -194,7 +195,10 @@ namespace Telvimex.LabCore.UI.Controls.Controls.VirtualKeyboard.Converters
 						// number is read with the invariant culture.
 						if (int.TryParse(elementSplit[0], NumberStyles.Integer, CultureInfo.InvariantCulture, out casualNumber))
 						{
-							return casualNumber;
+							if (!defaultNumber.HasValue)
+							{
+								defaultNumber = casualNumber;
+							}
 						}
 						break;
 					}
@@ -216,8 +220,13 @@ namespace Telvimex.LabCore.UI.Controls.Controls.VirtualKeyboard.Converters
 				}
 			}
 
-			// If no entry matched, the expression counts as malformed instead of falling back to
-			// 0.
+			if (defaultNumber.HasValue)
+			{
+				return defaultNumber.Value;
+			}
+
+			// If no entry matched and no default was given, the expression counts as malformed
+			// instead of falling back to 0.
 			throw new FormatException("The expression \"" + expression + "\" has not the required format.");
 		}
 
