@@ -131,11 +131,11 @@ namespace Telvimex.LabCore.UI.Controls.Controls.VirtualKeyboard.ViewModels
                 {
                     TopLeftText = String.Empty;
                     BottomLeftText = String.Empty;
-                    // Shift+AltGr text goes in the top-right corner, but the active corner is
-                    // still set to bottom-right.
+                    // Shift+AltGr text goes in the top-right corner, which is also the active
+                    // corner.
                     TopRightText = shiftAltGr;
                     BottomRightText = String.Empty;
-                    ActiveLabelQuadrants = LabelQuadrants.BottomRight;
+                    ActiveLabelQuadrants = LabelQuadrants.TopRight;
                 }
                 else
                 {
