@@ -119,6 +119,7 @@ namespace Telvimex.LabCore.UI.Controls.Controls.VirtualKeyboard.ViewModels
                 if (model.IsShadowPressed)
                 {
                     model.ShadowKeyViewModel.InvokePress();
+                    InitializeState();
                     if (!model.IsPressed)
                     {
                         args.Cancel = true;
@@ -251,12 +252,12 @@ namespace Telvimex.LabCore.UI.Controls.Controls.VirtualKeyboard.ViewModels
 
         private void UpdateLeftShiftState(object sender, PropertyChangedEventArgs e)
         {
-            this.modifierStateModel.IsShiftPressed = this.keyViewModels.LeftShift.IsPressed;
+            this.modifierStateModel.IsShiftPressed = this.keyViewModels.LeftShift.IsPressed || this.keyViewModels.RightShift.IsPressed;
         }
 
         private void UpdateRightShiftState(object sender, PropertyChangedEventArgs e)
         {
-            this.modifierStateModel.IsShiftPressed = this.keyViewModels.RightShift.IsPressed;
+            this.modifierStateModel.IsShiftPressed = this.keyViewModels.LeftShift.IsPressed || this.keyViewModels.RightShift.IsPressed;
         }
 
         private void AnyKeyViewModelPressedChanged(object sender, KeyViewModelChangedEventArgs e)
