@@ -112,7 +112,7 @@ namespace Telvimex.LabCore.UI.Controls.Controls.VirtualKeyboard.Views
                 return false;
 
             var hits = new Point(x, y).FindElementsInHostCoordinates(UIApplication.Current.MainWindow);
-            var element = hits.FirstOrDefault(c => c is KeyControl && c.IsVisible && IsClickableElement(c));
+            var element = hits.FirstOrDefault(c => c.IsVisible && IsClickableElement(c));
             // The hit element may be a KeyControl itself, so the walk starts at the element and
             // stops at the first KeyControl found going up the tree.
             for (DependencyObject parent = element; parent != null; parent = VisualTreeHelper.GetParent(parent))
