@@ -57,9 +57,14 @@ namespace Telvimex.LabCore.UI.Controls.Gesture.Behaviors
 		protected internal override void OnAttached()
 		{
 		    // Touch hooks are made on Loaded and removed on Unloaded, so they follow the element's
-		    // time in the visual tree rather than attach and detach.
+		    // time in the visual tree; an element that is already loaded is hooked at once, and
+		    // detaching removes the hook again.
 		    this.AttachedObject.Loaded += this.AssociatedObjectLoaded;
 		    this.AttachedObject.Unloaded += this.AssociatedObjectUnloaded;
+		    if (this.AttachedObject.IsLoaded)
+		    {
+		        this.AssociatedObjectLoaded(this.AttachedObject, null);
+		    }
 		}
 
 		/// <summary>
@@ -70,6 +75,9 @@ namespace Telvimex.LabCore.UI.Controls.Gesture.Behaviors
 		/// </remark>
 		protected internal override void OnDetached()
 		{
+		    this.AttachedObject.Loaded -= this.AssociatedObjectLoaded;
+		    this.AttachedObject.Unloaded -= this.AssociatedObjectUnloaded;
+		    TouchPointDispatcher.Instance.UnhookTouchEvents(this);
 		}
 
 		/// <summary>
