@@ -180,6 +180,12 @@ namespace Telvimex.LabCore.UI.Controls.Navigation
                 }
 
                 var frameworkElement = provideValueTarget.TargetObject as FrameworkElement;
+                if (frameworkElement != null && this.target != null && this.target != frameworkElement)
+                {
+                    var copy = new NavigationRequestExtension(this.targetResource) { NavigationKind = this.navigationKind, Parameters = this.parameters };
+                    return copy.ProvideValue(serviceProvider);
+                }
+
                 if (frameworkElement != null)
                 {
                     this.target = frameworkElement;
@@ -202,7 +208,7 @@ namespace Telvimex.LabCore.UI.Controls.Navigation
 
             // If the target is not a FrameworkElement, or no IProvideValueTarget service is
             // offered, valueBinding stays null here.
-            return valueBinding.ProvideValue(serviceProvider);
+            return valueBinding?.ProvideValue(serviceProvider);
         }
 
         /// <summary>
@@ -327,6 +333,7 @@ namespace Telvimex.LabCore.UI.Controls.Navigation
         /// </param>
         private void TargetDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
+            this.stateInvalidated = true;
             this.UpdateProxyInternal();
         }
 
@@ -351,8 +358,8 @@ namespace Telvimex.LabCore.UI.Controls.Navigation
         /// </summary>
         private void UpdateProxyInternal()
         {
-            // A data context change calls this directly, so it does nothing unless an invalidation
-            // is pending, and then it consumes that flag.
+            // It does nothing unless an invalidation is pending, and then it consumes that flag. A
+            // data context change marks one pending and calls this directly.
             if (!this.stateInvalidated)
             {
                 return;
