@@ -52,7 +52,7 @@ namespace Telvimex.LabCore.UI.Controls.ShellControls
             // again just below.
             if (this.OptionalData == null)
             {
-                this.OptionalData = new Collection<OptionalFieldInfo>();
+                this.SetCurrentValue(OptionalDataProperty, new Collection<OptionalFieldInfo>());
             }
 
             this.UpdateLayoutFromOptionalData();
@@ -120,6 +120,15 @@ namespace Telvimex.LabCore.UI.Controls.ShellControls
                         taskListInformationText.Text = taskbarButtonAdditionalInformation.PropertyValue;
                     }
                 }
+
+                for (var i = list.Count; i < 3; i++)
+                {
+                    var unusedText = this.GetTemplateChild("PART_Textblock" + i) as TextBlock;
+                    if (unusedText != null)
+                    {
+                        unusedText.Text = string.Empty;
+                    }
+                }
             }
         }
 
@@ -145,6 +154,7 @@ namespace Telvimex.LabCore.UI.Controls.ShellControls
                     }
                     else
                     {
+                        textBlockWidth.ClearValue(ColumnDefinition.WidthProperty);
                         visibility = Visibility.Collapsed;
                     }
                 }
