@@ -110,6 +110,16 @@ namespace System.Windows.Data
             return metadata.FieldName.Split(new[] { "." }, StringSplitOptions.RemoveEmptyEntries).Last();
         }
 
+        /// <summary>
+        /// Raises the base notification and forwards it to the public CollectionChanged handler.
+        /// </summary>
+        /// <param name="args">The change arguments.</param>
+        protected override void OnCollectionChanged(NotifyCollectionChangedEventArgs args)
+        {
+            base.OnCollectionChanged(args);
+            HandleCollectionChanged(this, args);
+        }
+
         private void HandleCollectionChanged(object sender, NotifyCollectionChangedEventArgs args)
         {
             if (this.CollectionChanged != null)
