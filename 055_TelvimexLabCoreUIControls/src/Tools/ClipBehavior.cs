@@ -49,11 +49,11 @@ namespace Telvimex.LabCore.UI.Controls.Tools
         {
             FrameworkElement frameworkElement = frameworkElementToClip;
             var rect = new RectangleGeometry();
-            // Right and bottom margins are subtracted from the size only: width 100 with Left 5
-            // and Right 5 gives a rectangle from x 5 with width 95. Sizes never go below zero.
+            // Both opposing margins are subtracted from the size: width 100 with Left 5
+            // and Right 5 gives a rectangle from x 5 with width 90. Sizes never go below zero.
             rect.Rect = new Rect(0 + Margin.Left, 0 + Margin.Top,
-                Math.Max(0, frameworkElementToClip.ActualWidth - Margin.Right),
-                Math.Max(0, frameworkElementToClip.ActualHeight - Margin.Bottom));
+                Math.Max(0, frameworkElementToClip.ActualWidth - Margin.Left - Margin.Right),
+                Math.Max(0, frameworkElementToClip.ActualHeight - Margin.Top - Margin.Bottom));
             rect.RadiusX = RadiusX;
             rect.RadiusY = RadiusY;
             frameworkElement.Clip = rect;
