@@ -59,6 +59,13 @@ namespace Telvimex.LabCore.UI.Controls.Tools {
                 this.scope.LostFocus -= this.ScopeAnyLostFocus;
                 this.scope.KeyDown -= this.ScopeKeyDown;
 
+                foreach (Telvimex.LabCore.WeakReference<ITelvimexDefaultableButton> reference in this.defaultButtons) {
+                    ITelvimexDefaultableButton button = reference.Target;
+                    if (button != null) {
+                        button.CanInvokeChanged -= this.ButtonCanInvokeChanged;
+                    }
+                }
+
                 // Clearing the scope makes Detach idempotent, but UpdateDefaultButton reads the
                 // scope without a check, so it must not run after Detach.
                 this.scope = null;
