@@ -49,9 +49,11 @@ namespace Telvimex.LabCore.UI.Controls.ViewModels
                     list.Add(BinaryOperator.DoesNotEndWith);
                 }
 
-                // Only int, byte and double are checked; other numeric types such as long or
-                // decimal get no operators.
-                if (type.IsAssignableFrom(typeof(int)) || type.IsAssignableFrom(typeof(byte)) || type.IsAssignableFrom(typeof(double)))
+                // Only int, byte, short, long, float, double and decimal are checked; other numeric
+                // types get no operators.
+                if (type.IsAssignableFrom(typeof(int)) || type.IsAssignableFrom(typeof(byte)) || type.IsAssignableFrom(typeof(double))
+                    || type.IsAssignableFrom(typeof(long)) || type.IsAssignableFrom(typeof(decimal))
+                    || type.IsAssignableFrom(typeof(float)) || type.IsAssignableFrom(typeof(short)))
                 {
                     list.Add(BinaryOperator.Equal);
                     list.Add(BinaryOperator.NotEqual);
