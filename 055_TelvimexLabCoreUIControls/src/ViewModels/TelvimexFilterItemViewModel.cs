@@ -282,9 +282,12 @@ namespace Telvimex.LabCore.UI.Controls.ViewModels
                     {
                         this.selectedValue = this.DefaultValues.First(dv => dv.DisplayText == value).Value;
                     }
-                    // Validation and the change event run only when no typed value is held, which
-                    // means free text typed after a default was chosen is neither validated nor
-                    // reported.
+                    else if (this.selectedValue != null && this.DefaultValues != null && this.DefaultValues.Any(dv => object.Equals(dv.Value, this.selectedValue)))
+                    {
+                        this.selectedValue = null;
+                    }
+                    // Validation and the change event run only when no typed value is held; a
+                    // default chosen earlier is dropped when the text no longer matches it.
                     if (this.selectedValue == null)
                     {
                         Validate();
@@ -356,6 +359,10 @@ namespace Telvimex.LabCore.UI.Controls.ViewModels
                             this.errorMessage = GetErrorMessage(filterType, Value);
                         }
                         catch (InvalidCastException)
+                        {
+                            this.errorMessage = GetErrorMessage(filterType, Value);
+                        }
+                        catch (ArgumentException)
                         {
                             this.errorMessage = GetErrorMessage(filterType, Value);
                         }
