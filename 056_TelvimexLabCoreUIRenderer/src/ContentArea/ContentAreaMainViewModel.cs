@@ -301,7 +301,7 @@ namespace Telvimex.LabCore.UI.Renderer.ContentArea {
                     // With pending edits and the navigation bar hidden, switching is deferred to
                     // the confirmation flow. The early return still runs the finally block but
                     // skips the tab model update and notification below.
-                    if (!IsNavigationBarVisible && editingService != null && editingService.IsAnyEditing && value != lastOpenedTabOnCancel) {
+                    if (!IsNavigationBarVisible && editingService != null && editingService.IsAnyEditing && value != -1 && value != lastOpenedTabOnCancel) {
                         HandleNavigationOnEditPending(value);
                         return;
                     }
@@ -414,7 +414,7 @@ namespace Telvimex.LabCore.UI.Renderer.ContentArea {
                 defaultSelectedIndex = target.SubTargets.IndexOf(target.ActiveSubTarget);
             } else {
                 selectedTabIndex = target.SubTargets.IndexOf(target.ActiveSubTarget);
-                defaultSelectedIndex = -1;
+                defaultSelectedIndex = selectedTabIndex;
                 // Set on the field so no notification is raised during construction.
                 isLoading = true; // will only be set during load, but if we restore from Navigation journal no change will be done
                 NavigateToActiveTab();
