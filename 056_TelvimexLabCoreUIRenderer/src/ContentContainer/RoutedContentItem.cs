@@ -32,13 +32,13 @@ namespace Telvimex.LabCore.UI.Renderer.ContentContainer
         public IResourceRequest Request { get; set; }
 
         /// <summary>
-        /// True when the parent route of the given route equals this item's route.
+        /// True when the parent route of this item's route equals the given route.
         /// </summary>
         public bool IsChildOf(IRoute item)
         {
             ArgumentIsNotNull(item, () => item);
 
-            return RouteBuilder.TryGetParentRoute(item).Equals(Route);
+            return item.Equals(RouteBuilder.TryGetParentRoute(Route));
         }
     }
 }
