@@ -83,7 +83,8 @@ namespace Telvimex.LabCore.UI.Renderer.Controls.GlobalArea
 		{
 			if (Children.Count > 0)
 			{
-				Children[0].Arrange(new Rect(0, 0, finalSize.Width, finalSize.Height));
+				Boolean shown = CurrentPhase <= MaximumAllowedResizingPhase ^ IsNegated;
+				Children[0].Arrange(shown ? new Rect(0, 0, finalSize.Width, finalSize.Height) : new Rect());
 			}
 			return finalSize;
 		}
