@@ -71,7 +71,7 @@ namespace Telvimex.LabCore.UI.Renderer.Controls
 		{
 			// The buttons sit in the last ScrollButtons.DesiredSize.Width of the row and the tab
 			// panel takes what remains to their left.
-			this.ScrollButtons.Arrange(new Rect(finalSize.Width - ScrollButtons.DesiredSize.Width, 0, finalSize.Width, finalSize.Height));
+			this.ScrollButtons.Arrange(new Rect(finalSize.Width - ScrollButtons.DesiredSize.Width, 0, ScrollButtons.DesiredSize.Width, finalSize.Height));
 			this.TabPanel.Arrange(new Rect(0, 0, finalSize.Width - ScrollButtons.DesiredSize.Width, finalSize.Height));
 
 			return finalSize;
