@@ -128,7 +128,7 @@ namespace Telvimex.LabCore.UI.Renderer.Controls
 		private bool MeasureFromRightToLeft(Size availableSize, int initialIndex)
 		{
 			var result = true;
-			for (var i = initialIndex; i >= 0; i--)
+			for (var i = System.Math.Min(initialIndex, this.Children.Count - 1); i >= 0; i--)
 			{
 				var item = this.Children[i];
 				if (item.Visibility != Visibility.Collapsed)
@@ -200,7 +200,6 @@ namespace Telvimex.LabCore.UI.Renderer.Controls
 		protected override Size ArrangeOverride(Size finalSize)
 		{
 			Size offset = new Size(0, 0);
-			var headersSize = GetHeadersSize();
 
 			var tabIndex = 0;
 			foreach (UIElement child in this.Children)
@@ -220,9 +219,9 @@ namespace Telvimex.LabCore.UI.Renderer.Controls
 				var childMarginTop = childMargin.Top;
 				var childMarginBottom = childMargin.Bottom;
 
-				// headersSize skips collapsed children, so its slots match child indexes only
-				// while no earlier child is collapsed.
-				var desiredSize = new Size(headersSize[tabIndex], this.rowHeight);
+				// The width is taken from the child itself, so collapsed children before it do
+				// not shift it; a collapsed child gets no width.
+				var desiredSize = new Size(child.Visibility != Visibility.Collapsed ? child.DesiredSize.Width : 0, this.rowHeight);
 				child.Arrange(new Rect(offset.Width, offset.Height, desiredSize.Width, desiredSize.Height));
 
 				var marginAdjustedSize = desiredSize;
