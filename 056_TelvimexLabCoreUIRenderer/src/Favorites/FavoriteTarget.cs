@@ -96,14 +96,12 @@ namespace Telvimex.LabCore.UI.Renderer.Favorites
 
         private static int GetHashCode(IEnumerable<FavoriteParameter> collection)
         {
-            // Order-sensitive fold seeded with 1. It includes ParameterType although Equals
-            // ignores it, so two equal targets whose parameter types differ could hash
-            // differently.
+            // Order-sensitive fold seeded with 1. It leaves out ParameterType, as Equals does,
+            // so equal targets always hash alike.
             return collection.Aggregate(1,
                                         (current, t) =>
                                         current * 997 ^ t.Name.GetHashCode() * 137
-                                        ^ (t.Value != null ? t.Value.GetHashCode() * 401 : 0)
-                                        ^ (t.ParameterType != null ? t.ParameterType.GetHashCode() : 0));
+                                        ^ (t.Value != null ? t.Value.GetHashCode() * 401 : 0));
         }
 
 
@@ -113,12 +111,12 @@ namespace Telvimex.LabCore.UI.Renderer.Favorites
         /// </summary>
         private static string GetFileName(string originalString)
         {
-            string adjustedString = Path.GetFileName(originalString);
+            string adjustedString = originalString;
             if (adjustedString.Contains('?'))
             {
                 adjustedString = adjustedString.Split('?').First();
             }
-            return adjustedString;
+            return Path.GetFileName(adjustedString);
         }
 
         /// <summary>
