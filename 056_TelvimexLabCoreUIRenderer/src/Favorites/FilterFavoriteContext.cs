@@ -25,10 +25,9 @@ namespace Telvimex.LabCore.UI.Renderer.Favorites
         public FilterFavoriteContext(IPanelHosted panelHosted, System.ComponentModel.INotifyPropertyChanged sourceObject)
             : base(panelHosted, sourceObject)
         {
-            // Here the source object is checked, yet the filter view model is still taken from the
-            // panel, so both must be filter view models.
+            // Here the source object is checked, and the filter view model is taken from it.
             Guard.ArgumentIsAssignable<System.ComponentModel.INotifyPropertyChanged>(typeof(IFilterViewModel), sourceObject, "sourceObject");
-            filterViewModel = panelHosted as IFilterViewModel;
+            filterViewModel = sourceObject as IFilterViewModel;
         }
 
         public override IActivity OnCreatingFavoriteActivity(NavigationBar.IFavoriteTogglingContext favoriteTogglingContext)
