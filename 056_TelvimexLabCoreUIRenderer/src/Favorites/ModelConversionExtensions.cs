@@ -9,11 +9,10 @@ namespace Telvimex.LabCore.UI.Renderer.Favorites
     {
         public static FavoriteModel ToModel(this FavoriteData originalInstance)
         {
-            // No null check on originalInstance or its Target; a null Target throws from the
-            // ToModel call it makes.
+            // No null check on originalInstance; a null Target maps to a null model target.
             var model = new FavoriteModel
                             {
-                                Target = originalInstance.Target.ToModel(),
+                                Target = originalInstance.Target != null ? originalInstance.Target.ToModel() : null,
                                 IsPrivate = originalInstance.IsPrivate,
                                 CreationTimestamp = originalInstance.CreationTimestamp,
                                 IsNew = originalInstance.IsNew,
