@@ -125,10 +125,10 @@ namespace Telvimex.LabCore.UI.Renderer.Favorites
             yield return loadActivity;
 
             // loadStatus is filled inside the supplier callback and read here after the load
-            // activity resumes. Defaults are imported only when the read succeeded and the
-            // supplier returned null favorites; an empty list counts as existing favorites and is
-            // kept as is.
-            if (loadActivity.HasSucceeded && loadStatus.IsInitialLoadForUser)
+            // activity resumes. Defaults are imported only when a global supplier is registered,
+            // the read succeeded and the supplier returned null favorites; an empty list counts as
+            // existing favorites and is kept as is.
+            if (loadActivity.HasSucceeded && loadStatus.IsInitialLoadForUser && this.globalFavoriteSupplier != null)
             {
                 yield return ImportDefaultsActivities().AsCompositeActivity();
             }
@@ -517,10 +517,16 @@ namespace Telvimex.LabCore.UI.Renderer.Favorites
                                                                      // that Dispose does not report a completed call a
                                                                      // second time.
                                                                      this.pendingCalls.Remove(call);
-                                                                     ExecuteCallback(() => callback(executedCallback));
-                                                                     // The next queued call starts only after the
-                                                                     // caller's callback has returned.
-                                                                     completedAction();
+                                                                     try
+                                                                     {
+                                                                         ExecuteCallback(() => callback(executedCallback));
+                                                                     }
+                                                                     finally
+                                                                     {
+                                                                         // The next queued call starts only after the
+                                                                         // caller's callback has returned or thrown.
+                                                                         completedAction();
+                                                                     }
                                                                  });
                     });
             }
@@ -604,8 +610,14 @@ namespace Telvimex.LabCore.UI.Renderer.Favorites
                                     // The order matches the save path: unregister, report, then
                                     // release the queue.
                                     this.pendingCalls.Remove(call);
-                                    ExecuteCallback(() => callback(result));
-                                    completedAction();
+                                    try
+                                    {
+                                        ExecuteCallback(() => callback(result));
+                                    }
+                                    finally
+                                    {
+                                        completedAction();
+                                    }
                                 });
                     });
             }
@@ -723,7 +735,14 @@ namespace Telvimex.LabCore.UI.Renderer.Favorites
                     // Calls still queued and calls already at the supplier all get a cancelled
                     // result here. The supplier callbacks of in-flight calls check disposed and
                     // return, so each caller is notified once.
-                    ExecuteCallback(() => localCall.Callback(new AsyncOperationCanceledResult()));
+                    try
+                    {
+                        ExecuteCallback(() => localCall.Callback(new AsyncOperationCanceledResult()));
+                    }
+                    catch (Exception)
+                    {
+                        // Already traced by ExecuteCallback; the remaining calls are still reported.
+                    }
                 }
                 this.pendingCalls.Clear();
 
