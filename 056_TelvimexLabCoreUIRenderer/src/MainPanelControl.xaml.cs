@@ -178,6 +178,7 @@ namespace Telvimex.LabCore.UI.Renderer
         {
             // Stopping first cancels any running animation before its target value is replaced.
             this.sbAnimateToolBar.Stop();
+            this.sbAnimateToolBar.Completed -= this.SbCompleted;
             this.toolbarAnimation.To = this.CalculateToolbarHeight(value);
             if (animate)
             {
