@@ -242,7 +242,7 @@ namespace Telvimex.LabCore.UI.Renderer.MyWorkplace.ViewModels
                 return;
             }
 
-            if (response.MetaData.Status == ResponseStatus.OK)
+            if (ExtractStatusOrDefault(response, ResponseStatus.None) == ResponseStatus.OK)
             {
                 // A successful navigation clears the "new" mark on every favorite, not only the
                 // opened one.
