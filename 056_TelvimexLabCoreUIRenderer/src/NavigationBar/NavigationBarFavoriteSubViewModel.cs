@@ -68,7 +68,9 @@ namespace Telvimex.LabCore.UI.Renderer.NavigationBar
             collectionListener = new CollectionListener<FavoriteViewModel>( UserFavorites.Favorites );
             collectionListener.ContentChanged += CollectionListenerContentChanged;
 
-            activeFavoriteContext = forwardingNavigationTarget.ActiveSubTarget.FavoriteContext;
+            activeFavoriteContext = forwardingNavigationTarget.ActiveSubTarget != null
+                ? forwardingNavigationTarget.ActiveSubTarget.FavoriteContext
+                : null;
             if ( activeFavoriteContext != null )
             {
                 activeFavoriteContext.TargetChanged += FavoritePropertyChanged;
@@ -331,6 +333,7 @@ namespace Telvimex.LabCore.UI.Renderer.NavigationBar
             if ( favoriteTogglingContext.IsClosed )
             {
                 yield return Activity.Cancel();
+                yield break;
             }
 
             var favorite = favoriteViewModelFactory.Value.Create();
@@ -351,6 +354,7 @@ namespace Telvimex.LabCore.UI.Renderer.NavigationBar
             if ( existingFavorite.IsDeleting )
             {
                 yield return Activity.Cancel();
+                yield break;
             }
 
             yield return PassThroughOrThrowIfNull( viewModel.OnDeletingFavoriteActivity( favoriteTogglingContext ) );
