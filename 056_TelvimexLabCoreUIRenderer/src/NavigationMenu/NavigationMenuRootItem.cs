@@ -21,7 +21,7 @@ namespace Telvimex.LabCore.UI.Renderer.NavigationMenu
         public NavigationMenuRootItem(RequestData navigationRequest)
             : base(navigationRequest)
         {
-            var menuItems = new ObservableCollection<NavigationMenuItem>();
+            var menuItems = new MenuItemCollection();
             menuItems.CollectionChanged += this.MenuItemsCollectionChanged;
 
             this.SecondaryItems = menuItems;
@@ -38,8 +38,8 @@ namespace Telvimex.LabCore.UI.Renderer.NavigationMenu
         /// </param>
         private void MenuItemsCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            // Reset carries no OldItems, so Clear() would leave removed children still pointing at
-            // this root; it is refused instead of silently breaking the Parent links.
+            // Reset carries no OldItems, so a Reset would leave removed children still pointing at
+            // this root; Clear() removes items one by one, and a Reset is refused.
             if (e.Action == NotifyCollectionChangedAction.Reset)
             {
                 throw new InvalidOperationException("Reset operation not supported.");
@@ -79,5 +79,19 @@ namespace Telvimex.LabCore.UI.Renderer.NavigationMenu
         ///     Gets the secondary items.
         /// </summary>
         public Collection<NavigationMenuItem> SecondaryItems { get; private set; }
+
+        /// <summary>
+        ///     Menu items collection whose Clear() raises one Remove notification per item.
+        /// </summary>
+        private sealed class MenuItemCollection : ObservableCollection<NavigationMenuItem>
+        {
+            protected override void ClearItems()
+            {
+                while (this.Count > 0)
+                {
+                    this.RemoveAt(this.Count - 1);
+                }
+            }
+        }
     }
 }
