@@ -37,7 +37,7 @@ namespace Telvimex.LabCore.UI.Renderer.NavigationPanel
 		public static IPanelSlot GetPanelSlot(DependencyObject dependencyObject)
 		{
 			Guard.ArgumentIsNotNull<DependencyObject>(dependencyObject, () => dependencyObject);
-			return (PanelSlot)dependencyObject.GetValue(PanelSlotProperty);
+			return (IPanelSlot)dependencyObject.GetValue(PanelSlotProperty);
 		}
 
 		/// <summary>
