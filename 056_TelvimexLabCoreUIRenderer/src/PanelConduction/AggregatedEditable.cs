@@ -124,6 +124,7 @@ namespace Telvimex.LabCore.UI.Renderer.PanelConduction
 			{
 				// Re-evaluated on every access, so parts are viewed through IEditable each time.
 				return from item in EditAwares
+				       where item is IEditable
 				       select item as IEditable;
 			}
 		}
