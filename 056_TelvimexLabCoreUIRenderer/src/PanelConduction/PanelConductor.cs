@@ -289,8 +289,8 @@ namespace Telvimex.LabCore.UI.Renderer.PanelConduction
         }
 
         /// <summary>
-        /// Yields at most one contents entry: the first slot whose model, content value or peers
-        /// contain the sender.
+        /// Yields at most one contents entry: the first slot whose edit-aware object (the aggregate
+        /// of several included), model, content value or peers contain the sender.
         /// </summary>
         private IEnumerable<PanelSlotContents> ContentsByUserObject(object sender)
         {
@@ -300,6 +300,12 @@ namespace Telvimex.LabCore.UI.Renderer.PanelConduction
                 if (contents.PresentationData == null)
                 {
                     continue;
+                }
+
+                if (object.ReferenceEquals(ExtractEditAware(contents.PresentationData), sender))
+                {
+                    yield return contents;
+                    yield break;
                 }
 
                 if (contents.PresentationData.Model == sender)
