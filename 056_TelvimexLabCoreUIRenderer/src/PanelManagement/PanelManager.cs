@@ -413,6 +413,11 @@ namespace Telvimex.LabCore.UI.Renderer.PanelManagement
                         this.SwitchToThreadTransaction(); 
                         }
                         }
+                        catch (Exception failure)
+                        {
+                            // This is stored before the event is signalled, so the worker sees it.
+                            exception = failure;
+                        }
                         finally
                         {
                             // The event is signalled on success and on failure alike. Without this
