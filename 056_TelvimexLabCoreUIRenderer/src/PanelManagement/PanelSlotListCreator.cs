@@ -577,9 +577,9 @@ namespace Telvimex.LabCore.UI.Renderer.PanelManagement
                     else
                     {
                         var isFirst = true;
-                        // Walks left from the target but never reaches index 2 or lower, and takes
-                        // fewer than capacity slots; the bounds come from this loop as written.
-                        for (var i = lastRouteSlotIndex; i > Math.Max(2, lastRouteSlotIndex - capacity); i--)
+                        // Walks left from the target down to index 0 at most, and takes up to
+                        // capacity slots; the bounds come from this loop as written.
+                        for (var i = lastRouteSlotIndex; i > Math.Max(-1, lastRouteSlotIndex - capacity); i--)
                         {
                             if (SetActiveStateAndTarget(requestData, result[i], isFirst, ref target))
                             {
