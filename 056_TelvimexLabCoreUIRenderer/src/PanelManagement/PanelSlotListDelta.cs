@@ -33,7 +33,7 @@ namespace Telvimex.LabCore.UI.Renderer.PanelManagement
             // how the delta is calculated.
             List<PanelSlot> activeOldList = oldList.Where(item => item.IsActive).ToList();
             // The index-0 checks below assume both active lists are non-empty whenever Added or
-            // Removed is non-empty. An empty active list on one side would throw there.
+            // Removed is non-empty. An empty active list on one side is a Replace before them.
             List<PanelSlot> activeNewList = newList.Where(item => item.IsActive).ToList();
 
             // Content equality comes from this comparer, not from instance identity.
@@ -48,8 +48,8 @@ namespace Telvimex.LabCore.UI.Renderer.PanelManagement
 
             // This test and the next use the full lists, inactive slots included, while Added and
             // Removed use only the active ones. So an inactive slot shared by both lists still
-            // keeps the result away from a full replace here.
-            if (!oldList.Intersect(newList, comparer).Any())
+            // keeps the result away from a full replace here, unless one side has no active slots.
+            if (!oldList.Intersect(newList, comparer).Any() || activeOldList.Count == 0 || activeNewList.Count == 0)
             {
                 // If there are no items in common between the two lists (e.g. both replaced with 
                 // something new), just update the whole lot.
