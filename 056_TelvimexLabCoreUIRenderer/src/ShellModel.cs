@@ -102,9 +102,11 @@ namespace Telvimex.LabCore.UI.Renderer
         /// </summary>
         public void Lock()
         {
-            // The busy state must be captured before it is cleared on the next line.
-            this.busyBeforeLock = this.busyService.IsBusy;
+            // The busy state is read before it is cleared and recorded after, because clearing it
+            // calls BusyChanged, which discards the record.
+            var isBusy = this.busyService.IsBusy;
             this.busyService.SetBusyState(false);
+            this.busyBeforeLock = isBusy;
             this.toolBarLockModel.IsLocked = true;
             this.contentAreaModel.IsLocked = true;
         }
@@ -116,7 +118,7 @@ namespace Telvimex.LabCore.UI.Renderer
         {
             // The busy state is restored only if it was recorded as busy when locking and no busy
             // change has since cleared that record.
-            if (this.busyBeforeLock.HasValue && this.busyBeforeLock.Value && this.busyService.IsBusy)
+            if (this.busyBeforeLock.HasValue && this.busyBeforeLock.Value)
             {
                 this.busyService.SetBusyState(true);
             }
