@@ -154,7 +154,10 @@ namespace Telvimex.LabCore.UI.Renderer
             {
                 var key = (string)target;
                 FrameworkElement hotspot = HotspotManager.TryGet(key);
-                hotspot.Cursor = newCursor;
+                if (hotspot != null)
+                {
+                    hotspot.Cursor = newCursor;
+                }
             }
             else if (typeof(FrameworkElement).IsAssignableFrom(target.GetType()))
             {
