@@ -432,8 +432,8 @@ namespace Telvimex.LabCore.UI.Renderer.SplashScreen
         #region Conversion Methods
 
         /// <summary>
-        /// A byte[] is decoded through Image.FromStream. Any other object is cast to Bitmap, which
-        /// throws InvalidCastException for other types.
+        /// A byte[] or a Stream is decoded through Image.FromStream. Any other object is cast to
+        /// Bitmap, which throws InvalidCastException for other types.
         /// </summary>
         private static Bitmap ConvertToBitmap(object resourceObject)
         {
@@ -442,8 +442,19 @@ namespace Telvimex.LabCore.UI.Renderer.SplashScreen
             if (asByteArray != null)
             {
                 using (var stream = new MemoryStream(asByteArray))
+                using (var image = Image.FromStream(stream))
                 {
-                    return (Bitmap)Image.FromStream(stream);
+                    return new Bitmap(image);
+                }
+            }
+
+            var asStream = resourceObject as Stream;
+
+            if (asStream != null)
+            {
+                using (var image = Image.FromStream(asStream))
+                {
+                    return new Bitmap(image);
                 }
             }
 
