@@ -123,8 +123,8 @@ namespace Telvimex.LabCore.UI.Renderer.ToolBarArea
             }
             else
             {
-                // The default item wins over the item that was active before the lock.
-                SetExpanded(defaultToolBarItem ?? activeToolBarItemBeforeLock, true);
+                // The item that was active before the lock wins over the default item.
+                SetExpanded(activeToolBarItemBeforeLock ?? defaultToolBarItem, true);
             }
 
             // Clear the snapshot so the next unlock is a no-op until the bar is locked again.
