@@ -37,9 +37,9 @@ namespace Telvimex.LabCore.UI.Renderer.Transaction
             var canCommit = new List<UI.Transaction.ITransaction>();
             var cannotCommit = new List<UI.Transaction.ITransaction>();
 
-            // Every registered transaction is listed, including ones that are not running,
-            // although commit and rollback later act only on running ones.
-            foreach (var t in this.transactions)
+            // Only running transactions are listed, matching the ones that commit and rollback
+            // later act on.
+            foreach (var t in this.transactions.Where(x => x.IsRunning))
             {
                 if (t.CanCommit)
                 {
