@@ -36,6 +36,8 @@ namespace Telvimex.LabCore.UI.Renderer.Utils
                 if (this.contentChanged == null)
                 {
                     items.CollectionChanged += this.ItemsCollectionChanged;
+                    observedItems.Clear();
+                    observedItems.AddRange(items);
                     items.ForEach(s => s.PropertyChanged += this.PropertyChanged);
                 }
                 this.contentChanged += value;
