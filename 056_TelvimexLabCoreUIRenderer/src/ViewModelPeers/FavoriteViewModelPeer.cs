@@ -73,6 +73,7 @@ namespace Telvimex.LabCore.UI.Renderer.ViewModelPeers
             // never used for a favourite.
             if (this.PresentationData != null)
             {
+                this.filterViewModel = null;
                 this.PresentationData.Invoke<IFilterViewModel>(ExtractFilterViewModel);
             }
             else
