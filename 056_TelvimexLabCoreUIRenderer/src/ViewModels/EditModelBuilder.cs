@@ -430,7 +430,7 @@ namespace Telvimex.LabCore.UI.Renderer.ViewModels
             // been used to fetch Model.
             for (int i = 1; i <= numParameters; i++)
             {
-                il.Emit(OpCodes.Ldarg, i);
+                il.Emit(OpCodes.Ldarg, (short)i);
             }
 
             il.Emit(OpCodes.Callvirt, method);
