@@ -13,6 +13,7 @@ using Telvimex.LabCore.ArchiveViewer.DataProcessor.Configuration;
 using Telvimex.LabCore.ArchiveViewer.DataProcessor.EntityProvider;
 using Telvimex.LabCore.ArchiveViewer.DataProcessor.Mapper;
 using Telvimex.LabCore.Filter;
+using Telvimex.LabCore.UI.Controls.ViewModels;
 using Xunit;
 
 namespace Telvimex.LabCore.ArchiveViewer.Tests
@@ -102,6 +103,25 @@ namespace Telvimex.LabCore.ArchiveViewer.Tests
             var failed = processor.GetEntityIndexes(loader.GetLoadedArchives(), new ArchiveViewerFilter(new FilterCriteria(new BinaryOperation(state, "Failed", new EqualOperator()))));
             Assert.Equal(2000, failed.NumberOfEntities);
             Assert.Equal(2000, failed.Entities.Rows.Count);
+        }
+
+        /// <summary>
+        /// A filter row: text typed after a default was picked is the value, and a long field is
+        /// compared like an int field (its saved operator is kept).
+        /// </summary>
+        [Fact]
+        public void FilterRowTakesWhatTheUserEnters()
+        {
+            var state = new FieldMetadata(new FieldDescription(typeof(object), typeof(string), "Sample state", "Sample state")) { DefaultValues = new DefaultValueCollection { new DefaultValue("Done", "Done") } };
+            var count = new FieldMetadata(new FieldDescription(typeof(object), typeof(long), "Count", "Count"));
+            var fields = new ObservableCollection<FieldMetadata> { state, count };
+
+            var row = new TelvimexFilterItemViewModel(fields, state, new EqualOperator(), null, true);
+            row.SelectedDisplayText = "Done";
+            row.SelectedDisplayText = "Failed";
+            Assert.Equal("Failed", row.Value);
+
+            Assert.IsType<GreaterOperator>(new TelvimexFilterItemViewModel(fields, count, new GreaterOperator(), 5L, true).SelectedOperator);
         }
     }
 }
