@@ -63,9 +63,11 @@ namespace Telvimex.LabCore.UI.Renderer.NavigationBar
             this.canGoForward = this.navigationService.CanGoForward;
             this.canGoBack = this.navigationService.CanGoBack;
 
-            // This assumes ActiveSubTarget is non-null when the view model is constructed. It
-            // seeds the trail so that a breadcrumb shows before the first ContentAreaChangedEvent.
-            this.activeBreadcrumbTrail = forwardingNavigationTarget.ActiveSubTarget.BreadcrumbTrail;
+            // This seeds the trail so that a breadcrumb shows before the first
+            // ContentAreaChangedEvent; with no active sub target yet the trail stays null.
+            this.activeBreadcrumbTrail = forwardingNavigationTarget.ActiveSubTarget != null
+                ? forwardingNavigationTarget.ActiveSubTarget.BreadcrumbTrail
+                : null;
             this.contentAreaChangedEvent = eventAggregator.GetEvent<ContentAreaChangedEvent>();
             // The token is kept because Dispose needs it to unsubscribe.
             this.contentAreaChangedEventSubscriptionToken = contentAreaChangedEvent.Subscribe(RefreshNavigationBar);
