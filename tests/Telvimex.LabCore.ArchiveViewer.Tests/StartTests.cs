@@ -12,19 +12,26 @@ using Telvimex.LabCore.ArchiveViewer.UI.Portlets;
 using Telvimex.LabCore.ArchiveViewer.UI.Portlets.Tabs;
 using Telvimex.LabCore.Configuration.Sources;
 using Telvimex.LabCore.Configuration.Unity;
+using Telvimex.LabCore.Diagnostics;
+using Telvimex.LabCore.Events;
+using Telvimex.LabCore.Events.Configuration;
 using Telvimex.LabCore.IoC;
 using Telvimex.LabCore.Modularity;
 using Telvimex.LabCore.Modularity.Configuration;
 using Telvimex.LabCore.Modularity.Unity;
+using Telvimex.LabCore.Security;
 using Telvimex.LabCore.Unity;
 using Telvimex.LabCore.UI;
 using Telvimex.LabCore.UI.Modularity;
 using Telvimex.LabCore.UI.Navigation;
 using Telvimex.LabCore.UI.Navigation.Controllers;
 using Telvimex.LabCore.UI.Navigation.Routing;
+using Telvimex.LabCore.UI.Renderer;
 using Telvimex.LabCore.UI.Renderer.Branding;
+using Telvimex.LabCore.UI.Renderer.ContentArea;
 using Telvimex.LabCore.UI.Renderer.ToolBarArea;
 using Telvimex.LabCore.UI.Services;
+using Telvimex.LabCore.UI.Shell;
 using Telvimex.LabCore.UI.ToolBarArea;
 using Xunit;
 
@@ -127,6 +134,34 @@ namespace Telvimex.LabCore.ArchiveViewer.Tests
                 ArchiveViewerAboutInfo.Language = language;
                 ArchiveViewerAboutInfo.Region = region;
             }
+        }
+
+        /// <summary>
+        /// Locking the shell while the user has the branding item open and the viewer is busy clears
+        /// the busy state and opens Home; unlocking brings back the branding item and the busy state.
+        /// </summary>
+        [Fact]
+        public void UnlockingTheShellRestoresTheOpenToolBarItemAndTheBusyState()
+        {
+            new UnityServiceContainer(fixture.Container);
+            var lockModel = new ToolBarLockModel();
+            var toolBar = new ToolBarModel(PortletList.Items, PortletList.DisabledItems, lockModel, fixture.Container.Resolve<IServiceLocator>());
+            fixture.Container.RegisterInstance<IToolBarModel>(toolBar);
+            EventsModule.ConfigureDefaultDispatcher(fixture.Container);
+            fixture.Container.RegisterInstance<IExceptionHandler>(new RethrowExceptionHandler());
+            var busy = new BusyService();
+            var shell = new ShellModel(lockModel, new ContentAreaModel(), new ShellConfiguration(), new PrincipalContainer(new EventAggregator(fixture.Container.Resolve<IServiceLocator>())), busy);
+            var branding = toolBar.Items[0];
+            Assert.True(toolBar.SetExpanded(branding, true));
+            busy.SetBusyState(true);
+
+            shell.IsLocked = true;
+            Assert.False(busy.IsBusy);
+            Assert.True(toolBar.Items[1].IsExpanded);
+            shell.IsLocked = false;
+
+            Assert.True(branding.IsExpanded);
+            Assert.True(busy.IsBusy);
         }
 
         private static bool MissesWpf(Exception e)
