@@ -42,10 +42,11 @@ namespace Telvimex.LC120.RawData
                 // The losing-focus subscription below is made on this controller's work item.
                 View.AnalyticalViewsControllerBase = workItem.Controller;
             }
-            if ((View.AnalyticalViewsControllerBase as WorkItemController) != null)
+            WorkItemController controller = View.AnalyticalViewsControllerBase as WorkItemController;
+            if (controller != null)
             {
-                (View.AnalyticalViewsControllerBase as WorkItemController).WorkItem.EventTopics["topic://LosingFocus"].AddSubscription(this, "LosingFocusHandler",
-                    (View.AnalyticalViewsControllerBase as WorkItemController).WorkItem, ThreadOption.UserInterface);
+                controller.WorkItem.EventTopics["topic://LosingFocus"].AddSubscription(this, "LosingFocusHandler",
+                    controller.WorkItem, ThreadOption.UserInterface);
             }
         }
     }

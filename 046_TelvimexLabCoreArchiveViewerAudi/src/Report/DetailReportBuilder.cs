@@ -282,22 +282,11 @@ public partial class DetailReportBuilder : IDisposable
             var oldValue = NumericFormatHelper.Convert(participantObject.PropertyChanges[i].OldValue, System.Globalization.CultureInfo.CurrentCulture);
             // A null converted value still gets an empty cell, so the row keeps the header's
             // column order.
-            if (oldValue != null)
+            row.Cells.Add(new XRTableCell
             {
-                row.Cells.Add(new XRTableCell
-                {
-                    Text = oldValue.ToString(),
-                    TextAlignment = TextAlignment.MiddleCenter,
-                });
-            }
-            else
-            {
-                row.Cells.Add(new XRTableCell
-                {
-                    Text = string.Empty,
-                    TextAlignment = TextAlignment.MiddleCenter,
-                });
-            }
+                Text = oldValue != null ? oldValue.ToString() : string.Empty,
+                TextAlignment = TextAlignment.MiddleCenter,
+            });
 
             var newValue = NumericFormatHelper.Convert(participantObject.PropertyChanges[i].NewValue, System.Globalization.CultureInfo.CurrentCulture);
             if (newValue != null)
