@@ -23,33 +23,33 @@ namespace Telvimex.LabCore.UI.Controls.Controls
                 // Lock-free subscribe: combine against a snapshot and publish only if the field
                 // still holds that snapshot, else retry with the newer list, so concurrent adds
                 // are not lost.
-                var obj2 = this.dropDownOpeningHandler;
-                RoutedPropertyChangingEventHandler<bool> isOpenChangingEventHandler;
+                var current = this.dropDownOpeningHandler;
+                RoutedPropertyChangingEventHandler<bool> snapshot;
                 do
                 {
-                    isOpenChangingEventHandler = obj2;
-                    RoutedPropertyChangingEventHandler<bool> handler3 =
+                    snapshot = current;
+                    RoutedPropertyChangingEventHandler<bool> updated =
                         (RoutedPropertyChangingEventHandler<bool>)
-                        Delegate.Combine(isOpenChangingEventHandler, value);
-                    obj2 = Interlocked.CompareExchange(ref this.dropDownOpeningHandler, handler3,
-                        isOpenChangingEventHandler);
-                } while (obj2 != isOpenChangingEventHandler);
+                        Delegate.Combine(snapshot, value);
+                    current = Interlocked.CompareExchange(ref this.dropDownOpeningHandler, updated,
+                        snapshot);
+                } while (current != snapshot);
             }
             remove
             {
                 // Same compare-and-swap loop as add, using Delegate.Remove; removing a handler
                 // that was never added leaves the list unchanged.
-                var obj2 = this.dropDownOpeningHandler;
-                RoutedPropertyChangingEventHandler<bool> isOpenChangingEventHandler;
+                var current = this.dropDownOpeningHandler;
+                RoutedPropertyChangingEventHandler<bool> snapshot;
                 do
                 {
-                    isOpenChangingEventHandler = obj2;
-                    RoutedPropertyChangingEventHandler<bool> handler3 =
+                    snapshot = current;
+                    RoutedPropertyChangingEventHandler<bool> updated =
                         (RoutedPropertyChangingEventHandler<bool>)
-                        Delegate.Remove(isOpenChangingEventHandler, value);
-                    obj2 = Interlocked.CompareExchange(ref this.dropDownOpeningHandler, handler3,
-                        isOpenChangingEventHandler);
-                } while (obj2 != isOpenChangingEventHandler);
+                        Delegate.Remove(snapshot, value);
+                    current = Interlocked.CompareExchange(ref this.dropDownOpeningHandler, updated,
+                        snapshot);
+                } while (current != snapshot);
             }
         }
 
@@ -61,31 +61,31 @@ namespace Telvimex.LabCore.UI.Controls.Controls
             {
                 // Same lock-free pattern as DropDownOpening, applied to the value-changed handler
                 // list.
-                var obj2 = this.valueChangedHandler;
-                RoutedPropertyChangedEventHandler<DateTime?> isOpenChangingEventHandler;
+                var current = this.valueChangedHandler;
+                RoutedPropertyChangedEventHandler<DateTime?> snapshot;
                 do
                 {
-                    isOpenChangingEventHandler = obj2;
-                    RoutedPropertyChangedEventHandler<DateTime?> handler3 =
+                    snapshot = current;
+                    RoutedPropertyChangedEventHandler<DateTime?> updated =
                         (RoutedPropertyChangedEventHandler<DateTime?>)
-                        Delegate.Combine(isOpenChangingEventHandler, value);
-                    obj2 = Interlocked.CompareExchange(ref this.valueChangedHandler, handler3,
-                        isOpenChangingEventHandler);
-                } while (obj2 != isOpenChangingEventHandler);
+                        Delegate.Combine(snapshot, value);
+                    current = Interlocked.CompareExchange(ref this.valueChangedHandler, updated,
+                        snapshot);
+                } while (current != snapshot);
             }
             remove
             {
-                var obj2 = this.valueChangedHandler;
-                RoutedPropertyChangedEventHandler<DateTime?> isOpenChangingEventHandler;
+                var current = this.valueChangedHandler;
+                RoutedPropertyChangedEventHandler<DateTime?> snapshot;
                 do
                 {
-                    isOpenChangingEventHandler = obj2;
-                    RoutedPropertyChangedEventHandler<DateTime?> handler3 =
+                    snapshot = current;
+                    RoutedPropertyChangedEventHandler<DateTime?> updated =
                         (RoutedPropertyChangedEventHandler<DateTime?>)
-                        Delegate.Remove(isOpenChangingEventHandler, value);
-                    obj2 = Interlocked.CompareExchange(ref this.valueChangedHandler, handler3,
-                        isOpenChangingEventHandler);
-                } while (obj2 != isOpenChangingEventHandler);
+                        Delegate.Remove(snapshot, value);
+                    current = Interlocked.CompareExchange(ref this.valueChangedHandler, updated,
+                        snapshot);
+                } while (current != snapshot);
             }
         }
 
