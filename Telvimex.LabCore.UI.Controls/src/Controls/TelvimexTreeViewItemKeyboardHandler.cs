@@ -27,8 +27,8 @@ namespace Telvimex.LabCore.UI.Controls.Controls
         public TreeViewItem FindLastFocusableItem()
         {
             TreeViewItem item = this.treeViewItem;
-            TreeViewItem item2 = null;
-            int num = -1;
+            TreeViewItem lastEnabledItem = null;
+            int childIndex = -1;
             while (item != null)
             {
                 if (item.IsEnabled)
@@ -38,27 +38,27 @@ namespace Telvimex.LabCore.UI.Controls.Controls
                     {
                         return item;
                     }
-                    item2 = item;
-                    num = item.Items.Count - 1;
+                    lastEnabledItem = item;
+                    childIndex = item.Items.Count - 1;
                 }
                 else
                 {
                     // A disabled child makes the search step back to the previous sibling; once
                     // index 0 is passed, the last enabled ancestor found so far is returned.
-                    if (num <= 0)
+                    if (childIndex <= 0)
                     {
                         break;
                     }
-                    num--;
-                    if (item2 == null)
+                    childIndex--;
+                    if (lastEnabledItem == null)
                     {
                         break;
                     }
                 }
-                // A container that is not realized yields null and ends the loop, returning item2.
-                item = item2.ItemContainerGenerator.ContainerFromIndex(num) as TreeViewItem;
+                // A container that is not realized yields null and ends the loop, returning lastEnabledItem.
+                item = lastEnabledItem.ItemContainerGenerator.ContainerFromIndex(childIndex) as TreeViewItem;
             }
-            return item2;
+            return lastEnabledItem;
         }
 
         public void HandleOnKeyDown(KeyEventArgs e)
@@ -165,18 +165,18 @@ namespace Telvimex.LabCore.UI.Controls.Controls
             {
                 return null;
             }
-            int num = parentItemsControl.ItemContainerGenerator.IndexFromContainer(this.treeViewItem);
+            int siblingIndex = parentItemsControl.ItemContainerGenerator.IndexFromContainer(this.treeViewItem);
             // Walks the earlier siblings nearest-first, taking the deepest visible row of the
             // first enabled one.
-            while (num-- > 0)
+            while (siblingIndex-- > 0)
             {
-                TelvimexTreeViewItem item = parentItemsControl.ItemContainerGenerator.ContainerFromIndex(num) as TelvimexTreeViewItem;
+                TelvimexTreeViewItem item = parentItemsControl.ItemContainerGenerator.ContainerFromIndex(siblingIndex) as TelvimexTreeViewItem;
                 if (item != null && item.IsEnabled)
                 {
-                    TreeViewItem item2 = item.KeyboardHandler.FindLastFocusableItem();
-                    if (item2 != null)
+                    TreeViewItem lastFocusableItem = item.KeyboardHandler.FindLastFocusableItem();
+                    if (lastFocusableItem != null)
                     {
-                        return item2;
+                        return lastFocusableItem;
                     }
                 }
             }
@@ -202,7 +202,7 @@ namespace Telvimex.LabCore.UI.Controls.Controls
 
         private TreeViewItem FindNextFocusableItem(bool recurse)
         {
-            int num;
+            int siblingIndex;
             // When recurse is set, an expanded item's first child comes next; a disabled first
             // child falls through to the siblings instead of checking later children.
             if ((recurse && this.treeViewItem.IsExpanded) && this.treeViewItem.HasItems)
@@ -220,13 +220,13 @@ namespace Telvimex.LabCore.UI.Controls.Controls
             ItemsControl control = this.treeViewItem.GetParentItemsControl();
             if (control != null)
             {
-                num = control.ItemContainerGenerator.IndexFromContainer(this.treeViewItem);
-                int num2 = control.Items.Count;
+                siblingIndex = control.ItemContainerGenerator.IndexFromContainer(this.treeViewItem);
+                int siblingCount = control.Items.Count;
                 // Pre-increment skips this item itself; ContainerFromIndex returns null for index
                 // Count, so the last pass is harmless.
-                while (num++ < num2)
+                while (siblingIndex++ < siblingCount)
                 {
-                    var item = control.ItemContainerGenerator.ContainerFromIndex(num) as TreeViewItem;
+                    var item = control.ItemContainerGenerator.ContainerFromIndex(siblingIndex) as TreeViewItem;
                     if (item != null && item.IsEnabled)
                     {
                         return item;
