@@ -767,10 +767,10 @@ namespace Telvimex.LabCore.UI.Controls.CalloutService
             aware.Callout = this;
          }
 
-         var content1 = this.actualContent as TelvimexMessageBox;
-         if (content1 != null)
+         var messageBox = this.actualContent as TelvimexMessageBox;
+         if (messageBox != null)
          {
-            this.RegisterTelvimexMessageBox(content1);
+            this.RegisterTelvimexMessageBox(messageBox);
          }
 
          var fromContent = this.actualContent as System.Windows.Controls.Calendar;
