@@ -214,9 +214,9 @@ namespace Telvimex.LabCore.UI.Controls.Controls
     {
       // Values that are not BitmapImage arrive as null; HookSourceEvents ignores both and
       // refreshes on every Source change.
-      var que = obj as RscbImage;
-      if (que != null)
-        que.HookSourceEvents(e.OldValue as BitmapImage, e.NewValue as BitmapImage);
+      var rscbImage = obj as RscbImage;
+      if (rscbImage != null)
+        rscbImage.HookSourceEvents(e.OldValue as BitmapImage, e.NewValue as BitmapImage);
     }
 
     private void RaiseMaximizeButtonCommand()
