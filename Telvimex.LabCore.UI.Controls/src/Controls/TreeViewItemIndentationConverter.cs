@@ -18,16 +18,16 @@ namespace Telvimex.LabCore.UI.Controls.Controls
             var item = value as TreeViewItem;
             if (item != null)
             {
-                var num = 15.0;
+                var indentStep = 15.0;
                 if (parameter != null)
                 {
                     // The parameter must be a boxed double; a string from XAML such as "20" throws
                     // InvalidCastException.
-                    num = (double)parameter;
+                    indentStep = (double)parameter;
                 }
                 // Example: an item two levels below the root, with the default step, gives 2 × 15
                 // = 30.
-                return WrapIndentation(GetDepth(item) * num, targetType);
+                return WrapIndentation(GetDepth(item) * indentStep, targetType);
             }
             return WrapIndentation(0.0, targetType);
         }
