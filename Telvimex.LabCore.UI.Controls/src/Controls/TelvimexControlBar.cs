@@ -424,7 +424,7 @@ namespace Telvimex.LabCore.UI.Controls.Controls
            // covers every visible child, including Fill ones.
            double sizeNeeded = Math.Max(0, VisibleChildren
                                                .Where(IsAutoSized)
-                                               .Sum(c => (double)c.DesiredSize.Width) +
+                                               .Sum(c => c.DesiredSize.Width) +
                                            GapCount(VisibleChildren.Count()) * HorizontalGap);
            // The bar never arranges narrower than its fixed content plus gaps. The returned width
            // can exceed finalSize.
@@ -499,7 +499,7 @@ namespace Telvimex.LabCore.UI.Controls.Controls
         {
            double sizeNeeded = Math.Max(0, VisibleChildren
                                                .Where(IsAutoSized)
-                                               .Sum(c => (double)c.DesiredSize.Height) +
+                                               .Sum(c => c.DesiredSize.Height) +
                                            GapCount(VisibleChildren.Count()) * VerticalGap);
            // Never shorter than the fixed content plus gaps. The result can exceed finalSize.
            double arrangedHeight = Math.Max(finalSize.Height, sizeNeeded);

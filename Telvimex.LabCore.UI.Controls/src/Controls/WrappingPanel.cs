@@ -78,7 +78,7 @@ namespace Telvimex.LabCore.UI.Controls.Controls
         {
             var totalSize = new FlowSize(Orientation);
             // Flow is the axis that lines grow along; Other is the axis lines stack along.
-            totalSize.Flow = ((int)Orientation == (int)Orientation.Horizontal) ? finalSize.Width : finalSize.Height;
+            totalSize.Flow = (Orientation == Orientation.Horizontal) ? finalSize.Width : finalSize.Height;
 
             foreach (LayoutLine layoutLine in LayoutLines)
             {
