@@ -41,7 +41,7 @@ namespace Telvimex.LabCore.UI.Controls.Controls.StyleMappers
 					{
 						var actionCommand = new DelegateCommand( () => structuredContentBox.TriggerContentActionOccurredCommand( new ContentActionEventArgs
 																	 (
-																		actionType: "Hyperlink",
+																		actionType: TelvimexStructuredContentBox.HyperlinkActionContextIdentifier,
 																		actionParameter: hrefAttributeValue
 																	 ) ) );
 
@@ -63,7 +63,7 @@ namespace Telvimex.LabCore.UI.Controls.Controls.StyleMappers
 						{
 							structuredContentBox.TriggerContentActionOccurredCommand( new ContentActionEventArgs
 							(
-								actionType: "Hyperlink",
+								actionType: TelvimexStructuredContentBox.HyperlinkActionContextIdentifier,
 								actionParameter: hrefAttributeValue
 							) );
 

@@ -91,7 +91,7 @@ namespace Telvimex.LabCore.UI.Controls.Controls.StyleMappers
                         (sender, args) =>
                         {
                             // Notify associated structured content box
-                            structuredContentBox.TriggerContentActionOccurredCommand(new ContentActionEventArgs("ActivateHardwareLocator", dataSource));
+                            structuredContentBox.TriggerContentActionOccurredCommand(new ContentActionEventArgs(RscbHardwareLocatorBaseStyleMapper.ActivateHardwareLocatorContextIdentifier, dataSource));
                         };
                 }
             }

@@ -11,7 +11,7 @@ namespace Telvimex.LabCore.UI.Controls.Controls.StyleMappers
     {
         public RscbRelatedLinksPermanentContext()
         {
-            Identifier = "RelatedLinks";
+            Identifier = RscbRelatedLinksStyleMapper.RelatedLinksPermanentContextIdentifier;
             Links = new List<RscbRelatedLinkContext>();
         }
 
