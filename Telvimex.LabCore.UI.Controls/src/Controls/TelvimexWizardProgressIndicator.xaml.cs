@@ -182,7 +182,7 @@ namespace Telvimex.LabCore.UI.Controls.Controls
                             // When a leading placeholder exists, the node just after it is hidden;
                             // returning here skips the IsLast pass, which the next layout pass
                             // repeats.
-                            if (list.First().StepTitle.Equals("..."))
+                            if (list.First().StepTitle.Equals(DefaultWizardNode.DefaultStepTitle))
                             {
                                 removedBeginningNodes.Push(new TempWizardNode(list.ElementAt(1)));
                                 list.Remove(list.ElementAt(1));
