@@ -143,8 +143,7 @@ namespace Telvimex.LabCore.UI.Controls
         /// </summary>
         public static TControlType FindControlType<TControlType>(this DependencyObject target)
         {
-            var element = target.GetVisualDescendantsAndSelf().OfType<TControlType>().FirstOrDefault();
-            return element;
+            return target.GetVisualDescendantsAndSelf().OfType<TControlType>().FirstOrDefault();
         }
     }
 }

@@ -83,8 +83,7 @@ namespace Telvimex.LabCore.UI.Controls.Controls
        
         protected override DependencyObject GetContainerForItemOverride()
         {
-            var item = new TelvimexSectionItem();
-            return item;
+            return new TelvimexSectionItem();
         }
 
         /// <summary>

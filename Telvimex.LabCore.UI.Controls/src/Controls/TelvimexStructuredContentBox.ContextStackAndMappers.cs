@@ -127,8 +127,7 @@ namespace Telvimex.LabCore.UI.Controls.Controls
     /// </summary>
     private static string DictionaryKey(string nodeName)
     {
-      var result = nodeName + "||";
-      return result;
+      return nodeName + "||";
     }
 
     private static string DictionaryKey(string nodeName, string elementClass)

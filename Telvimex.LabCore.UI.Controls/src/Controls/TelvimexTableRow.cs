@@ -280,8 +280,7 @@ namespace Telvimex.LabCore.UI.Controls.Controls
         },
         new PointHitTestParameters(mouse));
 
-      var hit = res ?? this.GetVisualDescendants<DataGridCell>().FirstOrDefault();
-      return hit;
+      return res ?? this.GetVisualDescendants<DataGridCell>().FirstOrDefault();
     }
 
     /// <summary>

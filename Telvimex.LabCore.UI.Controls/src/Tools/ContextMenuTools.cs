@@ -11,8 +11,7 @@ namespace Telvimex.LabCore.UI.Controls.Tools
         /// </summary>
         public static ContextMenu CreateContextMenu()
         {
-            var control = new ContextMenu();
-            return control;
+            return new ContextMenu();
         }
     }
 }
