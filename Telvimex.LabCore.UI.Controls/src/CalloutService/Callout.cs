@@ -881,8 +881,8 @@ namespace Telvimex.LabCore.UI.Controls.CalloutService
             4 * VsgParameterMapping.Instance.Shs,
             4 * VsgParameterMapping.Instance.Svs);
          this.calloutContainerPanel.Target = targetElement;
-         this.calloutContainerPanel.Children.Add((UIElement)this.view);
-         this.calloutContainerPanel.Children.Add((UIElement)this.pennantView);
+         this.calloutContainerPanel.Children.Add(this.view);
+         this.calloutContainerPanel.Children.Add(this.pennantView);
       }
 
       /// <summary>

@@ -255,7 +255,7 @@ namespace Telvimex.LabCore.UI.Controls.Controls
         var groupItem = item.DataContext as CollectionViewGroup;
         var groups = ((ICollectionView)table.ItemsSource).Groups;
 
-        return GetGroupParentFor(groupItem, groups, null) as CollectionViewGroup;
+        return GetGroupParentFor(groupItem, groups, null);
       }
 
       return null;

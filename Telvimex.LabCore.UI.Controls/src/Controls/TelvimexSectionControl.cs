@@ -70,8 +70,7 @@ namespace Telvimex.LabCore.UI.Controls.Controls
             TelvimexSectionItem item = SelectedItem as TelvimexSectionItem;
             if(item != null)
             {
-                var noti = (TelvimexSectionItem)item;
-                CurrentSectionHeader = (noti).Header != null ? (noti).Header.ToString() : null;
+                CurrentSectionHeader = item.Header != null ? item.Header.ToString() : null;
             }
             else
             {

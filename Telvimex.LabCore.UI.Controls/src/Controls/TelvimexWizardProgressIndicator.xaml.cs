@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
@@ -151,7 +150,7 @@ namespace Telvimex.LabCore.UI.Controls.Controls
                 else
                 {
                     beforeSizeChange = ActualWidth;
-                    List<IWizardNode> list = ((IEnumerable)ProgressIndicator.ItemsSource).Cast<IWizardNode>().ToList();
+                    List<IWizardNode> list = ProgressIndicator.ItemsSource.Cast<IWizardNode>().ToList();
 
                     // Once truncated, at least four entries, placeholders included, are always
                     // kept.
@@ -212,7 +211,7 @@ namespace Telvimex.LabCore.UI.Controls.Controls
                 if (ActualWidth > afterSizeChange + removedLastNodes.Peek().Size)
                 {
                     int count = ProgressIndicatorList.Count();
-                    List<IWizardNode> list = ((IEnumerable)ProgressIndicator.ItemsSource).Cast<IWizardNode>().ToList();
+                    List<IWizardNode> list = ProgressIndicator.ItemsSource.Cast<IWizardNode>().ToList();
 
                     // When the shown list is as long as the source, the whole source is restored
                     // and the stack discarded.
@@ -248,7 +247,7 @@ namespace Telvimex.LabCore.UI.Controls.Controls
                 && ActualWidth > afterSizeChange + removedBeginningNodes.Peek().Size)
             {
                 int count = ProgressIndicatorList.Count();
-                List<IWizardNode> list = ((IEnumerable)ProgressIndicator.ItemsSource).Cast<IWizardNode>().ToList();
+                List<IWizardNode> list = ProgressIndicator.ItemsSource.Cast<IWizardNode>().ToList();
 
                 if (list.Count >= count)
                 {
@@ -271,7 +270,7 @@ namespace Telvimex.LabCore.UI.Controls.Controls
             {
                 // IsLast is reassigned on every pass because truncation and restoring change which
                 // node ends the list.
-                var items = ((IEnumerable)ProgressIndicator.ItemsSource).Cast<IWizardNode>().ToList();
+                var items = ProgressIndicator.ItemsSource.Cast<IWizardNode>().ToList();
                 if (items.Count > 0)
                 {
                     items.ForEach(x => x.IsLast = x == items.Last());

@@ -610,7 +610,7 @@ namespace Telvimex.LabCore.UI.Controls.Tools
 			var locator = ServiceLocator.Current;
 			if (locator != null && locator.TryResolve<IFocusListener>() is IFocusListener listener)
 			{
-				((IFocusListener) listener).LastFocusedRootElement = currentControl;
+				listener.LastFocusedRootElement = currentControl;
 			}
 		}
 
