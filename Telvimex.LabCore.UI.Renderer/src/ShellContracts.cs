@@ -13,18 +13,6 @@ using Telvimex.LabCore.UI.Renderer.PositiveFeedbackIndicator;
 
 namespace Telvimex.LabCore.UI.Renderer
 {
-    /// <summary>Code annotation: the marked element can never be null.</summary>
-    [AttributeUsage(AttributeTargets.Method | AttributeTargets.Parameter | AttributeTargets.Property | AttributeTargets.Delegate | AttributeTargets.Field | AttributeTargets.Event)]
-    internal sealed class NotNullAttribute : Attribute
-    {
-    }
-
-    /// <summary>Code annotation: the marked element may be null, so a check is needed.</summary>
-    [AttributeUsage(AttributeTargets.Method | AttributeTargets.Parameter | AttributeTargets.Property | AttributeTargets.Delegate | AttributeTargets.Field | AttributeTargets.Event)]
-    internal sealed class CanBeNullAttribute : Attribute
-    {
-    }
-
     /// <summary>The services of the shell the applications call: feedback, locking, cursor, session, navigation menu.</summary>
     public interface IShellService
     {

@@ -3,6 +3,7 @@ namespace Telvimex.LabCore.UI.Renderer.PanelManagement
 	using System;
 	using System.Linq;
 	using System.Linq.Expressions;
+	using JetBrains.Annotations;
 	using Telvimex.LabCore.Collections;
 	using Telvimex.LabCore.ComponentModel;
 	using Telvimex.LabCore.Diagnostics;
