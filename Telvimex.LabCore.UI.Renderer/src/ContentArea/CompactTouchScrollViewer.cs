@@ -41,7 +41,7 @@ namespace Telvimex.LabCore.UI.Renderer.ContentArea
                 // result is not cached, so the lookup repeats on each access until one is found.
                 return keyboardProvider ??
                        (keyboardProvider =
-                           (IVirtualKeyboardProvider)(object)TelvimexVisualTreeWalker.FindParent(this,
+                           (IVirtualKeyboardProvider)TelvimexVisualTreeWalker.FindParent(this,
                                new Predicate<FrameworkElement>(element => element is IVirtualKeyboardProvider)));
             }
         }

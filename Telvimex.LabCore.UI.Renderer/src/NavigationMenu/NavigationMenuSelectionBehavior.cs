@@ -63,7 +63,7 @@ namespace Telvimex.LabCore.UI.Renderer.NavigationMenu
         {
             get
             {
-                return (object)this.GetValue(SelectedItemProperty);
+                return this.GetValue(SelectedItemProperty);
             }
 
             set

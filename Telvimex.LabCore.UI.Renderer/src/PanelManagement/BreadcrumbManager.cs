@@ -316,7 +316,7 @@ namespace Telvimex.LabCore.UI.Renderer.PanelManagement
 		{
 			get
 			{
-                if ((object)this.RouteNode == null)
+                if (this.RouteNode == null)
                 {
                     return null;
                 }

@@ -36,7 +36,7 @@ namespace Telvimex.LabCore.UI.Renderer.PanelManagement
 
         string IPanelSlot.ResourceName
         {
-            get { return this.Node == null ? (string)null : this.Node.Segment; }
+            get { return this.Node == null ? null : this.Node.Segment; }
         }
 
         protected string ResourceName

@@ -105,7 +105,7 @@ namespace Telvimex.LabCore.UI.Renderer.Controls.Breadcrumb
       {
         // Defaults to null, so a command receiving this parameter must accept null when nothing
         // was assigned.
-        return (object)this.GetValue(BreadcrumbCommandParameterProperty);
+        return this.GetValue(BreadcrumbCommandParameterProperty);
       }
 
       set
