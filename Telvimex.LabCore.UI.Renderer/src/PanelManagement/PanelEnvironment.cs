@@ -69,8 +69,7 @@ namespace Telvimex.LabCore.UI.Renderer.PanelManagement
 			get
 			{
 				PanelSlot slot;
-				var isMember = this.TryGetSlot(out slot);
-				return isMember;
+				return this.TryGetSlot(out slot);
 			}
 		}
 

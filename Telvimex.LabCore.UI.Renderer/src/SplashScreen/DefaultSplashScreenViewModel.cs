@@ -201,8 +201,7 @@ namespace Telvimex.LabCore.UI.Renderer.SplashScreen
         {
             Bitmap brandedImage = ConvertToBitmap(resourceObject);
 
-            BitmapSource bitmapSource = CreateBitmapSourceFromBitmap(brandedImage);
-            return bitmapSource;
+            return CreateBitmapSourceFromBitmap(brandedImage);
         }
 
         private void LoadContent()
