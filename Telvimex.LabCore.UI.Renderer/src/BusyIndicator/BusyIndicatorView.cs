@@ -78,8 +78,8 @@ namespace Telvimex.LabCore.UI.Renderer.BusyIndicator
             displayAfterTimer = new DispatcherTimer();
             // The Tick handler is attached only while loaded; Unloaded detaches it and stops the
             // timer so a pending delay cannot fire for a view no longer shown.
-            Loaded += (param0, param1) => displayAfterTimer.Tick += DisplayAfterTimerElapsed;
-            Unloaded += (param0, param1) =>
+            Loaded += (sender, e) => displayAfterTimer.Tick += DisplayAfterTimerElapsed;
+            Unloaded += (sender, e) =>
                         {
                             displayAfterTimer.Tick -= DisplayAfterTimerElapsed;
                             displayAfterTimer.Stop();
