@@ -225,13 +225,13 @@ namespace Telvimex.LabCore.UI.Renderer.ViewModels
         {
             // The same interface can come back more than once when it is inherited along several
             // paths; callers that need unique entries have to remove duplicates themselves.
-            foreach (Type type1 in type.GetInterfaces())
+            foreach (Type implementedInterface in type.GetInterfaces())
             {
-                yield return type1;
+                yield return implementedInterface;
 
-                foreach (Type type2 in GetInterfacesRecursive(type1))
+                foreach (Type inheritedInterface in GetInterfacesRecursive(implementedInterface))
                 {
-                    yield return type2;
+                    yield return inheritedInterface;
                 }
             }
         }
