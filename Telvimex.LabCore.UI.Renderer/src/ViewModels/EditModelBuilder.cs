@@ -534,10 +534,9 @@ namespace Telvimex.LabCore.UI.Renderer.ViewModels
             var ctorArgs = new List<object>();
             foreach (ParameterInfo ctorParameter in ctorParameters)
             {
-                ParameterInfo arg = ctorParameter;
                 // Constructor parameters are matched to attribute properties by name, ignoring
                 // case. SingleOrDefault throws if two properties differ only in case.
-                PropertyValue propertyValue = pv.SingleOrDefault(s => string.Equals(s.Property.Name, arg.Name, StringComparison.OrdinalIgnoreCase));
+                PropertyValue propertyValue = pv.SingleOrDefault(s => string.Equals(s.Property.Name, ctorParameter.Name, StringComparison.OrdinalIgnoreCase));
 
                 if (propertyValue != null)
                 {
