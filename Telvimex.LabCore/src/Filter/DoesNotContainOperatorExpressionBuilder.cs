@@ -18,8 +18,8 @@ namespace Telvimex.LabCore.Filter
             // As in the Contains builder, this lambda only serves to obtain the Contains method.
             var contains = Expression.Call(parameter0, typeof(string).GetMethod("Contains", new[] { typeof(string) }), parameter1);
             var method = Reflector<string>.GetMethod(Expression.Lambda<Action<string, string>>(contains, parameter0, parameter1));
-            var method2 = Expression.Call(expressionBuilder.Build(binaryOperation.LeftOperand), method, expressionBuilder.Build(binaryOperation.RightOperand));
-            var body = ExpressionBuilder.AddPrecondition(expressionBuilder.ParameterExpression, method2, binaryOperation);
+            var methodCallExpression = Expression.Call(expressionBuilder.Build(binaryOperation.LeftOperand), method, expressionBuilder.Build(binaryOperation.RightOperand));
+            var body = ExpressionBuilder.AddPrecondition(expressionBuilder.ParameterExpression, methodCallExpression, binaryOperation);
 
             // The precondition is added before negating, so Not inverts the whole guarded
             // expression, including what the precondition yields.
