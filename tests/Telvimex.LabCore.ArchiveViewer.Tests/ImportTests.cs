@@ -10,7 +10,7 @@ using Xunit;
 namespace Telvimex.LabCore.ArchiveViewer.Tests
 {
     /// <summary>
-    /// Job 1: importing .archive files, their validation and the loaded-archives list.
+    /// Importing .archive files, their validation and the loaded-archives list.
     /// </summary>
     public sealed class ImportTests : IDisposable
     {

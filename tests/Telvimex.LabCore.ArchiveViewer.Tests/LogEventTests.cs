@@ -16,7 +16,7 @@ using Xunit;
 namespace Telvimex.LabCore.ArchiveViewer.Tests
 {
     /// <summary>
-    /// Job 4: the audit trail and the user messages an instrument archived beside its results,
+    /// The audit trail and the user messages an instrument archived beside its results,
     /// each in its overview, filtered, and the audit trail's detail report.
     /// </summary>
     public sealed class LogEventTests : IDisposable

@@ -19,7 +19,7 @@ using Xunit;
 namespace Telvimex.LabCore.ArchiveViewer.Tests
 {
     /// <summary>
-    /// Job 3: a data processor's overview of the loaded archives, filtered, with drill-down to an
+    /// A data processor's overview of the loaded archives, filtered, with drill-down to an
     /// entity's details, and the overview and detail reports exported to files.
     /// </summary>
     public sealed class OverviewTests : IDisposable

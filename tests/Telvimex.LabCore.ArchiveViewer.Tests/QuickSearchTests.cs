@@ -12,7 +12,7 @@ using Xunit;
 namespace Telvimex.LabCore.ArchiveViewer.Tests
 {
     /// <summary>
-    /// Job 2: the quick search finds the archives of the storage locations (newest first) and the
+    /// The quick search finds the archives of the storage locations (newest first) and the
     /// data processors pick those holding entities that match the text and the dates, as the
     /// loader does before it lists them.
     /// </summary>

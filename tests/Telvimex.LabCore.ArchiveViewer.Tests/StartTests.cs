@@ -38,7 +38,7 @@ using Xunit;
 namespace Telvimex.LabCore.ArchiveViewer.Tests
 {
     /// <summary>
-    /// The start (045's configuration as the bootstrapper reads it) and job 5: the Home portlet of
+    /// The start (the archive viewer's App.config as the bootstrapper reads it) and the Home portlet of
     /// the tool bar and the About tab.
     /// </summary>
     public sealed class StartTests : IDisposable

@@ -6,7 +6,7 @@ using Xunit;
 namespace Telvimex.LabCore.Tests
 {
     /// <summary>
-    /// Job 2: the activity runner runs activities in order, stops at a cancel or an error and
+    /// The activity runner runs activities in order, stops at a cancel or an error and
     /// reports how the run ended.
     /// </summary>
     public class ActivityTests

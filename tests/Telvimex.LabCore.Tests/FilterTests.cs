@@ -7,7 +7,7 @@ using Xunit;
 namespace Telvimex.LabCore.Tests
 {
     /// <summary>
-    /// Job 3: filter operations (comparisons joined by And/Or) evaluated over objects.
+    /// Filter operations (comparisons joined by And/Or) evaluated over objects.
     /// </summary>
     public class FilterTests
     {

@@ -10,7 +10,7 @@ using Xunit;
 namespace Telvimex.LabCore.Tests
 {
     /// <summary>
-    /// Job 2: the bootstrapper loads the modules its catalog names, configures them and starts the
+    /// The bootstrapper loads the modules its catalog names, configures them and starts the
     /// active ones in start order; a module whose required interface no module provides stops it.
     /// </summary>
     public class ModularityTests

@@ -16,7 +16,7 @@ using Xunit;
 namespace Telvimex.LabCore.Tests
 {
     /// <summary>
-    /// Job 1: packages written and read back through the package manager the container builds
+    /// Packages written and read back through the package manager the container builds
     /// (encryption with the real key and encryption managers).
     /// </summary>
     public sealed class PackageTests : IDisposable

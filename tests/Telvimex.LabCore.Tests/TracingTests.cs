@@ -14,7 +14,7 @@ using Xunit;
 namespace Telvimex.LabCore.Tests
 {
     /// <summary>
-    /// Job 2: tracing configured by the tracing section goes to log4net, each component getting a
+    /// Tracing configured by the tracing section goes to log4net, each component getting a
     /// tracer named after itself.
     /// </summary>
     public class TracingTests
