@@ -64,8 +64,7 @@ namespace Telvimex.LabCore.ArchiveViewer.DataProcessor.EntityProvider
                 PackageManager.OpenPackage(partFilePath, FileAccess.Read);
                 using (var requestedPart = PackageManager.GetPackagePart(index.FileName))
                 {
-                    var currentEntity = ReadStrategy.ReadEntity(requestedPart, index.LookupId, Schema);
-                    return currentEntity;
+                    return ReadStrategy.ReadEntity(requestedPart, index.LookupId, Schema);
                 }
             }
             finally

@@ -39,8 +39,7 @@ namespace Telvimex.LabCore.Collections
         public static bool None<T>(this IEnumerable<T> sequence, Func<T, bool> function)
         {
             // True for an empty sequence, since no element can pass the test.
-            var none = !sequence.Any(function);
-            return none;
+            return !sequence.Any(function);
         }
 
         /// <summary>
@@ -59,8 +58,7 @@ namespace Telvimex.LabCore.Collections
             // True only when there is exactly one element and it matches. For example [a] with a
             // matching gives true, but [a, b] gives false even if only a matches. The class
             // constraint is needed because a match is detected by a non-null result.
-            var containsSingle = sequenceList.Count == 1 && sequenceList.SingleOrDefault(matchingElement) != null;
-            return containsSingle;
+            return sequenceList.Count == 1 && sequenceList.SingleOrDefault(matchingElement) != null;
         }
 
         /// <summary>
@@ -76,8 +74,7 @@ namespace Telvimex.LabCore.Collections
         {
             var sequenceList = sequence.ToList();
             // Uses the default equality comparer of T.
-            var containsSingle = sequenceList.Count == 1 && sequenceList.Contains(element);
-            return containsSingle;
+            return sequenceList.Count == 1 && sequenceList.Contains(element);
         }
 
         /// <summary>

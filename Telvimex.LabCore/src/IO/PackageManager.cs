@@ -420,8 +420,7 @@ namespace Telvimex.LabCore.IO
         private static byte[] StringToBytes(string str)
         {
             var split = str.Split('-');
-            var bytes = split.Select(x => Convert.ToByte(x, 16)).ToArray();
-            return bytes;
+            return split.Select(x => Convert.ToByte(x, 16)).ToArray();
         }
 
         private Stream CreatePackagePartInternal(string partName, string fileExtension)

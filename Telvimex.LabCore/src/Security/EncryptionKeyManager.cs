@@ -66,8 +66,7 @@ namespace Telvimex.LabCore.Security
             Guard.ArgumentIsNotNull(password, nameof(password));
             Guard.ArgumentIsNotNull(salt, nameof(salt));
 
-            byte[] key = DeriveAesKey(password, salt, iterationCount);
-            return key;
+            return DeriveAesKey(password, salt, iterationCount);
         }
 
         public byte[] GetKey(string keyFilePath)
@@ -182,8 +181,7 @@ namespace Telvimex.LabCore.Security
 
             GuardKeyIsValid(key);
 
-            var aesManaged = new AesManaged { Key = key, IV = iv, Padding = PaddingMode.PKCS7 };
-            return aesManaged;
+            return new AesManaged { Key = key, IV = iv, Padding = PaddingMode.PKCS7 };
         }
 
         public byte[] CreateRandomValue()
@@ -248,8 +246,7 @@ namespace Telvimex.LabCore.Security
             {
                 using (Stream outpuStream = fileSystemAdapter.OpenReadStream(keyFilePath))
                 {
-                    EncryptionInfo encryptionInfo = XmlSerializerHelper.Deserialize<EncryptionInfo>(outpuStream);
-                    return encryptionInfo;
+                    return XmlSerializerHelper.Deserialize<EncryptionInfo>(outpuStream);
                 }
             }
             catch (IOException e)
