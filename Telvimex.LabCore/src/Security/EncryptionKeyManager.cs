@@ -229,9 +229,9 @@ namespace Telvimex.LabCore.Security
         {
             try
             {
-                using (Stream outpuStream = fileSystemAdapter.OpenWriteStream(keyFilePath))
+                using (Stream outputStream = fileSystemAdapter.OpenWriteStream(keyFilePath))
                 {
-                    XmlSerializerHelper.Serialize(outpuStream, encryptionInfo);
+                    XmlSerializerHelper.Serialize(outputStream, encryptionInfo);
                 }
             }
             catch (IOException e)
@@ -244,9 +244,9 @@ namespace Telvimex.LabCore.Security
         {
             try
             {
-                using (Stream outpuStream = fileSystemAdapter.OpenReadStream(keyFilePath))
+                using (Stream inputStream = fileSystemAdapter.OpenReadStream(keyFilePath))
                 {
-                    return XmlSerializerHelper.Deserialize<EncryptionInfo>(outpuStream);
+                    return XmlSerializerHelper.Deserialize<EncryptionInfo>(inputStream);
                 }
             }
             catch (IOException e)
