@@ -60,8 +60,8 @@ namespace Telvimex.LabCore.Filter
             // After day D, at any time, means from the midnight that starts D+1. The time of the
             // value is dropped and the result is field >= D+1 00:00. A value that cannot be read
             // as a date throws here.
-            var expectedDateTime = ((DateTime?)Convert.ToDateTime(((ValueOperand)operation.RightOperand).Value, CultureInfo.InvariantCulture))
-                                    .Value.AddDays(1);
+            var expectedDateTime = Convert.ToDateTime(((ValueOperand)operation.RightOperand).Value, CultureInfo.InvariantCulture)
+                                    .AddDays(1);
             var updatedOperation = new BinaryOperation((FieldMetadata)operation.LeftOperand,
                                           new DateTime(expectedDateTime.Year,
                                                        expectedDateTime.Month,

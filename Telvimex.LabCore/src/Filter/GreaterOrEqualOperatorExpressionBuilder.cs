@@ -60,8 +60,7 @@ namespace Telvimex.LabCore.Filter
             // On or after day D means from the midnight that starts D, whatever time the value
             // carries, so a value at D 15:00 still gives field >= D 00:00. A value that cannot be
             // read as a date throws here.
-            var expectedDateTime = ((DateTime?)Convert.ToDateTime(((ValueOperand)operation.RightOperand).Value, CultureInfo.InvariantCulture))
-                                    .Value;
+            var expectedDateTime = Convert.ToDateTime(((ValueOperand)operation.RightOperand).Value, CultureInfo.InvariantCulture);
             var updatedOperation = new BinaryOperation((FieldMetadata)operation.LeftOperand,
                                           new DateTime(expectedDateTime.Year,
                                                        expectedDateTime.Month,

@@ -59,8 +59,7 @@ namespace Telvimex.LabCore.Filter
 
             // Before day D means before its midnight, so a value at D 18:00 still gives field < D
             // 00:00 and excludes all of D. A value that cannot be read as a date throws here.
-            var expectedDateTime = ((DateTime?)Convert.ToDateTime(((ValueOperand)operation.RightOperand).Value, CultureInfo.InvariantCulture))
-                                    .Value;
+            var expectedDateTime = Convert.ToDateTime(((ValueOperand)operation.RightOperand).Value, CultureInfo.InvariantCulture);
             var updatedOperation = new BinaryOperation((FieldMetadata)operation.LeftOperand,
                                           new DateTime(expectedDateTime.Year,
                                                        expectedDateTime.Month,

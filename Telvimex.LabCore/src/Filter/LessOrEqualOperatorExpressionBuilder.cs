@@ -60,8 +60,8 @@ namespace Telvimex.LabCore.Filter
             // On or before day D covers all of D, so the bound moves to the next midnight and the
             // result is field < D+1 00:00. Comparing with <= D 00:00 would drop records later on
             // D.
-            var expectedDateTime = ((DateTime?)Convert.ToDateTime(((ValueOperand)operation.RightOperand).Value, CultureInfo.InvariantCulture))
-                                    .Value.AddDays(1);
+            var expectedDateTime = Convert.ToDateTime(((ValueOperand)operation.RightOperand).Value, CultureInfo.InvariantCulture)
+                                    .AddDays(1);
             var updatedOperation = new BinaryOperation((FieldMetadata)operation.LeftOperand,
                                           new DateTime(expectedDateTime.Year,
                                                        expectedDateTime.Month,

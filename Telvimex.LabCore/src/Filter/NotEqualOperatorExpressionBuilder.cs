@@ -62,8 +62,7 @@ namespace Telvimex.LabCore.Filter
 
             // For day D the three tests are field < D 00:00, field >= D+1 00:00 and field == null.
             // A record at any time inside D fails all three.
-            var expectedDateTime = ((DateTime?)Convert.ToDateTime(((ValueOperand)operation.RightOperand).Value, CultureInfo.InvariantCulture))
-                                    .Value;
+            var expectedDateTime = Convert.ToDateTime(((ValueOperand)operation.RightOperand).Value, CultureInfo.InvariantCulture);
             var updatedOperation = new BinaryOperation((FieldMetadata)operation.LeftOperand,
                                           new DateTime(expectedDateTime.Year,
                                                        expectedDateTime.Month,
