@@ -82,7 +82,7 @@ public partial class DetailReportBuilder : IDisposable
     /// </summary>
     private static XRLabel GetTextLabel(string text, int x, int y)
     {
-        var label = new XRLabel
+        return new XRLabel
         {
             Text = text,
             Dpi = 254,
@@ -90,8 +90,6 @@ public partial class DetailReportBuilder : IDisposable
             Padding = new DevExpress.XtraPrinting.PaddingInfo(5, 5, 0, 0, 254),
             Size = new Size(300, 60),
         };
-
-        return label;
     }
 
     /// <summary>
@@ -100,7 +98,7 @@ public partial class DetailReportBuilder : IDisposable
     /// </summary>
     private static XRLabel GetValueLabel(string value, int x, int y)
     {
-        var label = new XRLabel
+        return new XRLabel
         {
             Text = value,
             Dpi = 254,
@@ -109,8 +107,6 @@ public partial class DetailReportBuilder : IDisposable
             Padding = new DevExpress.XtraPrinting.PaddingInfo(5, 5, 0, 0, 254),
             Size = new Size(1450, 60),
         };
-
-        return label;
     }
 
     /// <summary>

@@ -25,14 +25,12 @@ namespace Telvimex.LabCore.ArchiveViewer.UI.Services
             // filter.
             Guard.ArgumentIsNotNull(filter, () => filter);
 
-            var openFileDialog = new OpenFileDialog
+            return new OpenFileDialog
             {
                 Title = Labels.LoadedArchives_ImportArchiveButtonText,
                 Multiselect = true,
                 Filter = filter,
             };
-
-            return openFileDialog;
         }
 
         /// <summary>

@@ -68,9 +68,8 @@ namespace Telvimex.LabCore.Filter
                                                        expectedDateTime.Day, 0, 0, 0, 0),
                                           BinaryOperator.GreaterOrEqual);
 
-            var invokeExpression = Expression.GreaterThanOrEqual(expressionBuilder.Build(updatedOperation.LeftOperand),
+            return Expression.GreaterThanOrEqual(expressionBuilder.Build(updatedOperation.LeftOperand),
                 expressionBuilder.Build(updatedOperation.RightOperand));
-            return invokeExpression;
         }                       
     }
 }

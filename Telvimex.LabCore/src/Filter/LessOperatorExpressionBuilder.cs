@@ -66,9 +66,8 @@ namespace Telvimex.LabCore.Filter
                                                        expectedDateTime.Day, 0, 0, 0, 0),
                                           BinaryOperator.Less);
 
-            var invokeExpression = Expression.LessThan(expressionBuilder.Build(updatedOperation.LeftOperand),
+            return Expression.LessThan(expressionBuilder.Build(updatedOperation.LeftOperand),
                 expressionBuilder.Build(updatedOperation.RightOperand));
-            return invokeExpression;
         }
     }
 }

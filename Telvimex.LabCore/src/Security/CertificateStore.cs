@@ -106,13 +106,11 @@ namespace Telvimex.LabCore.Security
         {
             IEnumerable<X509Certificate2> list = certificates.Cast<X509Certificate2>();
 
-            IEnumerable<X509Certificate2> foundCertificate = list.Where(c =>
+            return list.Where(c =>
                     (c.SubjectName.Name.EqualsIgnoreCase(subjectContent)
                     || c.Subject.Contains(subjectContent))
                     && c.HasPrivateKey
                     && c.Verify());
-
-            return foundCertificate;
         }
     }
 }
