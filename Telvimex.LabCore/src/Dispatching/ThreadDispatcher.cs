@@ -101,7 +101,7 @@ namespace Telvimex.LabCore.Dispatching
         {
             Guard.ArgumentIsNotNull(functionToExecute, "functionToExecute");
 
-            return CheckAccess() ? functionToExecute() : (T)dispatcher.Invoke(functionToExecute);
+            return CheckAccess() ? functionToExecute() : dispatcher.Invoke(functionToExecute);
         }
 
         private IBackgroundTask Start(BackgroundTask task, ProgressChangedEventHandler progressChanged)

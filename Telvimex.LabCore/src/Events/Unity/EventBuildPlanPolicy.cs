@@ -28,7 +28,7 @@ namespace Telvimex.LabCore.Events.Unity
             // default broker.
             if (context.Existing == null)
             {
-                context.Existing = EventAggregator.GetEvent((Type)context.BuildKey.Type);
+                context.Existing = EventAggregator.GetEvent(context.BuildKey.Type);
             }
         }
 

@@ -23,7 +23,7 @@ namespace Telvimex.LabCore.Events.Unity
 
             // Only events resolved as a dependency of another object come from the aggregator.
             // Resolving an event type directly builds it normally.
-            if (typeof(IEvent).IsAssignableFrom((Type)context.BuildKey.Type) && IsDependency(context))
+            if (typeof(IEvent).IsAssignableFrom(context.BuildKey.Type) && IsDependency(context))
             {
                 IBuildPlanPolicy policy = new EventBuildPlanPolicy(EventAggregator);
                 context.Policies.Set<IBuildPlanPolicy>(policy, context.BuildKey);
