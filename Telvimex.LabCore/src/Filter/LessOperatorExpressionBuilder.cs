@@ -59,17 +59,15 @@ namespace Telvimex.LabCore.Filter
 
             // Before day D means before its midnight, so a value at D 18:00 still gives field < D
             // 00:00 and excludes all of D. A value that cannot be read as a date throws here.
-            var expectedDateTime = ((DateTime?)Convert.ToDateTime(((ValueOperand)operation.RightOperand).Value, CultureInfo.InvariantCulture))
-                                    .Value;
+            var expectedDateTime = Convert.ToDateTime(((ValueOperand)operation.RightOperand).Value, CultureInfo.InvariantCulture);
             var updatedOperation = new BinaryOperation((FieldMetadata)operation.LeftOperand,
                                           new DateTime(expectedDateTime.Year,
                                                        expectedDateTime.Month,
                                                        expectedDateTime.Day, 0, 0, 0, 0),
                                           BinaryOperator.Less);
 
-            var invokeExpression = Expression.LessThan(expressionBuilder.Build(updatedOperation.LeftOperand),
+            return Expression.LessThan(expressionBuilder.Build(updatedOperation.LeftOperand),
                 expressionBuilder.Build(updatedOperation.RightOperand));
-            return invokeExpression;
         }
     }
 }

@@ -66,8 +66,7 @@ namespace Telvimex.LabCore.Security
             Guard.ArgumentIsNotNull(password, nameof(password));
             Guard.ArgumentIsNotNull(salt, nameof(salt));
 
-            byte[] key = DeriveAesKey(password, salt, iterationCount);
-            return key;
+            return DeriveAesKey(password, salt, iterationCount);
         }
 
         public byte[] GetKey(string keyFilePath)
@@ -182,8 +181,7 @@ namespace Telvimex.LabCore.Security
 
             GuardKeyIsValid(key);
 
-            var aesManaged = new AesManaged { Key = key, IV = iv, Padding = PaddingMode.PKCS7 };
-            return aesManaged;
+            return new AesManaged { Key = key, IV = iv, Padding = PaddingMode.PKCS7 };
         }
 
         public byte[] CreateRandomValue()
@@ -231,9 +229,9 @@ namespace Telvimex.LabCore.Security
         {
             try
             {
-                using (Stream outpuStream = fileSystemAdapter.OpenWriteStream(keyFilePath))
+                using (Stream outputStream = fileSystemAdapter.OpenWriteStream(keyFilePath))
                 {
-                    XmlSerializerHelper.Serialize(outpuStream, encryptionInfo);
+                    XmlSerializerHelper.Serialize(outputStream, encryptionInfo);
                 }
             }
             catch (IOException e)
@@ -246,10 +244,9 @@ namespace Telvimex.LabCore.Security
         {
             try
             {
-                using (Stream outpuStream = fileSystemAdapter.OpenReadStream(keyFilePath))
+                using (Stream inputStream = fileSystemAdapter.OpenReadStream(keyFilePath))
                 {
-                    EncryptionInfo encryptionInfo = XmlSerializerHelper.Deserialize<EncryptionInfo>(outpuStream);
-                    return encryptionInfo;
+                    return XmlSerializerHelper.Deserialize<EncryptionInfo>(inputStream);
                 }
             }
             catch (IOException e)
