@@ -11,47 +11,47 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation
         /// </summary>
         public static double OptimumSearch(ScalarFunction scalarFunction, int xmin = 0, int xmax = 100)
         {
-            double num;
-            double num2;
-            double num3 = xmin;
-            double num4 = xmax;
+            double mid;
+            double value;
+            double lower = xmin;
+            double upper = xmax;
             do
             {
-                num = 0.5*(num3 + num4);
-                num2 = scalarFunction.Invoke(num);
-                if (num2 < 0)
+                mid = 0.5*(lower + upper);
+                value = scalarFunction.Invoke(mid);
+                if (value < 0)
                 {
-                    num3 = num;
+                    lower = mid;
                 }
                 else
                 {
-                    num4 = num;
+                    upper = mid;
                 }
-            } while (Math.Abs(num3 - num4) > 0.0010);
+            } while (Math.Abs(lower - upper) > 0.0010);
             // This is the midpoint of the final interval.
-            return 500*(num3 + num4)/1000;
+            return 500*(lower + upper)/1000;
         }
 
         public static double OptimumSearch(ParametrizedFunction parametrizedFunction, int xmin, int xmax)
         {
-            double num;
-            double num2;
-            double num3 = xmin;
-            double num4 = xmax;
+            double mid;
+            double value;
+            double lower = xmin;
+            double upper = xmax;
             do
             {
-                num = 0.5*(num3 + num4);
-                num2 = parametrizedFunction.Value(num);
-                if (num2 < 0)
+                mid = 0.5*(lower + upper);
+                value = parametrizedFunction.Value(mid);
+                if (value < 0)
                 {
-                    num3 = num;
+                    lower = mid;
                 }
                 else
                 {
-                    num4 = num;
+                    upper = mid;
                 }
-            } while (Math.Abs(num3 - num4) > 0.0010);
-            return 500*(num3 + num4)/1000;
+            } while (Math.Abs(lower - upper) > 0.0010);
+            return 500*(lower + upper)/1000;
         }
 
         /// <summary>
@@ -61,13 +61,13 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation
         public static double ParabolicSearch(double x1, double x2, double x3, int numberOfIterations,
             ScalarFunction scalarFunction, double min, double max)
         {
-            var array = new[]
+            var points = new[]
             {
                 x1,
                 x2,
                 x3
             };
-            var array2 = new[]
+            var values = new[]
             {
                 scalarFunction.Invoke(x1),
                 scalarFunction.Invoke(x2),
@@ -77,63 +77,63 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation
             {
                 // These three compare-and-swap steps sort the points by abscissa while keeping
                 // each function value with its point.
-                if (array[1] < array[0])
+                if (points[1] < points[0])
                 {
-                    var num = array[1];
-                    var num2 = array2[1];
-                    array[1] = array[0];
-                    array2[1] = array2[0];
-                    array[0] = num;
-                    array2[0] = num2;
+                    var swapPoint = points[1];
+                    var swapValue = values[1];
+                    points[1] = points[0];
+                    values[1] = values[0];
+                    points[0] = swapPoint;
+                    values[0] = swapValue;
                 }
-                if (array[2] < array[1])
+                if (points[2] < points[1])
                 {
-                    var num = array[2];
-                    var num2 = array2[2];
-                    array[2] = array[1];
-                    array2[2] = array2[1];
-                    array[1] = num;
-                    array2[1] = num2;
+                    var swapPoint = points[2];
+                    var swapValue = values[2];
+                    points[2] = points[1];
+                    values[2] = values[1];
+                    points[1] = swapPoint;
+                    values[1] = swapValue;
                 }
-                if (array[1] < array[0])
+                if (points[1] < points[0])
                 {
-                    var num = array[1];
-                    var num2 = array2[1];
-                    array[1] = array[0];
-                    array2[1] = array2[0];
-                    array[0] = num;
-                    array2[0] = num2;
+                    var swapPoint = points[1];
+                    var swapValue = values[1];
+                    points[1] = points[0];
+                    values[1] = values[0];
+                    points[0] = swapPoint;
+                    values[0] = swapValue;
                 }
-                var num3 = (array[1] - array[0])*(array2[1] - array2[2]) - (array[1] - array[2])*(array2[1] - array2[0]);
-                double num4;
+                var denominator = (points[1] - points[0])*(values[1] - values[2]) - (points[1] - points[2])*(values[1] - values[0]);
+                double next;
                 // A positive denominator means the parabola opens upward, so its vertex is a
                 // minimum. Otherwise the step mirrors the middle point past the end with the lower
                 // function value.
-                if (num3 > 0.0)
+                if (denominator > 0.0)
                 {
-                    num4 = array[1] -
+                    next = points[1] -
                            0.5*
-                           (Misc.Square(array[1] - array[0])*(array2[1] - array2[2]) -
-                            Misc.Square(array[1] - array[2])*(array2[1] - array2[0]))/num3;
+                           (Misc.Square(points[1] - points[0])*(values[1] - values[2]) -
+                            Misc.Square(points[1] - points[2])*(values[1] - values[0]))/denominator;
                 }
                 else
                 {
-                    num4 = (array2[0] < array2[2]) ? 2.0*array[2] - array[1] : 2.0*array[0] - array[1];
+                    next = (values[0] < values[2]) ? 2.0*points[2] - points[1] : 2.0*points[0] - points[1];
                 }
-                if (array2[0] < array2[2])
+                if (values[0] < values[2])
                 {
                     // The new point replaces the end with the higher function value. A vertex
                     // beyond max or below min is pulled halfway toward that limit.
-                    array[0] = (num4 > max) ? (0.5*(0.5*(array[1] + array[2]) + max)) : num4;
-                    array2[0] = scalarFunction.Invoke(array[0]);
+                    points[0] = (next > max) ? (0.5*(0.5*(points[1] + points[2]) + max)) : next;
+                    values[0] = scalarFunction.Invoke(points[0]);
                 }
                 else
                 {
-                    array[2] = (num4 < min) ? (0.5*(0.5*(array[0] + array[1]) + min)) : num4;
-                    array2[2] = scalarFunction.Invoke(array[2]);
+                    points[2] = (next < min) ? (0.5*(0.5*(points[0] + points[1]) + min)) : next;
+                    values[2] = scalarFunction.Invoke(points[2]);
                 }
             }
-            return (array[0] + array[1] + array[2])/3.0;
+            return (points[0] + points[1] + points[2])/3.0;
         }
     }
 }
