@@ -33,42 +33,42 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic
 
             try
             {
-                var array = new double[2];
+                var coefficients = new double[2];
                 // Assumes at most 6 channels and 6 spectrum entries; more inputs would overrun
                 // these arrays.
-                var array2 = new double[6];
-                var array3 = new double[6,2];
+                var baselines = new double[6];
+                var spectra = new double[6,2];
                 for (var i = 0; i < 6; i++)
                 {
-                    array3[i, 0] = currentGlobalParameters.BlankSignalSpectrum[i];
-                    array3[i, 1] = currentGlobalParameters.DyeSignalSpectrum[i];
+                    spectra[i, 0] = currentGlobalParameters.BlankSignalSpectrum[i];
+                    spectra[i, 1] = currentGlobalParameters.DyeSignalSpectrum[i];
                 }
                 for (var i = 0; i < inputSet.Inputs.Length; i++)
                 {
-                    array2[i] = outputSet.Outputs[i].Parameters[1];
+                    baselines[i] = outputSet.Outputs[i].Parameters[1];
                 }
                 // An augmented 2x3 matrix: the columns [A^T A | A^T y].
-                var array4 = new double[2,3];
-                var matrix = MatrixOperations.Transpose(array3);
-                MatrixOperations.InsertMatrix(array4, MatrixOperations.Multiply(matrix, array3), 0, 0);
-                var array5 = MatrixOperations.Multiply(matrix, array2);
-                MatrixOperations.InsertVector(array4, array5, 0, 2);
-                double result2;
-                LinearSystem.SolveLinearSystem(array4, array, out result2);
-                outputSet.AutoFluorescenceValue = array[0];
-                outputSet.DyeBaselineSignalComponent = array[1];
+                var normalEquations = new double[2,3];
+                var spectraTransposed = MatrixOperations.Transpose(spectra);
+                MatrixOperations.InsertMatrix(normalEquations, MatrixOperations.Multiply(spectraTransposed, spectra), 0, 0);
+                var projectedBaselines = MatrixOperations.Multiply(spectraTransposed, baselines);
+                MatrixOperations.InsertVector(normalEquations, projectedBaselines, 0, 2);
+                double determinant;
+                LinearSystem.SolveLinearSystem(normalEquations, coefficients, out determinant);
+                outputSet.AutoFluorescenceValue = coefficients[0];
+                outputSet.DyeBaselineSignalComponent = coefficients[1];
                 // The subtraction is skipped if either component is not positive, yet both fitted
                 // values are still reported.
-                if (array[0] > 0.0 && array[1] > 0.0)
+                if (coefficients[0] > 0.0 && coefficients[1] > 0.0)
                 {
                     for (var i = 0; i < inputSet.Inputs.Length; i++)
                     {
-                        var num = inputSet.Inputs[i];
-                        for (var j = 0; j < num.NumberOfData; j++)
+                        var input = inputSet.Inputs[i];
+                        for (var j = 0; j < input.NumberOfData; j++)
                         {
                             // Input.Y is modified in place, so this must run before the curves are
                             // fitted.
-                            num.Y[j] -= array[0]*currentGlobalParameters.BlankSignalSpectrum[i];
+                            input.Y[j] -= coefficients[0]*currentGlobalParameters.BlankSignalSpectrum[i];
                         }
                     }
                     result = true;
@@ -104,7 +104,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic
                     continue;
                 }
                 // The control channel number starts at 1.
-                var output2 = outputSet.Outputs[currentGlobalParameters.InternalControlChannels[i] - 1];
+                var controlOutput = outputSet.Outputs[currentGlobalParameters.InternalControlChannels[i] - 1];
                 // The result defaults to Invalid, and each rule below only upgrades it.
                 output.QualitativeResult = IntermediateResultStrings.Invalid;
                 switch (currentGlobalParameters.QualitativeResultMethod[i])
@@ -114,14 +114,14 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic
                     case 1:
                         if (output.IntermediateResult == IntermediateResultStrings.Positive)
                         {
-                            if (output2.IntermediateResult != IntermediateResultStrings.Invalid)
+                            if (controlOutput.IntermediateResult != IntermediateResultStrings.Invalid)
                             {
                                 output.QualitativeResult = IntermediateResultStrings.Positive;
                             }
                         }
                         else if (output.IntermediateResult == IntermediateResultStrings.Indetermined)
                         {
-                            if (output2.IntermediateResult != IntermediateResultStrings.Invalid)
+                            if (controlOutput.IntermediateResult != IntermediateResultStrings.Invalid)
                             {
                                 output.QualitativeResult = IntermediateResultStrings.Indetermined;
                             }
@@ -129,7 +129,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic
                         else
                         {
                             if (output.IntermediateResult == IntermediateResultStrings.Negative &&
-                                output2.IntermediateResult == IntermediateResultStrings.Positive)
+                                controlOutput.IntermediateResult == IntermediateResultStrings.Positive)
                             {
                                 output.QualitativeResult = IntermediateResultStrings.Negative;
                             }
@@ -137,7 +137,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic
                         break;
                     case 2:
                         if (output.IntermediateResult == IntermediateResultStrings.Negative &&
-                            output2.IntermediateResult == IntermediateResultStrings.Positive)
+                            controlOutput.IntermediateResult == IntermediateResultStrings.Positive)
                         {
                             output.QualitativeResult = IntermediateResultStrings.Negative;
                         }
@@ -146,7 +146,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic
                     // positive.
                     case 3:
                         if (output.IntermediateResult == IntermediateResultStrings.Positive &&
-                            output2.IntermediateResult == IntermediateResultStrings.Positive)
+                            controlOutput.IntermediateResult == IntermediateResultStrings.Positive)
                         {
                             output.QualitativeResult = IntermediateResultStrings.Positive;
                         }
@@ -175,8 +175,8 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic
                         else
                         {
                             var ct = outputSet.Outputs[i].Ct1;
-                            Output output2 = null;
-                            double num = double.NaN;
+                            Output controlOutput = null;
+                            double deltaCt = double.NaN;
                             // Method codes of 10 and above are treated as dual-channel and need a
                             // control channel.
                             if ((int)currentGlobalParameters.QuantificationMethod[i] >= 10)
@@ -184,13 +184,13 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic
                                 if (currentGlobalParameters.InternalControlChannels[i] > 0 &&
                                     currentGlobalParameters.InternalControlChannels[i] <= inputSet.Inputs.Length)
                                 {
-                                    output2 = outputSet.Outputs[currentGlobalParameters.InternalControlChannels[i] - 1];
-                                    if (output2.IntermediateResult == IntermediateResultStrings.Positive)
+                                    controlOutput = outputSet.Outputs[currentGlobalParameters.InternalControlChannels[i] - 1];
+                                    if (controlOutput.IntermediateResult == IntermediateResultStrings.Positive)
                                     {
                                         // ΔCt = control Ct minus target Ct. It stays NaN when the
                                         // control is not positive, and the titer is then NaN.
-                                        num = output2.Ct1 - ct;
-                                        outputSet.Outputs[i].DeltaCt = num;
+                                        deltaCt = controlOutput.Ct1 - ct;
+                                        outputSet.Outputs[i].DeltaCt = deltaCt;
                                     }
                                 }
                                 else
@@ -210,25 +210,25 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic
                                     // The one- and two-parameter functions are given -ΔCt, which
                                     // is the target Ct minus the control Ct, so they take the same
                                     // direction as Ct in single-channel mode.
-                                    output.Titer = titerCalculator.OneParameterFunction(-num);
+                                    output.Titer = titerCalculator.OneParameterFunction(-deltaCt);
                                     break;
                                 case GlobalParameters.TiterMethod.SingleChannelTwoParameter:
                                     output.Titer = titerCalculator.TwoParameter(ct);
                                     break;
                                 case GlobalParameters.TiterMethod.DualChannelTwoParameter:
-                                    output.Titer = titerCalculator.TwoParameter(-num);
+                                    output.Titer = titerCalculator.TwoParameter(-deltaCt);
                                     break;
                                 case GlobalParameters.TiterMethod.SingleChannelPolynomial:
                                     output.Titer = titerCalculator.NegativePolynomial(ct);
                                     break;
                                 case GlobalParameters.TiterMethod.DualChannelPolynomial:
-                                    output.Titer = titerCalculator.PositivePolynomial(num);
+                                    output.Titer = titerCalculator.PositivePolynomial(deltaCt);
                                     break;
                                 case GlobalParameters.TiterMethod.SingleChannelRcm2:
                                     output.Titer = titerCalculator.PositivePolynomial(ct);
                                     break;
                                 case GlobalParameters.TiterMethod.DualChannelRcm2:
-                                    output.Titer = titerCalculator.PositivePolynomial(num);
+                                    output.Titer = titerCalculator.PositivePolynomial(deltaCt);
                                     break;
                                 case GlobalParameters.TiterMethod.SingleChannelDirect:
                                     output.Titer =
@@ -237,23 +237,23 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic
                                                                            output.OptimalModel.P6));
                                     break;
                                 case GlobalParameters.TiterMethod.DualChannelDirect:
-                                    // output2 is null if the method code is below 10. In that case
+                                    // controlOutput is null if the method code is below 10. In that case
                                     // this line throws.
-                                    var ct3 = output2.Ct1*(output2.OptimalModel.P4 + output2.OptimalModel.P6);
-                                    var ct4 = ct*(output.OptimalModel.P4 + output.OptimalModel.P6);
-                                    output.Titer = titerCalculator.DirectExponential(ct3 - ct4);
+                                    var controlExponent = controlOutput.Ct1*(controlOutput.OptimalModel.P4 + controlOutput.OptimalModel.P6);
+                                    var targetExponent = ct*(output.OptimalModel.P4 + output.OptimalModel.P6);
+                                    output.Titer = titerCalculator.DirectExponential(controlExponent - targetExponent);
                                     break;
                                 case GlobalParameters.TiterMethod.SingleChannelBump:
                                     output.Titer = titerCalculator.BumpFunction(ct);
                                     break;
                                 case GlobalParameters.TiterMethod.DualChannelBump:
-                                    output.Titer = titerCalculator.BumpFunction(num);
+                                    output.Titer = titerCalculator.BumpFunction(deltaCt);
                                     break;
                                 case GlobalParameters.TiterMethod.SingleChannelSnake:
                                     output.Titer = titerCalculator.SnakeFunction(ct);
                                     break;
                                 case GlobalParameters.TiterMethod.DualChannelSnake:
-                                    output.Titer = titerCalculator.SnakeFunction(num);
+                                    output.Titer = titerCalculator.SnakeFunction(deltaCt);
                                     break;
                             }
                             // Negative titers, titers above 1e50 and NaN titers are treated
@@ -281,21 +281,21 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic
                 return;
             }
 
-            double num = 0;
-            double num2 = 0;
-            double num3 = 0;
+            double dotProduct = 0;
+            double baselineNorm = 0;
+            double blankNorm = 0;
             for (var i = 0; i < inputSet.Inputs.Length; i++)
             {
-                var num4 = outputSet.Outputs[i].Parameters[1];
-                var num5 = currentGlobalParameters.BlankSignalSpectrum[i];
-                num2 += Misc.Square(num4);
-                num3 += Misc.Square(num5);
-                num += num4*num5;
+                var baseline = outputSet.Outputs[i].Parameters[1];
+                var blank = currentGlobalParameters.BlankSignalSpectrum[i];
+                baselineNorm += Misc.Square(baseline);
+                blankNorm += Misc.Square(blank);
+                dotProduct += baseline*blank;
             }
-            num2 = Math.Sqrt(num2);
-            num3 = Math.Sqrt(num3);
+            baselineNorm = Math.Sqrt(baselineNorm);
+            blankNorm = Math.Sqrt(blankNorm);
             // This is NaN if all baselines or all blank entries are zero.
-            outputSet.SignalProjectionNumber = num/(num2*num3);
+            outputSet.SignalProjectionNumber = dotProduct/(baselineNorm*blankNorm);
             // A limit of 0 or below turns the check off. Otherwise every channel is marked
             // Invalid, including ones that were already classified.
             if (currentGlobalParameters.MaxValidSignalProjectionNumber > 0.0 && outputSet.SignalProjectionNumber > currentGlobalParameters.MaxValidSignalProjectionNumber)
