@@ -76,11 +76,8 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic
             }
             catch (Exception ex)
             {
-                var outputMessages = outputSet;
-                var text = Telvimex.DP.CalcPack.Algorithms.Kinetic.Interface.OutputMessages.MultichannelCalculationError;
-                var message = ex.Message;
-                outputMessages.SetMessages(new Message(ErrorCode.General,
-                    string.Concat(text, "(", message, ")")));
+                outputSet.SetMessages(new Message(ErrorCode.General,
+                    string.Concat(OutputMessages.MultichannelCalculationError, "(", ex.Message, ")")));
             }
             return result;
         }
