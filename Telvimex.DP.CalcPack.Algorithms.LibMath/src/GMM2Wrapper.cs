@@ -12,9 +12,9 @@ namespace Telvimex.DP.CalcPack.Algorithms.LibMath
 		{
 			// Each component uses three coefficients, {weight exponent, centre, width}, so six in
 			// total.
-			double num = (x - coefficients[1]) / coefficients[2];
-			double num2 = (x - coefficients[4]) / coefficients[5];
-			return Math.Exp(-(coefficients[0]) - 0.5 * num * num) + Math.Exp(-(coefficients[3]) - 0.5 * num2 * num2);
+			double z1 = (x - coefficients[1]) / coefficients[2];
+			double z2 = (x - coefficients[4]) / coefficients[5];
+			return Math.Exp(-(coefficients[0]) - 0.5 * z1 * z1) + Math.Exp(-(coefficients[3]) - 0.5 * z2 * z2);
 		}
 	}
 }
