@@ -338,19 +338,19 @@ namespace Telvimex.DP.CalcPack.Algorithms.LibMath
 
                     DoubleSigmoidFunction ds = new DoubleSigmoidFunction();
                     success = LevenbergMarquardt.NonlinearRegress(new LevenbergMarquardt.FunctionalDelegate(ds.DoubleSigmoidWithX),
-                        median, (object)new VectorPair(xyData.X, xyData.Y), _maxIterations, _tolerance, out x, out fitResidual);
+                        median, new VectorPair(xyData.X, xyData.Y), _maxIterations, _tolerance, out x, out fitResidual);
                 }
                 else if (_weightingMethod == 1)
                 {
                     DoubleSigmoidFunction ds = new DoubleSigmoidFunction();
                     success = LevenbergMarquardt.NonlinearRegress(new LevenbergMarquardt.FunctionalDelegate(ds.DoubleSigmoid),
-                        median, (object)workData, _maxIterations, _tolerance, out x, out fitResidual);
+                        median, workData, _maxIterations, _tolerance, out x, out fitResidual);
                 }
                 else
                 {
                     var fitSelection = new WeightedDoubleSigmoidFunction(_weightingMethod, _baselineStart);
                     success = LevenbergMarquardt.NonlinearRegress(new LevenbergMarquardt.WeightedFunctionalDelegate(fitSelection.DoubleSigmoid),
-                        median, (object)workData, _maxIterations, _tolerance, out x, out fitResidual);
+                        median, workData, _maxIterations, _tolerance, out x, out fitResidual);
                 }
             }
             catch

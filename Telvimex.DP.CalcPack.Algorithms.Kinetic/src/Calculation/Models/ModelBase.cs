@@ -350,7 +350,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
             // CtCalculationMethods.None leaves Output.Ct1 and Output.Ct2 untouched.
             if (this.Input.CtMethod != CtCalculationMethods.None)
             {
-                this.ctCalculationMethods[(long)this.Input.CtMethod]();
+                this.ctCalculationMethods[this.Input.CtMethod]();
             }
         }
 
