@@ -224,9 +224,9 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
             // e) Right value for center parameter and minimal step distance
             ApplyRule5(true, false);
             // ApplyRule6 has no comment of its own here. Rule letters skip f accordingly.
-            ApplyRule6(1.61, 0.1);
+            ApplyRule6(ProjectionLimits.Rule6.MaxS, ProjectionLimits.Rule6.MinS);
             // g) Avoid mirrored position of center and step center
-            ApplyRule7(0.05, 1.1);
+            ApplyRule7(ProjectionLimits.Rule7.MinGrowthAtZero, ProjectionLimits.Rule7.P4High);
             // h) Correct order of amplitudes
             ApplyRule8();
         }

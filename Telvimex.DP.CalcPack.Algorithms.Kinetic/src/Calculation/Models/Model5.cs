@@ -217,8 +217,8 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
 			ApplyRule3();
 			ApplyRule4();
 			ApplyRule5(true, false);
-			ApplyRule6(1.61, 0.1);
-			ApplyRule7(0.05, 1.1);
+			ApplyRule6(ProjectionLimits.Rule6.MaxS, ProjectionLimits.Rule6.MinS);
+			ApplyRule7(ProjectionLimits.Rule7.MinGrowthAtZero, ProjectionLimits.Rule7.P4High);
 			ApplyRule8();
 
             // Bounds the tail amplitude to the sign of P1, between 1e-8 and a quarter of P1 plus

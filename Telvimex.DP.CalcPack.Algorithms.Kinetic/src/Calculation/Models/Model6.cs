@@ -199,8 +199,8 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
 			ApplyRule3();
 			ApplyRule4();
 			ApplyRule5(true, true);
-			ApplyRule6(1.61, 0.1);
-			ApplyRule7(0.05, 1.1);
+			ApplyRule6(ProjectionLimits.Rule6.MaxS, ProjectionLimits.Rule6.MinS);
+			ApplyRule7(ProjectionLimits.Rule7.MinGrowthAtZero, ProjectionLimits.Rule7.P4High);
 			ApplyRule8();
 
 			double xMin = Xmin;

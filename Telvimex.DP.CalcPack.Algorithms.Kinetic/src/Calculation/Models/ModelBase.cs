@@ -1344,7 +1344,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
             // The relative baseline slope, signed by P1, is kept within -0.01 to 0.04.
             double k2a = this.P2 * System.Math.Sign(this.P1);
             double k2 = k2a;
-            Misc.Restrict(ref k2, -0.01, 0.04);
+            Misc.Restrict(ref k2, ProjectionLimits.Rule1.P2Low, ProjectionLimits.Rule1.P2High);
             if (k2 == k2a)
             {
                 result = false;
@@ -1370,9 +1370,9 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
             bool result = false;
             // p1 is pushed away from zero by at least 1e-8; p3 and p8 are given P1's sign and a
             // magnitude of at least 1e-6.
-            result = Misc.Outstrict(ref this.Parameters[1], 1.0e-8, 1.0e-8) ? true : result;
-            result = Misc.RestrictWithSign(ref this.Parameters[3], this.P1, 1.0e-6, double.NaN) ? true : result;
-            result = Misc.RestrictWithSign(ref this.Parameters[8], this.P1, 1.0e-6, double.NaN) ? true : result;
+            result = Misc.Outstrict(ref this.Parameters[1], ProjectionLimits.Rule2.P1Low, ProjectionLimits.Rule2.P1High) ? true : result;
+            result = Misc.RestrictWithSign(ref this.Parameters[3], this.P1, ProjectionLimits.Rule2.P3Low, double.NaN) ? true : result;
+            result = Misc.RestrictWithSign(ref this.Parameters[8], this.P1, ProjectionLimits.Rule2.P8Low, double.NaN) ? true : result;
             return result;
         }
 
@@ -1440,7 +1440,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
             return result;
         }
 
-        protected bool ApplyRule6(double maxS = 1.61, double minS = 0.1)
+        protected bool ApplyRule6(double maxS = ProjectionLimits.Rule6.MaxS, double minS = ProjectionLimits.Rule6.MinS)
         {
             // prevent collision of sigmoid slopes
             bool result;
@@ -1461,7 +1461,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
             return result;
         }
 
-        protected bool ApplyRule7(double minGrowthAtZero = 0.05, double upperLimitP4 = 1.1)
+        protected bool ApplyRule7(double minGrowthAtZero = ProjectionLimits.Rule7.MinGrowthAtZero, double upperLimitP4 = ProjectionLimits.Rule7.P4High)
         {
             // prevent collision of sigmoid slopes and maintain growth range above
             // "noise level", but keep slopes at least downwards at low cycle numbers
