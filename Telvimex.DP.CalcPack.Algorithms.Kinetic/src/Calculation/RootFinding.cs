@@ -9,7 +9,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation
         /// Bisection that assumes the function is negative below the root and non-negative above
         /// it, within [xmin, xmax]. It stops once the interval is 0.001 wide.
         /// </summary>
-        public static double OptimumSearch(ScalarFunction scalarFunction, int xmin = 0, int xmax = 100)
+        public static double OptimumSearch(ScalarFunction scalarFunction, int xmin = Constants.LowestValidCycleNumber, int xmax = Constants.HighestValidCycleNumber)
         {
             double mid;
             double value;

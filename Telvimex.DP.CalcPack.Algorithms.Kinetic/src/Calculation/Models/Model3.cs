@@ -442,8 +442,8 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
         {
             // Ct1 uses the threshold fraction of the total rise. Ct2 shifts the target up by P3,
             // so it falls in the second phase.
-            Output.Ct1 = RootFinding.OptimumSearch(CtPartialGrowthThresholdFunction, 0, 100);
-            Output.Ct2 = RootFinding.OptimumSearch(CtPartialGrowthThresholdFunction2, 0, 100);
+            Output.Ct1 = RootFinding.OptimumSearch(CtPartialGrowthThresholdFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
+            Output.Ct2 = RootFinding.OptimumSearch(CtPartialGrowthThresholdFunction2, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
         }
         protected override double CtPartialGrowthThresholdFunction(double ct1)
         {
@@ -458,8 +458,8 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
 
         public override void CtMethodRelativeInterceptIncrease()
         {
-            Output.Ct1 = RootFinding.OptimumSearch(CtRelativeInterceptIncreaseFunction, 0, 100);
-            Output.Ct2 = RootFinding.OptimumSearch(CtRelativeInterceptIncreaseFunction2, 0, 100);
+            Output.Ct1 = RootFinding.OptimumSearch(CtRelativeInterceptIncreaseFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
+            Output.Ct2 = RootFinding.OptimumSearch(CtRelativeInterceptIncreaseFunction2, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
 
         }
         protected override double CtRelativeInterceptIncreaseFunction(double ct1)
@@ -472,8 +472,8 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
         }
         public override void CtMethodRelativeExponentialIncrease()
         {
-            Output.Ct1 = RootFinding.OptimumSearch(CtRelativeExponentialIncreaseFunction, 0, 100);
-            Output.Ct2 = RootFinding.OptimumSearch(CtRelativeExponentialIncreaseFunction2, 0, 100);
+            Output.Ct1 = RootFinding.OptimumSearch(CtRelativeExponentialIncreaseFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
+            Output.Ct2 = RootFinding.OptimumSearch(CtRelativeExponentialIncreaseFunction2, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
 
         }
         protected override double CtRelativeExponentialIncreaseFunction(double ct1)
@@ -489,8 +489,8 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
 
         public override void CtMethodPartialExponentialGrowth()
         {
-            Output.Ct1 = RootFinding.OptimumSearch(CtPartialExponentialGrowthFunction, 0, 100);
-            Output.Ct2 = RootFinding.OptimumSearch(CtPartialExponentialGrowthFunction2, 0, 100);
+            Output.Ct1 = RootFinding.OptimumSearch(CtPartialExponentialGrowthFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
+            Output.Ct2 = RootFinding.OptimumSearch(CtPartialExponentialGrowthFunction2, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
 
         }
         protected override double CtPartialExponentialGrowthFunction(double ct1)
@@ -515,8 +515,8 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
 
         public override void CtMethodBaselineNoiseIncrease()
         {
-            Output.Ct1 = RootFinding.OptimumSearch(CtBaselineNoiseIncreaseFunction, 0, 100);
-            Output.Ct2 = RootFinding.OptimumSearch(CtBaselineNoiseIncreaseFunction2, 0, 100);
+            Output.Ct1 = RootFinding.OptimumSearch(CtBaselineNoiseIncreaseFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
+            Output.Ct2 = RootFinding.OptimumSearch(CtBaselineNoiseIncreaseFunction2, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
         }
         protected override double CtBaselineNoiseIncreaseFunction(double ct1)
         {
@@ -531,8 +531,8 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
 
         public override void CtMethodLogScaleGrowthThreshold()
         {
-            Output.Ct1 = RootFinding.OptimumSearch(CtLogScaleGrowthThresholdFunction, 0, 100);
-            Output.Ct2 = RootFinding.OptimumSearch(CtLogScaleGrowthThresholdFunction2, 0, 100);
+            Output.Ct1 = RootFinding.OptimumSearch(CtLogScaleGrowthThresholdFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
+            Output.Ct2 = RootFinding.OptimumSearch(CtLogScaleGrowthThresholdFunction2, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
         }
         protected override double CtLogScaleGrowthThresholdFunction(double ct1)
         {
@@ -572,26 +572,26 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
 
         public override void CtMethodTransitionMeasureRiiToPgt()
         {
-            Output.Ct1 = RootFinding.OptimumSearch(CtTransitionMeasureRiiToPgtFunction, 0, 100);
-            Output.Ct2 = RootFinding.OptimumSearch(CtTransitionMeasureRiiToPgtFunction2, 0, 100);
+            Output.Ct1 = RootFinding.OptimumSearch(CtTransitionMeasureRiiToPgtFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
+            Output.Ct2 = RootFinding.OptimumSearch(CtTransitionMeasureRiiToPgtFunction2, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
         }
 
         public override void CtMethodTransitionMeasurePgtToRii()
         {
-            Output.Ct1 = RootFinding.OptimumSearch(CtTransitionMeasurePgtToRiiFunction, 0, 100);
-            Output.Ct2 = RootFinding.OptimumSearch(CtTransitionMeasurePgtToRiiFunction2, 0, 100);
+            Output.Ct1 = RootFinding.OptimumSearch(CtTransitionMeasurePgtToRiiFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
+            Output.Ct2 = RootFinding.OptimumSearch(CtTransitionMeasurePgtToRiiFunction2, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
         }
 
         public override void CtMethodTransitionMeasureIncreasingCt()
         {
-            Output.Ct1 = RootFinding.OptimumSearch(CtTransitionMeasureIncreasingCtFunction, 0, 100);
-            Output.Ct2 = RootFinding.OptimumSearch(CtTransitionMeasureIncreasingCtFunction2, 0, 100);
+            Output.Ct1 = RootFinding.OptimumSearch(CtTransitionMeasureIncreasingCtFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
+            Output.Ct2 = RootFinding.OptimumSearch(CtTransitionMeasureIncreasingCtFunction2, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
         }
 
         public override void CtMethodTransitionMeasureDecreasingCt()
         {
-            Output.Ct1 = RootFinding.OptimumSearch(CtTransitionMeasureDecreasingCtFunction, 0, 100);
-            Output.Ct2 = RootFinding.OptimumSearch(CtTransitionMeasureDecreasingCtFunction2, 0, 100);
+            Output.Ct1 = RootFinding.OptimumSearch(CtTransitionMeasureDecreasingCtFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
+            Output.Ct2 = RootFinding.OptimumSearch(CtTransitionMeasureDecreasingCtFunction2, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
         }
 
         protected override double CtTransitionMeasureRiiToPgtFunction(double ct)
@@ -665,8 +665,8 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
 
         public override void CtMethodAdaptiveGrowthThreshold()
         {
-            Output.Ct1 = RootFinding.OptimumSearch(CtAdaptiveGrowthThresholdFunction, 0, 100);
-            Output.Ct2 = RootFinding.OptimumSearch(CtAdaptiveGrowthThresholdFunction2, 0, 100);
+            Output.Ct1 = RootFinding.OptimumSearch(CtAdaptiveGrowthThresholdFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
+            Output.Ct2 = RootFinding.OptimumSearch(CtAdaptiveGrowthThresholdFunction2, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
         }
         protected override double CtAdaptiveGrowthThresholdFunction(double ct)
         {
@@ -679,8 +679,8 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
 
         public override void CtMethodMixedInterceptGrowthThreshold()
         {
-            Output.Ct1 = RootFinding.OptimumSearch(CtCtMixedInterceptGrowthThresholdFunction, 0, 100);
-            Output.Ct2 = RootFinding.OptimumSearch(CtCtMixedInterceptGrowthThresholdFunction2, 0, 100);
+            Output.Ct1 = RootFinding.OptimumSearch(CtCtMixedInterceptGrowthThresholdFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
+            Output.Ct2 = RootFinding.OptimumSearch(CtCtMixedInterceptGrowthThresholdFunction2, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
         }
         protected override double CtCtMixedInterceptGrowthThresholdFunction(double ct)
         {

@@ -362,7 +362,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
             // The threshold functions below return the model minus the threshold, and
             // OptimumSearch looks for their zero over cycles 0 to 100, not just over the data
             // range.
-            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtRelativeInterceptIncreaseFunction, 0, 100);
+            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtRelativeInterceptIncreaseFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
         }
 
         /// <summary>
@@ -370,7 +370,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
         /// </summary>
         public virtual void CtMethodPartialGrowthThreshold()
         {
-            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtPartialGrowthThresholdFunction, 0, 100);
+            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtPartialGrowthThresholdFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
         }
 
         /// <summary>
@@ -378,7 +378,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
         /// </summary>
         public virtual void CtMethodRelativeExponentialIncrease()
         {
-            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtRelativeExponentialIncreaseFunction, 0, 100);
+            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtRelativeExponentialIncreaseFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
         }
 
         /// <summary>
@@ -386,7 +386,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
         /// </summary>
         public virtual void CtMethodPartialExponentialGrowth()
         {
-            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtPartialExponentialGrowthFunction, 0, 100);
+            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtPartialExponentialGrowthFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
         }
 
         /// <summary>
@@ -420,7 +420,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
         /// </summary>
         public virtual void CtMethodBaselineNoiseIncrease()
         {
-            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtBaselineNoiseIncreaseFunction, 0, 100);
+            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtBaselineNoiseIncreaseFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
         }
 
         /// <summary>
@@ -428,7 +428,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
         /// </summary>
         public virtual void CtMethodLogScaleGrowthThreshold()
         {
-            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtLogScaleGrowthThresholdFunction, 0, 100);
+            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtLogScaleGrowthThresholdFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
         }
 
         /// <summary>
@@ -481,7 +481,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
         /// </summary>
         public virtual void CtMethodTransitionMeasureRiiToPgt()
         {
-            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtTransitionMeasureRiiToPgtFunction, 0, 100);
+            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtTransitionMeasureRiiToPgtFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
         }
 
         /// <summary>
@@ -489,7 +489,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
         /// </summary>
         public virtual void CtMethodTransitionMeasurePgtToRii()
         {
-            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtTransitionMeasurePgtToRiiFunction, 0, 100);
+            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtTransitionMeasurePgtToRiiFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
         }
 
         /// <summary>
@@ -497,7 +497,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
         /// </summary>
         public virtual void CtMethodTransitionMeasureIncreasingCt()
         {
-            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtTransitionMeasureIncreasingCtFunction, 0, 100);
+            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtTransitionMeasureIncreasingCtFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
         }
 
         /// <summary>
@@ -505,7 +505,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
         /// </summary>
         public virtual void CtMethodTransitionMeasureDecreasingCt()
         {
-            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtTransitionMeasureDecreasingCtFunction, 0, 100);
+            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtTransitionMeasureDecreasingCtFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
         }
 
         /// <summary>
@@ -513,7 +513,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
         /// </summary>
         public virtual void CtMethodAdaptiveGrowthThreshold()
         {
-            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtAdaptiveGrowthThresholdFunction, 0, 100);
+            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtAdaptiveGrowthThresholdFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
         }
 
         /// <summary>
@@ -521,7 +521,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
         /// </summary>
         public virtual void CtMethodMixedInterceptGrowthThreshold()
         {
-            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtCtMixedInterceptGrowthThresholdFunction, 0, 100);
+            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtCtMixedInterceptGrowthThresholdFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
         }
 
         /// <summary>
