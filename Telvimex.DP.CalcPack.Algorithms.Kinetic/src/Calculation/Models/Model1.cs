@@ -144,8 +144,8 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
             ApplyRule2();
             ApplyRule4();
             Misc.Restrict(ref Parameters[5], Xmin, Xmax);
-            const double minGrowthAtZero = 0.05;
-            const double upperLimitP4 = 1.1;
+            const double minGrowthAtZero = ProjectionLimits.Rule7.MinGrowthAtZero;
+            const double upperLimitP4 = ProjectionLimits.Rule7.P4High;
             // If the logistic value at x = 0 is still above 5%, P4 and P5 are scaled by the same
             // factor so it falls to 5%, since 1/(1+e^(-P4*P5)) is then 0.05 when P4*P5 = ln 19.
             if (1.0/(1.0 + Misc.Exp(P4*P5)) > minGrowthAtZero && Math.Log(1.0/minGrowthAtZero - 1.0)/(P4*P5) >= 0.0)

@@ -366,14 +366,14 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
             // scaled by a common factor so that P4*P5 reaches log(19), about 2.944, bringing the
             // start value to 5%. If P4*P5 = 1, xshift is sqrt(2.944), about 1.716, and both are
             // multiplied by it.
-            if (1 / (1 + Misc.Exp(P4 * P5)) > 0.05 && Math.Log(1 / 0.05 - 1) / (P4 * P5) >= 0)
+            if (1 / (1 + Misc.Exp(P4 * P5)) > ProjectionLimits.Rule7.MinGrowthAtZero && Math.Log(1 / ProjectionLimits.Rule7.MinGrowthAtZero - 1) / (P4 * P5) >= 0)
             {
-                double xshift = Math.Sqrt(Math.Log(1 / 0.05 - 1) / (Parameters[4] * P5));
+                double xshift = Math.Sqrt(Math.Log(1 / ProjectionLimits.Rule7.MinGrowthAtZero - 1) / (Parameters[4] * P5));
                 // The slope is capped at 1.1. P5 is then set so that P4*P5 still equals log(19).
-                if (P4 * xshift > 1.1)
+                if (P4 * xshift > ProjectionLimits.Rule7.P4High)
                 {
-                    P5 = P4 * P5 * Misc.Square(xshift) / 1.1;
-                    P4 = 1.1;
+                    P5 = P4 * P5 * Misc.Square(xshift) / ProjectionLimits.Rule7.P4High;
+                    P4 = ProjectionLimits.Rule7.P4High;
                 }
                 else
                 {
