@@ -366,14 +366,14 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
             // scaled by a common factor so that P4*P5 reaches log(19), about 2.944, bringing the
             // start value to 5%. If P4*P5 = 1, xshift is sqrt(2.944), about 1.716, and both are
             // multiplied by it.
-            if (1 / (1 + Misc.Exp(P4 * P5)) > 0.05 && Math.Log(1 / 0.05 - 1) / (P4 * P5) >= 0)
+            if (1 / (1 + Misc.Exp(P4 * P5)) > ProjectionLimits.Rule7.MinGrowthAtZero && Math.Log(1 / ProjectionLimits.Rule7.MinGrowthAtZero - 1) / (P4 * P5) >= 0)
             {
-                double xshift = Math.Sqrt(Math.Log(1 / 0.05 - 1) / (Parameters[4] * P5));
+                double xshift = Math.Sqrt(Math.Log(1 / ProjectionLimits.Rule7.MinGrowthAtZero - 1) / (Parameters[4] * P5));
                 // The slope is capped at 1.1. P5 is then set so that P4*P5 still equals log(19).
-                if (P4 * xshift > 1.1)
+                if (P4 * xshift > ProjectionLimits.Rule7.P4High)
                 {
-                    P5 = P4 * P5 * Misc.Square(xshift) / 1.1;
-                    P4 = 1.1;
+                    P5 = P4 * P5 * Misc.Square(xshift) / ProjectionLimits.Rule7.P4High;
+                    P4 = ProjectionLimits.Rule7.P4High;
                 }
                 else
                 {
@@ -442,8 +442,8 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
         {
             // Ct1 uses the threshold fraction of the total rise. Ct2 shifts the target up by P3,
             // so it falls in the second phase.
-            Output.Ct1 = RootFinding.OptimumSearch(CtPartialGrowthThresholdFunction, 0, 100);
-            Output.Ct2 = RootFinding.OptimumSearch(CtPartialGrowthThresholdFunction2, 0, 100);
+            Output.Ct1 = RootFinding.OptimumSearch(CtPartialGrowthThresholdFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
+            Output.Ct2 = RootFinding.OptimumSearch(CtPartialGrowthThresholdFunction2, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
         }
         protected override double CtPartialGrowthThresholdFunction(double ct1)
         {
@@ -458,8 +458,8 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
 
         public override void CtMethodRelativeInterceptIncrease()
         {
-            Output.Ct1 = RootFinding.OptimumSearch(CtRelativeInterceptIncreaseFunction, 0, 100);
-            Output.Ct2 = RootFinding.OptimumSearch(CtRelativeInterceptIncreaseFunction2, 0, 100);
+            Output.Ct1 = RootFinding.OptimumSearch(CtRelativeInterceptIncreaseFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
+            Output.Ct2 = RootFinding.OptimumSearch(CtRelativeInterceptIncreaseFunction2, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
 
         }
         protected override double CtRelativeInterceptIncreaseFunction(double ct1)
@@ -472,8 +472,8 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
         }
         public override void CtMethodRelativeExponentialIncrease()
         {
-            Output.Ct1 = RootFinding.OptimumSearch(CtRelativeExponentialIncreaseFunction, 0, 100);
-            Output.Ct2 = RootFinding.OptimumSearch(CtRelativeExponentialIncreaseFunction2, 0, 100);
+            Output.Ct1 = RootFinding.OptimumSearch(CtRelativeExponentialIncreaseFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
+            Output.Ct2 = RootFinding.OptimumSearch(CtRelativeExponentialIncreaseFunction2, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
 
         }
         protected override double CtRelativeExponentialIncreaseFunction(double ct1)
@@ -489,8 +489,8 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
 
         public override void CtMethodPartialExponentialGrowth()
         {
-            Output.Ct1 = RootFinding.OptimumSearch(CtPartialExponentialGrowthFunction, 0, 100);
-            Output.Ct2 = RootFinding.OptimumSearch(CtPartialExponentialGrowthFunction2, 0, 100);
+            Output.Ct1 = RootFinding.OptimumSearch(CtPartialExponentialGrowthFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
+            Output.Ct2 = RootFinding.OptimumSearch(CtPartialExponentialGrowthFunction2, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
 
         }
         protected override double CtPartialExponentialGrowthFunction(double ct1)
@@ -515,8 +515,8 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
 
         public override void CtMethodBaselineNoiseIncrease()
         {
-            Output.Ct1 = RootFinding.OptimumSearch(CtBaselineNoiseIncreaseFunction, 0, 100);
-            Output.Ct2 = RootFinding.OptimumSearch(CtBaselineNoiseIncreaseFunction2, 0, 100);
+            Output.Ct1 = RootFinding.OptimumSearch(CtBaselineNoiseIncreaseFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
+            Output.Ct2 = RootFinding.OptimumSearch(CtBaselineNoiseIncreaseFunction2, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
         }
         protected override double CtBaselineNoiseIncreaseFunction(double ct1)
         {
@@ -531,8 +531,8 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
 
         public override void CtMethodLogScaleGrowthThreshold()
         {
-            Output.Ct1 = RootFinding.OptimumSearch(CtLogScaleGrowthThresholdFunction, 0, 100);
-            Output.Ct2 = RootFinding.OptimumSearch(CtLogScaleGrowthThresholdFunction2, 0, 100);
+            Output.Ct1 = RootFinding.OptimumSearch(CtLogScaleGrowthThresholdFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
+            Output.Ct2 = RootFinding.OptimumSearch(CtLogScaleGrowthThresholdFunction2, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
         }
         protected override double CtLogScaleGrowthThresholdFunction(double ct1)
         {
@@ -572,26 +572,26 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
 
         public override void CtMethodTransitionMeasureRiiToPgt()
         {
-            Output.Ct1 = RootFinding.OptimumSearch(CtTransitionMeasureRiiToPgtFunction, 0, 100);
-            Output.Ct2 = RootFinding.OptimumSearch(CtTransitionMeasureRiiToPgtFunction2, 0, 100);
+            Output.Ct1 = RootFinding.OptimumSearch(CtTransitionMeasureRiiToPgtFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
+            Output.Ct2 = RootFinding.OptimumSearch(CtTransitionMeasureRiiToPgtFunction2, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
         }
 
         public override void CtMethodTransitionMeasurePgtToRii()
         {
-            Output.Ct1 = RootFinding.OptimumSearch(CtTransitionMeasurePgtToRiiFunction, 0, 100);
-            Output.Ct2 = RootFinding.OptimumSearch(CtTransitionMeasurePgtToRiiFunction2, 0, 100);
+            Output.Ct1 = RootFinding.OptimumSearch(CtTransitionMeasurePgtToRiiFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
+            Output.Ct2 = RootFinding.OptimumSearch(CtTransitionMeasurePgtToRiiFunction2, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
         }
 
         public override void CtMethodTransitionMeasureIncreasingCt()
         {
-            Output.Ct1 = RootFinding.OptimumSearch(CtTransitionMeasureIncreasingCtFunction, 0, 100);
-            Output.Ct2 = RootFinding.OptimumSearch(CtTransitionMeasureIncreasingCtFunction2, 0, 100);
+            Output.Ct1 = RootFinding.OptimumSearch(CtTransitionMeasureIncreasingCtFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
+            Output.Ct2 = RootFinding.OptimumSearch(CtTransitionMeasureIncreasingCtFunction2, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
         }
 
         public override void CtMethodTransitionMeasureDecreasingCt()
         {
-            Output.Ct1 = RootFinding.OptimumSearch(CtTransitionMeasureDecreasingCtFunction, 0, 100);
-            Output.Ct2 = RootFinding.OptimumSearch(CtTransitionMeasureDecreasingCtFunction2, 0, 100);
+            Output.Ct1 = RootFinding.OptimumSearch(CtTransitionMeasureDecreasingCtFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
+            Output.Ct2 = RootFinding.OptimumSearch(CtTransitionMeasureDecreasingCtFunction2, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
         }
 
         protected override double CtTransitionMeasureRiiToPgtFunction(double ct)
@@ -665,8 +665,8 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
 
         public override void CtMethodAdaptiveGrowthThreshold()
         {
-            Output.Ct1 = RootFinding.OptimumSearch(CtAdaptiveGrowthThresholdFunction, 0, 100);
-            Output.Ct2 = RootFinding.OptimumSearch(CtAdaptiveGrowthThresholdFunction2, 0, 100);
+            Output.Ct1 = RootFinding.OptimumSearch(CtAdaptiveGrowthThresholdFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
+            Output.Ct2 = RootFinding.OptimumSearch(CtAdaptiveGrowthThresholdFunction2, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
         }
         protected override double CtAdaptiveGrowthThresholdFunction(double ct)
         {
@@ -679,8 +679,8 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
 
         public override void CtMethodMixedInterceptGrowthThreshold()
         {
-            Output.Ct1 = RootFinding.OptimumSearch(CtCtMixedInterceptGrowthThresholdFunction, 0, 100);
-            Output.Ct2 = RootFinding.OptimumSearch(CtCtMixedInterceptGrowthThresholdFunction2, 0, 100);
+            Output.Ct1 = RootFinding.OptimumSearch(CtCtMixedInterceptGrowthThresholdFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
+            Output.Ct2 = RootFinding.OptimumSearch(CtCtMixedInterceptGrowthThresholdFunction2, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
         }
         protected override double CtCtMixedInterceptGrowthThresholdFunction(double ct)
         {

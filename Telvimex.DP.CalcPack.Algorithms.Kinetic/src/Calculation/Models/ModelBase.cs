@@ -350,7 +350,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
             // CtCalculationMethods.None leaves Output.Ct1 and Output.Ct2 untouched.
             if (this.Input.CtMethod != CtCalculationMethods.None)
             {
-                this.ctCalculationMethods[(long)this.Input.CtMethod]();
+                this.ctCalculationMethods[this.Input.CtMethod]();
             }
         }
 
@@ -362,7 +362,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
             // The threshold functions below return the model minus the threshold, and
             // OptimumSearch looks for their zero over cycles 0 to 100, not just over the data
             // range.
-            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtRelativeInterceptIncreaseFunction, 0, 100);
+            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtRelativeInterceptIncreaseFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
         }
 
         /// <summary>
@@ -370,7 +370,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
         /// </summary>
         public virtual void CtMethodPartialGrowthThreshold()
         {
-            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtPartialGrowthThresholdFunction, 0, 100);
+            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtPartialGrowthThresholdFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
         }
 
         /// <summary>
@@ -378,7 +378,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
         /// </summary>
         public virtual void CtMethodRelativeExponentialIncrease()
         {
-            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtRelativeExponentialIncreaseFunction, 0, 100);
+            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtRelativeExponentialIncreaseFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
         }
 
         /// <summary>
@@ -386,7 +386,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
         /// </summary>
         public virtual void CtMethodPartialExponentialGrowth()
         {
-            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtPartialExponentialGrowthFunction, 0, 100);
+            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtPartialExponentialGrowthFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
         }
 
         /// <summary>
@@ -420,7 +420,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
         /// </summary>
         public virtual void CtMethodBaselineNoiseIncrease()
         {
-            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtBaselineNoiseIncreaseFunction, 0, 100);
+            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtBaselineNoiseIncreaseFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
         }
 
         /// <summary>
@@ -428,7 +428,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
         /// </summary>
         public virtual void CtMethodLogScaleGrowthThreshold()
         {
-            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtLogScaleGrowthThresholdFunction, 0, 100);
+            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtLogScaleGrowthThresholdFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
         }
 
         /// <summary>
@@ -481,7 +481,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
         /// </summary>
         public virtual void CtMethodTransitionMeasureRiiToPgt()
         {
-            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtTransitionMeasureRiiToPgtFunction, 0, 100);
+            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtTransitionMeasureRiiToPgtFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
         }
 
         /// <summary>
@@ -489,7 +489,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
         /// </summary>
         public virtual void CtMethodTransitionMeasurePgtToRii()
         {
-            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtTransitionMeasurePgtToRiiFunction, 0, 100);
+            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtTransitionMeasurePgtToRiiFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
         }
 
         /// <summary>
@@ -497,7 +497,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
         /// </summary>
         public virtual void CtMethodTransitionMeasureIncreasingCt()
         {
-            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtTransitionMeasureIncreasingCtFunction, 0, 100);
+            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtTransitionMeasureIncreasingCtFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
         }
 
         /// <summary>
@@ -505,7 +505,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
         /// </summary>
         public virtual void CtMethodTransitionMeasureDecreasingCt()
         {
-            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtTransitionMeasureDecreasingCtFunction, 0, 100);
+            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtTransitionMeasureDecreasingCtFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
         }
 
         /// <summary>
@@ -513,7 +513,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
         /// </summary>
         public virtual void CtMethodAdaptiveGrowthThreshold()
         {
-            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtAdaptiveGrowthThresholdFunction, 0, 100);
+            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtAdaptiveGrowthThresholdFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
         }
 
         /// <summary>
@@ -521,7 +521,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
         /// </summary>
         public virtual void CtMethodMixedInterceptGrowthThreshold()
         {
-            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtCtMixedInterceptGrowthThresholdFunction, 0, 100);
+            this.Output.Ct1 = RootFinding.OptimumSearch(this.CtCtMixedInterceptGrowthThresholdFunction, Constants.LowestValidCycleNumber, Constants.HighestValidCycleNumber);
         }
 
         /// <summary>
@@ -1344,7 +1344,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
             // The relative baseline slope, signed by P1, is kept within -0.01 to 0.04.
             double k2a = this.P2 * System.Math.Sign(this.P1);
             double k2 = k2a;
-            Misc.Restrict(ref k2, -0.01, 0.04);
+            Misc.Restrict(ref k2, ProjectionLimits.Rule1.P2Low, ProjectionLimits.Rule1.P2High);
             if (k2 == k2a)
             {
                 result = false;
@@ -1370,9 +1370,9 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
             bool result = false;
             // p1 is pushed away from zero by at least 1e-8; p3 and p8 are given P1's sign and a
             // magnitude of at least 1e-6.
-            result = Misc.Outstrict(ref this.Parameters[1], 1.0e-8, 1.0e-8) ? true : result;
-            result = Misc.RestrictWithSign(ref this.Parameters[3], this.P1, 1.0e-6, double.NaN) ? true : result;
-            result = Misc.RestrictWithSign(ref this.Parameters[8], this.P1, 1.0e-6, double.NaN) ? true : result;
+            result = Misc.Outstrict(ref this.Parameters[1], ProjectionLimits.Rule2.P1Low, ProjectionLimits.Rule2.P1High) ? true : result;
+            result = Misc.RestrictWithSign(ref this.Parameters[3], this.P1, ProjectionLimits.Rule2.P3Low, double.NaN) ? true : result;
+            result = Misc.RestrictWithSign(ref this.Parameters[8], this.P1, ProjectionLimits.Rule2.P8Low, double.NaN) ? true : result;
             return result;
         }
 
@@ -1440,7 +1440,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
             return result;
         }
 
-        protected bool ApplyRule6(double maxS = 1.61, double minS = 0.1)
+        protected bool ApplyRule6(double maxS = ProjectionLimits.Rule6.MaxS, double minS = ProjectionLimits.Rule6.MinS)
         {
             // prevent collision of sigmoid slopes
             bool result;
@@ -1461,7 +1461,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
             return result;
         }
 
-        protected bool ApplyRule7(double minGrowthAtZero = 0.05, double upperLimitP4 = 1.1)
+        protected bool ApplyRule7(double minGrowthAtZero = ProjectionLimits.Rule7.MinGrowthAtZero, double upperLimitP4 = ProjectionLimits.Rule7.P4High)
         {
             // prevent collision of sigmoid slopes and maintain growth range above
             // "noise level", but keep slopes at least downwards at low cycle numbers
