@@ -142,8 +142,7 @@ namespace Telvimex.LC120.Infrastructure.Common.Analysis
 
         private void SetEditedFlag(TDataSource graph)
         {
-            bool flag = graph.CallCalculated != graph.Call;
-            graph.EditedCall = flag;
+            graph.EditedCall = graph.CallCalculated != graph.Call;
         }
     }
 }
