@@ -606,8 +606,7 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.Charts
 
                 //clone the section of the bitmap
 
-                System.Drawing.Bitmap bmp2 = bmp.Clone(cropRect, bmp.PixelFormat);
-                return bmp2;
+                return bmp.Clone(cropRect, bmp.PixelFormat);
             }
         }
 
