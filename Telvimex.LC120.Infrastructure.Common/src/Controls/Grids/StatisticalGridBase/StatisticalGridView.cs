@@ -311,7 +311,7 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.Grids.StatisticalGridBas
 			var selection = GetSelectedRows();
 			// This is evaluated lazily. GetRow runs again on each enumeration: once in Any, once
 			// in the loop, and once more in finally.
-			var rows = selection.Where(i => i != FocusedRowHandle).Select(i => (object)GetRow(i));
+			var rows = selection.Where(i => i != FocusedRowHandle).Select(i => GetRow(i));
 			if (isIBindingListDataSource && rows.Any())
 			{
 				// With other rows selected, list-change events are switched off while each row is
