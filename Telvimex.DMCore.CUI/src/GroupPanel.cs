@@ -241,12 +241,12 @@ namespace Telvimex.DMCore.CUI
 			base.OnPaint (e);			
 
 			//draw header (smooth) area
-			SolidBrush backBrush_1 = new SolidBrush(HeaderColor);
-			e.Graphics.FillRectangle(backBrush_1, fHeaderRect);
+			SolidBrush headerBrush = new SolidBrush(HeaderColor);
+			e.Graphics.FillRectangle(headerBrush, fHeaderRect);
 
 			//draw body area
-			SolidBrush backBrush_4 = new SolidBrush(this.BackColor);
-			e.Graphics.FillRectangle(backBrush_4, fBodyRect);
+			SolidBrush bodyBrush = new SolidBrush(this.BackColor);
+			e.Graphics.FillRectangle(bodyBrush, fBodyRect);
 
 			//draw border
 			Pen	Pen;
