@@ -1288,7 +1288,7 @@ namespace Telvimex.LC120.ControlKit
         {
             switch (e.ID)
             {
-                case 25856:
+                case (int)CustomCommandCodes.PointSelection:
                     this.state = ChartActionState.PointSelection;
                     e.Handled = false;
                     break;
