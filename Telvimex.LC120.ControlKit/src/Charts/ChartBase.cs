@@ -138,14 +138,14 @@ namespace Telvimex.LC120.ControlKit.Charts
 			switch (e.CommandId)
 			{
 				// включаем режим аннотаций - позиционный маркер, зум
-				case 1:
+				case (int)BaseChartCommands.Zoom:
 					// When zoom is a grouped check box, its checked state switches zoom mode on or
 					// off. Otherwise every press enters zoom mode.
-					if ((chart.Commands[1].Style & CommandStyles.Grouped) != 0)
+					if ((chart.Commands[(int)BaseChartCommands.Zoom].Style & CommandStyles.Grouped) != 0)
 					{
-						if (chart.Commands[1].Checked)
+						if (chart.Commands[(int)BaseChartCommands.Zoom].Checked)
 						{
-							activeCommandId = 1;
+							activeCommandId = (int)BaseChartCommands.Zoom;
 
 							// Unchecks the other grouped buttons listed in CanExecuteInParallel,
 							// so only zoom stays pressed.
@@ -181,11 +181,11 @@ namespace Telvimex.LC120.ControlKit.Charts
 
 					break;
 				// сбрасываем режим аннотаций, убираем позиционный маркер и выключаем зум, если был нажат
-				case 2:
+				case (int)BaseChartCommands.CancelZoom:
 					// The id is 2 only while ResetZoom and CancelZooming run, so overrides and
 					// handlers can see that a cancel is in progress. Afterwards it is back to -1,
 					// meaning no mode.
-					activeCommandId = 2;
+					activeCommandId = (int)BaseChartCommands.CancelZoom;
 
 					ResetZoom();
 
@@ -211,7 +211,7 @@ namespace Telvimex.LC120.ControlKit.Charts
 			// the chart.
 			switch (ActiveCommandId)
 			{
-				case 1:
+				case (int)BaseChartCommands.Zoom:
 					// The rectangle is taken out of both lists, so only the zoom it describes
 					// remains and no shape is left drawn.
 					annotations.List.Remove(e.Object);
@@ -300,21 +300,21 @@ namespace Telvimex.LC120.ControlKit.Charts
 		{
 			// Command ids 1 and 2 must match the cases in ChartCommandExecuted and
 			// AnnotationObjectCreated.
-			var zoomCommand = new Command(1)
+			var zoomCommand = new Command((int)BaseChartCommands.Zoom)
 			{
 				Text = "Zoom",
 				Style = CommandStyles.CheckBox | CommandStyles.Grouped,
 				ImageIndex = annotations.Commands.AppendImage(new Bitmap(Resources.Icon_Zoom, 16, 16))
 			};
 
-			var cancelCommand = new Command(2)
+			var cancelCommand = new Command((int)BaseChartCommands.CancelZoom)
 			{
 				Text = "Cancel Zoom",
 				Style = CommandStyles.CheckBox,
 				ImageIndex = annotations.Commands.AppendImage(new Bitmap(Resources.Icon_Zoom_cancel, 16, 16))
 			};
 
-			var axisScalingSettingCommand = new Command(3)
+			var axisScalingSettingCommand = new Command((int)BaseChartCommands.ShowAxisScalingSettings)
 			{
 				Text = "Axis Scaling Settings",
 				Style = CommandStyles.CheckBox,
@@ -333,11 +333,11 @@ namespace Telvimex.LC120.ControlKit.Charts
 			chart.ToolBar.Clear();
 			int startIndex = 0;
 
-			chart.ToolBar.Insert(startIndex, new ToolBarItem(1));
+			chart.ToolBar.Insert(startIndex, new ToolBarItem((int)BaseChartCommands.Zoom));
 			startIndex++;
-			chart.ToolBar.Insert(startIndex, new ToolBarItem(2));
+			chart.ToolBar.Insert(startIndex, new ToolBarItem((int)BaseChartCommands.CancelZoom));
 			startIndex++;
-			chart.ToolBar.Insert(startIndex, new ToolBarItem(3));
+			chart.ToolBar.Insert(startIndex, new ToolBarItem((int)BaseChartCommands.ShowAxisScalingSettings));
 			startIndex++;
 			chart.ToolBar.Insert(startIndex, new ToolBarItem(-1));
 
