@@ -339,7 +339,7 @@ namespace Telvimex.LC120.ControlKit.Charts
 			startIndex++;
 			chart.ToolBar.Insert(startIndex, new ToolBarItem((int)BaseChartCommands.ShowAxisScalingSettings));
 			startIndex++;
-			chart.ToolBar.Insert(startIndex, new ToolBarItem(-1));
+			chart.ToolBar.Insert(startIndex, new ToolBarItem(ToggleSeparatorID));
 
 			if (startIndex > 0)
 			{
