@@ -2371,7 +2371,7 @@ namespace Telvimex.LC120.ControlKit
 
             if (currentToolBarItems > 0)
             {
-                Annotations.ToolBar.Insert(currentToolBarItems, new ToolBarItem(-1));
+                Annotations.ToolBar.Insert(currentToolBarItems, new ToolBarItem(ToggleSeparatorID));
                 currentToolBarItems += 1;
             }
 
@@ -2379,7 +2379,7 @@ namespace Telvimex.LC120.ControlKit
             {
                 Annotations.ToolBar.Insert(currentToolBarItems, new ToolBarItem((int)CustomCommandCodes.AreaMarking));
                 currentToolBarItems += 1;
-                Annotations.ToolBar.Insert(currentToolBarItems, new ToolBarItem(-1));
+                Annotations.ToolBar.Insert(currentToolBarItems, new ToolBarItem(ToggleSeparatorID));
                 currentToolBarItems += 1;
             }
 
@@ -2389,7 +2389,7 @@ namespace Telvimex.LC120.ControlKit
                 currentToolBarItems += 1;
                 Annotations.ToolBar.Insert(currentToolBarItems, new ToolBarItem((int)CustomCommandCodes.CancelZoom));
                 currentToolBarItems += 1;
-                Annotations.ToolBar.Insert(currentToolBarItems, new ToolBarItem(-1));
+                Annotations.ToolBar.Insert(currentToolBarItems, new ToolBarItem(ToggleSeparatorID));
                 currentToolBarItems += 1;
             }
 
@@ -2397,7 +2397,7 @@ namespace Telvimex.LC120.ControlKit
             {
                 Annotations.ToolBar.Insert(currentToolBarItems, new ToolBarItem((int)CustomCommandCodes.ShowAxisScalingSettings));
                 currentToolBarItems += 1;
-                Annotations.ToolBar.Insert(currentToolBarItems, new ToolBarItem(-1));
+                Annotations.ToolBar.Insert(currentToolBarItems, new ToolBarItem(ToggleSeparatorID));
                 currentToolBarItems += 1;
             }
 
