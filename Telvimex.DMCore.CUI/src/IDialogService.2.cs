@@ -6,6 +6,7 @@ namespace Telvimex.DMCore.CUI
 {
     /// <summary>
     /// Platform agnostic dialog service 
+    /// Swappable seam for displaying forms, for example so CUIDialog can be redirected in tests.
     /// </summary>
     public interface IDialogService
     {
