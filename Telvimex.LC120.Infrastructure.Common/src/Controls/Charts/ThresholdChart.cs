@@ -246,7 +246,7 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.Charts
             // and X for vertical ones, because a horizontal line marks a Y value.
             double value = gridAxis.PixelToValue(axisPoint);
 
-            bool didExceededBound = true;
+            bool isMoveAccepted = true;
             // Listeners see the old and the proposed value and may cancel the move or replace
             // NewValue. Every later check uses eventArgs.NewValue, so a replaced value is still
             // checked for crossing, spacing and axis bounds.
@@ -266,7 +266,7 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.Charts
                     if (sliders.Any(thresholdSlider => (slider.Value < thresholdSlider.Value && eventArgs.NewValue > thresholdSlider.Value) ||
                                                        (slider.Value > thresholdSlider.Value && eventArgs.NewValue < thresholdSlider.Value)))
                     {
-                        didExceededBound = false;
+                        isMoveAccepted = false;
                     }
                     else
                     {
@@ -277,14 +277,14 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.Charts
                         // sliders never block each other.
                         if (sliders2.Any(thresholdSlider => Math.Abs(eventArgs.NewValue - thresholdSlider.Value) < 0.05))
                         {
-                            didExceededBound = false;
+                            isMoveAccepted = false;
                         }
                     }
                 }
 
                 // A rejected move leaves ThresholdValue untouched, and the slider stays where it
                 // last was.
-                if (didExceededBound)
+                if (isMoveAccepted)
                 {
                     if (!slider.AllowOutsideChartArea)
                     {
