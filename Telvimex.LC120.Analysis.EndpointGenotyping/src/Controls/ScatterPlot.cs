@@ -193,17 +193,17 @@ namespace Telvimex.LC120.Analysis.EndpointGenotyping.Controls
             }
             // The cycle count and calculation parameters come from the first data source for the
             // gene. Without one the selector is disabled and no warning is shown.
-            var gene2 = dataModel.DataSource.FirstOrDefault(x => x.GeneName == gene.GeneName);
-            if (gene2 == null)
+            var geneDataSource = dataModel.DataSource.FirstOrDefault(x => x.GeneName == gene.GeneName);
+            if (geneDataSource == null)
             {
                 cycleSelector.Enabled = false;
                 ShowCalculationWarning(false);
                 return;
             }
-            int numberOfCycles = gene2.NumberOfCycles;
+            int numberOfCycles = geneDataSource.NumberOfCycles;
             // The cycle can only be changed when calculation parameters exist. The selector is
             // still set so it shows the right cycle.
-            cycleSelector.Enabled = (gene2.EndpointGenotypingEpfCalculationParameters != null);
+            cycleSelector.Enabled = (geneDataSource.EndpointGenotypingEpfCalculationParameters != null);
             if (!selectorInitialized)
             {
                 cycleSelector.SetCycleCount(numberOfCycles);
@@ -230,9 +230,9 @@ namespace Telvimex.LC120.Analysis.EndpointGenotyping.Controls
                 }
             }
             int? selectedCycle = gene.SelectedCycle;
-            int num = gene2.NumberOfCycles;
+            int lastCycle = geneDataSource.NumberOfCycles;
             // Warns only when an earlier cycle than the last one is stored on the gene.
-            ShowCalculationWarning(selectedCycle < num && selectedCycle != null);
+            ShowCalculationWarning(selectedCycle < lastCycle && selectedCycle != null);
         }
 
         /// <summary>
