@@ -209,10 +209,10 @@ namespace Telvimex.LC120.Analysis.QualDetection
             IQualDetectionDataModelDeserializer deserializer = WorkItem.Services.Get<IQualDetectionDataModelDeserializer>();
             using (DataModelBuilder dataModelBuilder = new DataModelBuilder(domainModelContainer, null, deserializer, null, globalConfigurationService, analysisName))
             {
-                QualDetectionAnalysisDataContainer analysisData2 = null;
+                QualDetectionAnalysisDataContainer dataContainer = null;
                 try
                 {
-                    analysisData2 = dataModelBuilder.ExtractSerializedData(analysisData);
+                    dataContainer = dataModelBuilder.ExtractSerializedData(analysisData);
                 }
                 catch (DataModelBuildingException ex)
                 {
@@ -225,7 +225,7 @@ namespace Telvimex.LC120.Analysis.QualDetection
                 }
                 // Extraction must succeed before the model is updated from it; the catch returns
                 // before this point.
-                dataModelBuilder.UpdateDataModel(analysisData2);
+                dataModelBuilder.UpdateDataModel(dataContainer);
                 foreach (QualDetectionDataSource dataSource in dataModelBuilder.DataModel.DataSource)
                 {
                     if (!dataSource.RemovedBySettings)
