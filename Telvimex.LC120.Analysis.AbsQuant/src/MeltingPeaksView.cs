@@ -11,7 +11,7 @@ using Telvimex.LC120.Infrastructure.Common;
 using Telvimex.LC120.Infrastructure.Common.Controls.Charts;
 using Telvimex.LC120.Infrastructure.Common.Controls.LayoutView.Settings;
 using Telvimex.LC120.Infrastructure.Interface.BusinessEntities;
-using Bitmap = System.Drawing.Bitmap; // TFS 28794
+using Bitmap = System.Drawing.Bitmap;
 using Point = System.Drawing.Point;
 
 namespace Telvimex.LC120.Analysis.AbsQuant
@@ -26,7 +26,7 @@ namespace Telvimex.LC120.Analysis.AbsQuant
         /// Bottom plot-area margin used only while rendering the export bitmap; the on-screen
         /// margin is restored afterwards.
         /// </summary>
-        private const int BitmapExportBottomMargin = 65; // TFS 45945: Bitmap is scaled by setting PlotAreaMargin.Bottom
+        private const int BitmapExportBottomMargin = 65; // Bitmap is scaled by setting PlotAreaMargin.Bottom
 
         /// <summary>
         /// Chart control to display analysis data
@@ -34,7 +34,7 @@ namespace Telvimex.LC120.Analysis.AbsQuant
         private BasicAnalysisChartControl<AbsQuantDataSource, LcChart> chartControl;
 
         /// <summary>
-        /// TFS#33335: Boolean to check whether the view has been loaded
+        /// Boolean to check whether the view has been loaded
         /// </summary>
         private bool loaded = false;
 
@@ -75,7 +75,7 @@ namespace Telvimex.LC120.Analysis.AbsQuant
 
             base.OnLoad(e);
 
-            // TFS#33335: If user settings were loaded before view was loaded, set them now
+            // If user settings were loaded before view was loaded, set them now
             if (settings != null && settings.SelectedDyes != null)
             {
                 // Stored dyes are applied after the data is set, so the filter acts on the loaded
@@ -132,7 +132,7 @@ namespace Telvimex.LC120.Analysis.AbsQuant
 	            throw new ArgumentNullException("dataModel");
 	        }
 
-            // TFS#29075: Initialize chart
+            // Initialize chart
             chartControl.Chart.DyeOrderDefinition = dataModel.DyeOrderDefinition;
 
 	        // Without a data source only the dye order is applied and the chart keeps its previous
@@ -144,7 +144,7 @@ namespace Telvimex.LC120.Analysis.AbsQuant
 	    }
 
         /// <summary>
-        /// TFS#28794: Create Bitmap with high resolution
+        /// Create Bitmap with high resolution
         /// </summary>
         /// <returns></returns>
         public Bitmap CreateChartBitmap()
@@ -170,7 +170,7 @@ namespace Telvimex.LC120.Analysis.AbsQuant
 	    #region IUserSettingsSupport Member
 
         /// <summary>
-        /// TFS#33335: Retrieves the user settings for this view
+        /// Retrieves the user settings for this view
         /// </summary>
         /// <returns>Chart user settings</returns>
         public ViewUserSettingsBase GetUserSettings()
@@ -187,7 +187,7 @@ namespace Telvimex.LC120.Analysis.AbsQuant
         }
 
         /// <summary>
-        /// TFS#33335: Initializes the layout view with the specified user settings.
+        /// Initializes the layout view with the specified user settings.
         /// </summary>
         /// <param name="viewUserSettings">Chart user settings</param>
         public void InitializeFromUserSettings(ViewUserSettingsBase viewUserSettings)
