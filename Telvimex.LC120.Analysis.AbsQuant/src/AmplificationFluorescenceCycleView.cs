@@ -197,7 +197,7 @@ namespace Telvimex.LC120.Analysis.AbsQuant
                     _presenter = value;
                 }
                 // With a null value this line uses the presenter assigned earlier.
-                _presenter.View = (IAmplificationFluorescenceCycleView)this;
+                _presenter.View = this;
             }
         }
 

@@ -112,7 +112,7 @@ namespace Telvimex.LC120.Analysis.AbsQuant
                 if (value != null)
                 {
                     _presenter = value;
-                    _presenter.View = (ICqBarView)this;
+                    _presenter.View = this;
                 }
             }
         }

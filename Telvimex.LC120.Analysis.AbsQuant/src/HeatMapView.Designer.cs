@@ -84,7 +84,7 @@ namespace Telvimex.LC120.Analysis.AbsQuant
                 if (value != null)
                 {
                     _presenter = value;
-                    _presenter.View = (IHeatMapView)this;
+                    _presenter.View = this;
                 }
             }
         }

@@ -17,7 +17,7 @@ namespace Telvimex.LC120.Analysis.AbsQuant.DataModel
             AbsQuantSettings absQuantSettings = new AbsQuantSettings();
             foreach (AbsQuantGeneSettings geneSettings in GeneSettings)
             {
-                absQuantSettings.GeneSettings.Add((AbsQuantGeneSettings) ((GeneSettings) geneSettings).Clone());
+                absQuantSettings.GeneSettings.Add((AbsQuantGeneSettings) geneSettings.Clone());
             }
             foreach (AbsQuantSampleSettings sampleSetting in SampleSettings)
             {

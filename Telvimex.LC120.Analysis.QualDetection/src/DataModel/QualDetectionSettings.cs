@@ -47,13 +47,13 @@ namespace Telvimex.LC120.Analysis.QualDetection.DataModel
             {
                 // Unlike Clone, Fill adds the same instances, so both settings objects share their
                 // entries afterwards.
-                this.GeneSettings.Add((QualDetectionGeneSettings)geneSettings);
+                this.GeneSettings.Add(geneSettings);
             }
             
             this.SampleSettings.Clear();
             foreach (var sampleSettings in settings.SampleSettings)
             {
-                this.SampleSettings.Add((QualDetectionSampleSettings)sampleSettings);
+                this.SampleSettings.Add(sampleSettings);
             }
         }
     }
