@@ -235,8 +235,7 @@ namespace Telvimex.LC120.Analysis.EndpointGenotyping
 		/// <returns>Serialized instance of a dataModel.</returns>
 		public ModuleData GetSerializedModuleData()
 		{
-			var serializedDataModel = DataModelSerializer.Serialize(DataModel);
-			return serializedDataModel;
+			return DataModelSerializer.Serialize(DataModel);
 		}
 
 		/// <summary>

@@ -512,8 +512,7 @@ namespace Telvimex.LC120.Analysis.EndpointGenotyping
             }
 
             IEpgDataModelConverter epgDataModelConverter = WorkItem.Services.Get<IEpgDataModelConverter>();
-            var moduleData = epgDataModelConverter.Convert(oldModuleData);
-            return moduleData;
+            return epgDataModelConverter.Convert(oldModuleData);
         }
 
         #endregion

@@ -103,8 +103,7 @@ namespace Telvimex.LC120.Analysis.EndpointGenotyping
 
                 case "HeatMapView":
                     // The heat map gets no analytical views controller.
-                    var heatMapView = this.WorkItem.SmartParts.AddNew<HeatMapView>();
-                    return heatMapView;
+                    return this.WorkItem.SmartParts.AddNew<HeatMapView>();
 
                 case "ResultTableView":
                     var resultTableView = this.WorkItem.SmartParts.AddNew<ResultTableView>();

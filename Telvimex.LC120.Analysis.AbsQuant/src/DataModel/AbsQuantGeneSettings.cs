@@ -24,8 +24,7 @@ namespace Telvimex.LC120.Analysis.AbsQuant.DataModel
         public override object Clone()
         {
             // The cast throws InvalidCastException if base.Clone returns any other type.
-            AbsQuantGeneSettings myClone = (AbsQuantGeneSettings)base.Clone();
-            return myClone;
+            return (AbsQuantGeneSettings)base.Clone();
         }
 
         /// <summary>

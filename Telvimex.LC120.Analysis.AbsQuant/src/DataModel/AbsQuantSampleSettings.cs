@@ -11,8 +11,7 @@ namespace Telvimex.LC120.Analysis.AbsQuant.DataModel
 
         public override object Clone()
         {
-            AbsQuantSampleSettings absQuantSampleSettings = (AbsQuantSampleSettings) base.Clone();
-            return absQuantSampleSettings;
+            return (AbsQuantSampleSettings) base.Clone();
         }
 
         /// <summary>

@@ -17,8 +17,7 @@ namespace Telvimex.LC120.Analysis.QualDetection.DataModel
         {
             // The cast relies on CreateNewInstance returning this type; no qual detection specific
             // fields are copied beyond the base.
-            var clone = (QualDetectionSampleSettings)base.Clone();
-            return clone;
+            return (QualDetectionSampleSettings)base.Clone();
         }
 
         #endregion

@@ -317,8 +317,7 @@ namespace Telvimex.LC120.Analysis.QualDetection.Dialogs
             int[] selectedRows = gridViewGenes.GetSelectedRows();
             // Row handles are used directly as list indexes; this relies on sorting, filtering and
             // grouping being disabled on the gene view.
-            List<QualDetectionGeneSettings> selectedGenes = selectedRows.Select(rowId => settings.GeneSettings[rowId]).ToList();
-            return selectedGenes;
+            return selectedRows.Select(rowId => settings.GeneSettings[rowId]).ToList();
         }
 
 

@@ -592,8 +592,7 @@ namespace Telvimex.LC120.Analysis.QualDetection.Services
                 }
             }
 
-            var resultString = string.Join(" ", failures);
-            return resultString;
+            return string.Join(" ", failures);
 
         }
 
