@@ -121,16 +121,16 @@ namespace Telvimex.LC120.Analysis.AbsQuant.Services
         /// generic base, which is closed over the AbsQuant general type, so the result needs no
         /// cast.
         /// </summary>
-        absQuantDataModelGeneralType IAbsQuantDataModelDeserializer.DeserializeGeneralData(ModuleData c) {
-            return base.DeserializeGeneralData(c);
+        absQuantDataModelGeneralType IAbsQuantDataModelDeserializer.DeserializeGeneralData(ModuleData moduleData) {
+            return base.DeserializeGeneralData(moduleData);
         }
 
         /// <summary>
         /// Same pattern as the general method: an explicit interface member that passes the module
         /// data unchanged to the base, typed to the AbsQuant calculated model.
         /// </summary>
-        absQuantDataModelCalculatedType IAbsQuantDataModelDeserializer.DeserializeCalculatedData(ModuleData c) {
-            return base.DeserializeCalculatedData(c);
+        absQuantDataModelCalculatedType IAbsQuantDataModelDeserializer.DeserializeCalculatedData(ModuleData moduleData) {
+            return base.DeserializeCalculatedData(moduleData);
         }
 
         #endregion

@@ -159,18 +159,18 @@ namespace Telvimex.LC120.Analysis.EndpointGenotyping.Services
         /// the base class's general-data deserialization, typed as epgDataModelGeneralType by the
         /// generic arguments.
         /// </summary>
-        epgDataModelGeneralType IEpgDataModelDeserializer.DeserializeGeneralData(ModuleData d)
+        epgDataModelGeneralType IEpgDataModelDeserializer.DeserializeGeneralData(ModuleData moduleData)
         {
-            return DeserializeGeneralData(d);
+            return DeserializeGeneralData(moduleData);
         }
 
         /// <summary>
         /// Same forwarding for calculated data; the result is typed as epgDataModelCalculatedType
         /// through the base class's second generic argument.
         /// </summary>
-        epgDataModelCalculatedType IEpgDataModelDeserializer.DeserializeCalculatedData(ModuleData d)
+        epgDataModelCalculatedType IEpgDataModelDeserializer.DeserializeCalculatedData(ModuleData moduleData)
         {
-            return DeserializeCalculatedData(d);
+            return DeserializeCalculatedData(moduleData);
         }
         #endregion
     }

@@ -78,18 +78,18 @@ namespace Telvimex.LC120.Analysis.QualDetection.Services
 		/// reach the base class's generic deserializer through this method, typed to the general
 		/// data model. Changing the base type arguments changes what this returns.
 		/// </summary>
-		qualDetectionDataModelGeneralType IQualDetectionDataModelDeserializer.DeserializeGeneralData(ModuleData d)
+		qualDetectionDataModelGeneralType IQualDetectionDataModelDeserializer.DeserializeGeneralData(ModuleData moduleData)
 		{
-			return base.DeserializeGeneralData(d);
+			return base.DeserializeGeneralData(moduleData);
 		}
 
 		/// <summary>
 		/// Same forwarding as the general case, but for the calculated result part of the module
 		/// data. The argument goes to the base method unchanged.
 		/// </summary>
-		qualDetectionDataModelCalculatedType IQualDetectionDataModelDeserializer.DeserializeCalculatedData(ModuleData d)
+		qualDetectionDataModelCalculatedType IQualDetectionDataModelDeserializer.DeserializeCalculatedData(ModuleData moduleData)
 		{
-			return base.DeserializeCalculatedData(d);
+			return base.DeserializeCalculatedData(moduleData);
 		}
 	}
 }
