@@ -333,7 +333,7 @@ namespace Telvimex.LC120.Analysis.AbsQuant
             // does not float over the newly shown tab.
             foreach (var c in e.PrevPage.Controls)
             {
-                if (c is GridControl grid2 && grid2.MainView is GridView view)
+                if (c is GridControl grid && grid.MainView is GridView view)
                 {
                     view.HideCustomization();
                 }
