@@ -25,9 +25,9 @@ namespace Telvimex.LC120.Analysis.QualDetection.Services
         /// Explicit interface implementation that passes the call to the base class Serialize,
         /// which uses the overrides in this class.
         /// </summary>
-        ModuleData IQualDetectionDataModelSerializer.Serialize(QualDetectionDataModel d)
+        ModuleData IQualDetectionDataModelSerializer.Serialize(QualDetectionDataModel dataModel)
         {
-            return this.Serialize(d);
+            return this.Serialize(dataModel);
         }
 
         #region General Data
