@@ -1,4 +1,5 @@
 using Microsoft.Practices.CompositeUI.SmartParts;
+using DevExpress.XtraEditors;
 
 namespace Telvimex.LC120.Analysis.Hrm.Constants
 {

@@ -1,6 +1,0 @@
-using Microsoft.Practices.CompositeUI.SmartParts;
-using DevExpress.XtraEditors;
-
-namespace Telvimex.LC120.Analysis.Hrm.Constants
-{
-}
