@@ -118,10 +118,10 @@ namespace Telvimex.LC120.Analysis.Hrm
             IHrmValidationService hrmValidationService = WorkItem.Services.Get<IHrmValidationService>();
             IHrmGroupManagementService groupManagementService = WorkItem.Services.Get<IHrmGroupManagementService>();
 
-            // The work item is cast through object to ControlledWorkItem<HrmWorkItemController>;
+            // The work item is cast to ControlledWorkItem<HrmWorkItemController>;
             // if the work item is of any other type this throws InvalidCastException, so this
             // presenter must only be hosted by that controlled work item.
-            return new DataModelBuilder(ExperimentWorkItem.Controller.GetDomainModelContainer(), dirtyStateManager, calculator, groupManagementService, serializer, wps, hrmValidationService, ((ControlledWorkItem<HrmWorkItemController>)(object)this.WorkItem).Controller, configService, this.AnalysisName);
+            return new DataModelBuilder(ExperimentWorkItem.Controller.GetDomainModelContainer(), dirtyStateManager, calculator, groupManagementService, serializer, wps, hrmValidationService, ((ControlledWorkItem<HrmWorkItemController>)this.WorkItem).Controller, configService, this.AnalysisName);
         }
 
         protected override void InitializeDataModel()
@@ -140,7 +140,7 @@ namespace Telvimex.LC120.Analysis.Hrm
 
         protected override void InitializeView()
         {
-            HrmWorkItemController controller = ((ControlledWorkItem<HrmWorkItemController>)(object)WorkItem).Controller;
+            HrmWorkItemController controller = ((ControlledWorkItem<HrmWorkItemController>)WorkItem).Controller;
             viewFactory = new ViewFactory(WorkItem, controller);
             // Available views depend on the experiment, so the factory must be initialized before
             // the layout manager receives it.
