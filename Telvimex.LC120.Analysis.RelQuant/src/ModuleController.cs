@@ -652,7 +652,7 @@ namespace Telvimex.LC120.Analysis.RelQuant
                             // Excluded has three states here: no value leaves the cell empty, true
                             // writes "Checked" and false writes "Unchecked".
                             dataWell[BatchExportColumnDefinitions.ExcludedStatisticalColumnId] =
-                                !row.Excluded.HasValue ? (string) null : row.Excluded.Value ? "Checked" : "Unchecked";
+                                !row.Excluded.HasValue ? null : row.Excluded.Value ? "Checked" : "Unchecked";
                                     
                             dataWell[BatchExportColumnDefinitions.SampleNameStatisticalColumnId] =
                                 row.SampleName;
