@@ -716,8 +716,7 @@ namespace Telvimex.LC120.Analysis.Hrm
             // inside the extraction, filters by the gene already chosen.
             hrmGene = DataModel.GeneName;
 
-            HrmAnalysisDataContainer dataContainer = ExtractDomainModelData(DataModel.MeltingStepNumber);
-            return dataContainer;
+            return ExtractDomainModelData(DataModel.MeltingStepNumber);
         }
 
         protected override IEnumerable<FactGraph> GetValidFactGraphs()

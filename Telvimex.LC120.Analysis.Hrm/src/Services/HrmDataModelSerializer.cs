@@ -242,8 +242,7 @@ namespace Telvimex.LC120.Analysis.Hrm.Services
             }
              // Join adds the names in the order of the checks above, so the order in the output is
              // fixed whatever the flag values are.
-             string res = string.Join( " ", failures);
-             return res;
+             return string.Join( " ", failures);
         }
 
         /// <summary>

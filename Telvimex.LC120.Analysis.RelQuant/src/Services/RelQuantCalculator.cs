@@ -349,8 +349,7 @@ namespace Telvimex.LC120.Analysis.RelQuant.Services
                 tmp[i] = Math.Pow(referenceEfficiency[i], referenceCq[i]);
             }
 
-            var ratio = MathService.GeometricMean(tmp) / Math.Pow(targetEfficiency, targetCq);
-            return ratio;
+            return MathService.GeometricMean(tmp) / Math.Pow(targetEfficiency, targetCq);
         }
 
         /// <summary>

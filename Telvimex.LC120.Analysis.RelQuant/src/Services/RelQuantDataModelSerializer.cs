@@ -448,8 +448,7 @@ namespace Telvimex.LC120.Analysis.RelQuant.Services
 
             // string.Join on an empty list returns an empty string, which is what a null failure
             // produces.
-            var serializedValue = string.Join(" ", failures);
-            return serializedValue;
+            return string.Join(" ", failures);
         }
 
         /// <summary>
