@@ -43,7 +43,7 @@ namespace Telvimex.LC120.Analysis.Hrm
                 hrmWorkItem.Controller.Run();
 
                 IAnalysisModuleRegistration analysisModuleRegistration = moduleWorkItem.Services.Get<IAnalysisModuleRegistration>();
-                analysisModuleRegistration.RegisterAnalysisModule((IAnalysisModule)hrmWorkItem.Controller);
+                analysisModuleRegistration.RegisterAnalysisModule(hrmWorkItem.Controller);
             }
         }
 

@@ -48,7 +48,7 @@ namespace Telvimex.LC120.Analysis.RelQuant.Views
                 if (value != null)
                 {
                     this._presenter = value;
-                    this._presenter.View = (ICqBarView)this;
+                    this._presenter.View = this;
                 }
             }
         }
