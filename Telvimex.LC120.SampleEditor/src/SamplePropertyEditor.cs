@@ -22,7 +22,7 @@ namespace Telvimex.LC120.SampleEditor {
 	public class SamplePropertyEditor : UserControl {
 
 		/// <summary>
-		/// The arrays and loops that handle dye editors are sized 4 and must stay in step with this
+		/// The arrays and loops that handle dye editors are sized by this
 		/// value. Dyes beyond the fourth get no editor.
 		/// </summary>
 		private const int MaxNumberOfDyes = 4;
@@ -187,12 +187,12 @@ namespace Telvimex.LC120.SampleEditor {
 			this.noneDyeSelectedLabel.AutoSizeMode = LabelAutoSizeMode.Vertical;
 			this.noneDyeSelectedLabel.Width = 260;
 			// Caches the comboboxes for later reuse and better performance.
-			this.dyeLabels = new LabelControl[4];
+			this.dyeLabels = new LabelControl[MaxNumberOfDyes];
 			this.dyeLabels[0] = this.lblDye1;
 			this.dyeLabels[1] = this.lblDye2;
 			this.dyeLabels[2] = this.lblDye3;
 			this.dyeLabels[3] = this.lblDye4;
-			this.geneCombos = new ComboBoxEdit[4];
+			this.geneCombos = new ComboBoxEdit[MaxNumberOfDyes];
 			this.geneCombos[0] = this.cmbGene1;
 			this.geneCombos[1] = this.cmbGene2;
 			this.geneCombos[2] = this.cmbGene3;
@@ -517,7 +517,7 @@ namespace Telvimex.LC120.SampleEditor {
 				// Each visible combo carries its dye in Tag. The gene handlers and SetGenesList
 				// depend on that tag to know which dye they edit, and hidden combos get a null tag
 				// so they match nothing. Items are cleared here and filled later by SetGenesList.
-				for (int i = 0; i < 4; i++) {
+				for (int i = 0; i < MaxNumberOfDyes; i++) {
 					if (i < this.dyes.Count) {
 						this.dyeLabels[i].Text = dyes[i].Name;
 						this.dyeLabels[i].ToolTip = dyes[i].Name;
@@ -533,7 +533,7 @@ namespace Telvimex.LC120.SampleEditor {
 					}
 				}				
 			} else {
-				for (int i = 0; i < 4; i++) {
+				for (int i = 0; i < MaxNumberOfDyes; i++) {
 					this.dyeLabels[i].Visible = false;
 					this.geneCombos[i].Visible = false;
 					this.geneCombos[i].Properties.Items.Clear();
