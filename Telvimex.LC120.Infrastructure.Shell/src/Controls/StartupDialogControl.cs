@@ -411,31 +411,31 @@ namespace Telvimex.LC120.Infrastructure.Shell.Controls
     /// </summary>
     private void RegisterCommands()
     {
-      Microsoft.Practices.CompositeUI.Commands.Command command = parentWorkItem.Commands["NewExperimentCommand"];
-      if (command != null)
+      Microsoft.Practices.CompositeUI.Commands.Command newExperimentCommand = parentWorkItem.Commands["NewExperimentCommand"];
+      if (newExperimentCommand != null)
       {
-        command.AddInvoker(this.newExperimentLinkLabel, "LinkClicked");
+        newExperimentCommand.AddInvoker(this.newExperimentLinkLabel, "LinkClicked");
       }
 
-      Microsoft.Practices.CompositeUI.Commands.Command command1 = parentWorkItem.Commands["NewFromExistingCommand"];
-      if (command1 != null)
+      Microsoft.Practices.CompositeUI.Commands.Command newFromExistingCommand = parentWorkItem.Commands["NewFromExistingCommand"];
+      if (newFromExistingCommand != null)
       {
-        command1.AddInvoker(this.newExperimentFromExistingLinkLabel, "LinkClicked");
+        newFromExistingCommand.AddInvoker(this.newExperimentFromExistingLinkLabel, "LinkClicked");
       }
 
-      Microsoft.Practices.CompositeUI.Commands.Command command2 = parentWorkItem.Commands["NewFromTelvimexTemplate"];
-      command2.AddInvoker(this.newExperimentFromTemplateLinkLabel, "LinkClicked");
+      Microsoft.Practices.CompositeUI.Commands.Command newFromTemplateCommand = parentWorkItem.Commands["NewFromTelvimexTemplate"];
+      newFromTemplateCommand.AddInvoker(this.newExperimentFromTemplateLinkLabel, "LinkClicked");
 
-      Microsoft.Practices.CompositeUI.Commands.Command command3 = parentWorkItem.Commands["OpenCommand"];
-      if (command3 != null)
+      Microsoft.Practices.CompositeUI.Commands.Command openCommand = parentWorkItem.Commands["OpenCommand"];
+      if (openCommand != null)
       {
-        command3.AddInvoker(this.openExperimentLinkLabel, "LinkClicked");
+        openCommand.AddInvoker(this.openExperimentLinkLabel, "LinkClicked");
       }
 
-      Microsoft.Practices.CompositeUI.Commands.Command command4 = parentWorkItem.Commands["OpenDemoExperimentCommand"];
-      if (command4 != null && this.demoDataLink != null)
+      Microsoft.Practices.CompositeUI.Commands.Command openDemoExperimentCommand = parentWorkItem.Commands["OpenDemoExperimentCommand"];
+      if (openDemoExperimentCommand != null && this.demoDataLink != null)
       {
-        command4.AddInvoker(this.demoDataLink, "LinkClicked");
+        openDemoExperimentCommand.AddInvoker(this.demoDataLink, "LinkClicked");
       }
     }
 
@@ -543,22 +543,22 @@ namespace Telvimex.LC120.Infrastructure.Shell.Controls
     /// <exclude/>
     private void InitializeComponent()
     {
-      Telvimex.DMCore.CUI.CUIColorScheme resources = new Telvimex.DMCore.CUI.CUIColorScheme();
-      System.ComponentModel.ComponentResourceManager resources1 = new System.ComponentModel.ComponentResourceManager(typeof(Telvimex.LC120.Infrastructure.Shell.Controls.StartupDialogControl));
+      Telvimex.DMCore.CUI.CUIColorScheme cUIColorScheme12 = new Telvimex.DMCore.CUI.CUIColorScheme();
+      System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Telvimex.LC120.Infrastructure.Shell.Controls.StartupDialogControl));
       Telvimex.DMCore.CUI.CUIColorScheme cUIColorScheme = new Telvimex.DMCore.CUI.CUIColorScheme();
       Telvimex.DMCore.CUI.CUIColorScheme cUIColorScheme1 = new Telvimex.DMCore.CUI.CUIColorScheme();
       Telvimex.DMCore.CUI.CUIColorScheme cUIColorScheme2 = new Telvimex.DMCore.CUI.CUIColorScheme();
-      Telvimex.DMCore.CUI.CUIColorScheme resources2 = new Telvimex.DMCore.CUI.CUIColorScheme();
-      Telvimex.DMCore.CUI.CUIColorScheme resources3 = new Telvimex.DMCore.CUI.CUIColorScheme();
+      Telvimex.DMCore.CUI.CUIColorScheme cUIColorScheme13 = new Telvimex.DMCore.CUI.CUIColorScheme();
+      Telvimex.DMCore.CUI.CUIColorScheme cUIColorScheme14 = new Telvimex.DMCore.CUI.CUIColorScheme();
       Telvimex.DMCore.CUI.CUIColorScheme cUIColorScheme3 = new Telvimex.DMCore.CUI.CUIColorScheme();
       Telvimex.DMCore.CUI.CUIColorScheme cUIColorScheme4 = new Telvimex.DMCore.CUI.CUIColorScheme();
-      Telvimex.DMCore.CUI.CUIColorScheme resources5 = new Telvimex.DMCore.CUI.CUIColorScheme();
-      Telvimex.DMCore.CUI.CUIColorScheme resources6 = new Telvimex.DMCore.CUI.CUIColorScheme();
-      Telvimex.DMCore.CUI.CUIColorScheme resources7 = new Telvimex.DMCore.CUI.CUIColorScheme();
-      Telvimex.DMCore.CUI.CUIColorScheme resources8 = new Telvimex.DMCore.CUI.CUIColorScheme();
-      Telvimex.DMCore.CUI.CUIColorScheme resources9 = new Telvimex.DMCore.CUI.CUIColorScheme();
-      Telvimex.DMCore.CUI.CUIColorScheme resources10 = new Telvimex.DMCore.CUI.CUIColorScheme();
-      Telvimex.DMCore.CUI.CUIColorScheme resources11 = new Telvimex.DMCore.CUI.CUIColorScheme();
+      Telvimex.DMCore.CUI.CUIColorScheme cUIColorScheme15 = new Telvimex.DMCore.CUI.CUIColorScheme();
+      Telvimex.DMCore.CUI.CUIColorScheme cUIColorScheme16 = new Telvimex.DMCore.CUI.CUIColorScheme();
+      Telvimex.DMCore.CUI.CUIColorScheme cUIColorScheme17 = new Telvimex.DMCore.CUI.CUIColorScheme();
+      Telvimex.DMCore.CUI.CUIColorScheme cUIColorScheme18 = new Telvimex.DMCore.CUI.CUIColorScheme();
+      Telvimex.DMCore.CUI.CUIColorScheme cUIColorScheme19 = new Telvimex.DMCore.CUI.CUIColorScheme();
+      Telvimex.DMCore.CUI.CUIColorScheme cUIColorScheme20 = new Telvimex.DMCore.CUI.CUIColorScheme();
+      Telvimex.DMCore.CUI.CUIColorScheme cUIColorScheme21 = new Telvimex.DMCore.CUI.CUIColorScheme();
       Telvimex.DMCore.CUI.CUIColorScheme cUIColorScheme5 = new Telvimex.DMCore.CUI.CUIColorScheme();
       Telvimex.DMCore.CUI.CUIColorScheme cUIColorScheme6 = new Telvimex.DMCore.CUI.CUIColorScheme();
       Telvimex.DMCore.CUI.CUIColorScheme cUIColorScheme7 = new Telvimex.DMCore.CUI.CUIColorScheme();
@@ -566,7 +566,7 @@ namespace Telvimex.LC120.Infrastructure.Shell.Controls
       Telvimex.DMCore.CUI.CUIColorScheme cUIColorScheme9 = new Telvimex.DMCore.CUI.CUIColorScheme();
       Telvimex.DMCore.CUI.CUIColorScheme cUIColorScheme10 = new Telvimex.DMCore.CUI.CUIColorScheme();
       Telvimex.DMCore.CUI.CUIColorScheme cUIColorScheme11 = new Telvimex.DMCore.CUI.CUIColorScheme();
-      Telvimex.DMCore.CUI.CUIColorScheme resources12 = new Telvimex.DMCore.CUI.CUIColorScheme();
+      Telvimex.DMCore.CUI.CUIColorScheme cUIColorScheme22 = new Telvimex.DMCore.CUI.CUIColorScheme();
       this.buttonPanel = new Telvimex.LC120.ControlKit.LcGroupPanel();
       this.xtraTabPage1 = new DevExpress.XtraTab.XtraTabPage();
       this.xtraTabPage2 = new DevExpress.XtraTab.XtraTabPage();
@@ -610,8 +610,8 @@ namespace Telvimex.LC120.Infrastructure.Shell.Controls
       // 
       this.buttonPanel.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(212)))), ((int)(((byte)(226)))), ((int)(((byte)(239)))));
       this.buttonPanel.BorderColor = System.Drawing.Color.FromArgb(((int)(((byte)(250)))), ((int)(((byte)(250)))), ((int)(((byte)(250)))));
-      this.cuiStyleProvider.SetCUIColorScheme(this.buttonPanel, resources);
-      resources1.ApplyResources(this.buttonPanel, "buttonPanel");
+      this.cuiStyleProvider.SetCUIColorScheme(this.buttonPanel, cUIColorScheme12);
+      resources.ApplyResources(this.buttonPanel, "buttonPanel");
       this.buttonPanel.HeaderColor = System.Drawing.Color.FromArgb(((int)(((byte)(228)))), ((int)(((byte)(238)))), ((int)(((byte)(245)))));
       this.buttonPanel.HeaderPanelHeight = 0;
       this.buttonPanel.Name = "buttonPanel";
@@ -620,13 +620,13 @@ namespace Telvimex.LC120.Infrastructure.Shell.Controls
       // 
       this.cuiStyleProvider.SetCUIColorScheme(this.xtraTabPage1, cUIColorScheme);
       this.xtraTabPage1.Name = "xtraTabPage1";
-      resources1.ApplyResources(this.xtraTabPage1, "xtraTabPage1");
+      resources.ApplyResources(this.xtraTabPage1, "xtraTabPage1");
       // 
       // xtraTabPage2
       // 
       this.cuiStyleProvider.SetCUIColorScheme(this.xtraTabPage2, cUIColorScheme1);
       this.xtraTabPage2.Name = "xtraTabPage2";
-      resources1.ApplyResources(this.xtraTabPage2, "xtraTabPage2");
+      resources.ApplyResources(this.xtraTabPage2, "xtraTabPage2");
       // 
       // panel1
       // 
@@ -635,7 +635,7 @@ namespace Telvimex.LC120.Infrastructure.Shell.Controls
       this.panel1.Controls.Add(this.labelProductName);
       this.panel1.Controls.Add(this.pictureEdit1);
       this.cuiStyleProvider.SetCUIColorScheme(this.panel1, cUIColorScheme2);
-      resources1.ApplyResources(this.panel1, "panel1");
+      resources.ApplyResources(this.panel1, "panel1");
       this.panel1.Name = "panel1";
       // 
       // labelProductName
@@ -646,14 +646,14 @@ namespace Telvimex.LC120.Infrastructure.Shell.Controls
       this.labelProductName.Appearance.Options.UseForeColor = true;
       this.labelProductName.Appearance.Options.UseTextOptions = true;
       this.labelProductName.Appearance.TextOptions.VAlignment = DevExpress.Utils.VertAlignment.Top;
-      this.cuiStyleProvider.SetCUIColorScheme(this.labelProductName, resources2);
-      resources1.ApplyResources(this.labelProductName, "labelProductName");
+      this.cuiStyleProvider.SetCUIColorScheme(this.labelProductName, cUIColorScheme13);
+      resources.ApplyResources(this.labelProductName, "labelProductName");
       this.labelProductName.Name = "labelProductName";
       // 
       // pictureEdit1
       // 
-      resources1.ApplyResources(this.pictureEdit1, "pictureEdit1");
-      this.cuiStyleProvider.SetCUIColorScheme(this.pictureEdit1, resources3);
+      resources.ApplyResources(this.pictureEdit1, "pictureEdit1");
+      this.cuiStyleProvider.SetCUIColorScheme(this.pictureEdit1, cUIColorScheme14);
       this.pictureEdit1.EditValue = global::Telvimex.LC120.Infrastructure.Shell.Properties.Resources.telvimex_logo;
       this.pictureEdit1.Name = "pictureEdit1";
       this.pictureEdit1.Properties.AllowFocused = false;
@@ -676,7 +676,7 @@ namespace Telvimex.LC120.Infrastructure.Shell.Controls
       this.xtraTabControl.AppearancePage.PageClient.BackColor = System.Drawing.Color.White;
       this.xtraTabControl.AppearancePage.PageClient.BackColor2 = System.Drawing.Color.White;
       this.xtraTabControl.AppearancePage.PageClient.Options.UseBackColor = true;
-      resources1.ApplyResources(this.xtraTabControl, "xtraTabControl");
+      resources.ApplyResources(this.xtraTabControl, "xtraTabControl");
       this.cuiStyleProvider.SetCUIColorScheme(this.xtraTabControl, cUIColorScheme3);
       this.xtraTabControl.LookAndFeel.SkinName = "CUI 30";
       this.xtraTabControl.LookAndFeel.UseDefaultLookAndFeel = false;
@@ -694,7 +694,7 @@ namespace Telvimex.LC120.Infrastructure.Shell.Controls
       this.quickstartXtraTabPage.Controls.Add(this.groupPanel1);
       this.cuiStyleProvider.SetCUIColorScheme(this.quickstartXtraTabPage, cUIColorScheme4);
       this.quickstartXtraTabPage.Name = "quickstartXtraTabPage";
-      resources1.ApplyResources(this.quickstartXtraTabPage, "quickstartXtraTabPage");
+      resources.ApplyResources(this.quickstartXtraTabPage, "quickstartXtraTabPage");
       // 
       // groupPanel1
       // 
@@ -702,8 +702,8 @@ namespace Telvimex.LC120.Infrastructure.Shell.Controls
       this.groupPanel1.BorderColor = System.Drawing.Color.FromArgb(((int)(((byte)(250)))), ((int)(((byte)(250)))), ((int)(((byte)(250)))));
       this.groupPanel1.Controls.Add(this.lblChooseOption);
       this.groupPanel1.Controls.Add(this.pnlLinks);
-      this.cuiStyleProvider.SetCUIColorScheme(this.groupPanel1, resources5);
-      resources1.ApplyResources(this.groupPanel1, "groupPanel1");
+      this.cuiStyleProvider.SetCUIColorScheme(this.groupPanel1, cUIColorScheme15);
+      resources.ApplyResources(this.groupPanel1, "groupPanel1");
       this.groupPanel1.HeaderColor = System.Drawing.Color.FromArgb(((int)(((byte)(242)))), ((int)(((byte)(247)))), ((int)(((byte)(250)))));
       this.groupPanel1.HeaderPanelHeight = 0;
       this.groupPanel1.Name = "groupPanel1";
@@ -712,8 +712,8 @@ namespace Telvimex.LC120.Infrastructure.Shell.Controls
       // 
       this.lblChooseOption.Appearance.Font = new System.Drawing.Font("Arial", 9.75F);
       this.lblChooseOption.Appearance.Options.UseFont = true;
-      this.cuiStyleProvider.SetCUIColorScheme(this.lblChooseOption, resources6);
-      resources1.ApplyResources(this.lblChooseOption, "lblChooseOption");
+      this.cuiStyleProvider.SetCUIColorScheme(this.lblChooseOption, cUIColorScheme16);
+      resources.ApplyResources(this.lblChooseOption, "lblChooseOption");
       this.lblChooseOption.Name = "lblChooseOption";
       // 
       // pnlLinks
@@ -724,17 +724,17 @@ namespace Telvimex.LC120.Infrastructure.Shell.Controls
       this.pnlLinks.Controls.Add(this.openExperimentLinkLabel);
       this.pnlLinks.Controls.Add(this.newExperimentFromExistingLinkLabel);
       this.pnlLinks.Controls.Add(this.newExperimentFromTemplateLinkLabel);
-      this.cuiStyleProvider.SetCUIColorScheme(this.pnlLinks, resources7);
+      this.cuiStyleProvider.SetCUIColorScheme(this.pnlLinks, cUIColorScheme17);
       this.pnlLinks.HeaderColor = System.Drawing.Color.FromArgb(((int)(((byte)(242)))), ((int)(((byte)(247)))), ((int)(((byte)(250)))));
       this.pnlLinks.HeaderPanelHeight = 0;
-      resources1.ApplyResources(this.pnlLinks, "pnlLinks");
+      resources.ApplyResources(this.pnlLinks, "pnlLinks");
       this.pnlLinks.Name = "pnlLinks";
       // 
       // newExperimentLinkLabel
       // 
       this.newExperimentLinkLabel.ActiveLinkColor = System.Drawing.Color.FromArgb(((int)(((byte)(67)))), ((int)(((byte)(123)))), ((int)(((byte)(181)))));
-      resources1.ApplyResources(this.newExperimentLinkLabel, "newExperimentLinkLabel");
-      this.cuiStyleProvider.SetCUIColorScheme(this.newExperimentLinkLabel, resources8);
+      resources.ApplyResources(this.newExperimentLinkLabel, "newExperimentLinkLabel");
+      this.cuiStyleProvider.SetCUIColorScheme(this.newExperimentLinkLabel, cUIColorScheme18);
       this.newExperimentLinkLabel.Image = Telvimex.LC120.Infrastructure.Shell.Properties.Resources.Arrow1;
       this.newExperimentLinkLabel.LinkBehavior = System.Windows.Forms.LinkBehavior.HoverUnderline;
       this.newExperimentLinkLabel.LinkColor = System.Drawing.Color.Black;
@@ -746,8 +746,8 @@ namespace Telvimex.LC120.Infrastructure.Shell.Controls
       // openExperimentLinkLabel
       // 
       this.openExperimentLinkLabel.ActiveLinkColor = System.Drawing.Color.FromArgb(((int)(((byte)(67)))), ((int)(((byte)(123)))), ((int)(((byte)(181)))));
-      resources1.ApplyResources(this.openExperimentLinkLabel, "openExperimentLinkLabel");
-      this.cuiStyleProvider.SetCUIColorScheme(this.openExperimentLinkLabel, resources9);
+      resources.ApplyResources(this.openExperimentLinkLabel, "openExperimentLinkLabel");
+      this.cuiStyleProvider.SetCUIColorScheme(this.openExperimentLinkLabel, cUIColorScheme19);
       this.openExperimentLinkLabel.Image = Telvimex.LC120.Infrastructure.Shell.Properties.Resources.Arrow1;
       this.openExperimentLinkLabel.LinkBehavior = System.Windows.Forms.LinkBehavior.HoverUnderline;
       this.openExperimentLinkLabel.LinkColor = System.Drawing.Color.Black;
@@ -759,8 +759,8 @@ namespace Telvimex.LC120.Infrastructure.Shell.Controls
       // newExperimentFromExistingLinkLabel
       // 
       this.newExperimentFromExistingLinkLabel.ActiveLinkColor = System.Drawing.Color.FromArgb(((int)(((byte)(67)))), ((int)(((byte)(123)))), ((int)(((byte)(181)))));
-      resources1.ApplyResources(this.newExperimentFromExistingLinkLabel, "newExperimentFromExistingLinkLabel");
-      this.cuiStyleProvider.SetCUIColorScheme(this.newExperimentFromExistingLinkLabel, resources10);
+      resources.ApplyResources(this.newExperimentFromExistingLinkLabel, "newExperimentFromExistingLinkLabel");
+      this.cuiStyleProvider.SetCUIColorScheme(this.newExperimentFromExistingLinkLabel, cUIColorScheme20);
       this.newExperimentFromExistingLinkLabel.Image = Telvimex.LC120.Infrastructure.Shell.Properties.Resources.Arrow1;
       this.newExperimentFromExistingLinkLabel.LinkBehavior = System.Windows.Forms.LinkBehavior.HoverUnderline;
       this.newExperimentFromExistingLinkLabel.LinkColor = System.Drawing.Color.Black;
@@ -772,8 +772,8 @@ namespace Telvimex.LC120.Infrastructure.Shell.Controls
       // newExperimentFromTemplateLinkLabel
       // 
       this.newExperimentFromTemplateLinkLabel.ActiveLinkColor = System.Drawing.Color.FromArgb(((int)(((byte)(67)))), ((int)(((byte)(123)))), ((int)(((byte)(181)))));
-      resources1.ApplyResources(this.newExperimentFromTemplateLinkLabel, "newExperimentFromTemplateLinkLabel");
-      this.cuiStyleProvider.SetCUIColorScheme(this.newExperimentFromTemplateLinkLabel, resources11);
+      resources.ApplyResources(this.newExperimentFromTemplateLinkLabel, "newExperimentFromTemplateLinkLabel");
+      this.cuiStyleProvider.SetCUIColorScheme(this.newExperimentFromTemplateLinkLabel, cUIColorScheme21);
       this.newExperimentFromTemplateLinkLabel.Image = Telvimex.LC120.Infrastructure.Shell.Properties.Resources.Arrow1;
       this.newExperimentFromTemplateLinkLabel.LinkBehavior = System.Windows.Forms.LinkBehavior.HoverUnderline;
       this.newExperimentFromTemplateLinkLabel.LinkColor = System.Drawing.Color.Black;
@@ -787,7 +787,7 @@ namespace Telvimex.LC120.Infrastructure.Shell.Controls
       this.recentXtraTabPage.Controls.Add(this.groupPanel2);
       this.cuiStyleProvider.SetCUIColorScheme(this.recentXtraTabPage, cUIColorScheme5);
       this.recentXtraTabPage.Name = "recentXtraTabPage";
-      resources1.ApplyResources(this.recentXtraTabPage, "recentXtraTabPage");
+      resources.ApplyResources(this.recentXtraTabPage, "recentXtraTabPage");
       // 
       // groupPanel2
       // 
@@ -795,21 +795,21 @@ namespace Telvimex.LC120.Infrastructure.Shell.Controls
       this.groupPanel2.BorderColor = System.Drawing.Color.FromArgb(((int)(((byte)(250)))), ((int)(((byte)(250)))), ((int)(((byte)(250)))));
       this.groupPanel2.Controls.Add(this.tableLayoutPanel1);
       this.cuiStyleProvider.SetCUIColorScheme(this.groupPanel2, cUIColorScheme6);
-      resources1.ApplyResources(this.groupPanel2, "groupPanel2");
+      resources.ApplyResources(this.groupPanel2, "groupPanel2");
       this.groupPanel2.HeaderColor = System.Drawing.Color.FromArgb(((int)(((byte)(242)))), ((int)(((byte)(247)))), ((int)(((byte)(250)))));
       this.groupPanel2.HeaderPanelHeight = 0;
       this.groupPanel2.Name = "groupPanel2";
       // 
       // tableLayoutPanel1
       // 
-      resources1.ApplyResources(this.tableLayoutPanel1, "tableLayoutPanel1");
+      resources.ApplyResources(this.tableLayoutPanel1, "tableLayoutPanel1");
       this.tableLayoutPanel1.Controls.Add(this.recentFilesFlowLayoutPanel, 0, 0);
       this.cuiStyleProvider.SetCUIColorScheme(this.tableLayoutPanel1, cUIColorScheme7);
       this.tableLayoutPanel1.Name = "tableLayoutPanel1";
       // 
       // recentFilesFlowLayoutPanel
       // 
-      resources1.ApplyResources(this.recentFilesFlowLayoutPanel, "recentFilesFlowLayoutPanel");
+      resources.ApplyResources(this.recentFilesFlowLayoutPanel, "recentFilesFlowLayoutPanel");
       this.cuiStyleProvider.SetCUIColorScheme(this.recentFilesFlowLayoutPanel, cUIColorScheme8);
       this.recentFilesFlowLayoutPanel.MaximumSize = new System.Drawing.Size(524, 228);
       this.recentFilesFlowLayoutPanel.MinimumSize = new System.Drawing.Size(524, 100);
@@ -820,7 +820,7 @@ namespace Telvimex.LC120.Infrastructure.Shell.Controls
       this.newsXtraTabPage.Controls.Add(this.newsAndSupportGroupPanel);
       this.cuiStyleProvider.SetCUIColorScheme(this.newsXtraTabPage, cUIColorScheme9);
       this.newsXtraTabPage.Name = "newsXtraTabPage";
-      resources1.ApplyResources(this.newsXtraTabPage, "newsXtraTabPage");
+      resources.ApplyResources(this.newsXtraTabPage, "newsXtraTabPage");
       // 
       // newsAndSupportGroupPanel
       // 
@@ -828,7 +828,7 @@ namespace Telvimex.LC120.Infrastructure.Shell.Controls
       this.newsAndSupportGroupPanel.BorderColor = System.Drawing.Color.FromArgb(((int)(((byte)(250)))), ((int)(((byte)(250)))), ((int)(((byte)(250)))));
       this.newsAndSupportGroupPanel.Controls.Add(this.newsAndSupportFlowLayoutPanel);
       this.cuiStyleProvider.SetCUIColorScheme(this.newsAndSupportGroupPanel, cUIColorScheme10);
-      resources1.ApplyResources(this.newsAndSupportGroupPanel, "newsAndSupportGroupPanel");
+      resources.ApplyResources(this.newsAndSupportGroupPanel, "newsAndSupportGroupPanel");
       this.newsAndSupportGroupPanel.HeaderColor = System.Drawing.Color.FromArgb(((int)(((byte)(242)))), ((int)(((byte)(247)))), ((int)(((byte)(250)))));
       this.newsAndSupportGroupPanel.HeaderPanelHeight = 0;
       this.newsAndSupportGroupPanel.Name = "newsAndSupportGroupPanel";
@@ -836,18 +836,18 @@ namespace Telvimex.LC120.Infrastructure.Shell.Controls
       // newsAndSupportFlowLayoutPanel
       // 
       this.cuiStyleProvider.SetCUIColorScheme(this.newsAndSupportFlowLayoutPanel, cUIColorScheme11);
-      resources1.ApplyResources(this.newsAndSupportFlowLayoutPanel, "newsAndSupportFlowLayoutPanel");
+      resources.ApplyResources(this.newsAndSupportFlowLayoutPanel, "newsAndSupportFlowLayoutPanel");
       this.newsAndSupportFlowLayoutPanel.Name = "newsAndSupportFlowLayoutPanel";
       // 
       // StartupDialogControl
       // 
-      resources1.ApplyResources(this, "$this");
+      resources.ApplyResources(this, "$this");
       this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
       this.BackColor = System.Drawing.Color.White;
       this.Controls.Add(this.xtraTabControl);
       this.Controls.Add(this.panel1);
       this.Controls.Add(this.buttonPanel);
-      this.cuiStyleProvider.SetCUIColorScheme(this, resources12);
+      this.cuiStyleProvider.SetCUIColorScheme(this, cUIColorScheme22);
       this.DoubleBuffered = true;
       this.Name = "StartupDialogControl";
       this.VisibleChanged += new System.EventHandler(this.HandleVisibleChanged);
