@@ -876,8 +876,7 @@ namespace Telvimex.LC120.Infrastructure.Shell
 
 		public DialogResult AskUserYesNoCancel( string message, string caption )
 		{
-			DialogResult r = XtraMessageBox.Show(LookAndFeel, message, caption, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1 );
-			return r;
+			return XtraMessageBox.Show(LookAndFeel, message, caption, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1 );
 		}
 
 		[SuppressMessage( "Microsoft.Reliability", "CA2000:Dispose objects before losing scope", Justification = "Disposable item assigned to other object." )]
