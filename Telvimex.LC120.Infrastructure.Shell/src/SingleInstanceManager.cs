@@ -99,7 +99,6 @@ namespace Telvimex.LC120.Infrastructure.Shell
                 firstArgument = e.CommandLine[0];
             }
 
-            // #33171
             Thread.CurrentThread.CurrentCulture = CultureInfo.CreateSpecificCulture("en-US");
             // Both cultures are fixed to en-US, so number and date handling does not depend on the
             // Windows regional settings.
