@@ -204,18 +204,18 @@ namespace Telvimex.LC120.InstrumentManager.HttpCom
 
 						HttpWebRequest httpWebRequest = asyncState.HttpWebRequest;
 						WebResponse webResponse = null;
-						HttpWebRequestAsyncState asyncState2 = null;
+						HttpWebRequestAsyncState responseState = null;
 
 						//Wait for the response
-						Task<WebResponse>.Factory.FromAsync(httpWebRequest.BeginGetResponse, httpWebRequest.EndGetResponse, asyncState, TaskCreationOptions.None).ContinueWith((task2) =>
+						Task<WebResponse>.Factory.FromAsync(httpWebRequest.BeginGetResponse, httpWebRequest.EndGetResponse, asyncState, TaskCreationOptions.None).ContinueWith((responseTask) =>
 						{
-							if (task2.Exception == null)
+							if (responseTask.Exception == null)
 							{
 								try
 								{
-									asyncState2 = (HttpWebRequestAsyncState)task2.AsyncState;
-									webResponse = task2.Result;
-									responseCallback(new HttpWebRequestAsyncState(webResponse, asyncState2.State));
+									responseState = (HttpWebRequestAsyncState)responseTask.AsyncState;
+									webResponse = responseTask.Result;
+									responseCallback(new HttpWebRequestAsyncState(webResponse, responseState.State));
 								}
 								catch (AggregateException ex)
 								{
@@ -224,7 +224,7 @@ namespace Telvimex.LC120.InstrumentManager.HttpCom
 							}
 							else
 							{
-								responseCallback(new HttpWebRequestAsyncState(task2.Exception.Flatten(), null));
+								responseCallback(new HttpWebRequestAsyncState(responseTask.Exception.Flatten(), null));
 							}
 						}).Wait();
 					}
@@ -393,15 +393,15 @@ namespace Telvimex.LC120.InstrumentManager.HttpCom
 						HttpWebRequest httpWebRequest = asyncState.HttpWebRequest;
 
 						//Wait for the response
-						Task<System.Net.WebResponse>.Factory.FromAsync(httpWebRequest.BeginGetResponse, httpWebRequest.EndGetResponse, asyncState, TaskCreationOptions.None).ContinueWith((task2) =>
+						Task<System.Net.WebResponse>.Factory.FromAsync(httpWebRequest.BeginGetResponse, httpWebRequest.EndGetResponse, asyncState, TaskCreationOptions.None).ContinueWith((responseTask) =>
 						{
 							System.Net.WebResponse webResponse = null;
-							HttpWebRequestAsyncState asyncState2 = null;
+							HttpWebRequestAsyncState responseState = null;
 
 							try
 							{
-								asyncState2 = (HttpWebRequestAsyncState)task2.AsyncState;
-								webResponse = task2.Result;
+								responseState = (HttpWebRequestAsyncState)responseTask.AsyncState;
+								webResponse = responseTask.Result;
 							}
 							catch (AggregateException ex)
 							{
@@ -409,7 +409,7 @@ namespace Telvimex.LC120.InstrumentManager.HttpCom
 								return;
 							}
 
-							responseCallback(new HttpWebRequestAsyncState(webResponse, asyncState2.State));
+							responseCallback(new HttpWebRequestAsyncState(webResponse, responseState.State));
 
 							if (webResponse != null)
 							{
