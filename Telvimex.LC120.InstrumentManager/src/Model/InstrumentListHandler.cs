@@ -178,7 +178,7 @@ namespace Telvimex.LC120.InstrumentManager.Model
         public void RemoveInstrument(Guid instrumentId)
         {
             // This lookup runs without the lock, so only the Remove is serialized with polling.
-            IInstrument instrument = this.Instruments.Where(instrument1 => instrument1.Id == instrumentId)
+            IInstrument instrument = this.Instruments.Where(candidate => candidate.Id == instrumentId)
                                          .FirstOrDefault();
             if (instrument != null)
             {
