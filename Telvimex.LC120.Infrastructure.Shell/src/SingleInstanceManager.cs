@@ -143,17 +143,17 @@ namespace Telvimex.LC120.Infrastructure.Shell
             }
 
             // The parent of the user app data folder is removed recursively.
-            var newPath2 = Path.GetDirectoryName(Application.UserAppDataPath);
-            if (newPath2 != null && Directory.Exists(newPath2))
+            var userAppDataParentFolder = Path.GetDirectoryName(Application.UserAppDataPath);
+            if (userAppDataParentFolder != null && Directory.Exists(userAppDataParentFolder))
             {
-                Directory.Delete(newPath2, true);
+                Directory.Delete(userAppDataParentFolder, true);
             }
 
             // Again, the next level up is removed only when empty.
-            var newPath3 = Path.GetDirectoryName(newPath2);
-            if (newPath3 != null && Directory.Exists(newPath3) && !Directory.GetFileSystemEntries(newPath3).Any())
+            var userAppDataGrandparentFolder = Path.GetDirectoryName(userAppDataParentFolder);
+            if (userAppDataGrandparentFolder != null && Directory.Exists(userAppDataGrandparentFolder) && !Directory.GetFileSystemEntries(userAppDataGrandparentFolder).Any())
             {
-                Directory.Delete(newPath3);
+                Directory.Delete(userAppDataGrandparentFolder);
             }
         }
     }
