@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Telvimex.LC120.Infrastructure.Interface.Configuration;
+using Telvimex.LC120.Infrastructure.Interface.Constants;
 using Telvimex.LC120.RunEditor.Interface.RunEditorConfiguration;
 
 namespace Telvimex.LC120.RunEditor.Charting
@@ -160,7 +161,7 @@ namespace Telvimex.LC120.RunEditor.Charting
                         currentS = currentS.Add(TimeSpan.FromSeconds(StepInitTime));
 
                         //wszystkie typy poza meltingiem można ustawiać od strony softu (platformy)
-                        if (step.AcquisitionModeIndex == 0 || step.AcquisitionModeIndex == 1)
+                        if (step.AcquisitionModeIndex == (int)AcquisitionMode.None || step.AcquisitionModeIndex == (int)AcquisitionMode.Single)
                         {
                             //meltingowe różnica temepratur jest zawsze na minusie
                             temperatureDifference = timingCalculator.GetTemperatureDifference(prgIndex, stepIndex, currentCycle - 1);
@@ -210,7 +211,7 @@ namespace Telvimex.LC120.RunEditor.Charting
                             }
                             
                             // Acquisition single step time separation split
-                            if (step.AcquisitionModeIndex == 1)
+                            if (step.AcquisitionModeIndex == (int)AcquisitionMode.Single)
                             {
                                 int channelCount = 0;
                                 foreach (Channel detectionChannel in channels)
@@ -302,7 +303,7 @@ namespace Telvimex.LC120.RunEditor.Charting
 
                         // A melting step adds its acquisition time but no ramp or hold points of
                         // its own; the curve jumps back to the step temperature at its end.
-                        if (step.AcquisitionModeIndex == 2)
+                        if (step.AcquisitionModeIndex == (int)AcquisitionMode.Continuous)
                         {
                             int channelsCount = channels.Length; 
                             temperatureDifference = timingCalculator.GetTemperatureDifference(prgIndex, stepIndex, currentCycle - 1);
