@@ -301,13 +301,13 @@ namespace Telvimex.LC120.RunEditor.DataAdapter {
 			                           };
 			// Mode index 1 is gradient, 2 is touchdown (stored as a standard step with touchdown
 			// data), anything else is a plain standard step.
-			if (step.StepModeIndex == 1) // Gradient step
+			if (step.StepModeIndex == (int)StepMode.Gradient) // Gradient step
 			{
 				thermalStep.Type = StepType.Gradient.ToString();
 			} else {
 				thermalStep.Type = StepType.Standard.ToString();
 			}
-			if (step.StepModeIndex == 2) {
+			if (step.StepModeIndex == (int)StepMode.TouchDown) {
 				thermalStep.TouchDown = new TouchDownProperties {
 				                                                	Delay = (double)step.Delay,
 				                                                	SecondaryTargetTemperature = (double)step.LandingTemperature,
@@ -359,17 +359,17 @@ namespace Telvimex.LC120.RunEditor.DataAdapter {
 				step.RampRate = constraintsConfig.StepMinRampRate;
 
 			if (thermalStep.Type == StepType.Gradient.ToString()) {
-				step.StepModeIndex = 1;
+				step.StepModeIndex = (int)StepMode.Gradient;
 			} else if (thermalStep.Type == StepType.Standard.ToString()) {
 				// Touchdown is recognised by attached touchdown properties, mirroring how
 				// ConvertStep(step, ref) stores mode index 2.
 				if (thermalStep.TouchDown != null) {
-					step.StepModeIndex = 2;
+					step.StepModeIndex = (int)StepMode.TouchDown;
 					step.Delay = (decimal)thermalStep.TouchDown.Delay;
 					step.LandingTemperature = (decimal)thermalStep.TouchDown.SecondaryTargetTemperature;
 					step.TemperatureChange = (decimal)thermalStep.TouchDown.TemperatureChange;
 				} else {
-					step.StepModeIndex = 0;
+					step.StepModeIndex = (int)StepMode.Standard;
 				}
 			}
 			// An unknown category name leaves the acquisition mode at its default; a step without
