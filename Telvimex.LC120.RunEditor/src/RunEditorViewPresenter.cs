@@ -1057,7 +1057,7 @@ namespace Telvimex.LC120.RunEditor
 
 			// Dye names are matched by position only when exactly four distinct wavelength
 			// descriptions exist; in any other case all four positions show "-".
-			var waveLenghts = categories.Where(x => x.QualifierKey == 2).Select(x => x.Description).Distinct().ToArray();
+			var waveLenghts = categories.Where(x => x.QualifierKey == (int)CategoryQualifier.Dye).Select(x => x.Description).Distinct().ToArray();
 
 			if (this.experimentDefinition != null && this.experimentDefinition.DetectionFormat != null && waveLenghts.Length == 4)
 			{
