@@ -1222,7 +1222,7 @@ namespace Telvimex.LC120.SampleEditor
         // The type with business key 5 is left out of the editors, legend and configuration
         // dialog. The unfiltered list is still kept in sampleTypes, so tooltip headers can show
         // its name.
-        if (displayType.BusinessKey != 5)
+        if (displayType.BusinessKey != (int)Constants.SampleType.EMPTY)
         {
           displayTypes.Add(displayType);
         }

@@ -251,7 +251,7 @@ namespace Telvimex.LC120.SampleEditor
                         // categories. If there is none, the reaction's DimCategory stays null. The
                         // query does not depend on the position, yet it runs again for every empty
                         // one.
-                        var sampleType = sampleTypeCategories.Where(t => t.BusinessKey == 0).FirstOrDefault();
+                        var sampleType = sampleTypeCategories.Where(t => t.BusinessKey == (int)Constants.SampleType.Unknown).FirstOrDefault();
                         reaction.DimCategory = sampleType;
 
                         experiment.DimReaction.Add(reaction);
@@ -787,7 +787,7 @@ namespace Telvimex.LC120.SampleEditor
                         // The concentration is copied only when the merged row's Type is 1 and its
                         // gene name is not blank. It is read after the gene name above has been
                         // applied.
-                        if (resultReaction.Type == 1 && !string.IsNullOrWhiteSpace(resultReaction.GeneName))
+                        if (resultReaction.Type == (int)Constants.SampleType.Standard && !string.IsNullOrWhiteSpace(resultReaction.GeneName))
                         {
                             if (sample.GeneConcentration.HasValue)
                             {
@@ -1293,7 +1293,7 @@ namespace Telvimex.LC120.SampleEditor
                     {
                         // Type 5 samples are left out of the report data but still appear in the
                         // plate image.
-                        var samples = Samples.Where(s => s.Type != 5);
+                        var samples = Samples.Where(s => s.Type != (int)Constants.SampleType.EMPTY);
 
                         var adapter = new ReportContext(samples, this.dyes)
                         {
@@ -1471,7 +1471,7 @@ namespace Telvimex.LC120.SampleEditor
                 {
                     // A new dye gets a default reaction only on samples that have none for it.
                     // Samples of Type 5 are skipped.
-                    if (sample[dye.BusinessKey] == null && sample.Type != 5)
+                    if (sample[dye.BusinessKey] == null && sample.Type != (int)Constants.SampleType.EMPTY)
                     {
                         sample.SetReaction(dye, this.globalConfig.GetGlobalConfiguration().SampleEditorConstraintConfiguration.DefaultGeneName);
                     }

@@ -304,8 +304,8 @@ namespace Telvimex.LC120.SampleEditor.Controls
             foreach (ISample sample in this.samples)
             {
                 sample.Name = string.Empty;
-                // This sets every sample's type to 5.
-                sample.Type = 5;
+                // This sets every sample's type to EMPTY (5).
+                sample.Type = (int)Constants.SampleType.EMPTY;
                 sample.Condition = string.Empty;
                 sample.Note = string.Empty;
                 // A null detection format leaves reactions untouched and results in empty reaction
@@ -477,7 +477,7 @@ namespace Telvimex.LC120.SampleEditor.Controls
                 // InvariantCulture keeps the number's digits independent of the user's culture,
                 // e.g. Number 7 gives "Sample 7".
                 sample.Name = "Sample " + sample.Number.ToString(CultureInfo.InvariantCulture);
-                sample.Type = 0;
+                sample.Type = (int)Constants.SampleType.Unknown;
                 sample.Condition = string.Empty;
                 sample.Note = string.Empty;
                 if (this.detectionFormat != null)
