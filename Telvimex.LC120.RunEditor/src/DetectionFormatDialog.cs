@@ -633,12 +633,12 @@ namespace Telvimex.LC120.RunEditor
             // any other value is shown as dynamic.
             switch (measuringMode)
             {
-                case 1:
+                case (int)ChannelDefinition.MeasuringMod.Dynamic:
                 {
                     DisplayDynamicMode();
                     break;
                 }
-                case 2:
+                case (int)ChannelDefinition.MeasuringMod.Manual:
                 {
                     DisplayManualMode();
                     break;
