@@ -180,12 +180,12 @@ namespace Telvimex.LC120.InstrumentManager.Controls
          });
          // ImageIndex points into expStateImages in the order the images were added; Error,
          // Aborted and Undefined all use the error image at index 3.
-         expStateImageCombo.Items.Add(new ImageComboBoxItem() { Value = ExperimentStatus.Processed   , ImageIndex = (Int32)0 });
-         expStateImageCombo.Items.Add(new ImageComboBoxItem() { Value = ExperimentStatus.Unprocessed , ImageIndex = (Int32)1 });
-         expStateImageCombo.Items.Add(new ImageComboBoxItem() { Value = ExperimentStatus.Running     , ImageIndex = (Int32)2 });
-         expStateImageCombo.Items.Add(new ImageComboBoxItem() { Value = ExperimentStatus.Error       , ImageIndex = (Int32)3 });
-         expStateImageCombo.Items.Add(new ImageComboBoxItem() { Value = ExperimentStatus.Aborted     , ImageIndex = (Int32)3 });
-         expStateImageCombo.Items.Add(new ImageComboBoxItem() { Value = ExperimentStatus.Undefined   , ImageIndex = (Int32)3 });
+         expStateImageCombo.Items.Add(new ImageComboBoxItem() { Value = ExperimentStatus.Processed   , ImageIndex = 0 });
+         expStateImageCombo.Items.Add(new ImageComboBoxItem() { Value = ExperimentStatus.Unprocessed , ImageIndex = 1 });
+         expStateImageCombo.Items.Add(new ImageComboBoxItem() { Value = ExperimentStatus.Running     , ImageIndex = 2 });
+         expStateImageCombo.Items.Add(new ImageComboBoxItem() { Value = ExperimentStatus.Error       , ImageIndex = 3 });
+         expStateImageCombo.Items.Add(new ImageComboBoxItem() { Value = ExperimentStatus.Aborted     , ImageIndex = 3 });
+         expStateImageCombo.Items.Add(new ImageComboBoxItem() { Value = ExperimentStatus.Undefined   , ImageIndex = 3 });
          expStateImageCombo.GlyphAlignment = HorzAlignment.Center;
          this.colStatus.ColumnEdit = expStateImageCombo;
 
@@ -200,10 +200,10 @@ namespace Telvimex.LC120.InstrumentManager.Controls
             storageImageCombo.LargeImages = storageImages;
          });
          // Undefined storage uses index 3, which is the fourth image added above.
-         storageImageCombo.Items.Add(new ImageComboBoxItem() { Value = StorageType.Hdd       , ImageIndex = (Int32)0 });
-         storageImageCombo.Items.Add(new ImageComboBoxItem() { Value = StorageType.Usb       , ImageIndex = (Int32)1 });
-         storageImageCombo.Items.Add(new ImageComboBoxItem() { Value = StorageType.All       , ImageIndex = (Int32)2 });
-         storageImageCombo.Items.Add(new ImageComboBoxItem() { Value = StorageType.Undefined , ImageIndex = (Int32)3 });
+         storageImageCombo.Items.Add(new ImageComboBoxItem() { Value = StorageType.Hdd       , ImageIndex = 0 });
+         storageImageCombo.Items.Add(new ImageComboBoxItem() { Value = StorageType.Usb       , ImageIndex = 1 });
+         storageImageCombo.Items.Add(new ImageComboBoxItem() { Value = StorageType.All       , ImageIndex = 2 });
+         storageImageCombo.Items.Add(new ImageComboBoxItem() { Value = StorageType.Undefined , ImageIndex = 3 });
          storageImageCombo.GlyphAlignment = HorzAlignment.Center;
          this.colStorage.ColumnEdit = storageImageCombo;
          #endregion
