@@ -661,7 +661,7 @@ namespace Telvimex.LC120.RunEditor
 							// temperature, with the last column 10 degrees higher but capped at
 							// StepMaxTargetTemp. Example: target 95, max 99 gives first 95 and
 							// last 99.
-							step.GradientTempLastColumn = this.constraintsConfig.StepMaxTargetTemp < step.TargetTemperature + (Decimal)10 ? this.constraintsConfig.StepMaxTargetTemp : step.TargetTemperature + (Decimal)10;
+							step.GradientTempLastColumn = this.constraintsConfig.StepMaxTargetTemp < step.TargetTemperature + 10 ? this.constraintsConfig.StepMaxTargetTemp : step.TargetTemperature + 10;
 						}
 					}
 				}
@@ -1204,7 +1204,7 @@ namespace Telvimex.LC120.RunEditor
 
 			base.View.SetTouchdownTempChangeConfig(this.constraintsConfig.StepTouchDownMaxTempChange, this.constraintsConfig.StepTouchDownMinTempChange, this.constraintsConfig.StepTouchDownIncrementTempChange);
 			base.View.SetTouchdownLandingTempConfig(this.constraintsConfig.StepTouchDownMaxSecondaryTargetTemp, this.constraintsConfig.StepTouchDownMinSecondaryTargetTemp, this.constraintsConfig.StepTouchDownIncrementSecondaryTargetTemp);
-			base.View.SetTouchdownDelayConfig((Decimal)this.constraintsConfig.StepTouchDownMaxDelay, (Decimal)this.constraintsConfig.StepTouchDownMinDelay, (Decimal)this.constraintsConfig.StepTouchDownIncrementDelay);
+			base.View.SetTouchdownDelayConfig(this.constraintsConfig.StepTouchDownMaxDelay, this.constraintsConfig.StepTouchDownMinDelay, this.constraintsConfig.StepTouchDownIncrementDelay);
 		}
 
 		/// <summary>
