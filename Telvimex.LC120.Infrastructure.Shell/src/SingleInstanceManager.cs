@@ -129,17 +129,17 @@ namespace Telvimex.LC120.Infrastructure.Shell
             // file, taken with everything inside it.
             var execonfigFilePath = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.PerUserRoamingAndLocal).FilePath;
             var versionNumberFolder = Path.GetDirectoryName(execonfigFilePath);
-            var companyNameFolder = Path.GetDirectoryName(versionNumberFolder);
-            if (companyNameFolder != null && Directory.Exists(companyNameFolder))
+            var productNameFolder = Path.GetDirectoryName(versionNumberFolder);
+            if (productNameFolder != null && Directory.Exists(productNameFolder))
             {
-                Directory.Delete(companyNameFolder, true);
+                Directory.Delete(productNameFolder, true);
             }
 
             // Its parent is removed only if now empty, so other entries sharing it survive.
-            var productNameFolder = Path.GetDirectoryName(companyNameFolder);
-            if (productNameFolder != null && Directory.Exists(productNameFolder) && !Directory.GetFileSystemEntries(productNameFolder).Any())
+            var companyNameFolder = Path.GetDirectoryName(productNameFolder);
+            if (companyNameFolder != null && Directory.Exists(companyNameFolder) && !Directory.GetFileSystemEntries(companyNameFolder).Any())
             {
-                Directory.Delete(productNameFolder);
+                Directory.Delete(companyNameFolder);
             }
 
             // The parent of the user app data folder is removed recursively.
