@@ -164,8 +164,7 @@ namespace Telvimex.LC120.Infrastructure.Shell
             Assembly skins = Assembly.Load("Telvimex.DMCore.CUI.Skins");
             DevExpress.Skins.SkinManager.Default.RegisterAssembly(skins);
             UserLookAndFeel.Default.SkinName = "CUI 30";
-            LC120ShellApplication shell = new LC120ShellApplication() { filePath = filePath };
-            return shell;
+            return new LC120ShellApplication() { filePath = filePath };
         }
 
 
@@ -178,8 +177,7 @@ namespace Telvimex.LC120.Infrastructure.Shell
             Assembly skins = Assembly.Load("Telvimex.DMCore.CUI.Skins");
             DevExpress.Skins.SkinManager.Default.RegisterAssembly(skins);
             UserLookAndFeel.Default.SkinName = "CUI 30";
-            LC120ShellApplication shell =  new LC120ShellApplication() { filePath = filePath };
-            return shell;
+            return new LC120ShellApplication() { filePath = filePath };
         }
 
 

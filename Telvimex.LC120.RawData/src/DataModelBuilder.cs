@@ -176,8 +176,7 @@ namespace Telvimex.LC120.RawData
         /// <returns>A newly initialized DataSource.</returns>
         protected override RawDataSource CreateDataSource(FactGraph factGraph, Guid? meltingStepId)
         {
-            RawDataSource rawDataSource = new RawDataSource(factGraph, LastAmplificationCycle);
-            return rawDataSource;
+            return new RawDataSource(factGraph, LastAmplificationCycle);
         }
 
         protected override void Dispose(bool disposing)

@@ -1047,8 +1047,7 @@ namespace Telvimex.LC120.RunEditor
 		private Step CreatePredefinedStep()
 		{
 			// A new step is always a copy of the first predefined step.
-			var copyOfStep = this.predefinedThermalProfiles.PredefinedStepDefinition.PredefinedSteps.FirstOrDefault().Step.Clone() as Step;
-			return copyOfStep;
+			return this.predefinedThermalProfiles.PredefinedStepDefinition.PredefinedSteps.FirstOrDefault().Step.Clone() as Step;
 		}
 
 		private string[] GetDyeNameForEachPosition()

@@ -277,8 +277,7 @@ namespace Telvimex.LC120.SampleEditor.Utilities
         /// </summary>
         private static string FormatMessage(int rowNumber, string column, string message, string value, string detail)
         {
-            string messageString = string.Format(CultureInfo.InvariantCulture, "{0}: {1} {2}: {3} - {4} '{5}'. {6}", ClipboardSamplesParserResources.Row, rowNumber, ClipboardSamplesParserResources.Column, column, message, value, detail);
-            return messageString;
+            return string.Format(CultureInfo.InvariantCulture, "{0}: {1} {2}: {3} - {4} '{5}'. {6}", ClipboardSamplesParserResources.Row, rowNumber, ClipboardSamplesParserResources.Column, column, message, value, detail);
         }
 
         /// <summary>
