@@ -198,7 +198,7 @@ namespace Telvimex.LC120.Infrastructure.Shell
 			var experimentWorkItem = new ControlledWorkItem<ExperimentWorkItemController>();
 			workItem.WorkItems.Add(experimentWorkItem, experimentId);
 
-			((WorkItem)experimentWorkItem).State["ExperimentDomainModel"] = domainModelContainer;
+			experimentWorkItem.State["ExperimentDomainModel"] = domainModelContainer;
 
 			// This subscription lets the save and export commands follow the controller's loaded
 			// state, for example while loading runs in the background.
