@@ -115,8 +115,8 @@ namespace Telvimex.LC120.SampleEditor
             {
                 if (c is CustomTextColorEdit)
                 {
-                    var atmp = (CustomTextColorEdit)c;
-                    atmp.EditValueChanged -= ColorEdit_EditValueChanged;
+                    var colorEdit = (CustomTextColorEdit)c;
+                    colorEdit.EditValueChanged -= ColorEdit_EditValueChanged;
                 }
             }
 
@@ -161,13 +161,13 @@ namespace Telvimex.LC120.SampleEditor
             {
                 if (c is CustomTextColorEdit)
                 {
-                    var atmp = (CustomTextColorEdit)c;
-                    if ((atmp.Tag != null) && (atmp.Tag is ISampleType))
+                    var colorEdit = (CustomTextColorEdit)c;
+                    if ((colorEdit.Tag != null) && (colorEdit.Tag is ISampleType))
                     {
                         // Assigning EditValue raises EditValueChanged only when the value differs,
                         // so the color is also stored in the edited configuration explicitly.
-                        atmp.EditValue = ((ISampleType)atmp.Tag).TypeColor;
-                        ColorEdit_EditValueChanged(atmp, EventArgs.Empty);
+                        colorEdit.EditValue = ((ISampleType)colorEdit.Tag).TypeColor;
+                        ColorEdit_EditValueChanged(colorEdit, EventArgs.Empty);
                     }
                 }
             }
@@ -209,10 +209,10 @@ namespace Telvimex.LC120.SampleEditor
             {
                 if (c is CustomTextColorEdit)
                 {
-                    var atmp = (CustomTextColorEdit)c;
-                    if ((atmp.Tag != null) && (atmp.Tag is ISampleType))
+                    var colorEdit = (CustomTextColorEdit)c;
+                    if ((colorEdit.Tag != null) && (colorEdit.Tag is ISampleType))
                     {
-                        ((ISampleType)atmp.Tag).TypeColor = (Color)atmp.EditValue;
+                        ((ISampleType)colorEdit.Tag).TypeColor = (Color)colorEdit.EditValue;
                     }
                 }
             }
