@@ -1043,23 +1043,21 @@ namespace Telvimex.LC120.SampleEditor.Controls
 
             foreach (SampleInfo magnaItem in magnaItems)
             {
-                SampleInfo tmp = magnaItem;
-
-                ISampleRow[] availableTargets = this.sampleRows.Where(sampleRow => sampleRow.Position == tmp.Position).ToArray();
+                ISampleRow[] availableTargets = this.sampleRows.Where(sampleRow => sampleRow.Position == magnaItem.Position).ToArray();
 
                 if (availableTargets.Length == 0)
                 {
                     errorsAndWarnings.AppendLine(String.Format(
-                        "Could not import the sample with position {0}. The position does not exist.", tmp.Position));
+                        "Could not import the sample with position {0}. The position does not exist.", magnaItem.Position));
 
                     continue;
                 }
 
                 foreach (ISampleRow availableTarget in availableTargets)
                 {
-                    availableTarget.Name = tmp.SampleName;
-                    availableTarget.Note = tmp.SampleNote;
-                    availableTarget.PreparationNote = tmp.SamplePreparationNotes;
+                    availableTarget.Name = magnaItem.SampleName;
+                    availableTarget.Note = magnaItem.SampleNote;
+                    availableTarget.PreparationNote = magnaItem.SamplePreparationNotes;
                 }
             }
 
@@ -1154,13 +1152,13 @@ namespace Telvimex.LC120.SampleEditor.Controls
             options.Encoding = Encoding.UTF8;
 
             // Only the selected rows are copied, as tab-separated text.
-            string tmp = CopySampleList(options);
+            string samplesText = CopySampleList(options);
             try
             {
                 // The text stays on the clipboard after the application exits. The call retries 4
                 // times, 25 ms apart, and throws ExternalException if the clipboard remains held
                 // by another process.
-                Clipboard.SetDataObject(tmp, true, 4, 25);                
+                Clipboard.SetDataObject(samplesText, true, 4, 25);                
             }
             catch (ExternalException ex)
             {
