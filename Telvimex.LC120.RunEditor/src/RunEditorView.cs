@@ -629,10 +629,10 @@ namespace Telvimex.LC120.RunEditor
                         }
                     }
 
-                    // 60 * 60 * 1000 is 3,600,000, and it is compared with the X value of the last
-                    // profile point. The warning title is added at most once, because the earlier
-                    // step in this method removes any previous copy.
-                    if (profile.Last().X > 60 * 60 * 1000)
+                    // 60 * 60 * ExperimentDurationLimit is 3,600,000 seconds, and it is compared with the
+                    // X value of the last profile point. The warning title is added at most once, because
+                    // the earlier step in this method removes any previous copy.
+                    if (profile.Last().X > 60 * 60 * ExperimentDurationLimit)
                     {
                         if (!lcChartThermalProfile.Titles.Contains(warningTitle))
                         {
