@@ -99,7 +99,6 @@ namespace Telvimex.LC120.Infrastructure.Shell
                 firstArgument = e.CommandLine[0];
             }
 
-            // #33171
             Thread.CurrentThread.CurrentCulture = CultureInfo.CreateSpecificCulture("en-US");
             // Both cultures are fixed to en-US, so number and date handling does not depend on the
             // Windows regional settings.
@@ -130,31 +129,31 @@ namespace Telvimex.LC120.Infrastructure.Shell
             // file, taken with everything inside it.
             var execonfigFilePath = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.PerUserRoamingAndLocal).FilePath;
             var versionNumberFolder = Path.GetDirectoryName(execonfigFilePath);
-            var companyNameFolder = Path.GetDirectoryName(versionNumberFolder);
-            if (companyNameFolder != null && Directory.Exists(companyNameFolder))
+            var productNameFolder = Path.GetDirectoryName(versionNumberFolder);
+            if (productNameFolder != null && Directory.Exists(productNameFolder))
             {
-                Directory.Delete(companyNameFolder, true);
+                Directory.Delete(productNameFolder, true);
             }
 
             // Its parent is removed only if now empty, so other entries sharing it survive.
-            var productNameFolder = Path.GetDirectoryName(companyNameFolder);
-            if (productNameFolder != null && Directory.Exists(productNameFolder) && !Directory.GetFileSystemEntries(productNameFolder).Any())
+            var companyNameFolder = Path.GetDirectoryName(productNameFolder);
+            if (companyNameFolder != null && Directory.Exists(companyNameFolder) && !Directory.GetFileSystemEntries(companyNameFolder).Any())
             {
-                Directory.Delete(productNameFolder);
+                Directory.Delete(companyNameFolder);
             }
 
             // The parent of the user app data folder is removed recursively.
-            var newPath2 = Path.GetDirectoryName(Application.UserAppDataPath);
-            if (newPath2 != null && Directory.Exists(newPath2))
+            var userAppDataParentFolder = Path.GetDirectoryName(Application.UserAppDataPath);
+            if (userAppDataParentFolder != null && Directory.Exists(userAppDataParentFolder))
             {
-                Directory.Delete(newPath2, true);
+                Directory.Delete(userAppDataParentFolder, true);
             }
 
             // Again, the next level up is removed only when empty.
-            var newPath3 = Path.GetDirectoryName(newPath2);
-            if (newPath3 != null && Directory.Exists(newPath3) && !Directory.GetFileSystemEntries(newPath3).Any())
+            var userAppDataGrandparentFolder = Path.GetDirectoryName(userAppDataParentFolder);
+            if (userAppDataGrandparentFolder != null && Directory.Exists(userAppDataGrandparentFolder) && !Directory.GetFileSystemEntries(userAppDataGrandparentFolder).Any())
             {
-                Directory.Delete(newPath3);
+                Directory.Delete(userAppDataGrandparentFolder);
             }
         }
     }

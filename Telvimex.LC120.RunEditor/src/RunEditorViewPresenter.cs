@@ -661,7 +661,7 @@ namespace Telvimex.LC120.RunEditor
 							// temperature, with the last column 10 degrees higher but capped at
 							// StepMaxTargetTemp. Example: target 95, max 99 gives first 95 and
 							// last 99.
-							step.GradientTempLastColumn = this.constraintsConfig.StepMaxTargetTemp < step.TargetTemperature + (Decimal)10 ? this.constraintsConfig.StepMaxTargetTemp : step.TargetTemperature + (Decimal)10;
+							step.GradientTempLastColumn = this.constraintsConfig.StepMaxTargetTemp < step.TargetTemperature + 10 ? this.constraintsConfig.StepMaxTargetTemp : step.TargetTemperature + 10;
 						}
 					}
 				}
@@ -1047,8 +1047,7 @@ namespace Telvimex.LC120.RunEditor
 		private Step CreatePredefinedStep()
 		{
 			// A new step is always a copy of the first predefined step.
-			var copyOfStep = this.predefinedThermalProfiles.PredefinedStepDefinition.PredefinedSteps.FirstOrDefault().Step.Clone() as Step;
-			return copyOfStep;
+			return this.predefinedThermalProfiles.PredefinedStepDefinition.PredefinedSteps.FirstOrDefault().Step.Clone() as Step;
 		}
 
 		private string[] GetDyeNameForEachPosition()
@@ -1057,7 +1056,7 @@ namespace Telvimex.LC120.RunEditor
 
 			// Dye names are matched by position only when exactly four distinct wavelength
 			// descriptions exist; in any other case all four positions show "-".
-			var waveLenghts = categories.Where(x => x.QualifierKey == 2).Select(x => x.Description).Distinct().ToArray();
+			var waveLenghts = categories.Where(x => x.QualifierKey == (int)CategoryQualifier.Dye).Select(x => x.Description).Distinct().ToArray();
 
 			if (this.experimentDefinition != null && this.experimentDefinition.DetectionFormat != null && waveLenghts.Length == 4)
 			{
@@ -1204,7 +1203,7 @@ namespace Telvimex.LC120.RunEditor
 
 			base.View.SetTouchdownTempChangeConfig(this.constraintsConfig.StepTouchDownMaxTempChange, this.constraintsConfig.StepTouchDownMinTempChange, this.constraintsConfig.StepTouchDownIncrementTempChange);
 			base.View.SetTouchdownLandingTempConfig(this.constraintsConfig.StepTouchDownMaxSecondaryTargetTemp, this.constraintsConfig.StepTouchDownMinSecondaryTargetTemp, this.constraintsConfig.StepTouchDownIncrementSecondaryTargetTemp);
-			base.View.SetTouchdownDelayConfig((Decimal)this.constraintsConfig.StepTouchDownMaxDelay, (Decimal)this.constraintsConfig.StepTouchDownMinDelay, (Decimal)this.constraintsConfig.StepTouchDownIncrementDelay);
+			base.View.SetTouchdownDelayConfig(this.constraintsConfig.StepTouchDownMaxDelay, this.constraintsConfig.StepTouchDownMinDelay, this.constraintsConfig.StepTouchDownIncrementDelay);
 		}
 
 		/// <summary>
