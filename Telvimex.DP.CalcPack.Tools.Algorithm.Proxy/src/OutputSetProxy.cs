@@ -71,8 +71,7 @@ namespace Telvimex.DP.CalcPack.Tools.Algorithm.Proxy.Algorithm21
         {
             // The result is returned unwrapped; its type is whatever the plug-in stores under that
             // name.
-            var parameterObject = this.getParameterMethodInfo.Invoke(this.instance, new object[] { name });
-            return parameterObject;
+            return this.getParameterMethodInfo.Invoke(this.instance, new object[] { name });
         }
 
         public IProcessedCurve GetCurve(long id)

@@ -93,8 +93,7 @@ namespace Telvimex.DP.CalcPack.Tools.Algorithm.Proxy.Algorithm21
 
         public object GetParameter(string name)
         {
-            var parameterObject = this.getParameterMethodInfo.Invoke(this.instance, new object[] { name });
-            return parameterObject;
+            return this.getParameterMethodInfo.Invoke(this.instance, new object[] { name });
         }
 
         #endregion

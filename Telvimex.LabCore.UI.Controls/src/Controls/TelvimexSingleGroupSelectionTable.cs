@@ -503,8 +503,7 @@ namespace Telvimex.LabCore.UI.Controls.Controls
             if (expander != null)
             {
                 expander.ApplyTemplate();
-                FrameworkElement expanderHeader = expander.FindNames("PART_ExpanderHeader").FirstOrDefault() as FrameworkElement;
-                return expanderHeader;
+                return expander.FindNames("PART_ExpanderHeader").FirstOrDefault() as FrameworkElement;
             }
 
             return null;

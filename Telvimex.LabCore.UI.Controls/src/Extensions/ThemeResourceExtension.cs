@@ -40,8 +40,7 @@ namespace Telvimex.LabCore.UI.Controls.Extensions
             // The resource is resolved once when the markup extension is evaluated, so later theme
             // changes are not picked up by the property. ResourceKey may be null when the default
             // constructor is used.
-            object control = ResourceTools.GetApplicationResource<object>(ResourceKey);
-            return control;
+            return ResourceTools.GetApplicationResource<object>(ResourceKey);
         }
     }
 }

@@ -104,8 +104,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
         public override double StandardErrorX(double x)
         {
             // Width in cycles of a band of two fit standard errors, divided by the slope |P1|*P2.
-            var result = 2 * Output.StandardErrorModelFit / (P1 * Math.Sign(P1) * P2);
-            return result;
+            return 2 * Output.StandardErrorModelFit / (P1 * Math.Sign(P1) * P2);
         }
     }
 }

@@ -119,8 +119,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
             double h1 = (p6*p6)*(y2 - 1)*Misc.Square(1 + y1);
             double zu1 = a1 + n1 + h1;
             double numerator = Math.Abs(p1)*p3*y1*y2*zu1;
-            double result = -numerator/((l1)*(l1)*(l1));
-            return result;
+            return -numerator/((l1)*(l1)*(l1));
         }
 
         /// <summary>

@@ -170,8 +170,7 @@ namespace Telvimex.LabCore.UI.Controls.Controls.VirtualKeyboard.Converters
 
 			var currentMechLayout = (MechanicalLayout)value;
 
-			int newValue = FindValueForMechLayout(strExpression, currentMechLayout);
-			return newValue;
+			return FindValueForMechLayout(strExpression, currentMechLayout);
 		}
 
 		private static int FindValueForMechLayout(string expression, MechanicalLayout currentMechLayout)
