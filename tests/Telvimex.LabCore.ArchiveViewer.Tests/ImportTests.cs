@@ -1,9 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
 using Microsoft.Practices.Unity;
 using Telvimex.LabCore.ArchiveViewer.Contracts;
 using Telvimex.LabCore.ArchiveViewer.Loading;
+using Telvimex.LabCore.ArchiveViewer.UI.ViewModels;
 using Telvimex.LabCore.Security;
 using Xunit;
 
@@ -90,6 +93,22 @@ namespace Telvimex.LabCore.ArchiveViewer.Tests
             var full = searcher.GetArchivePackagesFromPaths(new[] { fixture.WriteArchive(Path.Combine(fixture.Storage, "full"), "Full", DateTime.Now, results) }).Single();
             validator.VerifyArchive(full, new[] { new EntityInformation { EntityType = "PurificationResult", EntityCount = 1000000 } });
             Assert.Equal(ArchiveValidationResult.MaximumEntities, full.ArchiveValidationResult);
+        }
+
+        /// <summary>
+        /// The confirmation callout does not show a failed signature or integrity check as a valid
+        /// signature when no archive passed validation.
+        /// </summary>
+        [Fact]
+        public void ConfirmationShowsAFailedSignatureAsNotValid()
+        {
+            var packages = new[] { new ArchivePackage { ArchiveValidationResult = ArchiveValidationResult.InvalidSignature } };
+            // Built without its constructor: the callout service's WPF types do not load under Mono.
+            var callout = (ConfirmationCalloutViewModel)FormatterServices.GetUninitializedObject(typeof(ConfirmationCalloutViewModel));
+            typeof(ConfirmationCalloutViewModel).GetField("archivePackages", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(callout, packages);
+
+            Assert.False(callout.IsValidSignature);
+            Assert.True(callout.IsNotValidSignature);
         }
     }
 }

@@ -127,8 +127,8 @@ namespace Telvimex.LabCore.ArchiveViewer.UI.ViewModels
 
         /// <summary>
         /// When no package has a valid validation result, this is true if any package has one of
-        /// the listed warning or failure results. Otherwise it is true only when every package's
-        /// verification result is a valid signature.
+        /// the listed warning results and none has a failed signature or integrity check. Otherwise
+        /// it is true only when every package's verification result is a valid signature.
         /// </summary>
         private bool VerifySignatureValidity
         {
@@ -136,11 +136,11 @@ namespace Telvimex.LabCore.ArchiveViewer.UI.ViewModels
             {
                 if (this.archivePackages.All(ap => ap.ArchiveValidationResult != ArchiveValidationResult.Supported))
                 {
-                    return (this.archivePackages.Any(ap => ap.ArchiveValidationResult == ArchiveValidationResult.SignerValidationWarning))
+                    return ((this.archivePackages.Any(ap => ap.ArchiveValidationResult == ArchiveValidationResult.SignerValidationWarning))
                         || (this.archivePackages.Any(ap => ap.ArchiveValidationResult == ArchiveValidationResult.SignerCertificateChainWarning))
-                        || (this.archivePackages.Any(ap => ap.ArchiveValidationResult == ArchiveValidationResult.IntegrityNotValidated))
-                        || (this.archivePackages.Any(ap => ap.ArchiveValidationResult == ArchiveValidationResult.InvalidSignature))
-                        || (this.archivePackages.Any(ap => ap.ArchiveValidationResult == ArchiveValidationResult.IntegrityCheckFailed));
+                        || (this.archivePackages.Any(ap => ap.ArchiveValidationResult == ArchiveValidationResult.IntegrityNotValidated)))
+                        && !(this.archivePackages.Any(ap => ap.ArchiveValidationResult == ArchiveValidationResult.InvalidSignature))
+                        && !(this.archivePackages.Any(ap => ap.ArchiveValidationResult == ArchiveValidationResult.IntegrityCheckFailed));
                 }
 
                 // An empty package list returns true here, because All holds on an empty set.
