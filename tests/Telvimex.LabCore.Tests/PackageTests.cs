@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
+using System.Xml.Serialization;
 using Microsoft.Practices.Unity;
 using Telvimex.LabCore.Configuration.Sources;
 using Telvimex.LabCore.Configuration.Unity;
@@ -85,6 +86,23 @@ namespace Telvimex.LabCore.Tests
                 string read = null;
                 var error = Record.Exception(() => read = Read(reader.GetPackagePart("hidden.xml")));
                 Assert.True(error is CryptographicException || read != "<hidden>value</hidden>");
+            }
+        }
+
+        [Fact]
+        public void PasswordKeysOfANewPackageTakeManyIterations()
+        {
+            string fileName = Path.Combine(folder, "iterations.pkg");
+            using (IPackageManager writer = container.Resolve<IPackageManager>())
+            {
+                writer.OpenPackage(fileName, FileAccess.Write, "secret");
+                Write(writer.CreatePackagePart("hidden.xml", "text/xml", true), "<hidden/>");
+            }
+
+            using (var zip = System.IO.Packaging.Package.Open(fileName, FileMode.Open, FileAccess.Read))
+            {
+                var metadata = (EncryptedPackageMetadata)new XmlSerializer(typeof(EncryptedPackageMetadata)).Deserialize(zip.GetPart(new Uri("/Encryption.metadata", UriKind.Relative)).GetStream());
+                Assert.True(metadata.IterationCount >= 100000);
             }
         }
 

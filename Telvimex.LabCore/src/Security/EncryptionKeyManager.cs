@@ -14,7 +14,7 @@ namespace Telvimex.LabCore.Security
     public class EncryptionKeyManager : IEncryptionKeyManager
     {
         private const string EncryptionInfoVersion = "1.0";
-        private const int DefaultIterationCount = 1000;
+        private const int DefaultIterationCount = 100000;
 
         private readonly IFileSystemAdapter fileSystemAdapter;
 
@@ -56,8 +56,8 @@ namespace Telvimex.LabCore.Security
             Guard.ArgumentIsNotNull(password, nameof(password));
             Guard.ArgumentIsNotNull(salt, nameof(salt));
 
-            // Always 1000 iterations; changing DefaultIterationCount makes existing passwords
-            // derive different keys.
+            // Always DefaultIterationCount iterations, 1000 before; packages store the count they
+            // were written with and derive their keys with it, so older packages still open.
             return CreateKey(password, salt, IterationCount);
         }
 
