@@ -651,17 +651,13 @@ namespace Telvimex.LabCore.UI.Controls.Controls
             BindingExpression expression = this.GetBindingExpression(SwitchCellIntoEditModeCommandProperty);
             if (expression != null)
             {
-                // Only the path, Mode, BindsDirectlyToSource and RelativeSource are carried over.
+                // Only the path, Mode and BindsDirectlyToSource are carried over; a RelativeSource
+                // is replaced by the table's DataContext as Source (a binding takes only one of them).
                 // Converter, validation and other settings of the original binding are not.
                 Binding newBinding = new Binding(expression.ParentBinding.Path.Path);
 
                 newBinding.Mode = expression.ParentBinding.Mode;
                 newBinding.BindsDirectlyToSource = expression.ParentBinding.BindsDirectlyToSource;
-                if (expression.ParentBinding.RelativeSource != null)
-                {
-                    newBinding.RelativeSource = expression.ParentBinding.RelativeSource;
-                }
-
                 newBinding.Source = this.OwnerTable.DataContext;
 
                 BindingOperations.SetBinding(
