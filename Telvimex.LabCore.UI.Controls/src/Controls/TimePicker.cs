@@ -182,12 +182,12 @@ namespace Telvimex.LabCore.UI.Controls.Controls
             if (this.dropDown != null)
             {
                 // Despite the event name, subscribers to DropDownOpening are called when the popup
-                // closes, with null event args, so handlers must not dereference the args.
+                // closes, with the change of the open state from true to false.
                 this.dropDown.Closed += (sender, args) =>
                 {
                     if (this.dropDownOpeningHandler != null)
                     {
-                        this.dropDownOpeningHandler(this, null);
+                        this.dropDownOpeningHandler(this, new RoutedPropertyChangingEventArgs<bool>(true, false));
                     }
                 };
             }
