@@ -64,8 +64,8 @@ namespace Telvimex.LabCore.UI.Controls.Controls.VirtualKeyboard.ViewModels
         {
             // The setter tears down and rebuilds all key view models and the state manager for the
             // new layout.
-            KeyboardDescriptor = args.KeyboardLayout;
             KeyLabels.Culture = args.KeyboardLayout.SpecialKeyLabelCulture;
+            KeyboardDescriptor = args.KeyboardLayout;
         }
 
         /// <summary>
