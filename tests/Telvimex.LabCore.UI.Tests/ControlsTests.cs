@@ -1,15 +1,27 @@
 using System;
+using System.ComponentModel.Composition.Hosting;
 using System.Globalization;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using Telvimex.LabCore.UI.Controls.Controls.VirtualKeyboard;
 using Telvimex.LabCore.UI.Controls.Controls.VirtualKeyboard.ViewModels;
+using Telvimex.LabCore.UI.Renderer.Shortcuts;
 using Telvimex.LabCore.UI.Services.VirtualKeyboard;
+using Telvimex.LabCore.UI.Shortcuts;
 using Xunit;
 
 namespace Telvimex.LabCore.UI.Tests
 {
+    [ShortcutInvoker("print")]
+    public class PrintShortcutInvoker : IShortcutInvoker
+    {
+        public void InvokeShortcutAction(object sender, ShortcutKeyEventArgs e)
+        {
+        }
+    }
+
     /// <summary>Answers every call of an interface with a default or another such stand-in.</summary>
     internal class Stand<T> : RealProxy
     {
@@ -56,6 +68,16 @@ namespace Telvimex.LabCore.UI.Tests
 
     public class ControlsTests
     {
+        [Fact]
+        public void AnInvokerMarkedWithItsShortcutNameIsDiscovered()
+        {
+            var exports = new CompositionContainer(new TypeCatalog(typeof(PrintShortcutInvoker)))
+                .GetExports<IShortcutInvoker, IShortcutInvokerMetadata>().ToList();
+
+            Assert.Equal("print", exports.Single().Metadata.ShortcutName);
+            Assert.IsType<PrintShortcutInvoker>(exports.Single().Value);
+        }
+
         [Fact]
         public void ALayoutChangeShowsTheSpecialKeyLabelsInTheNewLayoutsCulture()
         {

@@ -12,6 +12,12 @@ namespace Telvimex.LabCore.UI.Renderer.Shortcuts
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
     public sealed class ShortcutInvokerAttribute : ExportAttribute, IShortcutInvokerMetadata
     {
+        public ShortcutInvokerAttribute(string shortcutName)
+            : base(typeof(IShortcutInvoker))
+        {
+            ShortcutName = shortcutName;
+        }
+
         public string ShortcutName { get; private set; }
     }
 }
