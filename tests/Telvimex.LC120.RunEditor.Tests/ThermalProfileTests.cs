@@ -51,6 +51,15 @@ namespace Telvimex.LC120.RunEditor.Tests
             Assert.Equal(64 - 95, timing.GetTemperatureDifference(0, 1, 2));
         }
 
+        [Fact]
+        public void MeltingRampRateWithoutConfigurationFollowsItsAcquisitions()
+        {
+            var melting = new Step { TargetTemperature = 95, Duration = 1, AcquisitionMode = AcquisitionMode.Continuous, AcquisitionInterval = 5 };
+
+            // no channels: one time unit per acquisition, 5 acquisitions per °C
+            Assert.Equal(0.2, new TimingCalculator(Definition(1, melting)).CalculateRampRate(melting), 3);
+        }
+
         private sealed class Tolerance : System.Collections.Generic.IEqualityComparer<double>
         {
             public bool Equals(double x, double y)

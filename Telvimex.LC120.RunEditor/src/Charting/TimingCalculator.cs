@@ -22,7 +22,10 @@ namespace Telvimex.LC120.RunEditor.Charting
         /// configuration constructor replaces both with the configured starting temperature.
         /// </summary>
         private double startTemp = 30;
-        private double stepMaxRampRateUp;
+        /// <summary>
+        /// No cap unless a configuration sets one.
+        /// </summary>
+        private double stepMaxRampRateUp = double.MaxValue;
         private List<double> temperatureList;
         private List<double[,]> temperatureMatrix;
 
@@ -66,8 +69,6 @@ namespace Telvimex.LC120.RunEditor.Charting
         {
             startTemp = config.ExperimentStartingTemperature;
             temperatureList[0] = startTemp;
-            // Without a configuration this stays 0, and the Math.Min in CalculateRampRate then
-            // always returns 0 or less.
             stepMaxRampRateUp = (double)config.StepMaxRampRateUp;
             intergrationTimeCorrectionFactor = (double)config.IntegrationTimeCorrectionFactor;
         }
