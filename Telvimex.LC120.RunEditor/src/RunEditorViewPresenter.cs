@@ -289,10 +289,8 @@ namespace Telvimex.LC120.RunEditor
 				// we have the result in the true cycler mode
 				for (var i = 0; i < result.ChartDataSingle.Count(); i++)
 				{
-					// Only the first cycle's series is compared, on every pass, so the result
-					// depends on cycle 0 alone; this also assumes ChartDataGradientSingle is
-					// non-null whenever ChartDataSingle is.
-					if (!result.ChartDataSingle[0].SequenceEqual(result.ChartDataGradientSingle[0], new DoublePointComparer()))
+					// This assumes ChartDataGradientSingle is non-null whenever ChartDataSingle is.
+					if (!result.ChartDataSingle[i].SequenceEqual(result.ChartDataGradientSingle[i], new DoublePointComparer()))
 					{
 						// some data is not gradient cycle ==> the flag will be reset to normal to be displayed correctly in the RE chart
 						gradientOnly = false;
