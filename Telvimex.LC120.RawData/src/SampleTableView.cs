@@ -59,21 +59,20 @@ namespace Telvimex.LC120.RawData
             }
             // these columns are normally hidden, but become visible on demand
             resultGridView1.Columns["SampleType"].Visible = false;
-            // Each hidden column is moved toward the end; reading Count after each step keeps them
-            // after the visible columns in this order.
-            resultGridView1.Columns["SampleType"].VisibleIndex = resultGridView1.Columns.Count - 1;
+            // A non-negative visible index would show the column again, so each keeps -1.
+            resultGridView1.Columns["SampleType"].VisibleIndex = -1;
             resultGridView1.Columns["Concentration"].Visible = false;
-            resultGridView1.Columns["Concentration"].VisibleIndex = resultGridView1.Columns.Count - 1;
+            resultGridView1.Columns["Concentration"].VisibleIndex = -1;
             resultGridView1.Columns["Dye"].Visible = false;
-            resultGridView1.Columns["Dye"].VisibleIndex = resultGridView1.Columns.Count - 1;
+            resultGridView1.Columns["Dye"].VisibleIndex = -1;
             resultGridView1.Columns["Replicate"].Visible = false;
-            resultGridView1.Columns["Replicate"].VisibleIndex = resultGridView1.Columns.Count - 1;
+            resultGridView1.Columns["Replicate"].VisibleIndex = -1;
             resultGridView1.Columns["Notes"].Visible = false;
-            resultGridView1.Columns["Notes"].VisibleIndex = resultGridView1.Columns.Count - 1;
+            resultGridView1.Columns["Notes"].VisibleIndex = -1;
             resultGridView1.Columns["PreparationNote"].Visible = false;
-            resultGridView1.Columns["PreparationNote"].VisibleIndex = resultGridView1.Columns.Count - 1;
+            resultGridView1.Columns["PreparationNote"].VisibleIndex = -1;
             resultGridView1.Columns["Number"].Visible = false;
-            resultGridView1.Columns["Number"].VisibleIndex = resultGridView1.Columns.Count - 1;
+            resultGridView1.Columns["Number"].VisibleIndex = -1;
         }
         #region Properties
         /// <summary>

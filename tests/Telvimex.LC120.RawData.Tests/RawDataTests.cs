@@ -99,6 +99,17 @@ namespace Telvimex.LC120.RawData.Tests
         }
 
         [Fact]
+        public void SampleTableOpensWithItsExtraColumnsHidden()
+        {
+            ShellHarness.Run(app =>
+            {
+                string id = app.Open(app.RecordedRun(), Path.Combine(this.folder, "run.lc96p"));
+                GridView samples = (GridView)ShellHarness.Controls<GridControl>(Panes(app.RawDataView(id))[3]).Single().MainView;
+                Assert.Empty(samples.VisibleColumns.Select(c => c.FieldName).Intersect(new[] { "SampleType", "Concentration", "Dye", "Replicate", "Notes", "PreparationNote", "Number" }));
+            });
+        }
+
+        [Fact]
         public void ChangedPaneAndSplitterAreSavedWithTheExperimentAndRestoredOnReopening()
         {
             string path = Path.Combine(this.folder, "run.lc96p");
