@@ -111,6 +111,26 @@ namespace Telvimex.LC120.ControlKit.Tests
             }
         }
 
+        [Fact]
+        public void ZoomToALineKeepsTheHeightOfTheLine()
+        {
+            using (var form = new Form { Size = new Size(700, 500) })
+            using (var chart = new TestChart { Dock = DockStyle.Fill })
+            {
+                form.Controls.Add(chart);
+                form.Show();
+                chart.AddSerie(new Serie("A1 FAM", "FAM", new[] { P(1, 10), P(2, 80), P(3, 30) }));
+                double top = chart.AxisY.PixelToValue(100), bottom = chart.AxisY.PixelToValue(300);
+
+                // The user drags the zoom box down a vertical line.
+                chart.Zoom(Rectangle.FromLTRB(200, 100, 200, 300));
+
+                double min, max;
+                chart.AxisY.GetScrollView(out min, out max);
+                Assert.Equal(new[] { bottom, top }, new[] { min, max });
+            }
+        }
+
         private static DoublePoint P(double x, double y)
         {
             return new DoublePoint { X = x, Y = y };
@@ -126,6 +146,11 @@ namespace Telvimex.LC120.ControlKit.Tests
             public void Export(string file, bool seriesAsRows)
             {
                 ExportToCsv(file, seriesAsRows ? CsvDataOrganization.Horizontal : CsvDataOrganization.Vertical);
+            }
+
+            public void Zoom(Rectangle box)
+            {
+                ZoomToWindow(box);
             }
 
             public ToolStripItem ToolBarButton(string text)

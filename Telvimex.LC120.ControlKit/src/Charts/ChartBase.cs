@@ -370,7 +370,7 @@ namespace Telvimex.LC120.ControlKit.Charts
 				// we've select vertical line via pointer, can't zoom. We should add a little height for our zoomed area
 				if (chartHeightDelta < 1.0E-08)
 				{
-					currentZoomRectangle = new Rectangle(objectBounds.Left, objectBounds.Top,
+					currentZoomRectangle = Rectangle.FromLTRB(objectBounds.Left, objectBounds.Top,
 													objectBounds.Right, objectBounds.Top + (int)(chart.AxisY.PixelsPerUnit * 0.00000001));
 				}
 				else
@@ -378,14 +378,14 @@ namespace Telvimex.LC120.ControlKit.Charts
 					// it's horizontal pointer. Adding a little width to current bound.
 					if (chartWidthDelta < 1.0E-08)
 					{
-						currentZoomRectangle = new Rectangle(objectBounds.Left, objectBounds.Top,
+						currentZoomRectangle = Rectangle.FromLTRB(objectBounds.Left, objectBounds.Top,
 													objectBounds.Left + (int)(chart.AxisX.PixelsPerUnit * 0.00000001), objectBounds.Bottom);
 					}
 					else
 					{
 						// we've just clicked somewhere. We've adding a little height and width for
 						// take the abil to zoom again.
-						currentZoomRectangle = new Rectangle(objectBounds.Left, objectBounds.Top,
+						currentZoomRectangle = Rectangle.FromLTRB(objectBounds.Left, objectBounds.Top,
 													objectBounds.Left + (int)(chart.AxisX.PixelsPerUnit * 0.00000001), objectBounds.Top + (int)(chart.AxisY.PixelsPerUnit * 0.00000001));
 					}
 
