@@ -56,8 +56,8 @@ namespace Telvimex.LabCore.Security
             Guard.ArgumentIsNotNull(password, nameof(password));
             Guard.ArgumentIsNotNull(salt, nameof(salt));
 
-            // Always DefaultIterationCount iterations, 1000 before; packages store the count they
-            // were written with and derive their keys with it, so older packages still open.
+            // Always DefaultIterationCount iterations; packages store the count they were written
+            // with and derive their keys with it, so changing it leaves older packages readable.
             return CreateKey(password, salt, IterationCount);
         }
 
