@@ -57,7 +57,7 @@ namespace Telvimex.LC120.Analysis.Hrm
                 chartControl = new BasicAnalysisChartControl<HrmDataSource, LcChart>(chart);
             });
 
-            chartControl.Chart.AxisX.Title.Text = Resources.AmplificationXAxisCaption;
+            chartControl.Chart.AxisX.Title.Text = Resources.MeltingPeaksXAxisCaption;
             chartControl.Chart.AxisY.Title.Text = Resources.MeltingPeaksYAxisCaption;
             // Axis scaling is turned off so the chart keeps its own axis range.
             chartControl.Chart.EnableAxisScaling = false;

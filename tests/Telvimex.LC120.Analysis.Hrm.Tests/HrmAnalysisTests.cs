@@ -141,6 +141,16 @@ namespace Telvimex.LC120.Analysis.Hrm.Tests
         }
 
         [Fact]
+        public void MeltingPeaksAreDrawnOverTheTemperature()
+        {
+            // As the report draws them (the view is offered only with the calibrator).
+            using (var peaks = new MeltingPeaks())
+            {
+                Assert.Equal("Temperature (°C)", Ui.Field<BasicAnalysisChartControl<HrmDataSource, Telvimex.LC120.ControlKit.LcChart>>(peaks, "chartControl").Chart.AxisX.Title.Text);
+            }
+        }
+
+        [Fact]
         public void AnalysisIsRefusedForAPlateBeyondTheLibrarysLimits()
         {
             HrmHarness.Run(app =>
