@@ -225,11 +225,8 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.Grids.ResultGridBase
             this.OptionsSelection.MultiSelectMode = GridMultiSelectMode.RowSelect;
             this.OptionsSelection.EnableAppearanceFocusedRow = false;
 
-            // This handler is attached twice here, so it runs twice per click. The second run sees
-            // the already restored focus and selection state.
             this.MouseDown += this.ResultGridViewMouseDown;
             this.CustomDrawRowIndicator += this.ResultGridViewCustomDrawRowIndicator;
-            this.MouseDown += this.ResultGridViewMouseDown;
             this.ShownEditor += this.ResultGridViewShownEditor;
             this.CellValueChanged += this.ResultGridViewCellValueChanged;
             // The default sort is position first, then dye. Both are custom sorts, so
