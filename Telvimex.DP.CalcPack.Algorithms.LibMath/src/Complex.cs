@@ -42,12 +42,12 @@ namespace Telvimex.DP.CalcPack.Algorithms.LibMath
 
         public static Complex operator ++(Complex c)
         {
-            return new Complex(++c.re, c.im);
+            return new Complex(c.re + 1d, c.im);
         }
 
         public static Complex operator --(Complex c)
         {
-            return new Complex(--c.re, c.im);
+            return new Complex(c.re - 1d, c.im);
         }
 
         public static Complex operator +(Complex c1, Complex c2)

@@ -38,5 +38,16 @@ namespace Telvimex.DP.CalcPack.Tests
             Assert.True(core.RSquared > 0.99, "R squared " + core.RSquared);
             Assert.InRange(core.Ct, 14.0, 20.0);
         }
+
+        [Fact]
+        public void IncrementingAComplexLeavesTheOperandAsItWas()
+        {
+            var one = new Complex(1d, 0d);
+            var counter = one;
+            counter++;
+
+            Assert.Equal(2d, counter.Real());
+            Assert.Equal(1d, one.Real());
+        }
     }
 }
