@@ -45,7 +45,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Projects
             }
             
             // determine CT.
-            ResultValues.Add("CT", ct);
+            ResultValues["CT"] = ct;
         }
         #endregion
     }

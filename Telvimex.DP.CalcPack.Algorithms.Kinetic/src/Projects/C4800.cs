@@ -62,10 +62,10 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Projects
                 curveCall = IntermediateResultStrings.Invalid;
             }
 
-            ResultValues.Add("CT1", ct1);
-            ResultValues.Add("CT2", ct2);
-            ResultValues.Add("CurveCall", curveCall);
-            ResultValues.Add("Flag", flag);
+            ResultValues["CT1"] = ct1;
+            ResultValues["CT2"] = ct2;
+            ResultValues["CurveCall"] = curveCall;
+            ResultValues["Flag"] = flag;
         }
         #endregion
     }

@@ -30,7 +30,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Projects
             if ((outputCurves == null) || (outputCurves.Count == 0))
             {
                 // With no configured curves the result is NaN rather than left unset.
-                ResultValues.Add("ERInorm", double.NaN);
+                ResultValues["ERInorm"] = double.NaN;
                 return;
             }
 
@@ -62,7 +62,7 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Projects
                     break;
             }
             
-            ResultValues.Add("ERInorm", eri);
+            ResultValues["ERInorm"] = eri;
         }
         #endregion
 

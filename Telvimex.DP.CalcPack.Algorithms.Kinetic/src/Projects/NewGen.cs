@@ -42,12 +42,11 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Projects
                 }
             }
 
-            ResultValues.Add("CT1", ct1);
+            ResultValues["CT1"] = ct1;
             // AFI is always computed, regardless of the intermediate result.
-            ResultValues.Add(
-                "AFI",
+            ResultValues["AFI"] =
                 modelController.Output.Parameters[1]
-                * modelController.Output.Parameters[3]);
+                * modelController.Output.Parameters[3];
         } // CalculateProjectResult
 
         #endregion

@@ -45,8 +45,8 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Projects
         /// </summary>
         protected ProjectBase()
         {
-            // Derived classes add with Dictionary.Add, so a second calculation on the same
-            // instance throws on the duplicate key.
+            // Derived classes set their results by key, so a second calculation on the same
+            // instance overwrites the first.
             ResultValues = new Dictionary<string, object>();
         }
 

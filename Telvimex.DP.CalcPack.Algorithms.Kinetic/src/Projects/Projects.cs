@@ -46,8 +46,8 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Projects
         ///
         public void CalculateProjectResults(ModelController modelController)
         {
-            // Every project runs for each call; since projects add results with Dictionary.Add, a
-            // second call on the same instance throws on a duplicate key.
+            // Every project runs for each call; a second call on the same instance overwrites the
+            // results of the first.
             foreach (KeyValuePair<string, ProjectBase> project in projectsIncluded)
             {
                 project.Value.CalculateProjectResult(modelController);
