@@ -1,5 +1,6 @@
 using System.Linq;
 using Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models;
+using Telvimex.DP.CalcPack.Algorithms.Kinetic.ErrorHandling;
 using Telvimex.DP.CalcPack.Algorithms.Kinetic.Interface;
 using Xunit;
 
@@ -7,6 +8,21 @@ namespace Telvimex.DP.CalcPack.Tests
 {
     public class KineticTests
     {
+        [Fact]
+        public void AWellWideMessageListKeepsEachOutputsOwnMessages()
+        {
+            var outputSet = new OutputSet(new InputSet { Inputs = new[] { new Input(), new Input() } });
+            outputSet.Outputs[0].MessageList.Add(ErrorCode.General, "first");
+            var error = new MessageList();
+            error.Add(ErrorCode.General, "well");
+
+            outputSet.SetMessages(error);
+            outputSet.Outputs[1].MessageList.Add(ErrorCode.General, "second");
+
+            Assert.Equal("first; well", outputSet.Outputs[0].MessageList.ToString());
+            Assert.Equal("well; second", outputSet.Outputs[1].MessageList.ToString());
+        }
+
         [Fact]
         public void ProjectResultsCanBeCalculatedAgain()
         {

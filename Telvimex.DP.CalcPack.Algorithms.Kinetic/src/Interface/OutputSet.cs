@@ -36,11 +36,10 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Interface
 				MessageList messageList = (MessageList)error;
 				for(Int32 i = 0; i < Outputs.Length; i++)
 				{
-					// One MessageList instance is shared by all outputs and replaces their own
-					// lists, so earlier messages are dropped and a later Add to one output shows
-					// up in all of them.
+					// The messages are copied into each output's own list, so earlier messages
+					// stay and a later Add to one output shows up in that output only.
 					if(Outputs[i] != null)
-						Outputs[i].MessageList = messageList;
+						Outputs[i].MessageList.AddRange(messageList.ActualMessages);
 				}
 			}
 			else if(type == typeof(Message))
