@@ -92,7 +92,7 @@ namespace Telvimex.LC120.Analysis.RelQuant.DataModel
                 {
                     if (!this.IsReference)
                     {
-						// Display a target's value as 0 if all data sources were called valid.
+						// Display a target's value as 0 if all data sources were called invalid.
                         if (this.DataSources.All(d => d.Call == CallValues.Invalid))
                         {
                             result = 0d;
