@@ -113,9 +113,9 @@ namespace Telvimex.LabCore.UI.Renderer.Controls.GlobalArea
                 RemeasureChildren(availableSize);
             }
 
-            // Under unbounded height the tallest visible child sets the height. Max throws when no
-            // child is visible.
-            var availHeight = double.IsPositiveInfinity(availableSize.Height) ? VisibleChildren.Select(child => child.DesiredSize.Height).Max() : availableSize.Height;
+            // Under unbounded height the tallest visible child sets the height, or 0 when no child
+            // is visible.
+            var availHeight = double.IsPositiveInfinity(availableSize.Height) ? VisibleChildren.Select(child => child.DesiredSize.Height).DefaultIfEmpty().Max() : availableSize.Height;
 
             return new Size(availWidth, availHeight);
         }
