@@ -36,5 +36,17 @@ namespace Telvimex.DP.CalcPack.Tests
 
             Assert.Equal(-1.0, projects["Amplilink"]["CT"]);
         }
+
+        [Fact]
+        public void TwoPhaseRelativeExponentialCt2UsesTheSecondAmplitude()
+        {
+            var input = new Input { CtMethod = 3, CtThreshold = 0.1, GlobalParameters = new GlobalParameters() };
+            var model = new ModelList(input, new Output(input))[3];
+            model.P3 = 0.5; model.P4 = 0.4; model.P5 = 20; model.P8 = 2; model.P6 = 0.5; model.P7 = 30;
+
+            model.CalculateCt();
+
+            Assert.Equal(0.1, model.P8 * System.Math.Exp(model.P6 * (model.Output.Ct2 - model.P7)), 3);
+        }
     }
 }

@@ -478,13 +478,13 @@ namespace Telvimex.DP.CalcPack.Algorithms.Kinetic.Calculation.Models
         }
         protected override double CtRelativeExponentialIncreaseFunction(double ct1)
         {
-            // This uses only the exponential onset of each phase, not the full logistic. Ct2
-            // scales by P3 as well, not P8.
+            // This uses only the exponential onset of each phase, not the full logistic; each
+            // phase scales by its own amplitude, P3 for Ct1 and P8 for Ct2.
             return P3 * Misc.Exp(P4 * (ct1 - P5)) - Input.CtThreshold;
         }
         protected double CtRelativeExponentialIncreaseFunction2(double ct2)
         {
-            return P3 * Misc.Exp(P6 * (ct2 - P7)) - Input.CtThreshold;
+            return P8 * Misc.Exp(P6 * (ct2 - P7)) - Input.CtThreshold;
         }
 
         public override void CtMethodPartialExponentialGrowth()
