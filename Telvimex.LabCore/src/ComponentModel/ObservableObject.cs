@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Runtime.Serialization;
 using Telvimex.LabCore.Collections;
 using Telvimex.LabCore.Expressions;
@@ -138,7 +139,8 @@ namespace Telvimex.LabCore.ComponentModel
         public IDisposable SubscribeChanged<TResult>(Expression<Func<T, TResult>> propertySelector, Action<T> action)
         {
             // The action is held through a weak reference to its target, so an instance subscriber
-            // that is collected stops being called without disposing the token.
+            // that is collected stops being called without disposing the token. A lambda's closure
+            // is held strongly, since nothing else holds it.
             return PropertyObserver.SubscribeChanged(propertySelector, action);
         }
     }
@@ -157,8 +159,8 @@ namespace Telvimex.LabCore.ComponentModel
         {
             Guard.ArgumentIsNotNull(source, "source");
 
-            // Subscriptions hold the subscriber only weakly, while the observer holds Source
-            // strongly.
+            // Subscriptions hold the subscriber only weakly (a lambda's closure strongly), while the
+            // observer holds Source strongly.
             Subscriptions = new Collection<Subscription>();
             Source = source;
         }
@@ -195,6 +197,7 @@ namespace Telvimex.LabCore.ComponentModel
             {
                 IsStatic = handler.Target == null,
                 SubscriberReference = new WeakReference(handler.Target),
+                Closure = handler.Target?.GetType().IsDefined(typeof(CompilerGeneratedAttribute), false) == true ? handler.Target : null,
                 Callback = handler.Method
             });
         }
@@ -232,6 +235,7 @@ namespace Telvimex.LabCore.ComponentModel
                 PropertyName = Reflector<TSource>.GetProperty(propertySelector)
                     .Name,
                 SubscriberReference = new WeakReference(action.Target),
+                Closure = action.Target?.GetType().IsDefined(typeof(CompilerGeneratedAttribute), false) == true ? action.Target : null,
                 Callback = action.Method
             });
         }
@@ -317,6 +321,12 @@ namespace Telvimex.LabCore.ComponentModel
             }
 
             public MethodInfo Callback
+            {
+                get;
+                set;
+            }
+
+            public object Closure
             {
                 get;
                 set;
