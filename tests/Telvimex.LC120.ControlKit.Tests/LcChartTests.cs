@@ -131,6 +131,26 @@ namespace Telvimex.LC120.ControlKit.Tests
             }
         }
 
+        [Fact]
+        public void ZoomToAClickPadsBothAxes()
+        {
+            using (var form = new Form { Size = new Size(700, 500) })
+            using (var chart = new TestChart { Dock = DockStyle.Fill })
+            {
+                form.Controls.Add(chart);
+                form.Show();
+                chart.AddSerie(new Serie("A1 FAM", "FAM", new[] { P(1, 10), P(2, 80), P(3, 30) }));
+
+                // The user just clicks in zoom mode: a zero-size box.
+                chart.Zoom(Rectangle.FromLTRB(200, 200, 200, 200));
+
+                double xMin, xMax, yMin, yMax;
+                chart.AxisX.GetScrollView(out xMin, out xMax);
+                chart.AxisY.GetScrollView(out yMin, out yMax);
+                Assert.True(xMax > xMin && yMax > yMin);
+            }
+        }
+
         private static DoublePoint P(double x, double y)
         {
             return new DoublePoint { X = x, Y = y };

@@ -224,33 +224,33 @@ namespace Telvimex.LC120.ControlKit.Charts
 					// just zoom
 					if (chartWidthDelta > 1.0E-08 && chartHeightDelta > 1.0E-08)
 					{
-							this.chart.ZoomToWindow(e.Object.ObjectBounds.Left, e.Object.ObjectBounds.Top,
-								e.Object.ObjectBounds.Right, e.Object.ObjectBounds.Bottom);
+							this.RefresZoom(Rectangle.FromLTRB(e.Object.ObjectBounds.Left, e.Object.ObjectBounds.Top,
+								e.Object.ObjectBounds.Right, e.Object.ObjectBounds.Bottom));
 					}
 					else
 					{
 						// we've select vertical line via pointer, can't zoom. We should add a little height for our zoomed area
 						if (chartWidthDelta > 1.0E-08)
 						{
-							// The pad is PixelsPerUnit * 1e-8 truncated to int. For example, at
-							// 500 pixels per unit it is 0.000005, which becomes 0.
-							this.chart.ZoomToWindow(e.Object.ObjectBounds.Left, e.Object.ObjectBounds.Bottom + (int)(chart.AxisY.PixelsPerUnit * 0.00000001),
-								e.Object.ObjectBounds.Right, e.Object.ObjectBounds.Bottom);
+							// The pad is PixelsPerUnit * 1e-8 rounded up to a whole pixel. For example,
+							// at 500 pixels per unit it is 0.000005, which becomes 1.
+							this.RefresZoom(Rectangle.FromLTRB(e.Object.ObjectBounds.Left, e.Object.ObjectBounds.Bottom + (int)Math.Ceiling(chart.AxisY.PixelsPerUnit * 0.00000001),
+								e.Object.ObjectBounds.Right, e.Object.ObjectBounds.Bottom));
 						}
 						else
 						{
 							// it's horizontal pointer. Adding a little width to current bound.
 							if (chartHeightDelta > 1.0E-08)
 							{
-								this.chart.ZoomToWindow(e.Object.ObjectBounds.Left, e.Object.ObjectBounds.Top,
-									e.Object.ObjectBounds.Left + (int)(chart.AxisX.PixelsPerUnit * 0.00000001), e.Object.ObjectBounds.Bottom);
+								this.RefresZoom(Rectangle.FromLTRB(e.Object.ObjectBounds.Left, e.Object.ObjectBounds.Top,
+									e.Object.ObjectBounds.Left + (int)Math.Ceiling(chart.AxisX.PixelsPerUnit * 0.00000001), e.Object.ObjectBounds.Bottom));
 							}
 							else
 							{
 								// we've just clicked somewhere. We've adding a little height and width for
 								// take the abil to zoom again.
-								this.chart.ZoomToWindow(e.Object.ObjectBounds.Left, e.Object.ObjectBounds.Bottom + (int)(chart.AxisY.PixelsPerUnit * 0.00000001),
-									e.Object.ObjectBounds.Left + (int)(chart.AxisX.PixelsPerUnit * 0.00000001), e.Object.ObjectBounds.Bottom);
+								this.RefresZoom(Rectangle.FromLTRB(e.Object.ObjectBounds.Left, e.Object.ObjectBounds.Bottom + (int)Math.Ceiling(chart.AxisY.PixelsPerUnit * 0.00000001),
+									e.Object.ObjectBounds.Left + (int)Math.Ceiling(chart.AxisX.PixelsPerUnit * 0.00000001), e.Object.ObjectBounds.Bottom));
 							}
 						}
 					}
@@ -368,25 +368,25 @@ namespace Telvimex.LC120.ControlKit.Charts
 			else
 			{
 				// we've select vertical line via pointer, can't zoom. We should add a little height for our zoomed area
-				if (chartHeightDelta < 1.0E-08)
+				if (chartWidthDelta > 1.0E-08)
 				{
 					currentZoomRectangle = Rectangle.FromLTRB(objectBounds.Left, objectBounds.Top,
-													objectBounds.Right, objectBounds.Top + (int)(chart.AxisY.PixelsPerUnit * 0.00000001));
+													objectBounds.Right, objectBounds.Top + (int)Math.Ceiling(chart.AxisY.PixelsPerUnit * 0.00000001));
 				}
 				else
 				{
 					// it's horizontal pointer. Adding a little width to current bound.
-					if (chartWidthDelta < 1.0E-08)
+					if (chartHeightDelta > 1.0E-08)
 					{
 						currentZoomRectangle = Rectangle.FromLTRB(objectBounds.Left, objectBounds.Top,
-													objectBounds.Left + (int)(chart.AxisX.PixelsPerUnit * 0.00000001), objectBounds.Bottom);
+													objectBounds.Left + (int)Math.Ceiling(chart.AxisX.PixelsPerUnit * 0.00000001), objectBounds.Bottom);
 					}
 					else
 					{
 						// we've just clicked somewhere. We've adding a little height and width for
 						// take the abil to zoom again.
 						currentZoomRectangle = Rectangle.FromLTRB(objectBounds.Left, objectBounds.Top,
-													objectBounds.Left + (int)(chart.AxisX.PixelsPerUnit * 0.00000001), objectBounds.Top + (int)(chart.AxisY.PixelsPerUnit * 0.00000001));
+													objectBounds.Left + (int)Math.Ceiling(chart.AxisX.PixelsPerUnit * 0.00000001), objectBounds.Top + (int)Math.Ceiling(chart.AxisY.PixelsPerUnit * 0.00000001));
 					}
 
 				}
