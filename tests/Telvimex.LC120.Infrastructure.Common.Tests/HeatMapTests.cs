@@ -140,6 +140,19 @@ namespace Telvimex.LC120.Infrastructure.Common.Tests
             }
         }
 
+        [Fact]
+        public void LegendTextSplitAtItsSpaceKeepsEveryOtherCharacter()
+        {
+            using (var legend = new HeatMapLegendFixedValues())
+            {
+                legend.AddLegendItem(Color.Red, "Wildtype AB group");
+
+                DevExpress.XtraEditors.LabelControl label = Ui.Controls<DevExpress.XtraEditors.LabelControl>(legend).Single();
+                Assert.Equal("Wildtype AB" + Environment.NewLine + "group", label.Text);
+                Assert.Equal(label.Text, label.ToolTip);
+            }
+        }
+
         private static Point OffsetIn(Control ancestor, Control control)
         {
             return control == ancestor ? Point.Empty : Point.Add(OffsetIn(ancestor, control.Parent), new Size(control.Location));

@@ -62,11 +62,11 @@ namespace Telvimex.LC120.Infrastructure.Common.Controls.HeatMap {
       public void AddLegendItem(Color color, string text) {
          string textFormatted = text;
          // The text is split over two lines only when the character at index 11 is a space. For a
-         // 20-character text, line one holds characters 0 to 9 and line two holds characters 12 to
+         // 20-character text, line one holds characters 0 to 10 and line two holds characters 12 to
          // 19. The 24 px label is tall enough for two lines.
          if (!string.IsNullOrEmpty(text) && text.Length > 11 && text[11] == ' ')
          {
-            textFormatted = text.Substring(0, 10) + System.Environment.NewLine + text.Substring(12,text.Length - 12);
+            textFormatted = text.Substring(0, 11) + System.Environment.NewLine + text.Substring(12,text.Length - 12);
          }
          Panel usedColorPanel = new Panel {
             BackColor = color,
