@@ -11,6 +11,10 @@ using Telvimex.LC120.Infrastructure.Common.DataModel;
 using Telvimex.LC120.Infrastructure.Library.Services;
 using Xunit;
 
+// The controls draw text while they are built, and drawing text from parallel tests can crash
+// the test host under Mono.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Telvimex.LC120.Infrastructure.Common.Tests
 {
     public class HeatMapTests
