@@ -197,7 +197,7 @@ namespace Telvimex.LabCore.ComponentModel
             {
                 IsStatic = handler.Target == null,
                 SubscriberReference = new WeakReference(handler.Target),
-                Closure = handler.Target?.GetType().IsDefined(typeof(CompilerGeneratedAttribute), false) == true ? handler.Target : null,
+                Closure = ClosureOf(handler),
                 Callback = handler.Method
             });
         }
@@ -235,7 +235,7 @@ namespace Telvimex.LabCore.ComponentModel
                 PropertyName = Reflector<TSource>.GetProperty(propertySelector)
                     .Name,
                 SubscriberReference = new WeakReference(action.Target),
-                Closure = action.Target?.GetType().IsDefined(typeof(CompilerGeneratedAttribute), false) == true ? action.Target : null,
+                Closure = ClosureOf(action),
                 Callback = action.Method
             });
         }
@@ -291,6 +291,15 @@ namespace Telvimex.LabCore.ComponentModel
             // The token shares this observer's list, so disposing it removes this exact
             // subscription instance and leaves other subscriptions with the same method in place.
             return new SubscriptionToken(Subscriptions, subscription);
+        }
+
+        /// <summary>
+        /// Gets the delegate's target when it is a lambda's compiler-generated closure, which nothing
+        /// else holds; otherwise null.
+        /// </summary>
+        private static object ClosureOf(Delegate callback)
+        {
+            return callback.Target != null && callback.Target.GetType().IsDefined(typeof(CompilerGeneratedAttribute), false) ? callback.Target : null;
         }
 
         private void CleanupSubscriptions()
