@@ -4,6 +4,10 @@ using Microsoft.Practices.CompositeUI;
 using Telvimex.LC120.Infrastructure.Interface.Services;
 using Telvimex.LC120.Infrastructure.Library;
 using Telvimex.LC120.Infrastructure.Library.Services;
+using Xunit;
+
+// The tests start Windows Forms applications: one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Telvimex.LC120.Calculation.Tests
 {
